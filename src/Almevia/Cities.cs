@@ -1,0 +1,14 @@
+namespace Almevia
+{
+    /// <summary>
+    /// Cities
+    /// </summary>
+    public enum Cities
+    {
+        eFrance,
+        eEgypt,
+        eEurope,
+        eBarcelona,
+        eMaxico
+    }
+}

@@ -1,0 +1,11 @@
+namespace Almevia
+{
+    public enum DailyLoginDayCompleteType
+    {
+        Normal, 
+        AutoInApp, 
+        InApp,
+        AutoWatchAd,
+        WatchAd
+    }
+}

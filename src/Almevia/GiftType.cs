@@ -1,0 +1,8 @@
+namespace Almevia
+{
+    public enum GiftType
+    {
+        eNormalGift,
+        eTimedGift
+    }
+}

@@ -1,0 +1,11 @@
+namespace Almevia
+{
+	/// <summary>
+	/// Grid style
+	/// </summary>
+	public enum GridStyle
+	{
+		eThemeBased,
+		eCustom
+	}
+}

@@ -1,0 +1,13 @@
+namespace Almevia
+{
+	/// <summary>
+	/// Kitchen theme parameters
+	/// </summary>
+	public enum KitchenThemeParam
+	{
+		eKitchenThemeId,
+		eKitchenThemeType,
+		eKitchenThemeWallItems,
+		eKitchenThemeWallPattern
+	}
+}

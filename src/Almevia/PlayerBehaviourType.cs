@@ -1,0 +1,8 @@
+namespace Almevia
+{
+    public enum PlayerBehaviourType
+    {
+        Type1,
+        Type2 
+    }
+}

@@ -1,0 +1,11 @@
+namespace Almevia
+{
+    /// <summary>
+    /// Playercategory types.
+    /// </summary>
+    public enum PlayerCategoryType
+    {
+        eCasualPlayer,
+        eHardcorePlayer
+    }
+}

@@ -1,0 +1,10 @@
+namespace Almevia
+{
+    public enum RecipeBundleDetails
+    {
+        eVersion,
+        eBundle,
+        eLink,
+        eSize
+    }
+}

@@ -1,0 +1,11 @@
+namespace Almevia
+{
+    public enum RobinHoodConfigType
+    {
+        eSpecialOffers,
+        eUnlimitedLives,
+        eEasyLevels,
+        eCustomMaxAttempts,
+        eFreeCredit,
+    }
+}

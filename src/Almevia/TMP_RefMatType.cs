@@ -1,0 +1,12 @@
+namespace Almevia
+{
+	/// <summary>
+	/// Text mesh reference material type
+	/// </summary>
+    public enum TMP_RefMatType
+    {
+        eTitle,
+        eBlackBorder,
+	    eTextEffect
+    }  
+}

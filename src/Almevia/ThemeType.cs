@@ -1,0 +1,11 @@
+namespace Almevia
+{
+	/// <summary>
+	/// Enum for the level theme
+	/// </summary>
+    public enum ThemeType
+    {
+        eIndoor,
+        eOutdoor
+    }
+}

@@ -1,0 +1,11 @@
+namespace Almevia
+{
+    public enum VersionUpgradeType
+    {
+        /// <summary>
+        /// eGeneral is zero.
+        /// </summary>
+        eGeneral,
+        eForced,
+    }
+}

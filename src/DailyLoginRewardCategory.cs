@@ -1,0 +1,8 @@
+public enum DailyLoginRewardCategory
+{
+	/// <summary>
+	/// eCommon is 0 and so is the default.
+	/// </summary>
+	eCommon = 0,
+	eGiant = 1,
+}

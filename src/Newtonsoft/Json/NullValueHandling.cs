@@ -1,0 +1,11 @@
+namespace Newtonsoft.Json
+{
+	public enum NullValueHandling
+	{
+		Include,
+		/// <summary>
+		/// Skips members whose value is null.
+		/// </summary>
+		Ignore
+	}
+}

@@ -1,0 +1,13 @@
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Newtonsoft.Json.Utilities
+{
+	internal interface IWrappedDictionary : IDictionary, ICollection, IEnumerable
+	{
+		/// <summary>
+		/// Returns the wrapped dictionary itself, typed as object.
+		/// </summary>
+		object UnderlyingDictionary { get; }
+	}
+}
