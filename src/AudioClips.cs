@@ -150,4 +150,16 @@ public enum AudioClips : int
 	sx_nn_brandSound = 129,
 	sx_bomb = 130,
 	sx_pumpkin_collection = 131,
+	curtainCloses = 132,
+	curtainRaises = 133,
+	sx_idle_basket = 134,
+	sx_level_complete_candy_01 = 135,
+	sx_level_complete_candy_02 = 136,
+	sx_level_complete_candy_03 = 137,
+	sx_level_complete_progress_boosterchop = 138,
+	sx_level_complete_progress_hint = 139,
+	sx_level_complete_progress_tablecloth = 140,
+	sx_level_complete_tablecloth = 141,
+	sx_seed_bag_close = 142,
+	sx_seed_bag_open = 143
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Almevia;
 
 using System.Collections.Generic;
 

@@ -153,7 +153,7 @@ public class RYAdsManager : MonoBehaviour
             // finishes, apart from onCompletionHandler, which reports the result to the caller.
             RYAdsIronSourceMediationManager.SharedInstance().ShowRewaredVideoAd(onCompletionHandler, adsDisplayArea, IsAdsShowDone, placementName);
         }
-        else if (adstype == Almevia.AdsType.eInterstitialVideo)
+        else if (adstype == Almevia.AdsType.eInterstitial)
         {
             RYAdsIronSourceMediationManager.SharedInstance().ShowInterestitialVideoAd(onCompletionHandler, adsDisplayArea, IsAdsShowDone, placementName);
         }

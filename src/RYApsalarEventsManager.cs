@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using SampleClassLibrary;
 using Almevia;
 
 /// <summary>

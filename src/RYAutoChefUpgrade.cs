@@ -222,7 +222,7 @@ public class RYAutoChefUpgrade : RYUserInterface
 		}
 		RYAnalyticsEventManager.SharedInstance().LevelOverEvents(RYGamePlayer.SharedInstance().CURRENT_LEVEL, won: false, "Out of Moves", RYGamePlayer.SharedInstance().IS_NEAR_MISS);
 		RYUserInterfaceManager.SharedInstance().mTutorials.CloseTutorials();
-		RYTutorialManager.SharedInstance().EndTutorial(forceRemove: false);
+		RYTutorialManager.SharedInstance().EndTutorial(isSwaperTutorialEnd: false);
 	}
 
 	private void CheckChefAvailabilityForUpgrade()

@@ -578,7 +578,7 @@ public class RYBOT
 
 		foreach (GoalDetail fd in target)
 		{
-			if (fd.GOAL_TYPE == Almevia.GoalType.eIngredients && fd.COUNT > 0 && !availabelTypes.Contains((Almevia.IngredientsType)fd.SubType))
+			if (fd.GOAL_TYPE == Almevia.GoalType.eIngredient && fd.COUNT > 0 && !availabelTypes.Contains((Almevia.IngredientsType)fd.SubType))
 			{
 				specialType = (Almevia.IngredientsType)fd.SubType;
 				break;
@@ -646,7 +646,7 @@ public class RYBOT
 			//check for ingredients goal
 			foreach (GoalDetail fd in target)
 			{
-				if (fd.GOAL_TYPE == Almevia.GoalType.eIngredients && availabelTypes.Contains((Almevia.IngredientsType)fd.SubType) && fd.COUNT > 0)
+				if (fd.GOAL_TYPE == Almevia.GoalType.eIngredient && availabelTypes.Contains((Almevia.IngredientsType)fd.SubType) && fd.COUNT > 0)
 				{
 					Almevia.IngredientsType type = (Almevia.IngredientsType)fd.SubType;
 					if (maxc[((int)type)] > needMaxCount)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EnumExtension;
 
 /// <summary>
 /// Board border piece at a grid index. It records which sides are shown, and its sprites come from

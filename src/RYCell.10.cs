@@ -237,11 +237,13 @@ public partial class RYCell : MonoBehaviour, IRYCell
 
     }
 
+#if REPEAT_OF_RYCELL_5
     public IEnumerator candyCollectionAnimation()
     {
         yield return null;
         candyCollectionAnimation();
     }
+#endif
 
     private IEnumerator destroyCell(int boosterIndex)
     {

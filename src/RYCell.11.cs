@@ -1,4 +1,3 @@
-using DefaultNamespace;
 using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,7 +9,6 @@ using Almevia;
 #if(UNITY_EDITOR)
 using UnityEditor;
 #endif
-using SWS;
 using System;
 using UnityEngine.Serialization;
 using Object = UnityEngine.Object;
@@ -19,6 +17,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 {
     #region Blast Methods
 
+#if REPEAT_OF_RYCELL_4
     /// <summary>
     /// Animates the affected cells list.
     /// </summary>
@@ -141,7 +140,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
         int totalColumn = RYGameSceneManager.SharedInstance().mGridManager.TOTAL_COLUMNS;
 
         for (int i = 0; i < cellsAffectedBroomStickSide.Count; i++) {
-            if (cellsAffectedBroomStickSide[i].CELL_BOOSTER == (int)Almevia.BoosterNames.eNone) {
+            if (cellsAffectedBroomStickSide[i].CELL_BOOSTER == (int)Almevia.IngredientBoosters.eNone) {
                 cellsAffectedBroomStickSide [i].setAnimationState(false);
             }
         }
@@ -168,6 +167,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
             cellsAffectedBroomStickSide.Clear ();
         m_allAffectedCellsDestroyed = true;
     }
+#endif
 
 
 
@@ -229,7 +229,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
     {
         yield return new WaitForSeconds(0.05f);
         if ((int)m_cellIndex != 0
-            && (int)m_cellBlockerType == (int)CellBlockers.eNone)
+            && (int)m_cellBlockerType == (int)IngredientBlockers.eNone)
         {
             if (!RYGamePlayer.SharedInstance().IsItemTypeIngredient(m_cellIndex))
             {
@@ -238,7 +238,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
             RYGameSceneManager.SharedInstance().mGridManager.collectCollectible(this);
         }
 
-        int powerBooster = (int)Almevia.BoosterNames.eNone;
+        int powerBooster = (int)Almevia.IngredientBoosters.eNone;
         if (m_booster != null)
             powerBooster = m_booster.m_boosterIndex;
         changeSortingOrder(14);

@@ -147,7 +147,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
         path[1] = new Vector3((-path[2].x / 2f + path[2].x), 4.0f, 0);
         m_blockerSpinModel.gameObject.transform.DOScale(Vector3.one, 0.7f).SetEase(Ease.Linear);
         m_blockerSpinModel.gameObject.transform.DOPath(path, .8f, DG.Tweening.PathType.CatmullRom, DG.Tweening.PathMode.Full3D).SetEase(Ease.InQuad).OnComplete(oilDropped);
-        RYSoundManager.SharedInstance().PlaySFX(Almevia.AudioClips.sx_oildrop_fungus_01);
+        RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_oildrop_fungus_01);
     }
     private void oilDropped()
     {

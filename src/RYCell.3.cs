@@ -313,7 +313,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
         SkeletonDataAsset boosterasset = null;
         // A booster skeleton takes priority over the ingredient skeleton. eNoneBooster or a null
         // booster falls back to the asset for the cell's ingredient in the current level set.
-        if (m_booster != null && m_booster.m_boosterIndex != (int)Almevia.IngredientBoosters.eNoneBooster)
+        if (m_booster != null && m_booster.m_boosterIndex != (int)Almevia.IngredientBoosters.eNone)
         {
             boosterasset = RYCellDisplayManager.SharedInstance().getBoosterSkeletonData(m_booster.m_boosterIndex, m_cellIndex);
         }
@@ -423,7 +423,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
         m_cellSpinModel.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
 
         SkeletonDataAsset boosterasset = null;
-        if (m_booster != null && m_booster.m_boosterIndex != (int)Almevia.IngredientBoosters.eNoneBooster)
+        if (m_booster != null && m_booster.m_boosterIndex != (int)Almevia.IngredientBoosters.eNone)
         {
             boosterasset = RYCellDisplayManager.SharedInstance().getBoosterSkeletonData(m_booster.m_boosterIndex, m_cellIndex);
         }
@@ -814,7 +814,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
     /// </summary>
     void boosterBlastEffects(int booster)
     {
-        if (booster != (int)Almevia.IngredientBoosters.eNoneBooster)
+        if (booster != (int)Almevia.IngredientBoosters.eNone)
         {
             if ((booster & (int)Almevia.IngredientBoosters.eHorizontalBooster) != 0)
             {

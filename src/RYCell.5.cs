@@ -24,7 +24,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
         // The tile shrinks to zero over 0.1 s. When the ingredient type is not None and
         // IsValidIngredient rejects it, the target is the current scale, so the tile keeps its
         // size.
-        if (!RYGamePlayer.SharedInstance().IsValidIngredient(m_cellIndex) && m_cellIndex != IngredientsType.None)
+        if (!RYGamePlayer.SharedInstance().IsValidIngredient(m_cellIndex) && m_cellIndex != IngredientsType.eNone)
         {
             myScale = gameObject.transform.localScale;
         }
@@ -545,7 +545,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
             movesBoosterAnimation();
             customBoosterActions();
             // An ingredient is collected only when the tile has no blocker.
-            if (m_cellIndex != IngredientsType.None && m_cellBlockerType == IngredientBlockers.eNone)
+            if (m_cellIndex != IngredientsType.eNone && m_cellBlockerType == IngredientBlockers.eNone)
             {
                 ///Collect the ingredients
                 RYGamePlayer.SharedInstance().collectedIngredients(m_cellIndex);
@@ -765,7 +765,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
                 }
 
                 if (RYGameSceneManager.SharedInstance().mGridManager.m_isCleanUpRun &&
-                    m_cellIndex != IngredientsType.None)
+                    m_cellIndex != IngredientsType.eNone)
                 {
                     // The strength was just set to 0, so this loop body never runs.
                     for (int i = 0; i < m_blocker_strength; i++)
@@ -1051,7 +1051,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
                 Destroy(lCell.gameObject, 1);
             }
 
-            IngredientBoosters lOption = IngredientBoosters.None;
+            IngredientBoosters lOption = IngredientBoosters.eNone;
             for (int i = 0; i < lTempObject.Count; i++)
             {
                 // Spawns follow a global cycle indexed by CURRENT_MAGICAL_HAT_SPAWN_ORDER, which
@@ -1113,7 +1113,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 
             // All elf bag spawns share one range computed from this tile's booster range.
             int lComputedBoosterRange = RYGamePlayer.SharedInstance().GetIndivisualBoosterRangeForElfBag(IngredientBoosters.eElfBooster, CELL_BOOSTER_RANGE);
-            IngredientBoosters lOption = IngredientBoosters.None;
+            IngredientBoosters lOption = IngredientBoosters.eNone;
             for (int i = 0; i < lTempObject.Count; i++)
             {
                 lOption = RYGamePlayer.SharedInstance().kElfBoosterSpawnOrder[RYGamePlayer.SharedInstance().CURRENT_ELF_BAG_SPAWN_ORDER];

@@ -821,7 +821,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
     {
         if(CELL_TYPE == CellTypes.eGlaze ||CELL_TYPE == CellTypes.eBasket || m_cellBlockerType == IngredientBlockers.eSelfSameColorEater || m_cellBlockerType == IngredientBlockers.eColorEater)
         {
-            Almevia.RYUtilities.LogText("reset");
+            RYUtilities.LogText("reset");
             m_CounterBlockerCountText.gameObject.SetActive(true);
             m_CounterBlockerCountText.text = m_blocker_strength.ToString();
         }

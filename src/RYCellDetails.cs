@@ -76,7 +76,7 @@ public class RYCellDetails
 
         // In the Christmas grid style the level's blocker is swapped for its themed equivalent for
         // the current level. In every other style it is kept as given.
-        if (RYGridConfigManger.Instance().getCurrentGridStyle() == GRID_STYLES.eCHRISTMAS_THEME)
+        if (RYGridConfigManger.Instance().getCurrentGridStyle() == GridStyle.eThemeBased)
         {
 
             m_blocker_id = RYGridConfigManger.Instance().getBlockerIdForTheme(inBlocker, RYGridConfigManger.Instance().getGridThemeForLevel(RYGamePlayer.SharedInstance().CURRENT_LEVEL));

@@ -60,72 +60,72 @@ public class RYChefUI : RYSpineAnimationUIModel {
         int boosterType = Convert.ToInt16(RYChefDetailManager.SharedInstance().GetChefDataFromParam((int)mChefType, ChefParam.eBoosterType));
         switch (boosterType)
         {
-            case (int)ChefBoosterType.eNone:
+            case (int)ChefBoostersType.eNone:
                 {
                     mBoosterType = IngredientBoosters.eNone;
                     break;
                 }
-            case (int)ChefBoosterType.eHorizontal:
+            case (int)ChefBoostersType.eHorizontalBooster:
                 {
                     mBoosterType = IngredientBoosters.eHorizontalBooster;
                     break;
                 }
-            case (int)ChefBoosterType.eVertical:
+            case (int)ChefBoostersType.eVerticalBooster:
                 {
                     mBoosterType = IngredientBoosters.eVerticalBooster;
                     break;
                 }
-            case (int)ChefBoosterType.eConverter:
+            case (int)ChefBoostersType.eConverterBooster:
                 {
                     mBoosterType = IngredientBoosters.eConverterBooster;
                     break;
                 }
-            case (int)ChefBoosterType.eMovesBooster:
+            case (int)ChefBoostersType.e3MovesBooster:
                 {
                     mBoosterType = IngredientBoosters.e3MovesBooster;
                     break;
                 }
-            case (int)ChefBoosterType.eBomberBooster:
+            case (int)ChefBoostersType.eBomberBooster:
                 {
                     mBoosterType = IngredientBoosters.eBomberBooster;
                     break;
                 }
-            case (int)ChefBoosterType.eCrossBlaster:
+            case (int)ChefBoostersType.eCrossBlaster:
                 {
                     mBoosterType = IngredientBoosters.eCrossBlaster;
                     break;
                 }
-            case (int)ChefBoosterType.eMultipleIngredientConverter:
+            case (int)ChefBoostersType.eMultipleIngredientConverter:
                 {
                     mBoosterType = IngredientBoosters.eMultipleIngredientConverter;
                     break;
                 }
-            case (int)ChefBoosterType.ePestBuster:
+            case (int)ChefBoostersType.ePestBuster:
                 {
                     mBoosterType = IngredientBoosters.ePestBuster;
                     break;
                 }
-            case (int)ChefBoosterType.eExtraMatchBooster:
+            case (int)ChefBoostersType.eExtraMatchBooster:
                 {
                     mBoosterType = IngredientBoosters.eExtraMatchBooster;
                     break;
                 }
-            case (int)ChefBoosterType.eIngredientRotator:
+            case (int)ChefBoostersType.eIngredientRotator:
                 {
                     mBoosterType = IngredientBoosters.eIngredientRotator;
                     break;
                 }
-            case (int)ChefBoosterType.eDiagonal:
+            case (int)ChefBoostersType.eDiagonalBooster:
                 {
                     mBoosterType = IngredientBoosters.eDiagonalBooster;
                     break;
                 }
-            case (int)ChefBoosterType.eHat:
+            case (int)ChefBoostersType.eMagicalHatBooster:
                 {
                     mBoosterType = IngredientBoosters.eMagicalHatBooster;
                     break;
                 }
-            case (int)ChefBoosterType.eElf:
+            case (int)ChefBoostersType.eElfBooster:
                 {
                     mBoosterType = IngredientBoosters.eElfBooster;
                     break;

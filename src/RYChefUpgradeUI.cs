@@ -1,6 +1,5 @@
 using DG.Tweening;
 using Almevia;
-using Remy.Localization;
 using Almevia.UserInterface;
 using Spine.Unity;
 using System;

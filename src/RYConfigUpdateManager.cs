@@ -7,7 +7,6 @@ using System.Text;
 using MiniJSON;
 using UnityEngine;
 
-using SERVER;
 using Almevia;
 
 /// <summary>

@@ -1,6 +1,4 @@
 using UnityEngine;
-using RYData;
-using RYUIFramework;
 using DG.Tweening;
 
 using Facebook.Unity;

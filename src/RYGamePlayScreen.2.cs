@@ -2,12 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using BoosterMechanics;
-using DataMacros;
 using DG.Tweening;
-using ItemMechanics;
 using Almevia;
-using Remy.Booster;
 using Almevia.UserInterface;
 using Spine;
 using Spine.Unity;
@@ -76,7 +72,7 @@ public partial class RYGamePlayScreen : RYUserInterface
 		RYSoundManager.SharedInstance().StopLoopedSFX();
 		RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_ui_default_tap_01);
 		// The pause menu is closed and the scroll position cached before the popup is shown.
-		HidePauseMenu(isGameCompletedReturn: true);
+		HidePauseMenu(fromEndGame: true);
 		ResetAnimation();
 		DisableInGameAnimation();
 		RYUserInterfaceManager.SharedInstance().DisplayUserInterface(UserInterfaceStates.EndGamePopUp);
@@ -131,13 +127,13 @@ public partial class RYGamePlayScreen : RYUserInterface
 	public override void OnDialogueEntryAnimationStarted()
 	{
 		InitialiseBoosterSetUp();
-		UpgradeButtonCanTakeTap(flag: false);
+		UpgradeButtonCanTakeTap(canTakeTap: false);
 		delayTimeForGoal = new WaitForSeconds(0.001f);
 		FetchLeaderboardForFriendsBeat();
 		m_FullSkipButtonObj.SetActive(false);
 		m_TapToSkipTextParent.SetActive(false);
 		m_outOfMovesShown = false;
-		hideBoosterUsageUI(value: false);
+		hideBoosterUsageUI(animate: false);
 		m_boosterGlowParticle.Stop(withChildren: true);
 		m_boosterGlowParticle.gameObject.SetActive(value: false);
 		InitializeAnimation();
@@ -187,7 +183,7 @@ public partial class RYGamePlayScreen : RYUserInterface
 		m_ShuffleTextEffect.gameObject.SetActive(value: false);
 		RYUnlimitedLivesManager.SharedInstance().CheckForUnlimitedLives();
 		m_chefUpgradeButtonText.text = RYLocalizationManager.SharedInstance().getLocalizedString("chef_change_evolve_title");
-		EnableUpgradeChefButton(enable: false, isReset: false);
+		EnableUpgradeChefButton(isActive: false, isForcedEnabled: false);
 		SaveChefUpgradeButtonTutorialInfo();
 		if (RYUtilities.IsDeviceIPhoneX())
 		{
@@ -374,7 +370,7 @@ public partial class RYGamePlayScreen : RYUserInterface
 		if (!m_isPaused)
 		{
 			DisableInGameAnimation();
-			EnableUpgradeChefButton(enable: false, isReset: false);
+			EnableUpgradeChefButton(isActive: false, isForcedEnabled: false);
 			// Pausing is allowed when no tutorial flow has started, and also during tutorial 350.
 			bool flag = !RYGamePlayer.SharedInstance().HAS_TUT_FLOW_STARTED;
 			if (!flag && RYTutorialManager.SharedInstance().CURRENT_TUTORIAL != null && RYTutorialManager.SharedInstance().CURRENT_TUTORIAL.TUTORIAL_ID == 350)
@@ -393,7 +389,7 @@ public partial class RYGamePlayScreen : RYUserInterface
 		}
 		else
 		{
-			EnableUpgradeChefButton(enable: true, isReset: false);
+			EnableUpgradeChefButton(isActive: true, isForcedEnabled: false);
 			// The tutorial layer is brought back unless a swapper booster is selected.
 			if (mGridManager.GRID_PLAY_STATE != GridGamePlayState.eSwapperSelected)
 			{

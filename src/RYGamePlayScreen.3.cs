@@ -234,7 +234,7 @@ public partial class RYGamePlayScreen : RYUserInterface
 
             if (objectives[i].GOAL_TYPE == GoalType.eBlockers)
             {
-                if (objectives[i].SubType == (int)IngredientBlockers.ePumpKin)
+                if (objectives[i].SubType == (int)IngredientBlockers.ePumpkin)
                 {
                     if (prevCountValue[textCounter] != objectives[i].COUNT)
                     {

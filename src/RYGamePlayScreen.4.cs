@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using Almevia;
-using Remy.ComicStrip.Data;
 using Almevia.SpineController;
 using Almevia.UserInterface;
 using UnityEngine;
@@ -86,6 +85,7 @@ public partial class RYGamePlayScreen : RYUserInterface
         }
     }
 
+#if REPEAT_OF_RYGAMEPLAYSCREEN_6
     public IEnumerator animateBoosters()
     {
         Vector3 startPos = boosterObj1.transform.localPosition;
@@ -100,6 +100,7 @@ public partial class RYGamePlayScreen : RYUserInterface
         yield return new WaitForSeconds(0.2f);
         boosterObj2.transform.DOLocalMove(startPos, 0.3f);
     }
+#endif
 
     IEnumerator resetWhitePanelPos(GameObject obj)
     {
@@ -831,6 +832,7 @@ public partial class RYGamePlayScreen : RYUserInterface
         }
     }
 
+#if UNCALLED_OTHER_GAME_CODE
     IEnumerator PlayUIElementEntry()
     {
         setGoalsVisibility(true);
@@ -849,6 +851,7 @@ public partial class RYGamePlayScreen : RYUserInterface
         // integer division, for example 4500 becomes 4.
         mHintTimer = RYUserConfigManager.SharedInstance().GetChefHintInterval() / 1000;
     }
+#endif
 
     public void updateInGameBoosterCount()
     {

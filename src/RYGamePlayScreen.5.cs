@@ -723,7 +723,7 @@ public partial class RYGamePlayScreen : RYUserInterface
 						for (int i = 0; i < RYGamePlayer.SharedInstance().GOAL_DETAILS.Count; i++)
 						{
 							GoalDetail goalDetails = RYGamePlayer.SharedInstance().GOAL_DETAILS[i];
-							if (goalDetails.GOAL_TYPE == GoalType.eIngredients
+							if (goalDetails.GOAL_TYPE == GoalType.eIngredient
 								  && goalDetails.COUNT > 0
 								  && RYGamePlayer.SharedInstance().kItemTypesIngredients.Contains((Almevia.IngredientsType)goalDetails.SubType))
 							{
@@ -818,7 +818,7 @@ public partial class RYGamePlayScreen : RYUserInterface
 						for (int i = 0; i < RYGamePlayer.SharedInstance().GOAL_DETAILS.Count; i++)
 						{
 							GoalDetail goalDetails = RYGamePlayer.SharedInstance().GOAL_DETAILS[i];
-							if (goalDetails.GOAL_TYPE == GoalType.eIngredients
+							if (goalDetails.GOAL_TYPE == GoalType.eIngredient
 								  || goalDetails.GOAL_TYPE == GoalType.eCollectible
 								  || goalDetails.GOAL_TYPE == GoalType.eBlockers)
 							{

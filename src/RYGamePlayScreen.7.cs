@@ -28,7 +28,7 @@ public partial class RYGamePlayScreen : RYUserInterface {
 
 		Dictionary<string, object> msgObjectDict = new Dictionary<string, object>();
 		msgObjectDict.Add("isMagicWandTut", true);
-		msgObjectDict.Add("chef_id", ChefUtil.eChefTypes.eMrMelchoir);
+		msgObjectDict.Add("chef_id", ChefType.eBob);
 		msgObjectDict.Add ("hint_string", "Bob_New_MagicBowl_Booster_Popout");
 		// Chefs and the upgrade button are hidden so they do not overlap the chef hint popup.
 		RYGameSceneManager.SharedInstance ().mChefController.setAllChefsVisiblity (false);
@@ -89,10 +89,12 @@ public partial class RYGamePlayScreen : RYUserInterface {
 		}
 	}
 
+#if REPEAT_OF_RYGAMEPLAYSCREEN_6
 	private IEnumerator animateBoosters(){
 		yield return new WaitForSeconds (0.2f);
 		m_scrollController.ScrollTo (2, 0.6f);
 	}
+#endif
 
 	IEnumerator AnimateBoosterWhiteImage(GameObject obj){
 		yield return null;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Zalrelia.Grid;
 using Almevia;
 
 public class RYGridBaseManager : MonoBehaviour {

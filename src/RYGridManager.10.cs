@@ -376,7 +376,7 @@ public partial class RYGridManager : MonoBehaviour
 		List<GoalDetail> currentLevelGoals = RYGamePlayer.SharedInstance().GOAL_DETAILS;
 		for (int goalIndex = 0; goalIndex < currentLevelGoals.Count; goalIndex++) 
 		{
-			if (currentLevelGoals [goalIndex].GOAL_TYPE == Almevia.GoalType.eCollectIngredient && RYGamePlayer.SharedInstance().kItemTypesIngredients.Contains((Almevia.IngredientsType)currentLevelGoals [goalIndex].SubType)) 
+			if (currentLevelGoals [goalIndex].GOAL_TYPE == Almevia.GoalType.eIngredient && RYGamePlayer.SharedInstance().kItemTypesIngredients.Contains((Almevia.IngredientsType)currentLevelGoals [goalIndex].SubType)) 
 			{
 				shouldCreateArrows = true;
 				break;
@@ -406,6 +406,7 @@ public partial class RYGridManager : MonoBehaviour
 		}
 	}
 
+#if REPEAT_OF_RYGRIDMANAGER_23
 	/// <summary>
 	/// Refills the board one row per frame, starting from the bottom row, then settles goals, the
 	/// timer and the game state once all rows have been handled.
@@ -680,6 +681,7 @@ public partial class RYGridManager : MonoBehaviour
 			resumeBoosterTimer ();
 		}
 	}
+#endif
 
 	bool isInvalidPositionForStar (Positions position)
 	{

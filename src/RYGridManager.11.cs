@@ -327,7 +327,7 @@ public partial class RYGridManager : MonoBehaviour
 		{
 			for(int j = 0; j < m_GridColumnCount; j++)
 			{
-				if(m_cells[i, j].CELL_TYPE == CellTypes.eNone)
+				if(m_cells[i, j].CELL_TYPE == CellTypes.eEmpty)
 				{
 					noOfIngredients++;
 				}
@@ -409,7 +409,7 @@ public partial class RYGridManager : MonoBehaviour
 			
 			for(int j = 0; j < m_GridColumnCount; j++)
 			{
-				if( allCalculatedCells[i, j].CELL_TYPE == CellTypes.eNone )
+				if( allCalculatedCells[i, j].CELL_TYPE == CellTypes.eEmpty )
 				{
 					// Empty top-row cells are refilled by spawning, except when the cell is a
 					// portal exit, which is fed from its entry like any lower cell.
@@ -556,7 +556,7 @@ public partial class RYGridManager : MonoBehaviour
 									
 									// For an entry portal, a restart is needed only when its exit
 									// is still empty and lies above the current row.
-									if(allCalculatedCells[exitPortal.X,exitPortal.Y].CELL_TYPE == CellTypes.eNone && exitPortal.X < i)
+									if(allCalculatedCells[exitPortal.X,exitPortal.Y].CELL_TYPE == CellTypes.eEmpty && exitPortal.X < i)
 									{
 										if(upperMostRowIndex < 0 || (upperMostRowIndex >= 0 && exitPortal.X <= upperMostRowIndex) )
 										{

@@ -429,7 +429,7 @@ public partial class RYGridManager : MonoBehaviour
         for (int k = 0; k < RYGamePlayer.SharedInstance().GOAL_DETAILS.Count; k++)
         {
             GoalDetail tempGoal = RYGamePlayer.SharedInstance().GOAL_DETAILS[k];
-            if (tempGoal.GOAL_TYPE == GoalTypes.CLEAR_INGREDIENT_TYPE)
+            if (tempGoal.GOAL_TYPE == GoalType.eIngredient)
             {
                 IngredientsType ingredType = (IngredientsType)tempGoal.SubType;
                 glazedItems.Add(ingredType);
@@ -896,7 +896,7 @@ public partial class RYGridManager : MonoBehaviour
         }
 
         // The fall animation starts only after every cell has its final type and path.
-        StartCoroutine(cellFall());
+        StartCoroutine(moveCellsToNewPosition_1());
     }
 
     /// <summary>
@@ -946,6 +946,7 @@ public partial class RYGridManager : MonoBehaviour
 
 
 
+#if REPEAT_OF_RYGRIDMANAGER_24
     /// <summary>
     /// Waits TIME_DELAY_BEFORE_SHUFFLE_START, rebuilds every cell as an empty-typed detail holding
     /// its ingredient, blocker, booster and hit count, then places one blocker and reports the
@@ -978,6 +979,7 @@ public partial class RYGridManager : MonoBehaviour
         GameEventManager.Instance.OnShuffleCompletelyEnds(tempInstance2);
         RYGamePlayer.SharedInstance().onGridShuffle(m_cells);
     }
+#endif
 
     /// <summary>
     /// Moves source cell to destination cell and eats the ingredients 

@@ -35,7 +35,7 @@ public partial class RYGridManager : MonoBehaviour {
 			cellsReturned.Add (randCell);
 			for (int i = 0; i < adjacentCells.Count; i++) {
 				if (adjacentCells [i].CELL_TYPE == Almevia.CellTypes.eNormal && adjacentCells [i].CELL_INDEX != Almevia.IngredientsType.eRainbow &&
-				    adjacentCells [i].CELL_TYPE != Almevia.CellTypes.eNone && !isSticksBlockingMatch(adjacentCells [i], randCell)) {
+				    adjacentCells [i].CELL_TYPE != Almevia.CellTypes.eEmpty && !isSticksBlockingMatch(adjacentCells [i], randCell)) {
 					cellsReturned.Add (adjacentCells [i]);
 				}
 				// Stopping as soon as the length is reached keeps the group at exactly

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System;
-using Recipe;
 using Almevia;
 
 public partial class RYGridManager : MonoBehaviour
@@ -68,7 +67,7 @@ public partial class RYGridManager : MonoBehaviour
                 {
                     // Only blue portal cells outside the tutorial match are dimmed and pushed to
                     // sorting order 5; every other cell bounces.
-                    if (m_portalCells[rows, columns].PORTAL_TYPE == PortalType.eBlue)
+                    if (m_portalCells[rows, columns].PORTAL_TYPE == CellPortalType.eEntry)
                     {
                         if (!(list.Contains(m_cells[rows, columns])))
                         {
@@ -333,7 +332,7 @@ public partial class RYGridManager : MonoBehaviour
 
         // The table cloth animation runs on its own timer, gated by the same idle conditions as
         // the hint timer.
-        if (mTableClothId != Collectibles.NONE)
+        if (mTableClothId != Collectibles.eNone)
         {
             PlayTable_ClothFlyAnimation();
         }

@@ -5,7 +5,6 @@ using System.Linq;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using Utilities;
 using Random = UnityEngine.Random;
 
 /// <summary>

@@ -7,7 +7,6 @@ using DG.Tweening;
 
 using System.Linq;
 using System;
-using FacebookAnalytics;
 using UnityEngine.Purchasing;
 
 public partial class RYGridManager : MonoBehaviour
@@ -248,6 +247,7 @@ public partial class RYGridManager : MonoBehaviour
 
     #region Power and Extra Number Animation Coroutine
 
+#if REPEAT_OF_RYGRIDMANAGER_19
     /// <summary>
     /// Runs only when exactly four napkins remain. It uses the fixed cell [4,4] and scans rows and
     /// columns 0-4, so the grid must be at least 5x5.
@@ -311,6 +311,7 @@ public partial class RYGridManager : MonoBehaviour
 
         yield return null;
     }
+#endif
     #endregion
 
     #region cleanAndReleaseUtility

@@ -124,7 +124,7 @@ public partial class RYGridManager : MonoBehaviour {
 
 				// The falling popper is shown only for a plain ingredient with no blocker, no
 				// booster and not a rainbow.
-				if(inCell.CELL_BLOCKER==IngredientBlockers.eDefault && inCell.CELL_BOOSTER==IngredientBooters.eDefault && inCell.CELL_INDEX != IngredientsType.eRainbow)
+				if(inCell.CELL_BLOCKER==IngredientBlockers.eDefault && inCell.CELL_BOOSTER==(int)IngredientBoosters.eNone && inCell.CELL_INDEX != IngredientsType.eRainbow)
 				{
 					RYPopperItemFall aPopper= m_piecesMechanism.getAvailablePopperPiece();
 					aPopper.gameObject.SetActive(true);

@@ -506,6 +506,7 @@ public partial class RYGridManager : MonoBehaviour {
         mLargeBlockerObjectManager.setBlockerDestructionForAllBlockers(val);
     }
 
+#if REPEAT_OF_RYGRIDMANAGER_23
     /// <summary>
     /// Snaps every cell back to its grid anchor, discarding any offset left by movement or
     /// animation.
@@ -517,6 +518,7 @@ public partial class RYGridManager : MonoBehaviour {
             }
         }
     }
+#endif
 
     /// <summary>
     /// Spawns a tablecloth under the cell at (x, y). It does so only when this grid uses

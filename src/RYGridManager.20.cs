@@ -20,7 +20,7 @@ public partial class RYGridManager : MonoBehaviour {
         // Counts empty cells so the distribution returns exactly one ingredient per cell to fill.
         for(var row = m_GridRowCount - 1; row >= 0; row--){
             for(var col = 0; col < m_GridColumnCount; col++){
-                if(m_cells[row, col].CELL_TYPE == CellTypes.eNone){
+                if(m_cells[row, col].CELL_TYPE == CellTypes.eEmpty){
                     obstacleCount++;    
                 }
             }
@@ -33,7 +33,7 @@ public partial class RYGridManager : MonoBehaviour {
 
         for(var goalIndex = 0; goalIndex < RYGamePlayer.SharedInstance().GOAL_DETAILS.Count; goalIndex++){
             var goal = RYGamePlayer.SharedInstance().GOAL_DETAILS[goalIndex];
-            if(goal.GOAL_TYPE == GoalType.eCollectIngredients){
+            if(goal.GOAL_TYPE == GoalType.eIngredient){
                 var goalType = (IngredientsType)goal.SubType;
                 goalIngredients.Add(goalType);
             }
@@ -66,7 +66,7 @@ public partial class RYGridManager : MonoBehaviour {
 
         for(var row = m_GridRowCount - 1; row >= 0; row--){
             for(var col = 0; col < m_GridColumnCount; col++){
-                if(m_cells[row, col].CELL_TYPE == CellTypes.eNone){
+                if(m_cells[row, col].CELL_TYPE == CellTypes.eEmpty){
                     var ingredientType = IngredientsType.eFruits;
                     var matchLength = 0;
 

@@ -56,7 +56,7 @@ public partial class RYGridManager:MonoBehaviour
                 {
                     for (int j = 0; j < this.m_GridColumnCount; j++)
                     {
-                        if (m_cells[i, j].CELL_TYPE == Almevia.CellTypes.eNone)
+                        if (m_cells[i, j].CELL_TYPE == Almevia.CellTypes.eEmpty)
                         {
                             partialEmptyGlowCount++;
                         }
@@ -77,7 +77,7 @@ public partial class RYGridManager:MonoBehaviour
             for (var i = 0; i < RYGamePlayer.SharedInstance().GOAL_DETAILS.Count; i++)
             {
                 var goalCell = RYGamePlayer.SharedInstance().GOAL_DETAILS[i];
-                if (goalCell.GOAL_TYPE == GoalDetailsType.eBlockers)
+                if (goalCell.GOAL_TYPE == GoalType.eBlockers)
                 {
                     var ingredientType = ((Almevia.IngredientsType) goalCell.SubType);
                     excludedElementBasedOnGoal.Add(ingredientType);
@@ -596,7 +596,7 @@ public partial class RYGridManager:MonoBehaviour
                     // Only eNone cells draw from generatedIngredients, in the same bottom-to-top,
                     // left-to-right order. The list must have at least as many entries as there
                     // are eNone cells.
-                    if (m_cells[i, j].CELL_TYPE == Almevia.CellTypes.eNone)
+                    if (m_cells[i, j].CELL_TYPE == Almevia.CellTypes.eEmpty)
                     {
                         // The default is overwritten at once. Only the list entry decides the
                         // type.
@@ -655,7 +655,7 @@ public partial class RYGridManager:MonoBehaviour
             {
                 for (int j = 0; j < this.m_GridColumnCount; j++)
                 {
-                    if (m_cells[i, j].CELL_TYPE == Almevia.CellTypes.eNone)
+                    if (m_cells[i, j].CELL_TYPE == Almevia.CellTypes.eEmpty)
                     {
                         var checkingCell = cellLayout[i, j];
                         if (checkingCell == null)
@@ -702,7 +702,7 @@ public partial class RYGridManager:MonoBehaviour
             for (var i = 0; i < RYGamePlayer.SharedInstance().GOAL_DETAILS.Count; i++)
             {
                 var goalCell = RYGamePlayer.SharedInstance().GOAL_DETAILS[i];
-                if (goalCell.GOAL_TYPE == GoalDetailsType.eBlockers)
+                if (goalCell.GOAL_TYPE == GoalType.eBlockers)
                 {
                     var ingredientType = ((Almevia.IngredientsType) goalCell.SubType);
                     excludedElementBasedOnGoal.Add(ingredientType);
@@ -1168,7 +1168,7 @@ public partial class RYGridManager:MonoBehaviour
             {
                 for (int j = 0; j < this.m_GridColumnCount; j++)
                 {
-                    if (m_cells[i, j].CELL_TYPE == Almevia.CellTypes.eNone)
+                    if (m_cells[i, j].CELL_TYPE == Almevia.CellTypes.eEmpty)
                     {
                         var checkingCell = cellLayout[i, j];
                         // Always true once the cell is eNone. The layout-defined cell and the

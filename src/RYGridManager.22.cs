@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using SimpleJSON;
 using Almevia;
 
 public partial class RYGridManager : MonoBehaviour
@@ -86,6 +85,7 @@ public partial class RYGridManager : MonoBehaviour
 		preTileFallCalculations ();
 	}
 
+#if REPEAT_OF_RYGRIDMANAGER_12
 	IEnumerator preTileFallCalculations ()
 	{
 		for (int cRow = 0; cRow < m_GridRowCount; cRow++)
@@ -185,6 +185,7 @@ public partial class RYGridManager : MonoBehaviour
 		}
 
 	}
+#endif
 
 	IEnumerator Movebunny ()
 	{

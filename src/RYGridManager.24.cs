@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Almevia;
-using Remy.Level;
 
 public partial class RYGridManager : MonoBehaviour {
 	IEnumerator postFallSpawnAnimation(System.Action callback) {

@@ -465,7 +465,7 @@ public partial class RYGridManager : MonoBehaviour {
 				for(int j=0;j<m_GridColumnCount;j++)
 				{
 					RYLargeBlockerDetails blockerDetail = largeBlockers[i,j];
-					if(blockerDetail != null && blockerDetail.ID != LargeBlockerID.none)
+					if(blockerDetail != null && blockerDetail.ID != IngredientBlockers.eNone)
 					{
 						RYLargeBlocker blocker = mLargeBlockerObjectManager.getLargeBlockerObjectOfID(blockerDetail.UNIQUE_ID);
 						if(blocker != null)
@@ -575,7 +575,7 @@ public partial class RYGridManager : MonoBehaviour {
 		{
 			for(int j=0;j<m_GridColumnCount;j++)
 			{
-                if (m_collectiblesLayout != null && m_collectiblesLayout [i, j] != null && m_collectiblesLayout [i, j].COLLECTIBLE_ID != CollectibleTypeID.eNone)
+                if (m_collectiblesLayout != null && m_collectiblesLayout [i, j] != null && m_collectiblesLayout [i, j].COLLECTIBLE_ID != Collectibles.eNone)
                 {
                     mCollectibleExistForCurrentGrid = true;
                 }

@@ -171,6 +171,7 @@ public partial class RYGridManager : MonoBehaviour
 		return ret;
 	}
 
+#if REPEAT_OF_RYGRIDMANAGER_24
 	/// <summary>
 	/// This older spawn path applies the partial layout with honey traversal first, yields one
 	/// frame, then spawns cells in batches like cellSpawnAnimation. It stops when
@@ -255,6 +256,7 @@ public partial class RYGridManager : MonoBehaviour
 		mCurrentCoroutineAnimation = NoAnimationRunning;
 		
 	}
+#endif
 
 	/// <summary>
 	/// Copies the live grid into detail records, then marks every empty cell as a spawn entity with
@@ -283,7 +285,7 @@ public partial class RYGridManager : MonoBehaviour
 		{
 			for(int j=0;j<m_GridColumnCount;j++)
 			{
-				if(m_cells[i,j].CELL_TYPE == CellTypes.eNone)
+				if(m_cells[i,j].CELL_TYPE == CellTypes.eEmpty)
 				{
 					honeyCellPos++;
 					// This test is always true inside the eNone branch, since a cell of type eNone
@@ -333,7 +335,7 @@ public partial class RYGridManager : MonoBehaviour
 		{
 			for(int j=0;j<m_GridColumnCount;j++)
 			{
-				if(m_cells[i,j].CELL_TYPE == CellTypes.eNone)
+				if(m_cells[i,j].CELL_TYPE == CellTypes.eEmpty)
 				{
 					RYCellDetails cellLayout = details_cells[i, j];
 					if(m_cells[i,j].CELL_TYPE != Almevia.CellTypes.eInvalid && cellLayout == null)

@@ -31,7 +31,7 @@ public partial class RYGridManager : MonoBehaviour
 		{
 			for(int i = 0;i < m_matchedCells.Count;i++)
 			{
-				if((m_matchedCells[i].CELL_BOOSTER & (int)Almevia.CellBoosters.eMushRoom) != 0)
+				if((m_matchedCells[i].CELL_BOOSTER & (int)Almevia.IngredientBoosters.eMushRoom) != 0)
 				{
 					foundMushRoomCell = true;
 					break;
@@ -172,14 +172,14 @@ public partial class RYGridManager : MonoBehaviour
 				circle.transform.localScale = m_boosterSelectedCells[i].transform.localScale;
 				circle.Play(m_matchedCells == null?0:m_matchedCells.Count);
 			}
-			else if(m_boosterSelectedCells[i].CELL_BOOSTER != (int)Almevia.CellBoosters.eNone)
+			else if(m_boosterSelectedCells[i].CELL_BOOSTER != (int)Almevia.IngredientBoosters.eNone)
 			{
 				RYCircle circle = mBoosterSelectionManager.getAvailableCircle();
 				circle.transform.position = m_boosterSelectedCells[i].transform.position;
 				circle.transform.localScale = m_boosterSelectedCells[i].transform.localScale;
 				circle.Play(m_matchedCells == null?0:m_matchedCells.Count);
 			}
-			else if(m_boosterSelectedCells[i].CELL_BOOSTER == (int)Almevia.CellBoosters.eNone && m_boosterSelectedCells[i].CELL_TYPE == Almevia.CellTypes.eNormal)
+			else if(m_boosterSelectedCells[i].CELL_BOOSTER == (int)Almevia.IngredientBoosters.eNone && m_boosterSelectedCells[i].CELL_TYPE == Almevia.CellTypes.eNormal)
 			{
 				RYCircle circle = mBoosterSelectionManager.getAvailableCircle();
 				circle.transform.position = m_boosterSelectedCells[i].transform.position;
@@ -319,18 +319,18 @@ public partial class RYGridManager : MonoBehaviour
 
 		List<RYCell> childCellsToAdd = new List<RYCell>();
 
-		if((inCell.CELL_BOOSTER & (int)Almevia.CellBoosters.eHorizontalRocket) != 0)
+		if((inCell.CELL_BOOSTER & (int)Almevia.IngredientBoosters.eHorizontalBooster) != 0)
 		{
 			childCellsToAdd.AddRange(getHorizontalBoosterAffectedCells(inCell,Almevia.Positions.eLeft,false));
 			childCellsToAdd.AddRange(getHorizontalBoosterAffectedCells(inCell,Almevia.Positions.eRight,false));
 
 		}
-		if((inCell.CELL_BOOSTER & (int)Almevia.CellBoosters.eVerticalRocket) != 0)
+		if((inCell.CELL_BOOSTER & (int)Almevia.IngredientBoosters.eVerticalBooster) != 0)
 		{
 			childCellsToAdd.AddRange(getVerticalBoosterAffectedCells(inCell,Almevia.Positions.eTop,false));
 			childCellsToAdd.AddRange(getVerticalBoosterAffectedCells(inCell,Almevia.Positions.eBottom,false));
 		}
-		if((inCell.CELL_BOOSTER & (int)Almevia.CellBoosters.eCrossRocket) != 0)
+		if((inCell.CELL_BOOSTER & (int)Almevia.IngredientBoosters.eCrossBlaster) != 0)
 		{
 
 			childCellsToAdd.AddRange(getCrossBoosterAffectedCells(inCell,Almevia.Positions.eTop,false));
@@ -339,14 +339,14 @@ public partial class RYGridManager : MonoBehaviour
 			childCellsToAdd.AddRange(getCrossBoosterAffectedCells(inCell,Almevia.Positions.eRight,false));
 
 		}
-		if((inCell.CELL_BOOSTER & (int)Almevia.CellBoosters.eDiagonalRocket) != 0)
+		if((inCell.CELL_BOOSTER & (int)Almevia.IngredientBoosters.eDiagonalBooster) != 0)
 		{
 			childCellsToAdd.AddRange(getDiagonalBoosterAffectedCells(inCell,Almevia.Positions.eTopLeft,false));
 			childCellsToAdd.AddRange(getDiagonalBoosterAffectedCells(inCell,Almevia.Positions.eTopRight,false));
 			childCellsToAdd.AddRange(getDiagonalBoosterAffectedCells(inCell,Almevia.Positions.eBottomLeft,false));
 			childCellsToAdd.AddRange(getDiagonalBoosterAffectedCells(inCell,Almevia.Positions.eBottomRight,false));
 		}
-		if((inCell.CELL_BOOSTER & (int)Almevia.CellBoosters.eHaloBooster) != 0)
+		if((inCell.CELL_BOOSTER & (int)Almevia.IngredientBoosters.eBomberBooster) != 0)
 		{
 			childCellsToAdd.AddRange(getBomberBoosterAffectedCells(inCell));
 		}
@@ -372,30 +372,30 @@ public partial class RYGridManager : MonoBehaviour
 		// nothing twice.
 		for(int selectedCellsIterator = 0;selectedCellsIterator < childCellsToAdd.Count;selectedCellsIterator++)
 		{
-			if((childCellsToAdd[selectedCellsIterator].CELL_BOOSTER & (int)Almevia.CellBoosters.eHorizontalRocket) != 0 && 
+			if((childCellsToAdd[selectedCellsIterator].CELL_BOOSTER & (int)Almevia.IngredientBoosters.eHorizontalBooster) != 0 && 
 				childCellsToAdd[selectedCellsIterator].CELL_TYPE != Almevia.CellTypes.eBreakableBlocker)
 			   {
 				getBoosterHighlightedCells(childCellsToAdd[selectedCellsIterator],m_boosterSelectedCells[selectedCellsIterator].CELL_BOOSTER);
 			}
-			if((childCellsToAdd[selectedCellsIterator].CELL_BOOSTER & (int)Almevia.CellBoosters.eVerticalRocket) != 0 && 
+			if((childCellsToAdd[selectedCellsIterator].CELL_BOOSTER & (int)Almevia.IngredientBoosters.eVerticalBooster) != 0 && 
 				childCellsToAdd[selectedCellsIterator].CELL_TYPE != Almevia.CellTypes.eBreakableBlocker)
 			   {
 				getBoosterHighlightedCells(childCellsToAdd[selectedCellsIterator],childCellsToAdd[selectedCellsIterator].CELL_BOOSTER);
 			}
-			if((childCellsToAdd[selectedCellsIterator].CELL_BOOSTER & (int)Almevia.CellBoosters.eHaloBooster) != 0 && 
+			if((childCellsToAdd[selectedCellsIterator].CELL_BOOSTER & (int)Almevia.IngredientBoosters.eBomberBooster) != 0 && 
 				childCellsToAdd[selectedCellsIterator].CELL_TYPE != Almevia.CellTypes.eBreakableBlocker)
 			   {
-				getBoosterHighlightedCells(childCellsToAdd[selectedCellsIterator],(int)Almevia.CellBoosters.eHaloBooster);
+				getBoosterHighlightedCells(childCellsToAdd[selectedCellsIterator],(int)Almevia.IngredientBoosters.eBomberBooster);
 			}
-			if((childCellsToAdd[selectedCellsIterator].CELL_BOOSTER & (int)Almevia.CellBoosters.eCrossRocket) != 0 && 
+			if((childCellsToAdd[selectedCellsIterator].CELL_BOOSTER & (int)Almevia.IngredientBoosters.eCrossBlaster) != 0 && 
 				childCellsToAdd[selectedCellsIterator].CELL_TYPE != Almevia.CellTypes.eBreakableBlocker)
 			   {
-				getBoosterHighlightedCells(childCellsToAdd[selectedCellsIterator],(int)Almevia.CellBoosters.eCrossRocket);
+				getBoosterHighlightedCells(childCellsToAdd[selectedCellsIterator],(int)Almevia.IngredientBoosters.eCrossBlaster);
 			}
-			if((childCellsToAdd[selectedCellsIterator].CELL_BOOSTER & (int)Almevia.CellBoosters.eDiagonalRocket) != 0 && 
+			if((childCellsToAdd[selectedCellsIterator].CELL_BOOSTER & (int)Almevia.IngredientBoosters.eDiagonalBooster) != 0 && 
 				childCellsToAdd[selectedCellsIterator].CELL_TYPE != Almevia.CellTypes.eBreakableBlocker)
 			   {
-				getBoosterHighlightedCells(childCellsToAdd[selectedCellsIterator],(int)Almevia.CellBoosters.eDiagonalRocket);
+				getBoosterHighlightedCells(childCellsToAdd[selectedCellsIterator],(int)Almevia.IngredientBoosters.eDiagonalBooster);
 			}
 		}
 	}
@@ -619,8 +619,8 @@ public partial class RYGridManager : MonoBehaviour
 				int maxRange = 0;
 				if((lastMatchedCell.CELL_BOOSTER & kNonCombinableBooster) == 0)
 				{
-					int lastMatchedCellRange = lastMatchedCell.CELL_BOOSTER == (int)Almevia.CellBoosters.eNone?0:lastMatchedCell.CELL_BOOSTER_RANGE;
-					int currentMatchedCellRange = m_matchedCells[i].CELL_BOOSTER == (int)Almevia.CellBoosters.eNone?0:m_matchedCells[i].CELL_BOOSTER_RANGE;
+					int lastMatchedCellRange = lastMatchedCell.CELL_BOOSTER == (int)Almevia.IngredientBoosters.eNone?0:lastMatchedCell.CELL_BOOSTER_RANGE;
+					int currentMatchedCellRange = m_matchedCells[i].CELL_BOOSTER == (int)Almevia.IngredientBoosters.eNone?0:m_matchedCells[i].CELL_BOOSTER_RANGE;
 					
 					// The last cell takes the larger of the two ranges, and a cell with no booster
 					// counts as range 0.

@@ -230,10 +230,12 @@ public partial class RYGridManager : MonoBehaviour
     }
 
 
+#if REPEAT_OF_RYGRIDMANAGER_22
     private IEnumerator Movebunny()
     {
         yield return 0;
     }
+#endif
 
 
 
@@ -1154,7 +1156,7 @@ public partial class RYGridManager : MonoBehaviour
                                 }
                                 break;
                             case 3:
-                                if (getCollectibleInTheCell(possibleCell[j]) != Almevia.CollectibleType.eNone)
+                                if (getCollectibleInTheCell(possibleCell[j]) != Almevia.Collectibles.eNone)
                                 {
                                     targetReached = true;
                                     fungusSuggestedCell = possibleCell[j];
@@ -1164,7 +1166,7 @@ public partial class RYGridManager : MonoBehaviour
                             case 4:
                                 if (possibleCell[j].CELL_TYPE != Almevia.CellTypes.eStar &&
                                 possibleCell[j].CELL_INDEX != Almevia.IngredientsType.eBroomStick &&
-                                getCollectibleInTheCell(possibleCell[j]) == Almevia.CollectibleType.eNone)
+                                getCollectibleInTheCell(possibleCell[j]) == Almevia.Collectibles.eNone)
                                 {
                                     targetReached = true;
                                     fungusSuggestedCell = possibleCell[j];

@@ -681,6 +681,7 @@ public partial class RYGridManager : MonoBehaviour {
 		hideOverlay();
 	}
 
+#if REPEAT_OF_RYGRIDMANAGER_18
     IEnumerator StartTableClothAnimation() {
         bool isCompleted = false;
 		mTableClothAnimationPos = new Almevia.Positions[m_GridRowCount, m_GridColumnCount];
@@ -737,6 +738,7 @@ public partial class RYGridManager : MonoBehaviour {
             mIsTableClothAnimating = false;
         }
     }
+#endif
 
     /// <summary>
     /// A method, which handles to stop black overlay
@@ -987,7 +989,9 @@ public partial class RYGridManager : MonoBehaviour {
     bool m_forceMatch;
 
     List<RYCell> m_forceMatchCells = new List<RYCell>();
+#if REPEAT_OF_RYGRIDMANAGER_13
     List<RYCell> adjcentCellCaculation = new List<RYCell>();
+#endif
     #endregion
 
     #region Honey_Requirments

@@ -4,7 +4,6 @@ using DG.Tweening;
 using Almevia;
 using TextFx;
 using TMPro;
-using Utility = Remy.Utility;
 
 public class RYHintUITemplate : MonoBehaviour
 {

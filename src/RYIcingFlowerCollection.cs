@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Almevia;
-using Utility = Remy.Utility;
 using DG.Tweening;
 using Spine.Unity;
 using UnityEngine.SceneManagement;
@@ -168,7 +167,7 @@ public class RYIcingFlowerCollection : MonoBehaviour
         Vector3 ret = new Vector3(-2.5f, 5.0f, 0.0f);
 
         RYGamePlayScreen gameplayScreen = RYUserInterfaceManager.SharedInstance()
-            .GetAnyUSerInterfaceInHierarchy(UserInterface.UserInterfaceStates.GameScene) as RYGamePlayScreen;
+            .GetAnyUSerInterfaceInHierarchy(Almevia.UserInterface.UserInterfaceStates.GameScene) as RYGamePlayScreen;
         int goalIdx = 0;
         var val = RYGamePlayer.SharedInstance().GOAL_DETAILS;
         // Any recipe goal takes one slot ahead of the others, however many recipe goals there are.

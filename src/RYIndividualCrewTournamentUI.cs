@@ -7,7 +7,6 @@ using System.Linq;
 using TMPro;
 using ZaldaLia.ClanSystem;
 using Almevia.UserInterface;
-using SVGIconControl;
 using System;
 using UnityEngine.UI;
 

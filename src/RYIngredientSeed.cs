@@ -3,7 +3,6 @@ using System.Collections;
 using Almevia;
 using System;
 using DG.Tweening;
-using Candy.Stores;
 /// <summary>
 /// Pooled flying piece: isInUse marks it taken from startAnimation until onComplete, and the
 /// caller's callback fires once with true on arrival.

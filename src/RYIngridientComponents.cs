@@ -1,5 +1,4 @@
 using DG.Tweening;
-using GameConfiguration;
 using System.Collections;
 using System.Collections.Generic;
 using Almevia;
@@ -139,7 +138,7 @@ public class RYIngredientCutPieces : RYSpineAnimationModel {
         {
             pieceAnimComp();
         }
-        else if ((inCell.CELL_INDEX != IngredientsType.eInvalidIngredient) && (inCell.CELL_TYPE != Almevia.BlockType.eInvalid))
+        else if ((inCell.CELL_INDEX != IngredientsType.eInvalidIngredient) && (inCell.CELL_TYPE != Almevia.CellTypes.eInvalid))
         {
             m_path = new Vector3[3];
             Spine.Unity.SkeletonDataAsset inAsset = RYCellDisplayManager.SharedInstance().getSkeletonDataForFlying(inCell.CELL_INDEX, RYGridConfigManger.Instance().getCurrentLevelIngredientSet());
@@ -394,7 +393,7 @@ public class RYIngridientPiece : RYSpineAnimationModel
         {
             pieceAnimComp();
         }
-        else if ((inCell.CELL_INDEX != IngredientsType.eInvalidIngredient) && (inCell.CELL_TYPE != Almevia.BlockType.eInvalid))
+        else if ((inCell.CELL_INDEX != IngredientsType.eInvalidIngredient) && (inCell.CELL_TYPE != Almevia.CellTypes.eInvalid))
         {
             m_path = new Vector3[3];
             Spine.Unity.SkeletonDataAsset inAsset = RYCellDisplayManager.SharedInstance().getSkeletonDataForFlying(inCell.CELL_INDEX, RYGridConfigManger.Instance().getCurrentLevelIngredientSet());
@@ -436,7 +435,7 @@ public class RYIngridientPiece : RYSpineAnimationModel
         {
             pieceAnimComp();
         }
-        else if ((inCell.CELL_INDEX != IngredientsType.eInvalidIngredient) && (inCell.CELL_TYPE != Almevia.BlockType.eInvalid))
+        else if ((inCell.CELL_INDEX != IngredientsType.eInvalidIngredient) && (inCell.CELL_TYPE != Almevia.CellTypes.eInvalid))
         {
             m_path = new Vector3[3];
             Spine.Unity.SkeletonDataAsset inAsset = RYCellDisplayManager.SharedInstance().getSkeletonDataForFlying(inCell.CELL_INDEX, RYGridConfigManger.Instance().getCurrentLevelIngredientSet());

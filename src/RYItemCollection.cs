@@ -2,7 +2,6 @@ using DG.Tweening;
 using Almevia;
 using System.Collections;
 using System.Collections.Generic;
-using Boomlagoon.JSON;
 using UnityEngine;
 
 /// <summary>
@@ -201,7 +200,7 @@ public class RYItemCollection : MonoBehaviour
     {
         // Fallback target used when the goal position cannot be read.
         Vector3 dest = new Vector3(-2.5f, 5, 0);
-        RYGamePlayScreen gameScene = RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(UserInterface.UserInterfaceStates.GameScene) as RYGamePlayScreen;
+        RYGamePlayScreen gameScene = RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(Almevia.UserInterface.UserInterfaceStates.GameScene) as RYGamePlayScreen;
         int index = 0;
         List<GoalDetail> goal_details_list = RYGamePlayer.SharedInstance().GOAL_DETAILS;
         // A recipe goal adds one slot in front of the other goals, counted once however many

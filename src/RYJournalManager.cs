@@ -825,7 +825,7 @@ public class RYJournalManager : MonoBehaviour
                             {
                                 for (int i = 0; i < inGoals.Count; ++i)
                                 {
-                                    if (inGoals[i].GOAL_TYPE == GoalType.eBlockers && inGoals[i].SubType == (int)IngredientBlockers.eMussel)
+                                    if (inGoals[i].GOAL_TYPE == GoalType.eBlockers && inGoals[i].SubType == (int)IngredientBlockers.eMussels)
                                         score += inGoals[i].COUNT;
                                 }
                             }
@@ -870,7 +870,7 @@ public class RYJournalManager : MonoBehaviour
                             {
                                 for (int i = 0; i < inGoals.Count; ++i)
                                 {
-                                    if (inGoals[i].GOAL_TYPE == GoalType.eBlockers && inGoals[i].SubType == (int)IngredientBlockers.ePopcorn)
+                                    if (inGoals[i].GOAL_TYPE == GoalType.eBlockers && inGoals[i].SubType == (int)IngredientBlockers.ePopCorn)
                                         score += inGoals[i].COUNT;
                                 }
                             }

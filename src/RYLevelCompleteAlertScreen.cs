@@ -379,7 +379,7 @@ public class RYLevelCompleteAlertScreen : MonoBehaviour
 		// raised, but the props are still hidden.
 		if (!this.isStopCalled)
 		{
-			GameEventManager.Instance.onEventCutSceneCompleate(back: false);
+			GameEventManager.Instance.onEventCutSceneCompleate(isSkipPressed: false);
 		}
 		yield return null;
 	}

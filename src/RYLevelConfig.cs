@@ -567,7 +567,7 @@ public class RYLevelConfig : System.IDisposable
 			retVal = Almevia.ContextGoalType.eCookingDishes;
 		}
 		// eNONE is treated as cooking dishes, as is a missing or unreadable key.
-		if(retVal == Almevia.ContextGoalType.eNONE)
+		if(retVal == Almevia.ContextGoalType.eNone)
 		{
 			retVal = Almevia.ContextGoalType.eCookingDishes;
 		}

@@ -8,7 +8,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using Almevia;
 using Almevia.UserInterface;
-using SampleClassLibrary;
 using UnityEngine.Networking;
 
 public partial class RYLevelMapScreen : RYUserInterface

@@ -185,7 +185,7 @@ public partial class RYLevelMapScreen : RYUserInterface
             timeText.text = value;
         }
     }
-    public override void OnPopUpClosed(RYUserInterfaceManager.UserInterfaceCommunicationData inData)
+    public override void OnPopUpClosed(UserInterfaceCommunicationData inData)
     {
         mProgressButton.SetActive(false);
         mExtraLevelButton.SetActive(false);

@@ -5,16 +5,17 @@ using System.Diagnostics;
 using ZaldaLia.ClanSystem;
 using Almevia;
 using Almevia.UserInterface;
-using Social;
 using UnityEngine;
 
 public partial class RYLevelMapScreen : RYUserInterface
 {
+#if PARTIAL_HALF_NOT_IN_FIRST_COMMIT
 	private sealed partial class PrePointerDelayIterator : IEnumerator<object>, IEnumerator, IDisposable
 	{
 		[DebuggerHidden]
 		object IEnumerator.Current => fbt;
 	}
+#endif
 
 	private sealed class AppleWatchRewardCheckIterator : IEnumerator<object>, IEnumerator, IDisposable
 	{
@@ -670,7 +671,7 @@ public partial class RYLevelMapScreen : RYUserInterface
 				// The wheel opens only if a spin is free today, the stop button count is still
 				// below the required trials and a reward type was chosen; otherwise the chain
 				// moves on.
-				if (!isFreeSpinAvailable || ingredientsRequiredCount <= stopButtonCount || m_rewardForAutoOpen == RYRobinhoodChurnConditionManager.SpinnerAutoOpenType.None)
+				if (!isFreeSpinAvailable || ingredientsRequiredCount <= stopButtonCount || m_rewardForAutoOpen == RYRobinhoodChurnConditionManager.SpinnerAutoOpenType.eNone)
 				{
 					owner.PrePointerChecks();
 					return false;
@@ -944,6 +945,7 @@ public partial class RYLevelMapScreen : RYUserInterface
 		object IEnumerator.Current => _current;
 	}
 
+#if PARTIAL_HALF_NOT_IN_FIRST_COMMIT
 	private sealed partial class PrePointerPendingIterator : IEnumerator<object>, IEnumerator, IDisposable
 	{
 		private int _state;
@@ -961,4 +963,5 @@ public partial class RYLevelMapScreen : RYUserInterface
 		{
 		}
 	}
+#endif
 }

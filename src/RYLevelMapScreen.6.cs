@@ -9,6 +9,7 @@ using Debug = UnityEngine.Debug;
 
 public partial class RYLevelMapScreen : RYUserInterface
 {
+#if PARTIAL_HALF_NOT_IN_FIRST_COMMIT
 	private sealed partial class CheckForRateUsIterator : IEnumerator<object>, IEnumerator, IDisposable
 	{
 		/// <summary>
@@ -92,6 +93,7 @@ public partial class RYLevelMapScreen : RYUserInterface
 			}
 		}
 	}
+#endif
 
 	private sealed class CheckForEnterNameIterator : IEnumerator<object>, IEnumerator, IDisposable
 	{
@@ -1051,6 +1053,7 @@ public partial class RYLevelMapScreen : RYUserInterface
 		}
 	}
 
+#if PARTIAL_HALF_NOT_IN_FIRST_COMMIT
 	private sealed partial class ForcedAnimationIterator : IEnumerator<object>, IEnumerator, IDisposable
 	{
 		private int state;
@@ -1072,4 +1075,5 @@ public partial class RYLevelMapScreen : RYUserInterface
 		{
 		}
 	}
+#endif
 }

@@ -167,7 +167,7 @@ public partial class RYLevelMapScreen : RYUserInterface
 			}
 			else canAutoOpen = false;
 		}
-		if (canAutoOpen && restTrails > totalTrialsUsed && autoOpenSpinnerType != RYRobinhoodChurnConditionManager.SpinnerAutoOpenType.NONE)
+		if (canAutoOpen && restTrails > totalTrialsUsed && autoOpenSpinnerType != RYRobinhoodChurnConditionManager.SpinnerAutoOpenType.eNone)
 		{
 			yield return mWait03;
 			Dictionary<string, System.Object> dictTosend = new Dictionary<string, System.Object>();

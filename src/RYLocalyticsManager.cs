@@ -190,7 +190,7 @@ public class RYLocalyticsManager : MonoBehaviour
 		case Almevia.PlayerSkillLevel.eHighSkilledPlayer :
 			skillLevel = "high_skill_level";
 			break;
-		case Almevia.PlayerSkillLevel.eNormalSkilledPlayer :
+		case Almevia.PlayerSkillLevel.eOptimalSkilledPlayer :
 			skillLevel = "optimal_skill_level";
 			break;
 		}
@@ -421,7 +421,7 @@ public class RYLocalyticsManager : MonoBehaviour
 		string var_ChurnType = "non_churned";
 		switch(type)
 		{
-		case Almevia.ChurnType.eNonChurner: var_ChurnType = "non_churned";
+		case Almevia.ChurnType.eNonChurning: var_ChurnType = "non_churned";
 			break;
 		default	:	var_ChurnType = "churned";
 			break;

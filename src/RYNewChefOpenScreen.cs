@@ -8,7 +8,6 @@ using TMPro;
 using DG.Tweening;
 
 using Almevia;
-using Remy.Analytics;
 using Almevia.UserInterface;
 
 	

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
+using Almevia;
 using TMPro;
 
 public class RYNewRecipeEffect : MonoBehaviour

@@ -1,5 +1,6 @@
 using Almevia.UserInterface;
 using UnityEngine;
+using Almevia;
 using UnityEngine.UI;
 
 public class RYPauseScreen : RYUserInterface

@@ -101,7 +101,7 @@ public class RYPizzaPiece : MonoBehaviour
         // Fallback target used when the goal position lookup throws.
         Vector3 destinationPosition = new Vector3(-2.5f, 5f, 0f);
         RYGamePlayScreen gamePlayScreen =
-            RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(UserInterface.UserInterfaceStates
+            RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(Almevia.UserInterface.UserInterfaceStates
                 .GameScene) as RYGamePlayScreen;
         // Counts the goal slots before the pizza goal: all recipe goals share one slot, so the
         // first loop adds at most 1.

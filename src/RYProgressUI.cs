@@ -179,7 +179,7 @@ public class RYProgressUI : MonoBehaviour
             OnCloseClicked();
             RYChunkManager.SharedInstance().ResetValues(false);
             RYRemyExtraDataHolderManager.SharedInstance().CONTINUE_BUTTON_NOT_REQUIRED = true;
-            RYUserInterfaceManager.SharedInstance().DisplayUserInterface(UserInterface.UserInterfaceStates.NewChefOpenScreen, mChefId);
+            RYUserInterfaceManager.SharedInstance().DisplayUserInterface(Almevia.UserInterface.UserInterfaceStates.NewChefOpenScreen, mChefId);
         }
     }
 

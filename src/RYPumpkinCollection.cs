@@ -199,7 +199,7 @@ public class RYPumpkinCollection : MonoBehaviour
         // RYGamePlayScreen.
         Vector3 dest = new Vector3(-2.5f, 5f);
 
-        RYGamePlayScreen gameScene = RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(UserInterface.UserInterfaceStates.GameScene) as RYGamePlayScreen;
+        RYGamePlayScreen gameScene = RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(Almevia.UserInterface.UserInterfaceStates.GameScene) as RYGamePlayScreen;
         int goalCount = 0;
         List<GoalDetail> goalDetails = RYGamePlayer.SharedInstance().GOAL_DETAILS;
         for(int i = 0; i < goalDetails.Count; i++)

@@ -1,5 +1,4 @@
 using Almevia;
-using Remy.Utitlities;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -427,7 +426,7 @@ public class RYRayEffect : MonoBehaviour
 		}
 		
 		
-		if(type != IngredientsType.eNONE)
+		if(type != IngredientsType.eNone)
 		{
 			animateAlpha(1.0f, 0.0f, 0.8f);
 			// The trail width is held at a constant 0.75 for the longer of the two flight times.

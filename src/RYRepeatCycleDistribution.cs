@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using RYData;
-using RYUIFramework;
 using Almevia;
 using DG.Tweening;
 using UnityEngine;

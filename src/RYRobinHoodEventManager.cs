@@ -132,7 +132,7 @@ public class RYRobinHoodEventManager : MonoBehaviour {
 
 					string keyForType = RYRobinHoodConfigManager.SharedInstance().getStringForType( configType );
 
-					if (configType == RobinHoodConfigType.eSpecialOffer) {
+					if (configType == RobinHoodConfigType.eSpecialOffers) {
 
 						if(specialOfferDataConfig.ContainsKey(keyForType) ) {
 							
@@ -501,7 +501,7 @@ public class RYRobinHoodEventManager : MonoBehaviour {
         {
 
             case RobinhoodSinksSorces.eSinks: currencyActivityType = eGameCurrencyActivityType.eCurrencySink;break;
-            case RobinhoodSinksSorces.eSorces: currencyActivityType = eGameCurrencyActivityType.eCurrencySource;break;
+            case RobinhoodSinksSorces.eSource: currencyActivityType = eGameCurrencyActivityType.eCurrencySource;break;
         }
         return currencyActivityType;
     }

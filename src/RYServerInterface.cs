@@ -474,7 +474,7 @@ public class RYServerInterface : MonoBehaviour, IDisposable
             {
                 // Any value other than "female", including unknown ones, is sent as Male. Gender
                 // is left out entirely when the profile has none.
-                FbGenderType currentFbGenderType = inputGenderFb.Equals("male") ? FbGenderType.Male : (inputGenderFb.Equals("female") ? FbGenderType.Female : FbGenderType.Male);
+                FbGenderType currentFbGenderType = inputGenderFb.Equals("male") ? FbGenderType.eMale : (inputGenderFb.Equals("female") ? FbGenderType.eFemale : FbGenderType.eMale);
 
                 output_data.Add("gender", (int)currentFbGenderType);
             }
@@ -521,7 +521,7 @@ public class RYServerInterface : MonoBehaviour, IDisposable
     string GetChurnType(ChurnType type)
     {
         string churnType = "non_churned";
-        if (type != ChurnType.None)
+        if (type != ChurnType.eNonChurning)
         {
             churnType = "churned";
         }
@@ -913,7 +913,7 @@ public class RYServerInterface : MonoBehaviour, IDisposable
 			inputGenderFb = string.IsNullOrEmpty(inputGenderFb) ? null : inputGenderFb.ToLower();
 			if (inputGenderFb != null)
 			{
-                FbGenderType currentFbGenderType = inputGenderFb.Equals("male") ? FbGenderType.Male : (inputGenderFb.Equals("female") ? FbGenderType.Female : FbGenderType.Male);
+                FbGenderType currentFbGenderType = inputGenderFb.Equals("male") ? FbGenderType.eMale : (inputGenderFb.Equals("female") ? FbGenderType.eFemale : FbGenderType.eMale);
 
                 serverDataDict.Add("gender", (int)currentFbGenderType);
             }

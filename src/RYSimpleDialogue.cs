@@ -1729,7 +1729,7 @@ public class RYSimpleDialogue : MonoBehaviour
                         break;
                 }
             }
-            else if (usercomunicationData != null && usercomunicationData.mSourceState == RYUserInterface.UserInterfaceStates.Language && usercomunicationData.mOtherData != null)
+            else if (usercomunicationData != null && usercomunicationData.mSourceState == UserInterfaceStates.Language && usercomunicationData.mOtherData != null)
             {
                 // On this path, confirming a language change applies it, clears the asset-bundle
                 // cache and reloads scene 1.

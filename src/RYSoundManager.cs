@@ -5,7 +5,6 @@ using System;
 using DG.Tweening;
 
 using Almevia;
-using RemyInternal;
 
 /// <summary>
 /// Keeps pooled AudioSources for music and effects as child objects, caches clips loaded from the

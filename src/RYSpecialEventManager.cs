@@ -282,7 +282,7 @@ public class RYSpecialEventManager : MonoBehaviour
 		if(lHearttype != null)
 		{
 			HeartType type = (HeartType)Convert.ToInt32(lHearttype);
-			if(type == HeartType.eNormalHeartType)
+			if(type == HeartType.eNormalHeart)
 			{
 				lFlag = RYEnergyController.SharedInstance().HasSufficientEnergy();
 			}

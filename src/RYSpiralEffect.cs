@@ -1,5 +1,4 @@
 using Almevia;
-using RemyInternal;
 using System;
 using System.Collections;
 using UnityEngine;

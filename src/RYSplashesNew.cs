@@ -1,6 +1,5 @@
 using UnityEngine;
 using Almevia;
-using RemyInternal;
 using DG.Tweening;
 
 /// <summary>

@@ -182,7 +182,7 @@ public class RYStarPiece : MonoBehaviour
     {
         Vector3 destPos = new Vector3(-2.5f, 5.0f, 0.0f);
 
-        RYGamePlayScreen gameScreen = RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(UserInterface.UserInterfaceStates.GameScene) as RYGamePlayScreen;
+        RYGamePlayScreen gameScreen = RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(Almevia.UserInterface.UserInterfaceStates.GameScene) as RYGamePlayScreen;
         int goalIndex = 0;
 
         List<GoalDetail> goalDetails = RYGamePlayer.SharedInstance().GOAL_DETAILS;
@@ -203,7 +203,7 @@ public class RYStarPiece : MonoBehaviour
         // onAnimComplete, which stops at collectibles or SubType 6.
         for (int i = 0; i < goalDetails.Count; i++)
         {
-            if(goalDetails[i].GOAL_TYPE == GoalType.eDestroyBlockers && goalDetails[i].SubType >= 7)
+            if(goalDetails[i].GOAL_TYPE == GoalType.eBlockers && goalDetails[i].SubType >= 7)
             {
                 break;
             }

@@ -6,7 +6,7 @@ using Almevia.UserInterface;
 using Almevia;
 using UnityEngine;
 
-using static Almevia.Analytics_Subscription;
+using static Analytics_Subscription;
 using static Almevia.SimpleAlertTypes;
 
 /// <summary>

@@ -3,7 +3,6 @@ using System;
 using Almevia;
 using Almevia.UserInterface;
 using DG.Tweening;
-using SampleClassLibrary;
 using System.Collections.Generic;
 
 /// <summary>
@@ -313,7 +312,7 @@ public class RYTutorialManager: IDisposable {
 				parametersToDisplayTutorial.Add("require_chef",mCurrentTutorialData.CHEF_REQUIRED);
 
                  inType = (IngredientsType) Convert.ToInt32(
-                     RYChefDetailManager.SharedInstance().GetChefDataFromParam(chefID, SampleClassLibrary.ChefParam.eIngredientType));
+                     RYChefDetailManager.SharedInstance().GetChefDataFromParam(chefID, ChefParam.eIngredientType));
                 if (RYGameSceneManager.SharedInstance() != null && RYGameSceneManager.SharedInstance().mChefController != null)
                 {
 

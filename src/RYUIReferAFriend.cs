@@ -8,7 +8,6 @@ using Almevia.UserInterface;
 using System;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
-using SpineTest;
 
 public class RYUIReferAFriend : RYUserInterface {
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BrateTorGameUtils;
-using Remy.Message;
 using Almevia.UserInterface;
 using DG.Tweening;
 using TMPro;

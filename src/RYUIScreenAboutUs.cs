@@ -1,7 +1,7 @@
 using UnityEngine;
 using Almevia.UserInterface;
 using TMPro;
-using AlmeviaExtensions;
+using Almevia;
 public class RYUIScreenAboutUs : RYUserInterface
 {
     [SerializeField]

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using TMPro;
 using DG.Tweening;
-using AlmeviaExtensions;
+using Almevia;
 
 /// <summary>
 /// Lists achievements in server order, inserts native ads at configured cell numbers and scrolls to

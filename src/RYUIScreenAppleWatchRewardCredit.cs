@@ -4,7 +4,7 @@ using Almevia.UserInterface;
 using DG.Tweening;
 using TMPro;
 using UnityEngine.UI;
-using AlmeviaExtensions;
+using Almevia;
 
 /// <summary>
 /// Credits rewards stored by the watch in PlayerPrefs, then shows up to six of them.

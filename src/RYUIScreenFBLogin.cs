@@ -3,7 +3,6 @@ using TMPro;
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using GameConfigs;
 using Newtonsoft.Json;
 using Almevia;
 using Almevia.UserInterface;
@@ -95,7 +94,7 @@ public class RYUIScreenFBLogin : RYUserInterface
         else EnableLoading(false);
 
         //assigning spam image as per language.
-        if (RYLocalizationManager.SharedInstance().CURRENT_LANGUAGE == Almevia.Languages.eEN)
+        if (RYLocalizationManager.SharedInstance().CURRENT_LANGUAGE == Almevia.Languages.eEnglish)
         {
             m_SpamImage.SetActive(true);
             m_weDontSpamText.gameObject.SetActive(true);

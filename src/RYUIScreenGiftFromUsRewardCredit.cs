@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using Almevia;
 using Almevia.UserInterface;
-using I2.Loc;
 using TMPro;
-using GameConfigs;
-using GameLabel;
 using DG.Tweening;
-using GameAnalyticsSDK;
 using UnityEngine.UI;
 using UnityEngine;
 

@@ -32,13 +32,13 @@ public class RYUIScreenHalloweenIndicatorScreen : RYUserInterface
 
         // Starts with the general special-event bundle; only a 2D event switches to the Halloween
         // bundle.
-        AlmeviaAssetBundleType type = AlmeviaAssetBundleType.eSpecialEventAssetBundle;
+        RemyAssetBundleType type = RemyAssetBundleType.eSpecialEventAssetBundle;
         // The event type is stored as a parameter, converted to int and cast, so stored numbers
         // must match SpecialEventType values.
         SpecialEventType paramvalue = (SpecialEventType)Convert.ToInt32(RYSpecialEventDetailManager.SharedInstance().GetDataFromParam(SpecialEventParam.eEventtype));
         if(paramvalue==SpecialEventType.e2D_Event)
         {
-            type = AlmeviaAssetBundleType.eHalloweenEventAssetBundle;
+            type = RemyAssetBundleType.eHalloweenEventAssetBundle;
         }
         Texture2D texture = RYAssetBundleManager.SharedInstance().getAssetFromAssetBundle(type, "info_icon") as Texture2D;
         // The sprite spans the whole texture with a centred pivot.

@@ -59,7 +59,7 @@ public class RYUIScreenInBoxFriendsDetailCell : MonoBehaviour {
 				m_msgtypeImage.sprite = m_lifeRecievdSprite;
 				description = RYLocalizationManager.SharedInstance ().getLocalizedString ("life_recieved_desc");
 				break;
-			case SocialItemStatus.ePending:
+			case SocialItemStatus.eRequested:
 				title = RYLocalizationManager.SharedInstance ().getLocalizedString ("life_asked");
 				m_msgtypeImage.sprite = m_lifeAskedSprite;
 				description = RYLocalizationManager.SharedInstance ().getLocalizedString (genderDesc);

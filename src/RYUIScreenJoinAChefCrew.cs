@@ -6,15 +6,8 @@ using UnityEngine.UI;
 using DG.Tweening;
 using ZaldaLia.ClanSystem;
 using TMPro;
-using Live.Dialogue;
 using Facebook.Unity;
 using UnityEngine.SceneManagement;
-using ODPdk;
-using Live.Game.Data;
-using Live.Game.Location;
-using Live.Game.Profile;
-using Live.Game.Tournament;
-using RestfullApi;
 using UnityEngine.Rendering;
 using UnityEngine.Purchasing;
 

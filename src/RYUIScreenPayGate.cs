@@ -327,7 +327,7 @@ public class RYUIScreenPayGate : RYUserInterface
 		}
 
 		// Any currency other than gold bars is shown with the stars sprite.
-		RewardTypes rewardType = (m_curencyType == CurrencyType.eGoldBars) ? RewardTypes.eGoldBar : RewardTypes.eStars;
+		RewardTypes rewardType = (m_curencyType == CurrencyType.eGoldBars) ? RewardTypes.eGoldBars : RewardTypes.eStars;
 		m_topCurencyImage.sprite = RYCellDisplayManager.SharedInstance().getSpriteForReward(rewardType);
 		if (hasAllConditionsMet)
 		{

@@ -4,7 +4,6 @@ using Almevia;
 using Almevia.UserInterface;
 using DG.Tweening;
 using System;
-using TelranorBasicStateMachine;
 using UnityEngine.UI;
 using TMPro;
 

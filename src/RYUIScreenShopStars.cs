@@ -357,7 +357,7 @@ public class RYUIScreenShopStars : RYUserInterface
 
         // Only an approved purchase plays the effect and counts up the balance. Other alert types
         // are ignored.
-        if (alertType == (int)UIAlertTypes.eAPPROVED)
+        if (alertType == (int)SimpleAlertTypes.eCommonIAPSuccessDialogue)
         {
 
             if (m_purchaseEffect != null)

@@ -323,12 +323,12 @@ public class RYUIScreenSpecialEvent : RYUserInterface
         m_eventType = (SpecialEventType)Convert.ToInt32(RYSpecialEventDetailManager.SharedInstance().GetDataFromParam(SpecialEventParam.eEventtype));
 
         {
-            AlmeviaAssetBundleType levelMapAssetBundle = AlmeviaAssetBundleType.eSpecialEventAssetBundle;
+            RemyAssetBundleType levelMapAssetBundle = RemyAssetBundleType.eSpecialEventAssetBundle;
             // A 2D event loads its map from a different asset bundle. Every other event type uses
             // the generic special-event bundle.
             if (m_eventType == SpecialEventType.e2D_Event)
             {
-                levelMapAssetBundle = AlmeviaAssetBundleType.eHalloweenEventAssetBundle;
+                levelMapAssetBundle = RemyAssetBundleType.eHalloweenEventAssetBundle;
             }
 
             levelMapPrefab = RYAssetBundleManager.SharedInstance().getAssetFromAssetBundle(levelMapAssetBundle, "LevelMap") as GameObject;

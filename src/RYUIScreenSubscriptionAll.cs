@@ -6,7 +6,6 @@ using TMPro;
 using Almevia.UserInterface;
 using DG.Tweening;
 using Almevia;
-using AlmeviaUtils;
 using Facebook.Unity;
 
 

@@ -1,6 +1,7 @@
 using DG.Tweening;
 using ZaldaLia.ClanSystem;
 using Almevia;
+using Almevia.UserInterface;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -381,6 +381,18 @@ public class RYUtilities
 	public static void LogText(string inText)
 	{
 	}
+	public static void DisplayText(string inText)
+	{
+		LogText(inText);
+	}
+	public static void PrintListOfCells(List<RYCell> inCells, string inTitle)
+	{
+		StringBuilder text = new StringBuilder(inTitle);
+		for (int i = 0; i < inCells.Count; i++)
+			text.Append("(" + inCells[i].X + "," + inCells[i].Y + ") ");
+		LogText(text.ToString());
+	}
+	public const string KEY_SERVER_CONFIG_DATA = "server_config_data";
     public static int GetAndroidSDKLevel()
     {
         try

@@ -2,13 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using ZaldaLia.ClanSystem;
-using ZaldaLia.ManagedSocket;
-using ZaldaLia.Security;
 using Almevia;
-using Remy.Powerups;
 using Almevia.UserInterface;
 using Stores.Response.Android;
-using Stores.Response.iOS;
 using UnityEngine;
 using UnityEngine.UI;
 

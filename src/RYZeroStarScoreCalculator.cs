@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Almevia;
 
 /// <summary>
 /// Estimates a baseline score by assuming every move makes a match of the same length.
@@ -54,7 +55,7 @@ public class RYZeroStarScoreCalculator : MonoBehaviour
         for (int i = 0; i < goalDetails.Count; i++)
         {
             GoalDetail goalDetail = goalDetails[i];
-            if (goalDetail.GOAL_TYPE == GoalType.eIngredients)
+            if (goalDetail.GOAL_TYPE == GoalType.eIngredient)
             {
                 IngredientsType ingType = (IngredientsType)goalDetail.SubType;
                 if (ingredientsToCheck.Contains(ingType))
@@ -69,7 +70,7 @@ public class RYZeroStarScoreCalculator : MonoBehaviour
             for (int i = 0; i < goalDetails.Count; i++)
             {
                 GoalDetail goalDetail = goalDetails[i];
-                if (goalDetail.GOAL_TYPE == GoalType.eIngredients)
+                if (goalDetail.GOAL_TYPE == GoalType.eIngredient)
                 {
                     IngredientsType ingType = (IngredientsType)goalDetail.SubType;
                     if (ingredientsToCheck.Contains(ingType))

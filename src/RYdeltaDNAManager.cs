@@ -1487,7 +1487,7 @@ public class RYdeltaDNAManager : MonoBehaviour {
 	{
 		string name = "non_churned";
 		switch (type) {
-		case ChurnType.eNotSet:
+		case ChurnType.eNonChurning:
 			name = "non_churned";
 			break;
 		default:

@@ -59,7 +59,7 @@ public class Track
     /// </summary>
     public void UpdateTrackType()
     {
-        if (m_type == TrackType.eUnkown)
+        if (m_type == TrackType.eUnDefined)
         {
             if ((m_firstSegment == null && m_lastSegment == null))
             {

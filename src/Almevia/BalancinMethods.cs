@@ -7,6 +7,7 @@ namespace Almevia
         /// </summary>
         eDefault,
         eIngredientBased,
-        eNonIngredientBased
+        eNonIngredientBased,
+        eMoveBased
     }
 }

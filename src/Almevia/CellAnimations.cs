@@ -19,5 +19,10 @@ namespace Almevia
         ePain,
         eGrow,
         eMonsterActive,
+        eBlockerSelected,
+        eBouncyIdle,
+        eEaten,
+        eIdleHand,
+        ePulse
     }
 }

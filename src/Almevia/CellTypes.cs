@@ -42,6 +42,11 @@ namespace Almevia
         eJumpingMonster,
         eJelly,
         eJumpingBunny,
-        eHoneyJar
+        eHoneyJar,
+        eBlockerObj,
+        eCollect_x,
+        eCrusher,
+        eDefault,
+        eSkyCandy
     }
 }

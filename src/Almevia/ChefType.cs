@@ -32,6 +32,13 @@ namespace Almevia
         eFootballer,
         eThaikon,
         eZombie,
-        eElf
+        eElf,
+        ChefCapsicum,
+        ChefElvira,
+        ChefJhonny,
+        ChefKane,
+        ChefMR,
+        ChefReina,
+        ChefSandy
     }
 }

@@ -18,6 +18,7 @@ namespace Almevia
         ePurpleCrisCross,
         eBlueCrisCross1,
         eBlueChecks,
-        eBlueCrisCross2
+        eBlueCrisCross2,
+        eInvalid
     }
 }

@@ -17,6 +17,12 @@ namespace Almevia
         eShuffleSelected,
         eColorBombSelected,
         eRowColumnBlasterSelected,
-        eMagicWandSelected
+        eMagicWandSelected,
+        eGameOverLost,
+        eGameOverWon,
+        eLevelCloseClicked,
+        eNormal,
+        ePickerMode,
+        eSwapperMode
     }
 }

@@ -6,6 +6,7 @@ namespace Almevia
 	public enum GridStyle
 	{
 		eThemeBased,
-		eCustom
+		eCustom,
+		eNormal
 	}
 }

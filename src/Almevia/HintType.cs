@@ -17,7 +17,8 @@ namespace Almevia
     {
         eChefHint,
         eImageHint,
-        ePlainHint
+        ePlainHint,
+        eNone
     }
     
 }

@@ -27,6 +27,14 @@ namespace Almevia
         eIngredientRotator = 512,
         eDiagonalBooster = 1024,
         eMagicalHatBooster = 2048,
-        eElfBooster = 4096
+        eElfBooster = 4096,
+        eBomb = 8192,
+        eConverter = 16384,
+        eCrossBooster = 32768,
+        eMashRoomBoosterZeroMoveBooster = 65536,
+        eMushRoom = 131072,
+        ePoppers = 262144,
+        eRocket = 524288,
+        eScroller = 1048576
     }
 }

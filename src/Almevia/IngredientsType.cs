@@ -25,6 +25,15 @@ namespace Almevia
         eCandy,
         eBlancingEntity,
         eRainbow,
-	    eBunny
+	    eBunny,
+	    None,
+	    eCheese,
+	    eCherry,
+	    eInvalidIngredient,
+	    eNONE,
+	    eNull,
+	    eOnions,
+	    eStarFish,
+	    eToppingNone
     }
 }

@@ -10,6 +10,7 @@ namespace Almevia
 		/// </summary>
 		eNone = -1,
 		eCustom = 0,
-		eForced = 1
+		eForced = 1,
+		eNonForced
 	}
 }

@@ -43,6 +43,7 @@ namespace Almevia
 		/// eNone is declared last. Add new dialogue entries before it so the earlier values stay
 		/// the same.
 		/// </summary>
-		eNone
+		eNone,
+		ePromtionalOffer
 	}
 }

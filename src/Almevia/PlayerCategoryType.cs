@@ -6,6 +6,7 @@ namespace Almevia
     public enum PlayerCategoryType
     {
         eCasualPlayer,
-        eHardcorePlayer
+        eHardcorePlayer,
+        eBeggingAccumulator
     }
 }

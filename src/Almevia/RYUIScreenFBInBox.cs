@@ -663,7 +663,7 @@ namespace Almevia
 													heartToCredit += cell.ITEM_GIFT_INFO.GetItemCount;
 												}
 											}
-											else if (cell.ITEM_GIFT_INFO.GetItemStatus == SocialItemStatus.ePending)
+											else if (cell.ITEM_GIFT_INFO.GetItemStatus == SocialItemStatus.eRequested)
 											{
 												if (cell.ITEM_GIFT_INFO.GetItemType == SocialItem.eLifes)
 												{
@@ -697,7 +697,7 @@ namespace Almevia
 											// The new total is current progress plus the hearts
 											// sent in this batch. For example, 3 earlier plus 2
 											// now gives 5.
-											int count = RYAchievementManager.SharedInstance().GetAchievementCurrentProgress(Almevia.AchievementId.eSendHearts);
+											int count = RYAchievementManager.SharedInstance().GetAchievementCurrentProgress(AchievementId.eSendHearts);
 											count += mFbObjectIDForHeartSent.Count;
 											RYAchievementManager.SharedInstance().AchievementCheckForSendingHeartsToFriends(count);
 										}

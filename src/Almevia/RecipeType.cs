@@ -81,6 +81,7 @@ namespace Almevia
         eIcingFlower,
         eKitchenHoney,
 	    eKitchenCarrot,
-        eBasket = 999
+        eBasket = 999,
+        eCollector
     }
 }

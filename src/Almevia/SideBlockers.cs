@@ -9,6 +9,7 @@ namespace Almevia
         /// eWood is zero, so it is the default.
         /// </summary>
         eWood = 0,
-        eSnowStick
+        eSnowStick,
+        eNone
     }
 }

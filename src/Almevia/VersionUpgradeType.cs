@@ -7,5 +7,6 @@ namespace Almevia
         /// </summary>
         eGeneral,
         eForced,
+        eNone
     }
 }

@@ -75,6 +75,7 @@ namespace Almevia
         eFreeSpin,
         eSubFreeSpin,
         eAdsSpin,
-        eGoldSpin
+        eGoldSpin,
+        eNone
     }
 }

@@ -512,7 +512,8 @@ public enum SubscriptionPackType {
 
 public enum TutorialElements {
     eTutorialDialogue,
-    eTutorialChef
+    eTutorialChef,
+    eOkButton
 }
 
 public enum TutorialHandAnimElements {
@@ -560,7 +561,10 @@ public enum TutorialScreenCommand {
     eStopHandAnim,
     eAnimateChef,
     eShakeDialogue,
-    eGenericDialogue
+    eGenericDialogue,
+    ePlayAnimationChef,
+    eShowScreenAndBlockEverything,
+    eUpdateChefAnimations
 }
 
 public enum UpgradeType {

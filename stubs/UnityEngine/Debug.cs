@@ -5,7 +5,8 @@ namespace UnityEngine
 {
 	public static class Debug
 	{
-		public static bool isDebugBuild = true;
+		// A release build, as the game ships.
+		public static bool isDebugBuild => false;
 
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void Log(object message, Object context) { Console.WriteLine(message); }

@@ -1,5 +1,4 @@
 using System;
-using AlmeviaLib;
 using Spine;
 using Spine.Unity;
 using UnityEngine;
@@ -229,8 +228,8 @@ namespace Almevia.SpineController
 
 			// The "as" casts return null if an asset is missing or has the wrong type. The next
 			// statement would then throw a NullReferenceException.
-			spineDataAsset = RYAssetBundleManager.SharedInstance().getAssetFromAssetBundle (AlmeviaAssetBundleType.eChefSkeletonDataAssetBundle, strChefAsset) as SkeletonDataAsset;
-			Texture chefTex = RYAssetBundleManager.SharedInstance().getAssetFromAssetBundle (AlmeviaAssetBundleType.eChefTextureAssetBundle, strChefTex) as Texture;
+			spineDataAsset = RYAssetBundleManager.SharedInstance().getAssetFromAssetBundle (RemyAssetBundleType.eChefSkeletonDataAssetBundle, strChefAsset) as SkeletonDataAsset;
+			Texture chefTex = RYAssetBundleManager.SharedInstance().getAssetFromAssetBundle (RemyAssetBundleType.eChefTextureAssetBundle, strChefTex) as Texture;
 			// This writes to the shared material on the data asset, not to a copy. Every renderer
 			// that uses this skeleton gets the texture. Only the first atlas and its first
 			// material are assigned.
@@ -325,9 +324,9 @@ namespace Almevia.SpineController
 			string strRecipeAsset = null;
 			string strRecipeName = GetRecipeName(inAnimAsset);
 			strRecipeAsset = string.Format (recipeAssetName, strRecipeName);
-			// This depends on RecipeType and AlmeviaAssetBundleType having matching numeric
+			// This depends on RecipeType and RemyAssetBundleType having matching numeric
 			// values. Reordering either enum loads the wrong bundle.
-			AlmeviaAssetBundleType type = (AlmeviaAssetBundleType)Convert.ToInt32 (inAnimAsset);
+			RemyAssetBundleType type = (RemyAssetBundleType)Convert.ToInt32 (inAnimAsset);
 			// Returns null if the bundle does not hold the asset. The texture assignment step is
 			// not called here.
 			spineDataAsset = RYAssetBundleManager.SharedInstance().getAssetFromAssetBundle (type, strRecipeAsset) as SkeletonDataAsset;

@@ -1,6 +1,4 @@
-namespace Almevia.UserInterface
-{
-    using Remy.App;
+    using Almevia;
     using Almevia.UserInterface;
     using System;
     using System.Collections;
@@ -292,4 +290,3 @@ namespace Almevia.UserInterface
             LevelPressed(RYGamePlayer.SharedInstance().CURRENT_LEVEL);
         }
     }
-}

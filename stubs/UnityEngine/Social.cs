@@ -1,0 +1,32 @@
+// Stand-in for UnityEngine's Social API (UnityEngine.SocialPlatforms, Game Center): there is no such service here, so the local user is never signed in.
+using System;
+using UnityEngine.SocialPlatforms;
+
+namespace UnityEngine.SocialPlatforms
+{
+	public interface ILocalUser
+	{
+		bool authenticated { get; }
+		void Authenticate(Action<bool> callback);
+	}
+
+	internal sealed class LocalUser : ILocalUser
+	{
+		public bool authenticated => false;
+		public void Authenticate(Action<bool> callback) { callback?.Invoke(false); }
+	}
+}
+
+namespace UnityEngine.SocialPlatforms.GameCenter
+{
+	// Imported by a game file; Game Center itself is not here.
+	public class GameCenterPlatform { }
+}
+
+namespace UnityEngine
+{
+	public static class Social
+	{
+		public static ILocalUser localUser { get; } = new LocalUser();
+	}
+}
