@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using DG.Tweening;
 using TMPro;
+using Spine.Unity;
 
 /// <summary>
 /// Pooled effect: callers check isAvailable before reuse, and the piece hides itself and frees its

@@ -103,7 +103,7 @@ public partial class RYGridManager : MonoBehaviour
 			{
 				for (int columnIndex = m_GridColumnCount - 1; columnIndex >= 0; columnIndex--) 
 				{
-					if (cellDetails [rowIndex, columnIndex] != null && cellDetails [rowIndex, columnIndex].SPAWN_TYPE != CellSpawnType.eNone) 
+					if (cellDetails [rowIndex, columnIndex] != null && cellDetails [rowIndex, columnIndex].SPAWN_TYPE != IngredientBlockers.eNone) 
 					{
 						// The indicator takes the cell's position, parent and scale so it lines up
 						// with the cell and moves with the grid.

@@ -105,7 +105,7 @@ public partial class RYLevelMapScreen : RYUserInterface
                 // same unlock a second time.
                 RYRemyExtraDataHolderManager.SharedInstance().CAN_EXECUTE_NEWWORLDUNLOCK = false;
 
-                RYUserInterfaceManager.SharedInstance().DisplayUserInterface(UserInterfaceStates.NewWorldUnlocked, extraDataNeeded: dictnary);
+                RYUserInterfaceManager.SharedInstance().DisplayUserInterface(UserInterfaceStates.NewWorldUnlocked, inData: dictnary);
             }
             else
             {

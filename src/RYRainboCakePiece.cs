@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using Almevia;
+using Almevia.UserInterface;
 using System.Collections.Generic;
 using DG.Tweening;
 using Spine.Unity;

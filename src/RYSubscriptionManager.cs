@@ -4,6 +4,7 @@ using System;
 using System.Threading;
 using Almevia.UserInterface;
 using Almevia;
+using Stores.Response.Android;
 using UnityEngine;
 
 using static Analytics_Subscription;

@@ -424,8 +424,8 @@ public class RYTutorialManager: IDisposable {
         {
         }
         // This will stop all hand animation in tutorial
-        ((RYTutorials)RYUserInterfaceManager.SharedInstance().mTutorials).transform.DOKill();
-        ((RYTutorials)RYUserInterfaceManager.SharedInstance().mTutorials).mGesture.gameObject.SetActive(false);
+        ((RYTutorialInterface)RYUserInterfaceManager.SharedInstance().mTutorials).transform.DOKill();
+        ((RYTutorialInterface)RYUserInterfaceManager.SharedInstance().mTutorials).mGesture.gameObject.SetActive(false);
       
         RYUserInterfaceManager.SharedInstance().mTutorials.cutPreviousHands();
 

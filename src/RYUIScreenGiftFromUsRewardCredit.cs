@@ -91,15 +91,15 @@ public class RYUIScreenGiftFromUsRewardCredit : RYUserInterface
         // reported as seen.
         if (!m_isCustomizedFreeCredit)
         {
-            m_freeCreditData = RYAlmeviaExtraDataHolderManager.SharedInstance().FREE_CREDIT_DATA_LOCALNOTIF;
+            m_freeCreditData = RYRemyExtraDataHolderManager.SharedInstance().FREE_CREDIT_DATA_LOCALNOTIF;
 
             if (m_freeCreditData == null)
             {
-                m_freeCreditData = RYAlmeviaExtraDataHolderManager.SharedInstance().FREE_CREDIT_DATA_SUPPORT;
+                m_freeCreditData = RYRemyExtraDataHolderManager.SharedInstance().FREE_CREDIT_DATA_SUPPORT;
 
                 if (m_freeCreditData == null)
                 {
-                    m_freeCreditData = RYAlmeviaExtraDataHolderManager.SharedInstance().FREE_CREDIT_DATA_ROBINHOOD;
+                    m_freeCreditData = RYRemyExtraDataHolderManager.SharedInstance().FREE_CREDIT_DATA_ROBINHOOD;
                     if (m_freeCreditData != null)
                     {
                         RYRobinHoodEventManager.SharedInstance().OfferSeen(m_freeCreditData.m_offerID);
@@ -322,9 +322,9 @@ public class RYUIScreenGiftFromUsRewardCredit : RYUserInterface
     {
         switch (m_freeCreditData.m_creditType)
         {
-            case FreeCreditType.eCustomerSupport: RYAlmeviaExtraDataHolderManager.SharedInstance().FREE_CREDIT_DATA_SUPPORT = null; break;
-            case FreeCreditType.eLocalNotification: RYAlmeviaExtraDataHolderManager.SharedInstance().FREE_CREDIT_DATA_LOCALNOTIF = null; break;
-            case FreeCreditType.eRobinHoodFreeCredit: RYAlmeviaExtraDataHolderManager.SharedInstance().FREE_CREDIT_DATA_ROBINHOOD = null; break;
+            case FreeCreditType.eCustomerSupport: RYRemyExtraDataHolderManager.SharedInstance().FREE_CREDIT_DATA_SUPPORT = null; break;
+            case FreeCreditType.eLocalNotification: RYRemyExtraDataHolderManager.SharedInstance().FREE_CREDIT_DATA_LOCALNOTIF = null; break;
+            case FreeCreditType.eRobinHoodFreeCredit: RYRemyExtraDataHolderManager.SharedInstance().FREE_CREDIT_DATA_ROBINHOOD = null; break;
             case FreeCreditType.ePromotionalInApp: RYUserConfigManager.SharedInstance().RemoveInAppIDOfPromotion(); break;
         }
 

@@ -118,7 +118,7 @@ public class RYUIScreenShopGoldBars : RYUserInterface
             {
                 // Star packs and gold-life packs are never listed on this gold screen; only the
                 // remaining offer types become tiles.
-                if (mAllRobinhoodUnpurchasedOffers[index].mOfferType != RYSpecialOfferManagerBundle.OfferType.eStarPackWithBoosters && mAllRobinhoodUnpurchasedOffers[index].mOfferType != RYSpecialOfferManagerBundle.OfferType.eGoldLifePackWithBoosters)
+                if (mAllRobinhoodUnpurchasedOffers[index].mOfferType != RYSpecialOfferManagerBundle.OfferType.eStarPackWithBoosters && mAllRobinhoodUnpurchasedOffers[index].mOfferType != RYSpecialOfferManagerBundle.OfferType.eGoldPackWithBoosters)
                 {
                     // A chef offer is skipped when the screen was opened over gameplay, so no chef
                     // offer appears mid-play.
@@ -187,7 +187,7 @@ public class RYUIScreenShopGoldBars : RYUserInterface
 
             for (int index = 0; index < count; index++)    //for shop robinhood appe
             {
-                if (mAllRobinhoodUnpurchasedOffers[index].mOfferType != RYSpecialOfferManagerBundle.OfferType.eStarPackWithBoosters && mAllRobinhoodUnpurchasedOffers[index].mOfferType != RYSpecialOfferManagerBundle.OfferType.eGoldLifePackWithBoosters)
+                if (mAllRobinhoodUnpurchasedOffers[index].mOfferType != RYSpecialOfferManagerBundle.OfferType.eStarPackWithBoosters && mAllRobinhoodUnpurchasedOffers[index].mOfferType != RYSpecialOfferManagerBundle.OfferType.eGoldPackWithBoosters)
                 {
                     if (m_hideChefOfferScreen && mAllRobinhoodUnpurchasedOffers[index].mOfferType == RYSpecialOfferManagerBundle.OfferType.eChefWithBoosters)
                     {

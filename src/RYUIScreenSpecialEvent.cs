@@ -352,7 +352,7 @@ public class RYUIScreenSpecialEvent : RYUserInterface
         // Reopening the screen blocks the back and close actions again until AutoOpenDialogue
         // clears waitingTime. It also allows a reward popup to be shown again.
         waitingTime = true;
-        RYAlmeviaExtraDataHolderManager.SharedInstance().SPECIAL_EVNT_REWARD_SHOWING = false;
+        RYRemyExtraDataHolderManager.SharedInstance().SPECIAL_EVNT_REWARD_SHOWING = false;
         base.UpdateDetails(data);
     }
 
@@ -391,10 +391,10 @@ public class RYUIScreenSpecialEvent : RYUserInterface
                 {
                     if (!m_otherUIOpen)
                     {
-                        if (!RYAlmeviaExtraDataHolderManager.SharedInstance().SPECIAL_EVNT_REWARD_SHOWING)
+                        if (!RYRemyExtraDataHolderManager.SharedInstance().SPECIAL_EVNT_REWARD_SHOWING)
                         {
                             ResetAnimation();
-                            RYAlmeviaExtraDataHolderManager.SharedInstance().SPECIAL_EVNT_REWARD_SHOWING = true;
+                            RYRemyExtraDataHolderManager.SharedInstance().SPECIAL_EVNT_REWARD_SHOWING = true;
                             RYUserInterfaceManager.SharedInstance().DisplayUserInterface(UserInterfaceStates.RewardOpenLevelMapScreen);
                         }
 
@@ -552,10 +552,10 @@ public class RYUIScreenSpecialEvent : RYUserInterface
             {
                 if (!m_otherUIOpen)
                 {
-                    if (!RYAlmeviaExtraDataHolderManager.SharedInstance().SPECIAL_EVNT_REWARD_SHOWING)
+                    if (!RYRemyExtraDataHolderManager.SharedInstance().SPECIAL_EVNT_REWARD_SHOWING)
                     {
                         ResetAnimation();
-                        RYAlmeviaExtraDataHolderManager.SharedInstance().SPECIAL_EVNT_REWARD_SHOWING = true;
+                        RYRemyExtraDataHolderManager.SharedInstance().SPECIAL_EVNT_REWARD_SHOWING = true;
                         RYUserInterfaceManager.SharedInstance().DisplayUserInterface(UserInterfaceStates.RewardOpenLevelMapScreen);
                     }
 
@@ -768,10 +768,10 @@ public class RYUIScreenSpecialEvent : RYUserInterface
             string currentStageKey = RYSpecialEventDetailManager.SharedInstance().GetKeyForCurrentStage();
             if (!RYUserConfigManager.SharedInstance().UserProgress.ContainsKey(currentStageKey))
             {
-                if (!RYAlmeviaExtraDataHolderManager.SharedInstance().SPECIAL_EVNT_REWARD_SHOWING)
+                if (!RYRemyExtraDataHolderManager.SharedInstance().SPECIAL_EVNT_REWARD_SHOWING)
                 {
                     ResetAnimation();
-                    RYAlmeviaExtraDataHolderManager.SharedInstance().SPECIAL_EVNT_REWARD_SHOWING = true;
+                    RYRemyExtraDataHolderManager.SharedInstance().SPECIAL_EVNT_REWARD_SHOWING = true;
                     RYUserInterfaceManager.SharedInstance().DisplayUserInterface(UserInterfaceStates.RewardOpenLevelMapScreen);
                     return;
                 }

@@ -627,7 +627,7 @@ public class RYUISpinWheel : RYUserInterface
 			int totalSpinsSoFar = RYUserConfigManager.SharedInstance().GetTotalSpinButtonCount();
             // A player in a churn state between level 21 and 39 gets one guaranteed jackpot; the
             // stored flag stops it from happening a second time.
-            if ((RYUserConfigManager.SharedInstance().GetUserChurType(true) != RYUserConfigManager.LevelCompleteOnChurnApprochState.eNone) && 
+            if ((RYUserConfigManager.SharedInstance().GetUserChurType(true) != Almevia.ChurnType.eNonChurning) && 
 				(RYUserConfigManager.SharedInstance().LevelProgress.Count > 20) 
 				&& (RYUserConfigManager.SharedInstance().LevelProgress.Count < 40) 
 				&& (isJackpotProvided == false))
@@ -2308,7 +2308,7 @@ public class RYUISpinWheel : RYUserInterface
 
             if (!isDelivered)
             {
-                if (lvlCount < 5 && lvlCount > 0 || RYUserConfigManager.SharedInstance().GetUserChurType(true) != RYUserConfigManager.LevelCompleteOnChurnApprochState.eNone)
+                if (lvlCount < 5 && lvlCount > 0 || RYUserConfigManager.SharedInstance().GetUserChurType(true) != Almevia.ChurnType.eNonChurning)
                 {
                     // Returns 1 or 2.
                     var rand = UnityEngine.Random.Range(1, 3);
@@ -2347,7 +2347,7 @@ public class RYUISpinWheel : RYUserInterface
 
             if (!isDelivered)
             {
-                if (lvlCount == 0 || RYUserConfigManager.SharedInstance().GetUserChurType(true) != RYUserConfigManager.LevelCompleteOnChurnApprochState.eNone)
+                if (lvlCount == 0 || RYUserConfigManager.SharedInstance().GetUserChurType(true) != Almevia.ChurnType.eNonChurning)
                 {
                     // Returns 1, 2 or 3.
                     var rand = UnityEngine.Random.Range(1, 4);

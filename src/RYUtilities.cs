@@ -393,6 +393,10 @@ public class RYUtilities
 		LogText(text.ToString());
 	}
 	public const string KEY_SERVER_CONFIG_DATA = "server_config_data";
+	public static float utilGetRandomBetweenTwoNumberFloat()
+	{
+		return UnityEngine.Random.Range(1f, 7f);
+	}
     public static int GetAndroidSDKLevel()
     {
         try

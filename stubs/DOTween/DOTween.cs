@@ -15,6 +15,8 @@ namespace DG.Tweening
 		{
 			if (runner == null)
 			{
+				// No runner: the first tween, or the engine was reset; tweens left from before are dropped.
+				tweens.Clear();
 				GameObject go = new GameObject("[DOTween]");
 				UnityEngine.Object.DontDestroyOnLoad(go);
 				runner = go.AddComponent<DOTweenComponent>();

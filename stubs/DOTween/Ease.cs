@@ -3,7 +3,7 @@ using System;
 
 namespace DG.Tweening
 {
-	public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, OutCubic, InOutCubic, InExpo, OutExpo, InOutExpo, InCirc, OutCirc, OutElastic, InOutElastic, OutBack, InOutBack, InBounce, OutBounce, InOutBounce, InFlash, OutFlash, InOutFlash }
+	public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, OutCubic, InOutCubic, InExpo, OutExpo, InOutExpo, InCirc, OutCirc, OutElastic, InOutElastic, InBack, OutBack, InOutBack, InBounce, OutBounce, InOutBounce, InFlash, OutFlash, InOutFlash }
 	public enum LoopType { Restart, Yoyo, Incremental }
 	public enum PathType { Linear, CatmullRom }
 	public enum PathMode { Full3D, TopDown2D }
@@ -51,6 +51,7 @@ namespace DG.Tweening
 				case Ease.InOutElastic:
 					return t < 0.5f ? -Pow(2, 20 * t - 10) * Sin((20 * t - 11.125) * (2 * Math.PI / 4.5)) / 2f
 						: Pow(2, -20 * t + 10) * Sin((20 * t - 11.125) * (2 * Math.PI / 4.5)) / 2f + 1f;
+				case Ease.InBack: return t * t * ((s + 1) * t - s);
 				case Ease.OutBack: return 1f - u * u * ((s + 1) * u - s);
 				case Ease.InOutBack:
 					s *= 1.525f;

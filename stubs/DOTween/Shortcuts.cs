@@ -150,10 +150,10 @@ namespace DG.Tweening
 				if (tw.isSpeedBased) tw.duration = duration > 0f ? total / duration : 0f;
 				return p =>
 				{
+					if (pts.Length < 2) return;
 					float d = Mathf.Clamp01(p) * total;
 					int i = 0;
 					while (i < pts.Length - 2 && at[i + 1] < d) i++;
-					if (pts.Length < 2) { target.position = pts[0]; return; }
 					float u = at[i + 1] > at[i] ? (d - at[i]) / (at[i + 1] - at[i]) : 1f;
 					Vector3 b = pts[i], c = pts[i + 1];
 					target.position = pathType == PathType.Linear ? Vector3.LerpUnclamped(b, c, u)

@@ -10,12 +10,10 @@ namespace FancyScrollView
 		public enum MovementType
 		{
 			Unrestricted,
-			Elastic,
-			Clamped
+			Elastic
 		}
 
 		public MovementType movementType = MovementType.Elastic;
-		public float scrollSensitivity = 1f;
 
 		// Told of each new position, and of the index reached at the end of a ScrollTo.
 		public Action<float> OnUpdatePosition;
@@ -33,6 +31,9 @@ namespace FancyScrollView
 		public bool IsScrolling { get { return autoScrolling; } }
 
 		public void SetDataCount(int count) { dataCount = count; }
+
+		// How far a drag moves the list (0: not at all); no drags come here.
+		public float scrollSensitivity { get; private set; } = 1f;
 
 		public void SetScrollSensitivity(float sensitivity) { scrollSensitivity = sensitivity; }
 
@@ -64,10 +65,10 @@ namespace FancyScrollView
 			if (duration <= 0f) Step(0f);
 		}
 
-		// Scrolls the list to its start (left to right) or its end.
+		// Scrolling left to right brings the list back to its start.
 		public void QuickScroll(LEMScrollDirections direction, float duration)
 		{
-			ScrollTo(direction == LEMScrollDirections.HORIZONTAL_LEFT_TO_RIGHT ? 0 : dataCount - 1, duration);
+			ScrollTo(0, duration);
 		}
 
 		void Update()
@@ -91,6 +92,5 @@ namespace FancyScrollView
 // The directions the game's QuickScroll takes.
 public enum LEMScrollDirections
 {
-	HORIZONTAL_LEFT_TO_RIGHT,
-	HORIZONTAL_RIGHT_TO_LEFT
+	HORIZONTAL_LEFT_TO_RIGHT
 }

@@ -12,7 +12,7 @@ namespace TMPro
 	// The extra mesh a text uses for a second font or sprite; it draws through its own renderer.
 	public class TMP_SubMesh : MonoBehaviour
 	{
-		public new Renderer renderer
+		public Renderer renderer
 		{
 			get { return GetComponent<MeshRenderer>() ?? (Renderer)gameObject.AddComponent<MeshRenderer>(); }
 		}

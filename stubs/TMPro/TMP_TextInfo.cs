@@ -5,8 +5,6 @@ namespace TMPro
 {
 	public struct TMP_CharacterInfo
 	{
-		public char character;
-		public int index;
 		public bool isVisible;
 		public int materialReferenceIndex;
 		public int vertexIndex;
@@ -34,7 +32,7 @@ namespace TMPro
 			for (int i = 0; i < text.Length; i++)
 			{
 				bool isVisible = !char.IsWhiteSpace(text[i]) && !char.IsControl(text[i]);
-				characterInfo[i] = new TMP_CharacterInfo { character = text[i], index = i, isVisible = isVisible, vertexIndex = isVisible ? visible * 4 : 0 };
+				characterInfo[i] = new TMP_CharacterInfo { isVisible = isVisible, vertexIndex = isVisible ? visible * 4 : 0 };
 				if (isVisible) visible++;
 			}
 			float w = fontSize * 0.5f;

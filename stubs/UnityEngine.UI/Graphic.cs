@@ -10,11 +10,6 @@ namespace UnityEngine.UI
 		[SerializeField] protected Material m_Material;
 		[SerializeField] Color m_Color = Color.white;
 
-		public static Material defaultGraphicMaterial
-		{
-			get { return s_DefaultGraphicMaterial ??= new Material(Shader.Find("UI/Default")); }
-		}
-
 		public virtual Color color
 		{
 			get { return m_Color; }
@@ -24,13 +19,11 @@ namespace UnityEngine.UI
 		// With no material set, a graphic uses the shared default one, as in Unity.
 		public virtual Material material
 		{
-			get { return m_Material != null ? m_Material : defaultGraphicMaterial; }
+			get { return m_Material != null ? m_Material : (s_DefaultGraphicMaterial ??= new Material(Shader.Find("UI/Default"))); }
 			set { m_Material = value; }
 		}
 
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
-
-		public virtual void SetAllDirty() { }
 	}
 
 	public abstract class MaskableGraphic : Graphic
