@@ -117,6 +117,7 @@ namespace Spine.Unity
 
 		public Skeleton Skeleton { get { Initialize(false); return core?.skeleton; } }
 		public SkeletonData SkeletonData => Skeleton?.Data;
+		public SkeletonDataAsset SkeletonDataAsset => skeletonDataAsset;
 		public AnimationState AnimationState { get { Initialize(false); return core?.state; } }
 
 		public virtual void Awake() { Initialize(false); }
