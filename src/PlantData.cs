@@ -12,6 +12,21 @@ public class PlantData
     public bool m_grownUp;
     [SerializeField]
     public IngredientsType m_ingredientType;
+    // A pumpkin patch grows, after its turns, either its ingredient or its blocker ingredient, in
+    // these proportions, each with its blocker, strength and fruit count.
+    public int m_ingredientProportion;
+    public int m_blockerIngredientProportion;
+    public IngredientBlockers m_ingredientTypeAfterTurns;
+    public int m_totalStrengthAfterTurns;
+    public IngredientsType m_blockerIngredientType;
+    public IngredientBlockers m_blockerIngredientTypeAfterTurns;
+    public int m_blockerTotalStrengthAfterTurns;
+    public int m_blockerTotalFruitToSpawnAfterTurns;
+
+    public int getTotalProportions()
+    {
+        return m_ingredientProportion + m_blockerIngredientProportion;
+    }
     /// <summary>
     /// Copies all four fields, including the grown-up flag.
     /// </summary>

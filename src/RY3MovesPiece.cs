@@ -103,7 +103,9 @@ public class RY3MovesPiece : MonoBehaviour
 
 		Vector3 pos = srcPos;
 
+#if UNCALLED_OTHER_GAME_CODE
 		BoosterData data = ConfigManager.SharedInstance().GetBoosterDataWithIndex(boosterIndex);
+#endif
 		SkeletonDataAsset skeletonAsset = RYCellDisplayManager.SharedInstance().getBoosterSkeletonData(boosterIndex, type);
 		m_cellSpinModel.setSkeletonAsset(skeletonAsset);
 

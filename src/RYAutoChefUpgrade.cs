@@ -124,7 +124,7 @@ public class RYAutoChefUpgrade : RYUserInterface
 		mBoosterSpine.AssignIngredientProperties(mSmallerChef.INGRDIENT_TYPE, (ChefType)mChefId);
 		int num4 = Convert.ToInt16(RYChefDetailManager.SharedInstance().GetChefUpgradeData(mChefId, ChefParam.eBoosterRange, num, num2));
 		string ingredientBoosterAnimationNames = RYCellDisplayManager.SharedInstance().getIngredientBoosterAnimationNames(mChefId, mBiggerChef.INGRDIENT_TYPE, mBiggerChef.CHEF_BOOSTER, num4);
-		mBoosterSpine.PlayIngredientAnimation(ingredientBoosterAnimationNames, isLoop: true, 1f, null, autoTransitonOnLoop: true);
+		mBoosterSpine.PlayIngredientAnimation(ingredientBoosterAnimationNames, true, 1f, null, true);
 		mBoosterSpine.gameObject.SetActive(value: false);
 		// Off then on restarts the booster animation just assigned.
 		mBoosterSpine.gameObject.SetActive(value: true);
@@ -144,8 +144,8 @@ public class RYAutoChefUpgrade : RYUserInterface
 
 	private IEnumerator PlayCheAnimations()
 	{
-		mSmallerChef.PlayChefAnimation(ChefAnimationStatus.eIdleAnim, isLoop: true, 1f, null, autoTransitonOnLoop: true);
-		mBiggerChef.PlayChefAnimation(ChefAnimationStatus.eIdleAnim, isLoop: true, 1f, null, autoTransitonOnLoop: true);
+		mSmallerChef.PlayChefAnimation(ChefAnimationStatus.eIdleAnim, true, 1f, null, true);
+		mBiggerChef.PlayChefAnimation(ChefAnimationStatus.eIdleAnim, true, 1f, null, true);
 		yield return new WaitForSeconds(0.3f);
 	}
 

@@ -211,7 +211,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
         }
         // The portal route runs as a coroutine on this MonoBehaviour, so it stops if the
         // GameObject is disabled before it finishes.
-        StartCoroutine(moveCellPortal(path, portalCells, unitDistance));
+        StartCoroutine(moveToCell(path, portalCells));
         cellMoving = true;
     }
     public void setInvalid()

@@ -139,7 +139,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
     /// Overwrites ingredient, booster and blocker state. The booster reference is stored as given,
     /// so a null booster is kept as null. The display is not refreshed here.
     /// </summary>
-    public void changeCellTypeTo(Almevia.IngredientsType index, Almevia.IngredientBlockers inBlocker, int inBlockerStrength, BoosterData boosterData)
+    public void changeCellTypeTo(Almevia.IngredientsType index, Almevia.IngredientBlockers inBlocker = Almevia.IngredientBlockers.eNone, int inBlockerStrength = 0, BoosterData boosterData = null)
     {
         m_cellIndex = index;
         m_booster = boosterData;

@@ -512,7 +512,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 					// keeps a booster that is mid-animation out of the list.
 					if (cells [i].ANIMATION_COMPLETED) {
 						cellsAffectedBroomStickSide.Add (cells [i]);
-					} else if (cells [i].CELL_BOOSTER == Almevia.IngredientBoosters.eNone) {
+					} else if (cells [i].CELL_BOOSTER == (int)Almevia.IngredientBoosters.eNone) {
 						cellsAffectedBroomStickSide.Add (cells [i]);
 					}
 				}

@@ -178,7 +178,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
                         else if (m_cellBlockerType == IngredientBlockers.eStarPanelBarrier ||
                                                     m_cellBlockerType == IngredientBlockers.eLayeredJam)
                         {
-                            genericPanelCollectionAnimation();
+                            genericCollectionAnimation();
                         }
 
                         changeCellTypeTo(m_cellIndex, IngredientBlockers.eNone, 0, null);
@@ -222,7 +222,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
                     else if (m_cellBlockerType == IngredientBlockers.eStarPanelBarrier ||
                             m_cellBlockerType == IngredientBlockers.eLayeredJam)
                     {
-                        genericPanelCollectionAnimation();
+                        genericCollectionAnimation();
                     }
 
 					changeCellTypeTo(m_cellIndex, IngredientBlockers.eNone, 0, null);
@@ -294,7 +294,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 
                 // The booster is kept and isFromEatAll is passed, unlike the glaze branch, which
                 // passes null.
-                changeCellTypeTo(m_cellIndex, IngredientBlockers.eNone, 0, m_booster, isFromEatAll: true);
+                changeCellTypeTo(m_cellIndex, IngredientBlockers.eNone, 0, m_booster);
             }
             IsNewBoosterEffectCompleted = true;
             RYGameSceneManager.SharedInstance().mGridManager.nextCellToChop(m_matchIndex);
@@ -319,14 +319,14 @@ public partial class RYCell : MonoBehaviour, IRYCell
             if (m_blocker_strength <= 0)
             {
                 RYGamePlayer.SharedInstance().brokeBlockers(m_cellBlockerType);
-                changeCellTypeTo(m_cellIndex, IngredientBlockers.eNone, 0, m_booster, isFromEatAll : true);
+                changeCellTypeTo(m_cellIndex, IngredientBlockers.eNone, 0, m_booster);
             }
 
             updateCellDisplay();
             IsNewBoosterEffectCompleted = true;
             RYGameSceneManager.SharedInstance().mGridManager.nextCellToChop(m_matchIndex);
         }
-        else if (RYGameSceneManager.SharedInstance().mGridManager.isPuzzelPackMission(RYGamePlayer.SharedInstance().getCurrentLevelIndex()) && CELL_TYPE == CellTypes.eCollect_x)
+        else if (RYGameSceneManager.SharedInstance().mGridManager.isPuzzelPackMission(RYGamePlayer.SharedInstance().CURRENT_LEVEL) && CELL_TYPE == CellTypes.eCollect_x)
         {
             IsNewBoosterEffectCompleted = false;
             playChopAnimation((int)PuzzelScoreType.eSkyCounter);
@@ -498,7 +498,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
     {
         yield return new WaitForSeconds(1.4F);
         playCellAnimation(CellAnimations.eBouncyIdle, true);
-        RYGameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.coverOpenChocolate(this);
+        StartCoroutine(changeCellBlockerAfterTime());
         yield return null;
     }
 
@@ -679,7 +679,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
                             else if (m_cellBlockerType == IngredientBlockers.eStarPanelBarrier ||
                                 m_cellBlockerType == IngredientBlockers.eLayeredJam)
                             {
-                                genericPanelCollectionAnimation();
+                                genericCollectionAnimation();
                             }
 
                             changeCellTypeTo(m_cellIndex, IngredientBlockers.eNone, 0, null);
@@ -717,7 +717,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
                         else if (m_cellBlockerType ==IngredientBlockers.eStarPanelBarrier ||
                             m_cellBlockerType == IngredientBlockers.eLayeredJam)
                         {
-                            genericPanelCollectionAnimation();
+                            genericCollectionAnimation();
                         }
 
 						changeCellTypeTo(m_cellIndex, IngredientBlockers.eNone, 0, null);
@@ -829,7 +829,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
                 isAnimationCompleted = true;
                 RYGameSceneManager.SharedInstance().mGridManager.nextCellToChop(m_matchIndex);
             }
-            else if (RYGameSceneManager.SharedInstance().mGridManager.isPuzzelPackMission(RYGamePlayer.SharedInstance().getCurrentLevelIndex()) && CELL_TYPE == CellTypes.eCollect_x)
+            else if (RYGameSceneManager.SharedInstance().mGridManager.isPuzzelPackMission(RYGamePlayer.SharedInstance().CURRENT_LEVEL) && CELL_TYPE == CellTypes.eCollect_x)
             {
                 StartCoroutine(playPiece());
             }
@@ -1144,7 +1144,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
         for (int i = 0; i < affectedCells.Count; i++)
         {
 
-            RYCell lCell = RYGameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getRandomCellFromCells(CellTypes.eGlaze, affectedCells[i].x_CoOrdinate, affectedCells[i].y_CoOrdinate, RYGridConfigManger.Instance().getCurrentLevelIngredientSet(), RYGameSceneManager.SharedInstance().mGridManager.m_Width, RYGameSceneManager.SharedInstance().mGridManager.m_Height);
+            RYCell lCell = RYGameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getRandomCellFromCells(CellTypes.eGlaze, affectedCells[i].x_CoOrdinate, affectedCells[i].y_CoOrdinate, RYGridConfigManger.Instance().getCurrentLevelIngredientSet(), RYGameSceneManager.SharedInstance().mGridManager.TOTAL_ROWS, RYGameSceneManager.SharedInstance().mGridManager.TOTAL_COLUMNS);
             if (lCell != null)
             {
                 lCell.gameObject.transform.position = affectedCells[i].gameObject.transform.position;
@@ -1197,7 +1197,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
             return !isCustomBoosterActionCompleted;
         });
         yield return new WaitForSeconds(0.5F);
-        changeCellTypeTo(det.m_cellIndex, det.m_blocker_type, det.m_blocker_strength, det.m_booster);
+        changeCellTypeTo(det.INGREDIENT_TYPE, det.CELL_BLOCKER, det.BLOCKER_STRENGTH, det.CELL_BOOSTER_DATA);
         updateCellDisplay();
         isCustomBoosterActionCompleted = false;
     }

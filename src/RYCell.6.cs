@@ -172,11 +172,11 @@ public partial class RYCell : MonoBehaviour, IRYCell
 		}
 
 		else if(CELL_TYPE == CellTypes.eJumpingBunny){
-			playCellAnimation (CellAnimations.eChop, isLoop: false, delayTime: 1f, setUpPose: true);		
+			playCellAnimation (CellAnimations.eChop, loop: false, timeScale: 1f, setUpPose: true);		
 		}
 
 		else if (m_cellBlockerType == IngredientBlockers.eChocolateMonster || m_cellBlockerType == IngredientBlockers.eJumpingChocolateMonster) {
-			playCellAnimation (CellAnimations.eChop, isLoop: false, delayTime: 1f, setUpPose: true);
+			playCellAnimation (CellAnimations.eChop, loop: false, timeScale: 1f, setUpPose: true);
 		}
 	}
 
@@ -318,8 +318,8 @@ public partial class RYCell : MonoBehaviour, IRYCell
 	public void playPressedAndMoved ()
 	{
 		bool setUpPose = true;
-		playCellAnimation (CellAnimations.eChop, isLoop: false, delayTime: 1f, executeOnComplete: (bool val) => {
-			playCellAnimation (CellAnimations.eChopLoop, isLoop: true, delayTime: 1f, setUpPose: setUpPose);
+		playCellAnimation (CellAnimations.eChop, loop: false, timeScale: 1f, callback: (bool val) => {
+			playCellAnimation (CellAnimations.eChopLoop, loop: true, timeScale: 1f, setUpPose: setUpPose);
 		}, setUpPose: setUpPose);
 	}
 
@@ -352,7 +352,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 		m_blockerSpinModel.transform.localScale = Vector3.one;
 		string clip = RYCellDisplayManager.SharedInstance ().getIngridientAnimationNames (this, CellAnimations.ePressed, false);
 		m_blockerSpinModel.playAnimation (clip, false, (bool val) => {
-			playCellAnimation (CellAnimations.eIdle, isLoop: true, delayTime: 1f, setUpPose: true);
+			playCellAnimation (CellAnimations.eIdle, loop: true, timeScale: 1f, setUpPose: true);
 		}, isSpeedy: true);
 	}
 
@@ -493,28 +493,28 @@ public partial class RYCell : MonoBehaviour, IRYCell
 				isAnimationCompleted = true;		
 			}, isSpeedy: false);
 		} else if (CELL_TYPE == CellTypes.ePumkin) {
-			playCellAnimation (CellAnimations.eChop, isLoop: false, delayTime: 1f, setUpPose: true);
+			playCellAnimation (CellAnimations.eChop, loop: false, timeScale: 1f, setUpPose: true);
 		} else if (CELL_TYPE == CellTypes.eCrate) {
-			playCellAnimation (CellAnimations.eChop, isLoop: false, delayTime: 1f, setUpPose: true);
+			playCellAnimation (CellAnimations.eChop, loop: false, timeScale: 1f, setUpPose: true);
 		} else if (CELL_TYPE == CellTypes.eCrabCrate) {
-			playCellAnimation (CellAnimations.eChop, isLoop: false, delayTime: 1f, setUpPose: true);
+			playCellAnimation (CellAnimations.eChop, loop: false, timeScale: 1f, setUpPose: true);
 		} else if (CELL_TYPE == CellTypes.ePlant) {
-			playCellAnimation (CellAnimations.eChop, isLoop: false, delayTime: 1f, setUpPose: true);
+			playCellAnimation (CellAnimations.eChop, loop: false, timeScale: 1f, setUpPose: true);
 		} else if (CELL_TYPE == CellTypes.eChocolateMonster || CELL_TYPE == CellTypes.eJumpingMonster || CELL_TYPE == CellTypes.eJumpingBunny) {			
-			playCellAnimation (CellAnimations.eChop, isLoop: false, delayTime: 1f, setUpPose: true);
+			playCellAnimation (CellAnimations.eChop, loop: false, timeScale: 1f, setUpPose: true);
 		} else if (CELL_TYPE == CellTypes.eCrab) {
-			playCellAnimation (CellAnimations.eChop, isLoop: false, delayTime: 1f, setUpPose: true);
+			playCellAnimation (CellAnimations.eChop, loop: false, timeScale: 1f, setUpPose: true);
 		} else if (CELL_TYPE == CellTypes.eJar) {
-			playCellAnimation (CellAnimations.eChop, isLoop: false, delayTime: 1f, setUpPose: true);
+			playCellAnimation (CellAnimations.eChop, loop: false, timeScale: 1f, setUpPose: true);
 		} else if (CELL_TYPE == CellTypes.eLargeBlockerBottom) {
-			playCellAnimation (CellAnimations.eChop, isLoop: false, delayTime: 1f, setUpPose: true);
+			playCellAnimation (CellAnimations.eChop, loop: false, timeScale: 1f, setUpPose: true);
 		} else if (CELL_TYPE == CellTypes.eJelly) {
-			playCellAnimation (CellAnimations.eChop, isLoop: false, delayTime: 1f, setUpPose: true);
+			playCellAnimation (CellAnimations.eChop, loop: false, timeScale: 1f, setUpPose: true);
 		} else if (CELL_TYPE == CellTypes.eJumpingBunny) {
-			playCellAnimation (CellAnimations.eChop, isLoop: false, delayTime: 1f, setUpPose: true);
+			playCellAnimation (CellAnimations.eChop, loop: false, timeScale: 1f, setUpPose: true);
 		}
 			else if (CELL_TYPE == CellTypes.eHoneyJar) {
-				playCellAnimation (CellAnimations.eChop, isLoop: false, delayTime: 1f, setUpPose: true);
+				playCellAnimation (CellAnimations.eChop, loop: false, timeScale: 1f, setUpPose: true);
 		}
 	}
 

@@ -267,7 +267,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
     Debug.Log("idle Animation Name " + RYCellDisplayManager.SharedInstance().getIngridientAnimationNames(this, CellAnimations.eIdle));
     m_blockerSpinModel.playAnimationNoRandom(RYCellDisplayManager.SharedInstance().getIngridientAnimationNames(this, CellAnimations.eIdle), true);
     changelocalZOrder(1);
-    mtRefreshCellView();
+    updateCellDisplay();
   }
 
   public IEnumerator RespawnCarrot()
@@ -283,7 +283,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
     Debug.Log("idle Animation Name " + RYCellDisplayManager.SharedInstance().getIngridientAnimationNames(this, CellAnimations.eIdle));
     m_blockerSpinModel.playAnimationNoRandom(RYCellDisplayManager.SharedInstance().getIngridientAnimationNames(this, CellAnimations.eIdle), true);
     changelocalZOrder(1);
-    mtRefreshCellView();
+    updateCellDisplay();
     yield break;
   }
 

@@ -720,8 +720,8 @@ public class RYChefPlayerController : MonoBehaviour {
                     {
                         ingredient = (Almevia.IngredientsType)enumerator.Current;
                         RYChefAnimation item = GetChefObjectFronIngredient(ingredient);
-                        if (item != null && item.BOOSTER_METER.isMeterFilled() && item.CheckForAttentiveVariable())
-                            item.FadeChefOut();
+                        if (item != null && item.BOOSTER_METER.isMeterFilled() && item.IsAnimationRunning(Almevia.ChefAnimationStatus.eAttentiveLoop))
+                            item.RevertFromAttentiveLoop();
                     }
                 }
                 finally

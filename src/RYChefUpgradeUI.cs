@@ -509,7 +509,7 @@ public class RYChefUpgradeUI : MonoBehaviour
         {
             RYChefUI _chef = mBaseChefSpines[i];
             _chef.AssignChefProperties(mChefId);
-            _chef.ChangeChefLook(i + 1);
+            _chef.ChangeChefLook(i + 1, 1);
             // Slot i stands for evolve level i + 1. Levels already reached use the normal
             // material, and only the current level shows its glow. Later levels are drawn as
             // ghosts.

@@ -434,7 +434,7 @@ public class RYDailyLoginCell : MonoBehaviour
 		}
 	}
 
-	public void SetClaimBGActiveWithDelay(float startDelay)
+	public void SetClaimBGActiveWithDelay(float startDelay = 0.5f)
 	{
 		StartCoroutine(setClaimBGActiveWithDelay(startDelay));
 	}

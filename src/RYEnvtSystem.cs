@@ -1225,7 +1225,7 @@ public class RYEnvtSystem : MonoBehaviour
     }
 
     public void SetHealthPoint(int score, float inTime,
-        int matchCount, bool hideOverlay, bool isInGameBoosterUsed, float multiplerCombo)
+        int matchCount, bool hideOverlay = true, bool isInGameBoosterUsed = false, float multiplerCombo = 1f)
     {
         int scoreMultiplier = 1;
         if (RYGamePlayer.SharedInstance()

@@ -184,7 +184,7 @@ public class RYFirstSceneManager : MonoBehaviour
 		{
 			yield return new WaitForSeconds(0.2f);
 		}
-		RYUtilityManagerController controller = RYUtilityManagerController.GetController();
+		RYUtilityManagerController controller = RYUtilityManagerController.GetController().GetComponent<RYUtilityManagerController>();
 		LoadJournalAssetBundle();
 		LoadAchievementsAssetBundle();
 		LoadChefsAssetBundle();

@@ -5,8 +5,8 @@ using UnityEngine;
 /// Sign-in to Google Play Games / Game Center through Unity's Social API. A player who logs out
 /// from the settings is not signed in again automatically at launch, only from the settings
 /// button. The player's id, the achievements screen and achievement progress belong to the signed
-/// in platform; the Social API here has none of them (and never signs in), so there is no id,
-/// the screen asks for a sign-in and progress stays with the game's own achievements.
+/// in platform: without a sign-in there is no id, the screen asks for a sign-in and progress is
+/// not reported (it stays with the game's own achievements).
 /// </summary>
 public class RYGameCenterManager
 {
@@ -30,7 +30,7 @@ public class RYGameCenterManager
     /// <summary>The signed-in player's id, null when not signed in.</summary>
     public string GetGameCenterId()
     {
-        return null;
+        return IsGameCenterLoggedIn() ? Social.localUser.id : null;
     }
 
     /// <summary>
@@ -61,15 +61,27 @@ public class RYGameCenterManager
     {
         if (!IsGameCenterLoggedIn())
             LoginToGameCenter(null, true);
+        else
+            Social.ShowAchievementsUI();
     }
 
     /// <summary>inPercent is the share of the achievement reached, 0 to 100; reported only while signed in.</summary>
     public void SetAchievementProgress(string inId, float inPercent)
     {
+        if (IsGameCenterLoggedIn())
+            Social.ReportProgress(inId, inPercent, OnReported);
     }
 
     /// <summary>inSteps is the count reached on an achievement that counts steps; reported only while signed in.</summary>
     public void SetIncrementAchievementProgress(string inId, int inSteps)
     {
+        if (IsGameCenterLoggedIn())
+            Social.ReportProgress(inId, inSteps, OnReported);
+    }
+
+    void OnReported(bool inSuccess)
+    {
+        if (!inSuccess)
+            Debug.Log("RYGameCenterManager : achievement progress not reported");
     }
 }

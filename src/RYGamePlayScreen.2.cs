@@ -134,7 +134,7 @@ public partial class RYGamePlayScreen : RYUserInterface
 		m_TapToSkipTextParent.SetActive(false);
 		m_outOfMovesShown = false;
 		hideBoosterUsageUI(animate: false);
-		m_boosterGlowParticle.Stop(withChildren: true);
+		m_boosterGlowParticle.Stop(val: true);
 		m_boosterGlowParticle.gameObject.SetActive(value: false);
 		InitializeAnimation();
 		for (int i = 0; i < currentInGameBoosterUI.Count; i++)

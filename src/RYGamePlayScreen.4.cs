@@ -613,7 +613,7 @@ public partial class RYGamePlayScreen : RYUserInterface
 
         yield return new WaitForSeconds(0.8f);
 
-        m_lvlCmpltAlertScreen.SetText((CutSceneType)cutSceneType, totalCutsceneLines);
+        StartCoroutine(TextAnimation());
     }
 
 

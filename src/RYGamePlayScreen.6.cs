@@ -151,7 +151,7 @@ public partial class RYGamePlayScreen : RYUserInterface
             }
 
             Int32 eventType = Convert.ToInt32(RYSpecialEventDetailManager.SharedInstance().GetDataFromParam(SpecialEventParam.eEventtype));
-            if (eventType == (Int32)eSpecialEventType.eFixedHero)
+            if (eventType == (Int32)SpecialEventType.eFixedHero)
                 m_chefUpgradeButton.SetActive(false);
         }
     }

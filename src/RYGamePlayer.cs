@@ -2442,7 +2442,7 @@ public class RYGamePlayer : IDisposable
     /// </summary>
     /// <param name="type"></param>
     /// <param name="count"></param>
-    public void collectedIngredients(IngredientsType type, int count)
+    public void collectedIngredients(IngredientsType type, int count = 1)
     {
         if (type == IngredientsType.eStar)
         {
@@ -2497,6 +2497,8 @@ public class RYGamePlayer : IDisposable
             return(m_currentScore);
         }
     }
+
+    public LevelMode CurrentLevelMode { get; set; } = LevelMode.Mode_Normal;
 
     public Boolean CHOCOLATE_COLLECTED
     {
@@ -2568,7 +2570,7 @@ public class RYGamePlayer : IDisposable
         return retVal;
     }
 
-	public void brokeBlockers(IngredientBlockers type, int count)
+	public void brokeBlockers(IngredientBlockers type, int count = 1)
 	{
         if (IsBlockerTypeExistInGoal(type) == false)
         {
@@ -3820,6 +3822,11 @@ public class RYGamePlayer : IDisposable
         }
         }
     }
+
+    /// <summary>
+    /// A pay gate message for the level map; while one is set the level map does not open team selection by itself.
+    /// </summary>
+    public string PAYGATE_DIALOGUE { get; set; }
 
     public Int32 CURRENT_LEVEL
     {

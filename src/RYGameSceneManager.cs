@@ -853,6 +853,11 @@ public class RYGameSceneManager : MonoBehaviour {
     }
 
     /// <summary>
+    /// Set while a cell picked with the picker stays pressed (RYGridManager.pickerMode).
+    /// </summary>
+    public bool shouldShowPickerTutorial;
+
+    /// <summary>
     /// The booster click and use handlers below only advance a tutorial when the current tutorial
     /// ID is the step that expects that action.
     /// </summary>
@@ -1191,7 +1196,7 @@ public class RYGameSceneManager : MonoBehaviour {
         {
             PlayerPrefs.SetInt("from_skip_level", 1);
             int replayCount = RYUserConfigManager.SharedInstance().getReplayCount(RYGamePlayer.SharedInstance().CURRENT_LEVEL);
-            RYUserConfigManager.SharedInstance().SaveLevelProgress(RYGamePlayer.SharedInstance().CURRENT_LEVEL, replayCount, RYGamePlayer.SharedInstance().SCORE, 3);
+            RYUserConfigManager.SharedInstance().SaveLevelProgress(RYGamePlayer.SharedInstance().CURRENT_LEVEL, replayCount, RYGamePlayer.SharedInstance().SCORE, 3, true);
             RYGamePlayer.SharedInstance().updateScoreForSkipLevel();
             SharedInstance().mGridManager.hideBonusStar();
             mGamePlayScreen.ResetAnimation();
@@ -1217,7 +1222,7 @@ public class RYGameSceneManager : MonoBehaviour {
         yield return new WaitForSeconds(waitTime);
         PlayerPrefs.SetInt("from_skip_level", 1);
         int replayCount = RYUserConfigManager.SharedInstance().getReplayCount(RYGamePlayer.SharedInstance().CURRENT_LEVEL);
-        RYUserConfigManager.SharedInstance().SaveLevelProgress(RYGamePlayer.SharedInstance().CURRENT_LEVEL, replayCount, RYGamePlayer.SharedInstance().SCORE, 3);
+        RYUserConfigManager.SharedInstance().SaveLevelProgress(RYGamePlayer.SharedInstance().CURRENT_LEVEL, replayCount, RYGamePlayer.SharedInstance().SCORE, 3, true);
         RYGamePlayer.SharedInstance().updateScoreForSkipLevel();
         SharedInstance().mGridManager.hideBonusStar();
         mGamePlayScreen.ResetAnimation();
@@ -1250,7 +1255,7 @@ public class RYGameSceneManager : MonoBehaviour {
         {
             badgeCount = badgeCount + badgeDelta;
         }
-        RYUserConfigManager.SharedInstance().SaveLevelProgress(RYGamePlayer.SharedInstance().CURRENT_LEVEL, replayCount, RYGamePlayer.SharedInstance().SCORE, currentLevelBadgeCount);
+        RYUserConfigManager.SharedInstance().SaveLevelProgress(RYGamePlayer.SharedInstance().CURRENT_LEVEL, replayCount, RYGamePlayer.SharedInstance().SCORE, currentLevelBadgeCount, true);
 
         // On the special event screen the level is still saved, but the play data file and journal
         // are not updated.

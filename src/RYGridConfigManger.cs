@@ -4351,6 +4351,11 @@ public class RYGridConfigManger : IDisposable
         return hint;
     }
 
+	public bool LevelHasHint()
+	{
+		return GetLevelHintstatus() != HintStatus.eNoHint;
+	}
+
 	public bool LevelHasTutorial()
 	{
 		bool retVal = RYConfigManager.SharedInstance().LevelHasTutorial(RYGamePlayer.SharedInstance().CURRENT_LEVEL);

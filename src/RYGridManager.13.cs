@@ -491,7 +491,7 @@ public partial class RYGridManager : MonoBehaviour {
 		yield return new WaitForSeconds(.59f);
 		for (int i = 0; i < m_GridRowCount; i++) {
 			for (int j = 0; j < m_GridColumnCount; j++) {
-				m_cells[i,j].enteredIdleState();
+				m_cells[i,j].enteredNormalState();
 			}
 		}
 	}
@@ -868,6 +868,6 @@ public partial class RYGridManager : MonoBehaviour {
 		// WaitForSecondsRealtime ignores Time.timeScale, so the text still shows while the game is
 		// paused or slowed.
 		yield return new WaitForSecondsRealtime(1f);
-		this.animateIngredientValue(obj);
+		StartCoroutine(DoDynamicBoosterAnimation(obj));
 	}
 }

@@ -146,7 +146,7 @@ public partial class RYGridManager : MonoBehaviour
     IEnumerator pushStarAdjcentCells(RYCell starCell)
     {
         // Surrounding cell ids are converted back to row and column using the grid dimensions.
-        List<int> adjacentCellIndexs = GetSurroundingCells(getIdByIndex(starCell.GRID_INDEX.mRow, starCell.GRID_INDEX.mColumn), m_GridRowCount, m_GridColumnCount);
+        List<int> adjacentCellIndexs = GetSurroundingCells(getIdByIndex(starCell.X, starCell.Y), m_GridRowCount, m_GridColumnCount);
         List<RYCell> adjacentCells = new List<RYCell>();
 
         for (int indexOfIndex = 0; indexOfIndex < adjacentCellIndexs.Count; indexOfIndex++)

@@ -94,7 +94,7 @@ public partial class RYGridManager : MonoBehaviour
 							// booster must not be in avoidTheseBoosters.
 							if (tArrAcceptableTypes.Contains(m_cells[i, j].CELL_INDEX) &&
 									m_cells[i, j].CELL_TYPE == CellTypes.eNormal &&
-									m_cells[i, j].CELL_BOOSTER != IngredientBoosters.eNone &&
+									m_cells[i, j].CELL_BOOSTER != (int)IngredientBoosters.eNone &&
 						            !avoidTheseCells.Contains(m_cells[i,j]) &&
 												!avoidTheseBoosters.Contains((IngredientBoosters)m_cells[i, j].CELL_BOOSTER))
 							{
@@ -152,7 +152,7 @@ public partial class RYGridManager : MonoBehaviour
 							List<RYCell> tmpElement = tMapCells[i];
 							if (tmpElement.Count == tCurrentCellCount 
 							    && !avoidTheseCells.Contains(tmpElement[tmpElement.Count / 2]) 
-							    && tmpElement[tmpElement.Count / 2].CELL_BOOSTER == IngredientBoosters.eNone)
+							    && tmpElement[tmpElement.Count / 2].CELL_BOOSTER == (int)IngredientBoosters.eNone)
 							{
 								tIsFoundAndContinue			= true;
 								tCellObj					= tmpElement[tmpElement.Count / 2];
@@ -278,7 +278,7 @@ public partial class RYGridManager : MonoBehaviour
 						{
 							if (tArrAcceptableTypes.Contains(m_cells[i, j].CELL_INDEX) &&
 									m_cells[i, j].CELL_TYPE == CellTypes.eNormal &&
-									m_cells[i, j].CELL_BOOSTER != IngredientBoosters.eNone &&
+									m_cells[i, j].CELL_BOOSTER != (int)IngredientBoosters.eNone &&
 									!avoidTheseCells.Contains(m_cells[i,j]) &&
 									!avoidTheseBoosters.Contains((IngredientBoosters)m_cells[i, j].CELL_BOOSTER))
 							{
@@ -353,7 +353,7 @@ public partial class RYGridManager : MonoBehaviour
 							List<RYCell> tmpElement = tMapCells[i];
 							if (tmpElement.Count == tCurrentCellCount 
 							    && !avoidTheseCells.Contains(tmpElement[tmpElement.Count / 2]) 
-							    && tmpElement[tmpElement.Count / 2].CELL_BOOSTER == IngredientBoosters.eNone)
+							    && tmpElement[tmpElement.Count / 2].CELL_BOOSTER == (int)IngredientBoosters.eNone)
 							{
 								tIsFoundAndContinue			= true;
 								tCellObj					= tmpElement[tmpElement.Count / 2];
@@ -466,7 +466,7 @@ public partial class RYGridManager : MonoBehaviour
 						tArrAcceptableTypes.Contains (m_cells[i, j].CELL_INDEX) && 
 						m_cells[i, j].CELL_INDEX != IngredientsType.eBroomStick && 
 						m_cells[i, j].CELL_INDEX != IngredientsType.eStar && 
-						m_cells[i, j].CELL_BOOSTER == IngredientBoosters.eNone &&
+						m_cells[i, j].CELL_BOOSTER == (int)IngredientBoosters.eNone &&
 						!isASpawnPointForBlockers(m_cells[i,j]))
 				{
 					avoidTheseCells.Add (m_cells [i, j]);
@@ -600,12 +600,12 @@ public partial class RYGridManager : MonoBehaviour
 								//if a cell has crab or broken glass around dont use it
 								if(!adjacentIsSack  
 									&& rMapElement.Count == rMaxLength 
-									&& rMapElement[rMapElement.Count / 2].CELL_BOOSTER == IngredientBoosters.eNone
+									&& rMapElement[rMapElement.Count / 2].CELL_BOOSTER == (int)IngredientBoosters.eNone
 									&& rMapElement[rMapElement.Count / 2].CELL_TYPE == CellTypes.eNormal
 									&& tArrAcceptableTypes.Contains(rMapElement[rMapElement.Count / 2].CELL_INDEX)
 									&& rMapElement[rMapElement.Count / 2].CELL_INDEX != IngredientsType.eBroomStick
 									&& rMapElement[rMapElement.Count / 2].CELL_INDEX != IngredientsType.eStar
-									&& rMapElement[rMapElement.Count / 2].CELL_BOOSTER == IngredientBoosters.eNone
+									&& rMapElement[rMapElement.Count / 2].CELL_BOOSTER == (int)IngredientBoosters.eNone
 									&& !isASpawnPointForBlockers(rMapElement[rMapElement.Count/2]))
 								{
 									rFoundAndContinue	=	true;
@@ -637,12 +637,12 @@ public partial class RYGridManager : MonoBehaviour
 							// Uses the same size order and cell rules as strategy 0, but without
 							// the check on neighbouring cells.
 							if(rMapElement.Count == rMaxLength 
-								&& rMapElement[rMapElement.Count / 2].CELL_BOOSTER == IngredientBoosters.eNone
+								&& rMapElement[rMapElement.Count / 2].CELL_BOOSTER == (int)IngredientBoosters.eNone
 								&& rMapElement[rMapElement.Count / 2].CELL_TYPE == CellTypes.eNormal
 								&& tArrAcceptableTypes.Contains(rMapElement[rMapElement.Count / 2].CELL_INDEX)
 								&& rMapElement[rMapElement.Count / 2].CELL_INDEX != IngredientsType.eBroomStick
 								&& rMapElement[rMapElement.Count / 2].CELL_INDEX != IngredientsType.eStar
-								&& rMapElement[rMapElement.Count / 2].CELL_BOOSTER == IngredientBoosters.eNone
+								&& rMapElement[rMapElement.Count / 2].CELL_BOOSTER == (int)IngredientBoosters.eNone
 								&& !isASpawnPointForBlockers(rMapElement[rMapElement.Count/2]))
 							{
 								rFoundAndContinue	=	true;
@@ -677,7 +677,7 @@ public partial class RYGridManager : MonoBehaviour
 						    tArrAcceptableTypes.Contains(rSkyCell[rSkyCell.Count/2].CELL_INDEX) && 
 								rSkyCell[rSkyCell.Count/2].CELL_INDEX != IngredientsType.eBroomStick &&
 								rSkyCell[rSkyCell.Count/2].CELL_INDEX != IngredientsType.eStar &&
-								rSkyCell[rSkyCell.Count/2].CELL_BOOSTER == IngredientBoosters.eNone &&
+								rSkyCell[rSkyCell.Count/2].CELL_BOOSTER == (int)IngredientBoosters.eNone &&
 								!isASpawnPointForBlockers(rSkyCell[rSkyCell.Count/2]))
 						{
 							rMaxLength		=	rSkyCell.Count;
@@ -758,7 +758,7 @@ public partial class RYGridManager : MonoBehaviour
 						tArrAcceptableTypes.Contains (m_cells[i, j].CELL_INDEX) && 
 						m_cells[i, j].CELL_INDEX != IngredientsType.eBroomStick && 
 						m_cells[i, j].CELL_INDEX != IngredientsType.eStar && 
-						m_cells[i, j].CELL_BOOSTER == IngredientBoosters.eNone)
+						m_cells[i, j].CELL_BOOSTER == (int)IngredientBoosters.eNone)
 				{
 					tPossibleCells.Add (m_cells [i, j]);
 				}
@@ -861,12 +861,12 @@ public partial class RYGridManager : MonoBehaviour
 							//if a cell has crab or broken glass around dont use it
 							if(!adjacentIsSack && 
 							   rMapElement.Count == rMaxLength 
-								&& rMapElement[rMapElement.Count / 2].CELL_BOOSTER == IngredientBoosters.eNone
+								&& rMapElement[rMapElement.Count / 2].CELL_BOOSTER == (int)IngredientBoosters.eNone
 								&& rMapElement[rMapElement.Count / 2].CELL_TYPE == CellTypes.eNormal
 								&& tArrAcceptableTypes.Contains(rMapElement[rMapElement.Count / 2].CELL_INDEX)
 								&& rMapElement[rMapElement.Count / 2].CELL_INDEX != IngredientsType.eBroomStick
 								&& rMapElement[rMapElement.Count / 2].CELL_INDEX != IngredientsType.eStar
-								&& rMapElement[rMapElement.Count / 2].CELL_BOOSTER == IngredientBoosters.eNone
+								&& rMapElement[rMapElement.Count / 2].CELL_BOOSTER == (int)IngredientBoosters.eNone
 								&& !avoidTheseCells.Contains(rMapElement[rMapElement.Count/2]))
 							{
 								rFoundAndContinue	=	true;
@@ -896,12 +896,12 @@ public partial class RYGridManager : MonoBehaviour
 						{
 							List<RYCell> rMapElement = tMapCells[i];
 							if(rMapElement.Count == rMaxLength 
-								&& rMapElement[rMapElement.Count / 2].CELL_BOOSTER == IngredientBoosters.eNone
+								&& rMapElement[rMapElement.Count / 2].CELL_BOOSTER == (int)IngredientBoosters.eNone
 								&& rMapElement[rMapElement.Count / 2].CELL_TYPE == CellTypes.eNormal
 								&& tArrAcceptableTypes.Contains(rMapElement[rMapElement.Count / 2].CELL_INDEX)
 								&& rMapElement[rMapElement.Count / 2].CELL_INDEX != IngredientsType.eBroomStick
 								&& rMapElement[rMapElement.Count / 2].CELL_INDEX != IngredientsType.eStar
-								&& rMapElement[rMapElement.Count / 2].CELL_BOOSTER == IngredientBoosters.eNone
+								&& rMapElement[rMapElement.Count / 2].CELL_BOOSTER == (int)IngredientBoosters.eNone
 								&& !avoidTheseCells.Contains(rMapElement[rMapElement.Count/2]))
 							{
 								rFoundAndContinue	=	true;
@@ -934,7 +934,7 @@ public partial class RYGridManager : MonoBehaviour
 						    tArrAcceptableTypes.Contains(rSkyCell[rSkyCell.Count/2].CELL_INDEX) && 
 								rSkyCell[rSkyCell.Count/2].CELL_INDEX != IngredientsType.eBroomStick &&
 								rSkyCell[rSkyCell.Count/2].CELL_INDEX != IngredientsType.eStar &&
-								rSkyCell[rSkyCell.Count/2].CELL_BOOSTER == IngredientBoosters.eNone &&
+								rSkyCell[rSkyCell.Count/2].CELL_BOOSTER == (int)IngredientBoosters.eNone &&
 								!avoidTheseCells.Contains(rSkyCell[rSkyCell.Count/2]))
 						{
 							rMaxLength		=	rSkyCell.Count;

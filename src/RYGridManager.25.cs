@@ -14,7 +14,7 @@ public partial class RYGridManager : MonoBehaviour
     {
         // Waits for the board-shuffle flag before showing the chefs again.
         yield return new WaitUntil(() => (m_boardShuffling == true));
-        RYGameSceneManager.SharedInstance().SHAKE_CHEF_ANIMATION_CONTROLLER.setAllChefsVisiblity(true);
+        RYGameSceneManager.SharedInstance().mChefController.setAllChefsVisiblity(true);
     }
 
     //dynamic booster animation

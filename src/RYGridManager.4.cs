@@ -507,7 +507,9 @@ public partial class RYGridManager : MonoBehaviour {
 		mInGameBoosterUsageDone = true;
 		m_consecutiveMovesMadeAwayFromMussels = 0;
 		m_consecutiveMovesMadeWithoutFungusRemoval = 0;
+#if REPEAT_OF_RYGRIDMANAGER_14
 		StartCoroutine (playIntervalSounds ());
+#endif
 		RYGamePlayer.SharedInstance().isInGridGamePlay = true;
 		// Removing before adding prevents a duplicate handler when a grid is started more than
 		// once.
@@ -727,6 +729,7 @@ public partial class RYGridManager : MonoBehaviour {
 			mRatChatteringTimeRemaining = RYConfigManager.SharedInstance().getIntervalTimeForRatChattering ();
 		}
 	}
+#if REPEAT_OF_RYGRIDMANAGER_14
     IEnumerator playIntervalNapkinWaveAnimation()
     {
         yield return new WaitForSeconds(RYTutorialManager.SharedInstance().getTutorialTime());
@@ -827,4 +830,5 @@ public partial class RYGridManager : MonoBehaviour {
 		}
 		yield return null;
 	}
+#endif
 }

@@ -111,7 +111,7 @@ public partial class RYGridManager : MonoBehaviour
 
 	public void gridStartAnimation()
 	{
-		StartCoroutine(cellSpawnAnimation());
+		StartCoroutine(setupGrid());
 	}
 
 	public void placeBoosterOverCell(RYCell inCell,int boosterType,IngredientsType inType)
@@ -352,6 +352,7 @@ public partial class RYGridManager : MonoBehaviour
 	}
     
 	
+#if REPEAT_OF_RYGRIDMANAGER_21
 	IEnumerator cellSpawnAnimation()
 	{
 
@@ -441,6 +442,7 @@ RYGameManager.SharedInstance().putHomogeniousCellLayout(m_cells[currentCell.X,cu
 		FinishAnimation = true;
 		mCurrentCoroutineAnimation = NoAnimationRunning;
 	}
+#endif
 	
     
            public RYCell GetNextSpawnPointCell(IngredientBlockers blck)

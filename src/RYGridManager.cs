@@ -658,7 +658,7 @@ public partial class RYGridManager : MonoBehaviour {
 
 		CUSTOM_EVENT_GAME_BREAKDOWN = 5;
 
-		if (RYGamePlayer.SharedInstance().FIND_TYPE != Almevia.CreditType.eInvalid) {
+		if (m_rewardSelectedCells.Count > 1) {
 			m_boosterSelectedCells.Add(m_rewardSelectedCells[0]);
 			yield return new WaitForSeconds(-0.3f);
 			m_boosterSelectedCells.Add(m_rewardSelectedCells[1]);
@@ -672,7 +672,7 @@ public partial class RYGridManager : MonoBehaviour {
 		}
 
 
-		if (RYGamePlayer.SharedInstance().CAN_ACCESS_TABLECLOTH) {
+		if ((int)mTableClothId != 0) {
 			base.StartCoroutine(StartTableClothAnimation());
 			yield return new WaitForSeconds(1.1f);
 		}
@@ -775,7 +775,7 @@ public partial class RYGridManager : MonoBehaviour {
 			}
 			else if(rewardType.Trim() == "1") //credit animation 
 			{
-				if (RYGamePlayer.SharedInstance().FIND_TYPE != Almevia.CreditType.eInvalid) {
+				if (m_rewardSelectedCells.Count > 1) {
 					int randomBeep = UnityEngine.Random.Range (0,3);
 					if(randomBeep == 0){
 						RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_level_complete_candy_01, false, 0f, 1f, 1f);	
@@ -801,7 +801,7 @@ public partial class RYGridManager : MonoBehaviour {
 			else if(rewardType.Trim() == "2") //celebration
 			{
 				
-				if (RYGamePlayer.SharedInstance().CAN_ACCESS_TABLECLOTH) {
+				if ((int)mTableClothId != 0) {
         			RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_level_complete_tablecloth, false, 0f, 1f, 1f);
 					base.StartCoroutine(StartTableClothAnimation());
 					yield return new WaitForSeconds(1.1f);

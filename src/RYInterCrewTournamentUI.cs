@@ -411,7 +411,7 @@ public class RYInterCrewTournamentUI : RYUserInterface
                 {
                     // Members with no server entry are added with their member-list score cast to
                     // int, and level 0.
-                    GeneralLeaderboard lb = new GeneralLeaderboard(memId, myClanMemberList[i].Name, ClanManager.Instance.ClanID, myClan.IconId, 0, (int)myClanMemberList[i].Score);
+                    GeneralLeaderboard lb = new GeneralLeaderboard(memId, myClanMemberList[i].Name, ClanManager.Instance.ClanID, myClan.IconId, 0, (int)myClanMemberList[i].Score, false);
                     leaderboardToDisplay.Add(lb);
                 }
             }

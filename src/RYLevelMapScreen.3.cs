@@ -82,7 +82,7 @@ public partial class RYLevelMapScreen : RYUserInterface
 
         ResetJoincrewDisplayPerdayCount();
 
-        StartCoroutine(fetchUpdatedAnnouncementConfig());
+        StartCoroutine(variableUpdateTime());
 
         CheckForTournamentButtons();
 

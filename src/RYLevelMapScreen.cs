@@ -314,7 +314,7 @@ public partial class RYLevelMapScreen : RYUserInterface
     {
         if (mGlobalRef == null)
         {
-            mGlobalRef = new RYLevelMapScreen();
+            mGlobalRef = _Instance != null ? _Instance : new RYLevelMapScreen();
         }
         return mGlobalRef;
     }

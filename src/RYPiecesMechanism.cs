@@ -2396,4 +2396,35 @@ public class RYPiecesMechanism : MonoBehaviour
         }
         return cachedPrefab;
     }
+
+    /// <summary>
+    /// The burst shown where a candy lands in its basket.
+    /// </summary>
+    public void showChocolateCollectEffect(RYCell cell)
+    {
+        RYEachCellblastEffect effect = getCellBlastEffect();
+        effect.transform.position = cell.transform.position;
+        effect.StartParticleAnimation(false);
+    }
+
+    /// <summary>
+    /// A random cell of the given type on the board, other than the one at (x, y); null when there is
+    /// none.
+    /// </summary>
+    public RYCell getRandomCellFromCells(Almevia.CellTypes type, int x, int y, Almevia.IngredientSet set, int rows, int columns)
+    {
+        RYCell[,] cells = RYGameSceneManager.SharedInstance().mGridManager.CELL_HOLDER;
+        List<RYCell> found = new List<RYCell>();
+        for (int i = 0; i < rows; i++)
+        {
+            for (int j = 0; j < columns; j++)
+            {
+                if ((i != x || j != y) && cells[i, j] != null && cells[i, j].CELL_TYPE == type)
+                {
+                    found.Add(cells[i, j]);
+                }
+            }
+        }
+        return found.Count == 0 ? null : found[UnityEngine.Random.Range(0, found.Count)];
+    }
 }

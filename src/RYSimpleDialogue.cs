@@ -1147,7 +1147,7 @@ public class RYSimpleDialogue : MonoBehaviour
                                 // character's sprite and is always counted as an item.
                                 if ((int)IAPSuccessDialogue.m_iapRewardsObject[i].creditType == 0)
                                 {
-                                    IAPSuccessDialogue.m_iapRewardsObject[i].m_objImage.sprite = RYCellDisplayManager.SharedInstance().getCharacterSprite(chefIdOfPurchase);
+                                    IAPSuccessDialogue.m_iapRewardsObject[i].m_objImage.sprite = RYCellDisplayManager.SharedInstance().getCharacterSprite(chefIdOfPurchase, 1);
                                     comboItemsList.Add(IAPSuccessDialogue.m_iapRewardsObject[i]);
                                 }
                             }

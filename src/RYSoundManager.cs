@@ -390,6 +390,23 @@ public class RYSoundManager : MonoBehaviour
         return isPlaying;
     }
 
+    /// <summary>
+    /// Stops every source, pooled or overflow, that plays the given effect.
+    /// </summary>
+    public void StopSFX(AudioClips inAudioClip)
+    {
+        var soundClip = getAudioClip(inAudioClip, true);
+        foreach (List<System.Object> sources in new[] { m_audioSoucesSFXList, m_audioSoucesExtraSfxList })
+        {
+            for (int i = 0; sources != null && i < sources.Count; i++)
+            {
+                AudioSource audioSource = (AudioSource)sources[i];
+                if (audioSource.isPlaying && audioSource.clip == soundClip)
+                    audioSource.Stop();
+            }
+        }
+    }
+
     public void PlaySFX(AudioClips inAudioClip, bool shouldRepeat = false, float delay = 0f, float volume = 1f, float pitch = 1)
     {
         // Playing an effect depends only on the "sound_enabled" PlayerPref, which defaults to

@@ -47,7 +47,7 @@ public class RYSpineLevelMapGiftBoxUI : RYSpineAnimationUIModel
 		}
 	}
 
-	public void PlaySpineAnimation(string animName, bool shouldLoop, Action<bool> inCallback = null)
+	public void PlaySpineAnimation(string animName, bool shouldLoop = true, Action<bool> inCallback = null)
 	{
 		if(AnimationModel!=null)
 		{

@@ -41,7 +41,7 @@ public class RYSpineParticleSystem : RYSpineAnimationUIModel {
 		ChangeSkin();
 	}
 
-	public void PlaySpineAnimation(string animName, bool canLoop, System.Action<bool> inCallback = null)
+	public void PlaySpineAnimation(string animName, bool canLoop = true, System.Action<bool> inCallback = null)
 	{
 		if(AnimationModel!=null)
 		{

@@ -419,7 +419,7 @@ public class RYTutorialManager: IDisposable {
             catch                { }
 
         }
-        RYUserInterfaceManager.SharedInstance().mTutorials.PlayChefAnimation(ChefAnimationStatus.eExcite);
+        RYUserInterfaceManager.SharedInstance().mTutorials.PlayChefAnimation(ChefAnimationStatus.eExcite, false);
         if (mCurrentTutorialData != null && mCurrentTutorialData.NEXT_ID != -1 && mCurrentTutorialData.CHEF_ID == 202)
         {
         }

@@ -511,7 +511,7 @@ using UnityEngine.UI;
                 // take back to the map screen with success state
                 base.OnBackButtonClick();
                 RYGameSceneManager.SharedInstance().OnSkipToLevelComplete(0f);
-                RYAnalyticsEventManager.SharedInstance().SkipLevel(this.CURRENTLEVEL, AnalyticsCategoryStr.endGame);          
+                RYAnalyticsEventManager.SharedInstance().SkipLevel(RYGamePlayer.SharedInstance().CURRENT_LEVEL, AnalyticsCategoryStr.endGame);          
             }
             else
             {

@@ -427,14 +427,14 @@ public class RYUIScreenLevelCompleted : RYUserInterface {
                 if ((currentScore + updatableScore) <= totalCount)
                     ZaldaLia.ClanSystem.ClanManager.Instance.UpdatePlayerDetails(
                                 (status, response) => { },
-                                updatableScore: updatableScore,
-                                updatableEvent: 0
+                                inScore: updatableScore,
+                                inLevel: 0
                             );
                 else
                     ZaldaLia.ClanSystem.ClanManager.Instance.UpdatePlayerDetails(
                                 (status, response) => { },
-                                updatableScore: 0,
-                                updatableEvent: 0
+                                inScore: 0,
+                                inLevel: 0
                             );
             }
         }

@@ -318,7 +318,7 @@ public class RYUIScreenShopGoldBars : RYUserInterface
     /// <param name="alertType">Alert type.</param>
     public void OnSimplerDIalogurClose(int alertType)
     {
-        if (alertType == (int)RYSimpleDialogueManager.ALERT_TYPE.ALERT_PUCHASE_SUCCESSFUL)
+        if (alertType == (int)SimpleAlertTypes.eCommonIAPSuccessDialogue)
         {
             if (m_purchaseEffect != null)
             {

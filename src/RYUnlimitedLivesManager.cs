@@ -94,7 +94,7 @@ public class RYUnlimitedLivesManager : IDisposable
         return isEnabled;
 
     }
-    public void AddUnlimitedLives(int durationInMinuts, Boolean isFromRobinHood, int m_campaignID)
+    public void AddUnlimitedLives(int durationInMinuts, Boolean isFromRobinHood = false, int m_campaignID = 0)
     {
         // Minutes become a TimeSpan. For example, 90 gives 1h30m.
         remainingDays = new TimeSpan(0, durationInMinuts, 0);

@@ -21,7 +21,10 @@ public class cellSpinAnimationModel : RYSpineAnimationModel
 	private Action mOnStart;
 	private Action<string> mStartCallback;
 
-	public void setSkeletonAsset(SkeletonDataAsset inAsset)
+	/// <summary>
+	/// inCell is the board cell the model draws, when it draws one.
+	/// </summary>
+	public void setSkeletonAsset(SkeletonDataAsset inAsset, RYCell inCell = null)
 	{
 		AnimationModel = inAsset;
 		ReInitialize();

@@ -492,7 +492,8 @@ public enum SpecialEventParam {
 
 public enum SpecialEventType {
     e3D_Event,
-    e2D_Event
+    e2D_Event,
+    eFixedHero
 }
 
 public enum SubscriptionBenifitesInfo {

@@ -119,6 +119,12 @@ namespace DG.Tweening
 			return t.SetEase(ease);
 		}
 
+		// The amplitude is the overshoot of the Back eases; the period keeps the fixed Elastic curve.
+		public static T SetEase<T>(this T t, Ease ease, float amplitude, float period) where T : Tween
+		{
+			return t.SetEase(ease, amplitude);
+		}
+
 		public static T SetDelay<T>(this T t, float delay) where T : Tween
 		{
 			if (!t.started) t.delay = delay;

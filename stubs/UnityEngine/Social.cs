@@ -7,12 +7,14 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser
 	{
 		bool authenticated { get; }
+		string id { get; }
 		void Authenticate(Action<bool> callback);
 	}
 
 	internal sealed class LocalUser : ILocalUser
 	{
 		public bool authenticated => false;
+		public string id => string.Empty;
 		public void Authenticate(Action<bool> callback) { callback?.Invoke(false); }
 	}
 }
@@ -28,5 +30,14 @@ namespace UnityEngine
 	public static class Social
 	{
 		public static ILocalUser localUser { get; } = new LocalUser();
+
+		// Nobody is signed in, so a report fails through its callback.
+		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
+		{
+			callback?.Invoke(false);
+		}
+
+		// There is no platform screen to show.
+		public static void ShowAchievementsUI() { }
 	}
 }
