@@ -245,7 +245,10 @@ public partial class RYLevelMapScreen : RYUserInterface
         CheckForTournamentButtons();
         m_JournalButton.SetActive(isJournalIconDisplay);
         if (isSpecialOfferShow)
+        {
+            SpecialOfferButton.transform.localScale = Vector3.zero;
             SpecialOfferButton.transform.DOScale(Vector3.one, 0.5f).SetEase(Ease.OutBack);
+        }
         if (gameObject.activeInHierarchy)
             m_startAnimationRoutine = StartCoroutine(EndStartAnimation());
         else
@@ -529,7 +532,7 @@ public partial class RYLevelMapScreen : RYUserInterface
             m_isSyncDialogueFromPrePoiCheck = false;
             goOn = true;
         }
-        else if (type == SimpleAlertTypes.eVersionUpgrade && closePressed)
+        else if (type == SimpleAlertTypes.eCommonSuccess || (type == SimpleAlertTypes.eVersionUpgrade && closePressed))
         {
             goOn = LastPrePointerStepWas(NextDialogueEnums.eVersionUpgrade);
         }
