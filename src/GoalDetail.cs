@@ -4,6 +4,7 @@ using Almevia;
 /// One goal of a level: its kind, what it asks for (an ingredient, recipe, blocker, collectible or
 /// hidden object id, by GOAL_TYPE), how many are still to go and, for a recipe, its health.
 /// </summary>
+[System.Serializable]
 public class GoalDetail
 {
 	private GoalType mGoalType;
@@ -40,6 +41,7 @@ public class GoalDetail
 /// The recipe goals of the level as RYGamePlayer keeps them for the recipe play, dummy recipes
 /// included, beside the goals it shows.
 /// </summary>
+[System.Serializable]
 public class GoalDetailTemp : GoalDetail
 {
 	public GoalDetailTemp(GoalType inGoalType, int inSubType, int inCount, int inHealth = 0)

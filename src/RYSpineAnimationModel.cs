@@ -7,6 +7,7 @@ using UnityEngine;
 /// Base component that wraps a SkeletonAnimation on the same GameObject. It holds a single pending
 /// start callback and a single pending complete callback, and both are shared by all play calls.
 /// </summary>
+[RequireComponent(typeof(SkeletonAnimation))]
 public class RYSpineAnimationModel : MonoBehaviour
 {
 	[SpineSkin("","",true,false)]

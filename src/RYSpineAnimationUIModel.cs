@@ -8,6 +8,7 @@ using System;
 /// Base for Spine UI animations on a SkeletonGraphic. Subclasses assign AnimationModel first, then
 /// call PlayAnimation; every play uses track 0.
 /// </summary>
+[RequireComponent(typeof(SkeletonGraphic))]
 public class RYSpineAnimationUIModel : MonoBehaviour {
 
 	[SpineAnimation]

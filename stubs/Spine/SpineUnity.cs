@@ -62,6 +62,7 @@ namespace Spine.Unity
 		}
 	}
 
+	[RequireComponent(typeof(MeshRenderer))]
 	public class SkeletonRenderer : MonoBehaviour
 	{
 		// The scene's data asset is not here: a blank one stands for it, as the engine's placeholders do.

@@ -1,6 +1,6 @@
 // Stand-in for Unity's player loop: the headless engine that runs the game's scripts frame by frame.
 // HeadlessEngine's public members are the stand-in's driver for the start program and the tests, not Unity API:
-// RegisterScene and AddRoot describe the scenes, Step and RunFrames run frames, QuitRequested tells whether the
+// RegisterScene, AddRoot and SetFields describe the scenes, Step and RunFrames run frames, QuitRequested tells whether the
 // game called Application.Quit, Quit ends the run as a player does, Reset clears the world between tests.
 using System;
 using System.Collections;
@@ -64,6 +64,12 @@ namespace UnityEngine
 				ActivateNew(from);
 			}
 			return go;
+		}
+
+		/// <summary>Sets serialized fields of a scene root's component from JSON, as a prefab description's line does.</summary>
+		public static void SetFields(Component component, string json)
+		{
+			using (Suspend()) Serializer.Describe(component, json);
 		}
 
 		/// <summary>Runs one frame: pending scene loads, Start, Update, invokes, coroutines, LateUpdate, end-of-frame coroutines, destroys.</summary>
@@ -158,7 +164,7 @@ namespace UnityEngine
 		}
 
 		// Destroys the old scene's objects (not the DontDestroyOnLoad ones), then creates the new scene's roots,
-		// fills their placeholders, and runs Awake and OnEnable once they all exist.
+		// fills the placeholders of their components and those below them, and runs Awake and OnEnable once they all exist.
 		static void BuildScene(int index, bool additive)
 		{
 			if (!additive)
@@ -174,7 +180,7 @@ namespace UnityEngine
 				using (Suspend())
 				{
 					s_Scenes[index].build();
-					Serializer.FillPlaceholders(roots.SelectMany(g => g.m_Components), true);
+					Serializer.FillPlaceholders(roots.SelectMany(g => g.GetComponentsInChildren<Component>(true)), true);
 				}
 			}
 			finally { s_BuildRoots = null; }

@@ -6,7 +6,10 @@
 //                     TypeName                     a component on the prefab's root object
 //                     Child/Path: TypeName         a component on an object below it (made as needed;
 //                                                  "Child/Path:" alone makes an empty object)
-//                   a JSON object after the type name sets serialized fields, e.g. `RYFoo {"m_count": 3}`;
+//                   a JSON object after the type name sets serialized fields, e.g. `RYFoo {"m_count": 3}`
+//                   (an array or list of engine objects given as a count gets that many blank ones; an engine
+//                   object given as a path, or a list of paths, is the object below the component's own, with a
+//                   component of the field's type);
 //                   a line starting with # is a comment. Type names are full names (Namespace.Class).
 //   <path>.asset    any other asset: its type name on the first line (a ScriptableObject, a Spine
 //                   SkeletonDataAsset...), then optionally a JSON object of its serialized fields.
@@ -15,7 +18,8 @@
 // a missing prefab, component, TextAsset or untyped asset is null, as in Unity. The null serialized fields
 // of a prefab's or an asset's game classes get placeholders, as in a scene.
 //
-// An AssetBundle is any file (its content is not read); LoadAsset gives a blank asset of the asked type by name.
+// An AssetBundle is any file; LoadAsset gives a blank asset of the asked type by name. For an untyped ask, the
+// file's lines "name Type" (a * in the name matches any text) give the type, else the name's extension does.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -101,7 +105,7 @@ namespace UnityEngine
 					Type t = Serializer.FindType(typeName);
 					if (t is null) { Debug.LogWarning("Prefab " + file + ": no type " + typeName); continue; }
 					Component c = go.AddComponent(t);
-					if (brace >= 0) JsonUtility.Overwrite(line.Substring(brace), c);
+					if (brace >= 0) Serializer.Describe(c, line.Substring(brace));
 					added.Add(c);
 				}
 				Serializer.FillPlaceholders(added, false);
@@ -110,7 +114,7 @@ namespace UnityEngine
 			finally { HeadlessEngine.s_CreatingAsset--; }
 		}
 
-		static GameObject Child(GameObject root, string path)
+		internal static GameObject Child(GameObject root, string path)
 		{
 			Transform t = root.transform;
 			foreach (string part in path.Split('/'))
@@ -135,8 +139,16 @@ namespace UnityEngine
 	public class AssetBundle : Object
 	{
 		readonly Dictionary<string, Object> m_Assets = new Dictionary<string, Object>();
+		readonly List<(string pattern, Type type)> m_Listed = new List<(string, Type)>();
 
 		internal AssetBundle(string name) { this.name = name; }
+
+		// A bundle file may list what it holds, one asset a line: its name (* matches any text) and its type (# starts a comment).
+		internal AssetBundle(string name, string file) : this(name)
+		{
+			foreach (string[] line in File.ReadAllLines(file).Select(l => l.Split(' ', StringSplitOptions.RemoveEmptyEntries)).Where(l => l.Length == 2 && l[0][0] != '#'))
+				m_Listed.Add(("^" + System.Text.RegularExpressions.Regex.Escape(line[0]).Replace("\\*", ".*") + "$", Serializer.FindType(line[1])));
+		}
 
 		// The bundle is there once the next frame starts, as an asynchronous load is.
 		public static AssetBundleCreateRequest LoadFromFileAsync(string path)
@@ -144,7 +156,7 @@ namespace UnityEngine
 			var req = new AssetBundleCreateRequest();
 			HeadlessEngine.NextFrame(() =>
 			{
-				if (File.Exists(path)) req.assetBundle = new AssetBundle(Path.GetFileName(path));
+				if (File.Exists(path)) req.assetBundle = new AssetBundle(Path.GetFileName(path), path);
 				else Debug.LogError("Unable to open archive file: " + path);
 				req.Complete();
 			});
@@ -154,12 +166,15 @@ namespace UnityEngine
 		// Bytes downloaded as a bundle (their content is not read).
 		public static AssetBundle LoadFromMemory(byte[] binary) { return binary is null ? null : new AssetBundle("bundle"); }
 
-		// A blank asset of the asked type (for System.Object, the type the name's extension suggests), the same one for each ask.
+		// A blank asset of the asked type (for System.Object, the type the bundle lists for the name, else the one its
+		// extension suggests), the same one for each ask.
 		public Object LoadAsset(string name, Type type)
 		{
 			string key = name + "|" + type.FullName;
 			if (m_Assets.TryGetValue(key, out Object o) && o) return o;
-			o = Serializer.Blank(type == typeof(object) ? Serializer.TypeOfFile(name) : type, Path.GetFileNameWithoutExtension(name));
+			if (type == typeof(object))
+				type = m_Listed.FirstOrDefault(l => System.Text.RegularExpressions.Regex.IsMatch(name, l.pattern)).type ?? Serializer.TypeOfFile(name);
+			o = Serializer.Blank(type, Path.GetFileNameWithoutExtension(name));
 			if (o) m_Assets[key] = o;
 			return o;
 		}

@@ -110,7 +110,7 @@ namespace UnityEngine
 		// get a blank string, an empty array or list, a new serializable object, a GameObject or a component of
 		// the field's type on a new child object, or a blank asset. One filling (a scene's roots, a prefab, a
 		// clone) makes one component of each game class and points every field of that class at it, using the
-		// scene's own object where one exists; a prefab cannot point into the scene, so there the field of a
+		// scene's own object (active or not) where one exists; a prefab cannot point into the scene, so there the field of a
 		// manager (a class on a root object) stays null. A field named "...prefab..." gets a separate blank
 		// prefab, filled in turn when it is instantiated.
 		static Dictionary<Type, Component> s_Known;
@@ -123,7 +123,12 @@ namespace UnityEngine
 			(s_Known, s_OnRoots, s_InScene) = (null, null, inScene);
 			try
 			{
-				foreach (object t in targets.ToArray())
+				object[] all = targets.ToArray();
+				// A prefab's own components are what its fields of their classes point at.
+				Index();
+				foreach (object t in all)
+					if (t is MonoBehaviour mb && !IsStandIn(t.GetType())) s_Known.TryAdd(t.GetType(), mb);
+				foreach (object t in all)
 					Fill(t, (t as Component)?.gameObject, 0);
 			}
 			finally { (s_Known, s_OnRoots, s_InScene) = saved; }
@@ -135,7 +140,7 @@ namespace UnityEngine
 			(s_Known, s_OnRoots) = (new Dictionary<Type, Component>(), new HashSet<Type>());
 			foreach (MonoBehaviour mb in HeadlessEngine.s_Behaviours)
 			{
-				if (mb.m_Destroyed || !mb.gameObject.activeInHierarchy) continue;
+				if (mb.m_Destroyed || !mb.gameObject.activeInHierarchy && !s_InScene) continue;
 				if (s_InScene) s_Known.TryAdd(mb.GetType(), mb);
 				if (mb.transform.m_Parent is null) s_OnRoots.Add(mb.GetType());
 			}
@@ -145,7 +150,13 @@ namespace UnityEngine
 		{
 			foreach (FieldInfo f in Fields(target.GetType()))
 			{
-				if (IsStandIn(f.DeclaringType) || f.GetValue(target) is not null) continue;
+				if (IsStandIn(f.DeclaringType)) continue;
+				// Unity never leaves an element of an array or list of a serializable class null.
+				if (f.GetValue(target) is IList items && (f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0]) is Type e && !e.IsValueType && e != typeof(string) && !typeof(Object).IsAssignableFrom(e))
+					for (int i = 0; i < items.Count && depth < MaxDepth; i++)
+						if (items[i] is null) items[i] = Placeholder(e, f.Name, holder, depth);
+						else Fill(items[i], holder, depth + 1);
+				if (f.GetValue(target) is not null) continue;
 				object p = Placeholder(f.FieldType, f.Name, holder, depth);
 				if (p is not null) f.SetValue(target, p);
 			}
@@ -218,6 +229,71 @@ namespace UnityEngine
 			}
 			o.name = name;
 			return o;
+		}
+
+		// A description's fields (a prefab line's or a scene root's JSON) on a component: JSON values, where an array
+		// or list of engine objects may be given as a count, that many blank placeholders on new objects under it,
+		// or an engine object (or an array or list of them) as the path (paths) of objects below it, made as needed,
+		// holding a component of the field's type; and an array or list of a serializable class as an array of such
+		// descriptions.
+		internal static void Describe(Component c, string json) { Describe(c, c.gameObject, Newtonsoft.Json.Linq.JObject.Parse(json)); }
+
+		static void Describe(object target, GameObject holder, Newtonsoft.Json.Linq.JObject fields)
+		{
+			foreach (var p in fields.Properties().ToList())
+			{
+				FieldInfo field = Fields(target.GetType()).FirstOrDefault(f => f.Name == p.Name);
+				Type t = field?.FieldType;
+				Type e = t is null ? null : t.IsArray ? t.GetElementType() : t.IsGenericType ? t.GetGenericArguments()[0] : null;
+				Type r = t is not null && typeof(Object).IsAssignableFrom(t) ? t : e;
+				string[] paths = p.Value.Type == Newtonsoft.Json.Linq.JTokenType.String ? new[] { (string)p.Value }
+					: p.Value is Newtonsoft.Json.Linq.JArray named && named.Count > 0 && named.All(v => v.Type == Newtonsoft.Json.Linq.JTokenType.String) ? named.Select(v => (string)v).ToArray() : null;
+				if (paths is not null && r is not null && typeof(Object).IsAssignableFrom(r))
+				{
+					var found = Array.CreateInstance(r, paths.Length);
+					for (int i = 0; i < paths.Length; i++)
+					{
+						GameObject go = Resources.Child(holder, paths[i]);
+						found.SetValue(r == typeof(GameObject) ? go : go.GetComponent(r) ?? go.AddComponent(r), i);
+					}
+					field.SetValue(target, r == t ? found.GetValue(0) : t.IsArray ? found : Activator.CreateInstance(t, found));
+					p.Remove();
+					continue;
+				}
+				if (field is not null && p.Value.Type == Newtonsoft.Json.Linq.JTokenType.String && (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)))
+				{
+					field.SetValue(target, At(holder, (string)p.Value, t));
+					p.Remove();
+					continue;
+				}
+				bool objects = e is not null && typeof(Object).IsAssignableFrom(e) && p.Value.Type == Newtonsoft.Json.Linq.JTokenType.Integer;
+				bool described = e is not null && !objects && p.Value is Newtonsoft.Json.Linq.JArray list && list.All(v => v is Newtonsoft.Json.Linq.JObject);
+				if (!objects && !described) continue;
+				var items = Array.CreateInstance(e, objects ? (int)p.Value : ((Newtonsoft.Json.Linq.JArray)p.Value).Count);
+				for (int i = 0; i < items.Length; i++)
+				{
+					if (described) { object o = New(e); Describe(o, holder, (Newtonsoft.Json.Linq.JObject)p.Value[i]); items.SetValue(o, i); continue; }
+					GameObject go = NewObject(p.Name + i, holder);
+					items.SetValue(e == typeof(GameObject) ? go : typeof(Component).IsAssignableFrom(e) ? go.AddComponent(e) : Blank(e, go.name), i);
+				}
+				field.SetValue(target, t.IsArray ? items : Activator.CreateInstance(t, items));
+				p.Remove();
+			}
+			JsonUtility.Overwrite(fields.ToString(), target);
+		}
+
+		// A field described by a path ("A/B", "" for the root): the object at that path below the description's root
+		// object (made as needed), or its component of the field's type (added as needed).
+		static Object At(GameObject holder, string path, Type t)
+		{
+			Transform at = holder.transform.root;
+			foreach (string part in path.Split('/', StringSplitOptions.RemoveEmptyEntries))
+			{
+				Transform next = at.Find(part);
+				if (next is null) { next = NewObject(part, at.gameObject).transform; }
+				at = next;
+			}
+			return t == typeof(GameObject) ? at.gameObject : at.GetComponent(t) ?? at.gameObject.AddComponent(t);
 		}
 
 		// The type of a blank asset for a file name's extension, where none is asked.

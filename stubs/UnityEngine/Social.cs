@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Social API (UnityEngine.SocialPlatforms, Game Center): there is no such service here, so the local user is never signed in.
+// Stand-in for UnityEngine's Social API (UnityEngine.SocialPlatforms, Game Center): there is no such service here, so the local user is never signed in, unless a test's own call (SignInForTest) signs one in.
 using System;
 using UnityEngine.SocialPlatforms;
 
@@ -13,9 +13,10 @@ namespace UnityEngine.SocialPlatforms
 
 	internal sealed class LocalUser : ILocalUser
 	{
-		public bool authenticated => false;
-		public string id => string.Empty;
-		public void Authenticate(Action<bool> callback) { callback?.Invoke(false); }
+		internal string signedInForTest;
+		public bool authenticated => signedInForTest != null;
+		public string id => signedInForTest ?? string.Empty;
+		public void Authenticate(Action<bool> callback) { callback?.Invoke(authenticated); }
 	}
 }
 
@@ -30,6 +31,12 @@ namespace UnityEngine
 	public static class Social
 	{
 		public static ILocalUser localUser { get; } = new LocalUser();
+
+		/// <summary>
+		/// A test's own call, the only way anyone is signed in: the local user is signed in under this
+		/// id from now on (null signs out again).
+		/// </summary>
+		public static void SignInForTest(string id) { ((LocalUser)localUser).signedInForTest = id; }
 
 		// Nobody is signed in, so a report fails through its callback.
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)

@@ -122,6 +122,14 @@ namespace ZaldaLia.ClanSystem
     /// </summary>
     public class ServerResponseClanSearch : ServerBasicData
     {
+        [JsonProperty("clans")]
+        private List<ClanInfoAdvanced> mClans;
+
+        [JsonIgnore]
+        public ReadOnlyCollection<ClanInfoAdvanced> Clans
+        {
+            get { return (mClans == null) ? null : mClans.AsReadOnly(); }
+        }
     }
 
     /// <summary>
