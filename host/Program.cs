@@ -29,7 +29,7 @@ public static class Program
 			Component ui = Root("RYUserInterfaceManager", null);
 			Part(ui, "Canvas", null, true);
 			Component play = Part(ui, "GamePlayScreen", Game("RYGamePlayScreen"), false);
-			HeadlessEngine.SetFields(play, "{\"mUserInterfaceState\": 24, \"mUserInterfaceType\": 1}");
+			HeadlessEngine.SetFields(play, "{\"mUserInterfaceState\": 24, \"mUserInterfaceType\": 1}"); // GameScene, a complete screen
 			Set(ui, "mPreLoadedUIs", play);
 			Set(scene, "mGamePlayScreen", play);
 			Set(ui, "mSimpleDialogue", Part(ui, "SimpleDialogue", Game("RYSimpleDialogue"), false));

@@ -1,4 +1,4 @@
-// Stand-in for DOTween's shortcut extensions (ShortcutExtensions, ShortcutExtensions43, ShortcutExtensions46): tweens on transforms, renderers, materials and UI, made on the one tween core.
+// Stand-in for DOTween's shortcut extensions (ShortcutExtensions, ShortcutExtensions43, ShortcutExtensions46): tweens on transforms, sprite renderers and UI, made on the one tween core, and DOKill.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,7 +9,6 @@ namespace DG.Tweening
 	{
 		// Kills the tweens whose target is this object; returns how many.
 		public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(t => Equals(t.target, target), complete); }
-		public static int DOKill(this Material target, bool complete = false) { return DOTween.Kill(t => Equals(t.target, target), complete); }
 
 		static Vector3 Get(Transform t, bool local) { return local ? t.localPosition : t.position; }
 		static void Set(Transform t, bool local, Vector3 v) { if (local) t.localPosition = v; else t.position = v; }

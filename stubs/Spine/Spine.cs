@@ -1,4 +1,4 @@
-// Stand-in for the Spine runtime (namespace Spine): skeleton data, skeletons, skins, slots, bones and the animation state, which plays animations on tracks over simulated time.
+// Stand-in for the Spine runtime (namespace Spine): skeleton data, skeletons, skins, slots and the animation state, which plays animations on tracks over simulated time.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

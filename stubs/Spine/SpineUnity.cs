@@ -113,7 +113,6 @@ namespace Spine.Unity
 		public bool startingLoop;
 		public float timeScale = 1f;
 		public bool freeze;
-		public bool unscaledTime;
 		[NonSerialized] SpineCore core;
 
 		public Skeleton Skeleton { get { Initialize(false); return core?.skeleton; } }
@@ -126,7 +125,7 @@ namespace Spine.Unity
 
 		public virtual void Update()
 		{
-			if (!freeze) Update(unscaledTime ? Time.unscaledDeltaTime : Time.deltaTime);
+			if (!freeze) Update(Time.deltaTime);
 		}
 
 		public virtual void Update(float deltaTime) { core?.state.Update(deltaTime * timeScale); }

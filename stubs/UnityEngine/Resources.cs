@@ -9,7 +9,8 @@
 //                   a JSON object after the type name sets serialized fields, e.g. `RYFoo {"m_count": 3}`
 //                   (an array or list of engine objects given as a count gets that many blank ones; an engine
 //                   object given as a path, or a list of paths, is the object below the component's own, with a
-//                   component of the field's type);
+//                   component of the field's type; an array or list of a serializable class is a JSON array of
+//                   such objects);
 //                   a line starting with # is a comment. Type names are full names (Namespace.Class).
 //   <path>.asset    any other asset: its type name on the first line (a ScriptableObject, a Spine
 //                   SkeletonDataAsset...), then optionally a JSON object of its serialized fields.
@@ -84,7 +85,7 @@ namespace UnityEngine
 			return s_Cache[path] = o;
 		}
 
-		static GameObject LoadPrefab(string file, string name)
+		internal static GameObject LoadPrefab(string file, string name)
 		{
 			HeadlessEngine.s_CreatingAsset++;
 			try
@@ -139,15 +140,19 @@ namespace UnityEngine
 	public class AssetBundle : Object
 	{
 		readonly Dictionary<string, Object> m_Assets = new Dictionary<string, Object>();
-		readonly List<(string pattern, Type type)> m_Listed = new List<(string, Type)>();
+		readonly List<(string pattern, Type type, string prefab)> m_Listed = new List<(string, Type, string)>();
 
 		internal AssetBundle(string name) { this.name = name; }
 
-		// A bundle file may list what it holds, one asset a line: its name (* matches any text) and its type (# starts a comment).
+		// A bundle file may list what it holds, one asset a line: its name (* matches any text) and its type, or a
+		// prefab description (a file named "<name>.prefab" beside the bundle, as Resources reads them) (# starts a comment).
 		internal AssetBundle(string name, string file) : this(name)
 		{
 			foreach (string[] line in File.ReadAllLines(file).Select(l => l.Split(' ', StringSplitOptions.RemoveEmptyEntries)).Where(l => l.Length == 2 && l[0][0] != '#'))
-				m_Listed.Add(("^" + System.Text.RegularExpressions.Regex.Escape(line[0]).Replace("\\*", ".*") + "$", Serializer.FindType(line[1])));
+			{
+				string prefab = line[1].EndsWith(".prefab") ? Path.Combine(Path.GetDirectoryName(file), line[1]) : null;
+				m_Listed.Add(("^" + System.Text.RegularExpressions.Regex.Escape(line[0]).Replace("\\*", ".*") + "$", prefab is null ? Serializer.FindType(line[1]) : typeof(GameObject), prefab));
+			}
 		}
 
 		// The bundle is there once the next frame starts, as an asynchronous load is.
@@ -172,9 +177,11 @@ namespace UnityEngine
 		{
 			string key = name + "|" + type.FullName;
 			if (m_Assets.TryGetValue(key, out Object o) && o) return o;
+			var listed = m_Listed.FirstOrDefault(l => System.Text.RegularExpressions.Regex.IsMatch(name, l.pattern));
 			if (type == typeof(object))
-				type = m_Listed.FirstOrDefault(l => System.Text.RegularExpressions.Regex.IsMatch(name, l.pattern)).type ?? Serializer.TypeOfFile(name);
-			o = Serializer.Blank(type, Path.GetFileNameWithoutExtension(name));
+				type = listed.type ?? Serializer.TypeOfFile(name);
+			o = listed.prefab is not null && type.IsAssignableFrom(typeof(GameObject)) ? Resources.LoadPrefab(listed.prefab, Path.GetFileNameWithoutExtension(name))
+				: Serializer.Blank(type, Path.GetFileNameWithoutExtension(name));
 			if (o) m_Assets[key] = o;
 			return o;
 		}

@@ -212,7 +212,7 @@ namespace UnityEngine
 		}
 
 		// A blank asset of a type, by its name (none for an abstract type): a GameObject or component is an
-		// empty asset object; a ScriptableObject gets the JSON's field values and placeholders before Awake.
+		// empty asset object; a ScriptableObject gets the JSON description (as a prefab line's) and placeholders before Awake.
 		internal static Object Blank(Type t, string name, string json = null)
 		{
 			if (t is null || t.IsAbstract || t == typeof(Object)) return null;
@@ -220,7 +220,7 @@ namespace UnityEngine
 			if (t == typeof(GameObject)) o = NewObject(name, null);
 			else if (typeof(Component).IsAssignableFrom(t)) o = NewObject(name, null).AddComponent(t);
 			else if (typeof(ScriptableObject).IsAssignableFrom(t))
-				o = ScriptableObject.Create(t, so => { if (json is not null) JsonUtility.Overwrite(json, so); FillPlaceholders(new object[] { so }, false); });
+				o = ScriptableObject.Create(t, so => { if (json is not null) Describe(so, null, Newtonsoft.Json.Linq.JObject.Parse(json)); FillPlaceholders(new object[] { so }, false); });
 			else
 			{
 				ConstructorInfo c = t.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).OrderBy(k => k.GetParameters().Length).FirstOrDefault();
@@ -248,7 +248,7 @@ namespace UnityEngine
 				Type r = t is not null && typeof(Object).IsAssignableFrom(t) ? t : e;
 				string[] paths = p.Value.Type == Newtonsoft.Json.Linq.JTokenType.String ? new[] { (string)p.Value }
 					: p.Value is Newtonsoft.Json.Linq.JArray named && named.Count > 0 && named.All(v => v.Type == Newtonsoft.Json.Linq.JTokenType.String) ? named.Select(v => (string)v).ToArray() : null;
-				if (paths is not null && r is not null && typeof(Object).IsAssignableFrom(r))
+				if (paths is not null && r is not null && (r == typeof(GameObject) || typeof(Component).IsAssignableFrom(r)))
 				{
 					var found = Array.CreateInstance(r, paths.Length);
 					for (int i = 0; i < paths.Length; i++)
@@ -257,12 +257,6 @@ namespace UnityEngine
 						found.SetValue(r == typeof(GameObject) ? go : go.GetComponent(r) ?? go.AddComponent(r), i);
 					}
 					field.SetValue(target, r == t ? found.GetValue(0) : t.IsArray ? found : Activator.CreateInstance(t, found));
-					p.Remove();
-					continue;
-				}
-				if (field is not null && p.Value.Type == Newtonsoft.Json.Linq.JTokenType.String && (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)))
-				{
-					field.SetValue(target, At(holder, (string)p.Value, t));
 					p.Remove();
 					continue;
 				}
@@ -280,20 +274,6 @@ namespace UnityEngine
 				p.Remove();
 			}
 			JsonUtility.Overwrite(fields.ToString(), target);
-		}
-
-		// A field described by a path ("A/B", "" for the root): the object at that path below the description's root
-		// object (made as needed), or its component of the field's type (added as needed).
-		static Object At(GameObject holder, string path, Type t)
-		{
-			Transform at = holder.transform.root;
-			foreach (string part in path.Split('/', StringSplitOptions.RemoveEmptyEntries))
-			{
-				Transform next = at.Find(part);
-				if (next is null) { next = NewObject(part, at.gameObject).transform; }
-				at = next;
-			}
-			return t == typeof(GameObject) ? at.gameObject : at.GetComponent(t) ?? at.gameObject.AddComponent(t);
 		}
 
 		// The type of a blank asset for a file name's extension, where none is asked.
