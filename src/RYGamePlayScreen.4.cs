@@ -308,7 +308,7 @@ public partial class RYGamePlayScreen : RYUserInterface
                         }
 
                         // A retry from the try-again screen skips the cutscene and goes straight
-                        // to LoadGame.
+                        // to LoadLevelAssets.
                         if (cutSceneType != CutSceneType.eNone && !isFromTryAgain)
                         {
                             setMovesPanleVisibility(false);
@@ -326,12 +326,12 @@ public partial class RYGamePlayScreen : RYUserInterface
 
                             prepareCutScene();
                             StartCoroutine(setTvStatusOn());
-                            // The return keeps LoadGame from running here; after a cutscene the
+                            // The return keeps LoadLevelAssets from running here; after a cutscene the
                             // game starts later through ResetCutScenePosCompleate.
                             return;
                         }
 
-                        StartCoroutine(LoadGame());
+                        StartCoroutine(LoadLevelAssets());
 
                     }, DownloadProgressUpdate);
                 }

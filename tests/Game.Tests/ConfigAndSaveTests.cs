@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -9,11 +10,15 @@ namespace Game.Tests
 	public class ConfigAndSaveTests
 	{
 		[Fact]
-		public void ConfigGettersReadTheGameSettingsFileInTheDataFolder()
+		public void BadgeChestConfigIsReadFromTheDataFolderAndGivesTheRewardsOfTheLevelsBand()
 		{
-			// game_settings.json is written as plain JSON by EngineCollection before anything loads.
-			Assert.Equal(5, RYConfigManager.SharedInstance().getMaxHeartsCount());
-			Assert.Equal(30, RYConfigManager.SharedInstance().getRefillMinutesForEachHeart());
+			// badge_chest_config.json is written as plain JSON by EngineCollection before anything loads.
+			var chest = RYConfigManager.SharedInstance().BadgeChestConfig;
+			Assert.True(chest.IsBadgeChestEnabled);
+			Assert.Equal(30, chest.Target);
+			Assert.Equal(new[] { 250, 1 }, chest.GetRewardForLevel(41).Select(r => r.Count));
+			Assert.Equal(100, chest.GetRewardForLevel(40).Single().Count);
+			Assert.Null(chest.GetRewardForLevel(81));
 		}
 
 		[Fact]
