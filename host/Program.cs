@@ -15,14 +15,14 @@ public static class Program
 		// The game scene: its managers wake first, the interface manager (which shows the splash screen) last.
 		HeadlessEngine.RegisterScene("RYGameScene1", () =>
 		{
-			Root("Almevia.SpineController.RYSpineAnimationController", null);
-			Root("RYCellDisplayManager", null);
+			Component spine = Root("Almevia.SpineController.RYSpineAnimationController", null);
+			Component cellDisplay = Root("RYCellDisplayManager", null);
 			Root("RYLevelMapDataManager", null);
-			// The camera controller moves its child, the main camera.
+			// The camera controller moves its child, the kitchen's camera; the main camera draws the grid and
+			// the game's 2D pieces from in front of the origin.
 			Component cam = Root("RYEnvtCamController", "Player");
-			Component camera = Part(cam, "Main Camera", typeof(Camera), true);
-			camera.gameObject.tag = "MainCamera";
-			Set(cam, "myCamera", camera);
+			Set(cam, "myCamera", Part(cam, "Environment Camera", typeof(Camera), true));
+			HeadlessEngine.AddRoot("Main Camera", "MainCamera", typeof(Camera)).transform.position = new Vector3(0, 0, -10);
 			Component scene = Root("RYGameSceneManager", "GameSceneManager");
 			// The interface manager's canvas (its first child, which holds the screens), its dialogues and the
 			// gameplay screen, which it holds ready and the game scene manager points at; hidden until shown.
@@ -35,7 +35,54 @@ public static class Program
 			Set(ui, "mSimpleDialogue", Part(ui, "SimpleDialogue", Game("RYSimpleDialogue"), false));
 			Set(ui, "mTutorials", Part(ui, "Tutorials", Game("RYTutorialInterface"), false));
 			Set(ui, "mProgressEditUI", Part(ui, "ProgressEditUI", Game("RYProgressUI"), false));
+			GamePlayContent(scene, play, cellDisplay, spine);
 		});
+	}
+
+	// What a level's play uses from the game scene: the art tables it indexes, the gameplay screen's goal
+	// panel, the kitchen, the grid and its touch input, the level end effect, with the prefabs and assets they
+	// instantiate (Assets/Resources/SceneAssets).
+	static void GamePlayContent(Component scene, Component play, Component cellDisplay, Component spine)
+	{
+		Set(spine, "mSpineChefModel", Resources.Load<GameObject>("SceneAssets/ChefModel").GetComponent(Game("RYChefHolder")));
+		HeadlessEngine.SetFields(cellDisplay, """
+			{"m_IngredientGoalSpritesDetails": [{"ingredientSet": 0, "m_sprites": 30}, {"ingredientSet": 1, "m_sprites": 30}, {"ingredientSet": 2, "m_sprites": 30}],
+			"m_IngredientPiecesSpritesDetails": [{"ingredientSet": 0, "m_sprites": 30}, {"ingredientSet": 1, "m_sprites": 30}, {"ingredientSet": 2, "m_sprites": 30}],
+			"m_boosterDetailsNew": [{"m_ingredientSet": 0, "m_boosterDetail": []}], "m_musicSprite": 2, "m_soundSprite": 2,
+			"mGridBackgroundSprites": 8, "mSpecialEventGridBackgroundSprite": 8, "mSplashesNewTypes": 5,
+			"mHorizontalBoosterIndiviualSprite": 5, "mDiagonalBoosterIndiviualSprite": 5, "mSubscriptionIcons": 2}
+			""");
+		HeadlessEngine.SetFields(play, """
+			{"CompleateImg": 3, "objGoals": 3, "objGoalsBorder": 3, "objGoalsBase": 3, "BaseGoals": 3, "textObjective_Count": 3,
+			"m_inGameBoostersPositions": 5, "m_MaskGridImg": 2}
+			""");
+		// The goal panel's three goals, each an icon on a framed box.
+		HeadlessEngine.SetFields(Part(play, "GoalPanel", Game("RYGoalsPanelScreen"), true),
+			"""{"m_goalDetails": [{"m_mainSprite": "Goal0/Frame/Icon"}, {"m_mainSprite": "Goal1/Frame/Icon"}, {"m_mainSprite": "Goal2/Frame/Icon"}]}""");
+		for (int g = 0; g < 3; g++) play.transform.Find("GoalPanel/Goal" + g + "/Frame").gameObject.AddComponent<UnityEngine.UI.Image>();
+		// The booster meter each chef in play gets a copy of, with the moves text of its animation.
+		Component meter = Part(play, "BoosterMeter", Game("RYBoosterMeter"), false);
+		Part(Part(meter, "Animation", typeof(UnityEngine.UI.Image), true), "Text", typeof(TMPro.TextMeshProUGUI), true);
+		HeadlessEngine.SetFields(meter, """{"mAnimationObject": "Animation"}""");
+		Component envt = Part(scene, "EnvtSystem", Game("RYEnvtSystem"), true);
+		envt.gameObject.AddComponent(Game("RYEffectManager"));
+		Set(envt, "m_KitchenSet", Resources.Load<GameObject>("SceneAssets/KitchenSet"));
+		Set(envt, "goalBarPrefeb", Resources.Load<GameObject>("SceneAssets/GoalBar"));
+		Set(envt, "envtScriptableHolder", Resources.Load("ScriptableObjects/ApplianceDetails"));
+		Component grid = Part(scene, "GridManager", Game("RYGridManager"), true);
+		grid.gameObject.AddComponent(Game("RYUserTouch"));
+		GameObject sprite = Resources.Load<GameObject>("SceneAssets/Sprite"), spriteBelow = Resources.Load<GameObject>("SceneAssets/SpriteBelow");
+		foreach (string f in new[] { "m_GridBaseUnitOrth", "m_GridBackground", "m_GridBackground_gradient", "m_GridBackground_top" }) Set(grid, f, sprite);
+		foreach (string f in new[] { "m_GridBackground_gradient_top", "pBlackOverlay" }) Set(grid, f, spriteBelow);
+		HeadlessEngine.SetFields(grid, """{"m_TotalBorderRenderer": 2}""");
+		Set(grid, "m_cellUnit", Resources.Load<GameObject>("SceneAssets/Cell"));
+		Set(grid, "pTutorialWhitePanel", Resources.Load<GameObject>("SceneAssets/TutorialWhitePanel"));
+		Set(grid, "levelBalanceData", Resources.Load("SceneAssets/LevelBalancingData"));
+		Set(Part(scene, "GridBaseManager", Game("RYGridBaseManager"), true), "pBaseBorder", Resources.Load<GameObject>("SceneAssets/BaseBorder"));
+		// The level end effect's dancing chef stands on a chef holder's platform.
+		Component levelEnd = Part(scene, "LevelEndEffect", Game("RYLevelEndEffect"), false);
+		HeadlessEngine.SetFields(levelEnd, """{"mLevelEndPosition": 3, "mChef": "ChefHolder/Chef"}""");
+		levelEnd.transform.Find("ChefHolder").gameObject.AddComponent(Game("RYChefHolder"));
 	}
 
 	// The game's classes are found by name, so the start builds and runs while some are still out of the build.
@@ -57,7 +104,7 @@ public static class Program
 	}
 
 	// Sets a serialized field of a scene object (an array field gets the one value).
-	static void Set(Component target, string field, Component value)
+	static void Set(Component target, string field, UnityEngine.Object value)
 	{
 		FieldInfo f = target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 		Array one = f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 1) : null;

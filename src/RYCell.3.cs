@@ -804,7 +804,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 
     IEnumerator playPiece()
     {
-        yield break;
+        yield return startChopEffect();
     }
 
     /// <summary>

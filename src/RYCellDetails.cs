@@ -91,7 +91,7 @@ public class RYCellDetails
 
 		// Strength starts from the mapped blocker for eNormal, but the cases after it test the
 		// blocker as passed in. With the Christmas theme those two can differ.
-		if (m_blocker_id == IngredientBlockers.eNormal)
+		if (m_blocker_id == IngredientBlockers.eNone)
 
 			m_blocker_strength = 0;
 
@@ -256,7 +256,7 @@ public class RYCellDetails
             if(m_invalidCell)
 			    return CellTypes.eInvalid;
 
-		    if(m_ingredient_type == IngredientsType.eNull && m_blocker_id == IngredientBlockers.eNormal )
+		    if(m_ingredient_type == IngredientsType.eNone && m_blocker_id == IngredientBlockers.eNone )
                 return CellTypes.eEmpty ;
 		    else if( isBreakableBlocker )
                 return CellTypes.eBreakableBlocker;
@@ -339,7 +339,7 @@ public class RYCellDetails
         m_blocker_id = inBlocker;
 
         // Any eNormal blocker forces strength 0, whatever strength was passed in.
-        if (m_blocker_id == IngredientBlockers.eNormal)
+        if (m_blocker_id == IngredientBlockers.eNone)
 
             m_blocker_strength = 0;
         else
@@ -359,7 +359,7 @@ public class RYCellDetails
 
         m_blocker_id = inBlocker;
 
-        if ( m_blocker_id == IngredientBlockers.eNormal)
+        if ( m_blocker_id == IngredientBlockers.eNone)
 
             m_blocker_strength = 0;
         else

@@ -54,6 +54,11 @@ public class RYCupCakeCollection : MonoBehaviour
 		transform.localScale = Vector3.zero;
 		m_isInUse = false;
 		RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_collectible_generic_01);
+		updateGoalsPanel();
+	}
+
+	protected virtual void updateGoalsPanel()
+	{
 		RYGamePlayer.SharedInstance().updateCounterBlockerGoalsPanel();
 	}
 

@@ -312,6 +312,7 @@ public partial class RYGridManager : MonoBehaviour
 
 	private IEnumerator afterCellFallActions()
 	{
+		postCellFallActions();
 		yield break;
 	}
 

@@ -824,6 +824,7 @@ public partial class RYGridManager : MonoBehaviour
         // handler that is not subscribed does nothing.
         FirstMatch -= new GameEvent(firstMatchDone);
         updateMatchedCellsAndBoosterAffectedCellsCount();
+        m_chopAdvancedIndex = -1;
         m_matchedCells[0].playChopAnimation(0);
 
         RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_ingredient_chain_collect_01);

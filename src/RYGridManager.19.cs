@@ -465,7 +465,7 @@ public partial class RYGridManager : MonoBehaviour {
 		WaitForSeconds aWait = new WaitForSeconds(7.0f);
 		while(!m_napkinAnimating)
 		{
-		StartCoroutine(playNapkinAnimation());
+		StartCoroutine(wavinghand());
 
 		yield return aWait;
 		}

@@ -314,6 +314,9 @@ public partial class RYGridManager : MonoBehaviour {
 
             m_matchedCells[0].changeCellTypeTo(IngredientsType.eNone, IngredientBlockers.eNone, 0, null);
         }
+        // The match ends once every plain matched cell has been chopped empty.
+        yield return new WaitUntil(() => m_matchedCells.TrueForAll(cell => cell.CELL_TYPE != CellTypes.eNormal));
+        StartCoroutine(finishCandyCollection(isCandyCollected));
     }
 
     /// <summary>

@@ -466,7 +466,7 @@ public partial class RYGridManager : MonoBehaviour
             // board is not shuffled during the tutorial.
             if (isMatchAvailable() || (RYGamePlayer.SharedInstance().CURRENT_LEVEL == levelNumber && RYGamePlayer.SharedInstance().TOTAL_MOVES_MADE <= 2))
             {
-                postCellFallActions();
+                postCellFallComplete = true;
                 m_isCellsFalling = false;
             }
             else

@@ -892,6 +892,8 @@ public partial class RYGridManager : MonoBehaviour {
         yield return new WaitForSeconds(0.3f);
         playLevelCompleteSFXForEachRow(2);
         hideOverlay();
+        // The boosters left on the board go off, then the level end effect plays.
+        base.StartCoroutine(CheckForKitchenActivity());
     }
 
     void hideOverlay() {
@@ -917,9 +919,17 @@ public partial class RYGridManager : MonoBehaviour {
 			}
     }
 
+    // The furthest matched index whose chop has moved the chain on: a chop reports itself done more
+    // than once (its piece and its booster effects), and the chain moves on once.
+    private int m_chopAdvancedIndex = -1;
+
     public void nextCellToChop(int index) {
 		
         base.StartCoroutine(nextPieceAnim(index));
+        if (index > m_chopAdvancedIndex && index < m_matchedCells.Count) {
+            m_chopAdvancedIndex = index;
+            base.StartCoroutine(animateNextMatchedCell(index));
+        }
     }
 
     public List<RYCell> MATCHED_CELLS {

@@ -108,6 +108,12 @@ public class cellSpinAnimationModel : RYSpineAnimationModel
 	{
 		mOnComplete = inOnComplete;
 		mOnStart = inOnStart;
+		// An empty name (an empty cell's) plays nothing, as a model without data does.
+		if (string.IsNullOrEmpty(animName))
+		{
+			OnAnimationComplete(false);
+			return;
+		}
 		PlayAnimation(randomize, animName, OnAnimationComplete, isLoop, timeScale, setUpPose, OnAnimationStart);
 	}
 

@@ -176,7 +176,9 @@ namespace UnityEngine
 			bool prefab = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
 			if (t == typeof(GameObject)) return NewObject(name, prefab ? null : holder);
 			if (!typeof(Component).IsAssignableFrom(t)) return Blank(t, name);
-			if (t.IsAbstract) return null;
+			// An abstract class (TMP_Text, Renderer, Graphic...) gets its first concrete subclass by name.
+			if (t.IsAbstract) t = t.Assembly.GetTypes().Where(c => !c.IsAbstract && t.IsAssignableFrom(c)).OrderBy(c => c.Name, StringComparer.Ordinal).FirstOrDefault();
+			if (t is null) return null;
 			if (prefab) return NewObject(name, null).AddComponent(t);
 			bool game = !IsStandIn(t);
 			if (game)
