@@ -56,9 +56,13 @@ public static class Program
 			{"CompleateImg": 3, "objGoals": 3, "objGoalsBorder": 3, "objGoalsBase": 3, "BaseGoals": 3, "textObjective_Count": 3,
 			"m_inGameBoostersPositions": 5, "m_MaskGridImg": 2}
 			""");
-		// The goal panel's three goals, each an icon on a framed box.
-		HeadlessEngine.SetFields(Part(play, "GoalPanel", Game("RYGoalsPanelScreen"), true),
-			"""{"m_goalDetails": [{"m_mainSprite": "Goal0/Frame/Icon"}, {"m_mainSprite": "Goal1/Frame/Icon"}, {"m_mainSprite": "Goal2/Frame/Icon"}]}""");
+		// The goal panel's three goals, each an icon on a framed box, and its skip button.
+		Component goals = Part(play, "GoalPanel", Game("RYGoalsPanelScreen"), true);
+		Part(goals, "SkipButton", typeof(UnityEngine.UI.Image), true);
+		HeadlessEngine.SetFields(goals, """
+			{"m_goalDetails": [{"m_mainSprite": "Goal0/Frame/Icon"}, {"m_mainSprite": "Goal1/Frame/Icon"}, {"m_mainSprite": "Goal2/Frame/Icon"}],
+			"m_SkipButton": "SkipButton"}
+			""");
 		for (int g = 0; g < 3; g++) play.transform.Find("GoalPanel/Goal" + g + "/Frame").gameObject.AddComponent<UnityEngine.UI.Image>();
 		// The booster meter each chef in play gets a copy of, with the moves text of its animation.
 		Component meter = Part(play, "BoosterMeter", Game("RYBoosterMeter"), false);

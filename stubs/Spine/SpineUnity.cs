@@ -12,16 +12,23 @@ namespace Spine.Unity
 		public void Clear() { }
 	}
 
-	// A data asset. No Spine export is read here: its skeleton data is a placeholder (see SkeletonData).
+	// A data asset. No Spine export is read here: its skeleton data is a placeholder (see SkeletonData), listing
+	// from the start the animations an asset description names in animationNames.
 	public class SkeletonDataAsset : ScriptableObject
 	{
 		public AtlasAsset[] atlasAssets = { new AtlasAsset() };
+		public string[] animationNames = new string[0];
 		[NonSerialized] SkeletonData skeletonData;
 		[NonSerialized] AnimationStateData stateData;
 
 		public SkeletonData GetSkeletonData(bool quiet)
 		{
-			return skeletonData ??= new SkeletonData();
+			if (skeletonData == null)
+			{
+				skeletonData = new SkeletonData();
+				foreach (string name in animationNames) skeletonData.FindAnimation(name);
+			}
+			return skeletonData;
 		}
 
 		public AnimationStateData GetAnimationStateData()

@@ -139,6 +139,7 @@ namespace UnityEngine
 			s_ActiveScene = -1;
 			QuitRequested = false;
 			Time.Reset();
+			Input.Reset();
 			PlayerPrefs.s_Store = null;
 			Resources.s_Cache.Clear();
 		}

@@ -60,6 +60,13 @@ namespace UnityEngine
 		/// <summary>Turns the device.</summary>
 		public static void SetDeviceOrientation(DeviceOrientation orientation) { deviceOrientation = orientation; }
 
+		// HeadlessEngine.Reset: frames count from 0 again, so nothing fed before may stay queued or held.
+		internal static void Reset()
+		{
+			pending.Clear(); held.Clear(); downFrame.Clear(); upFrame.Clear();
+			mouse = Vector3.zero; lastQueued = -1;
+		}
+
 		static void Queue(Change c)
 		{
 			c.frame = System.Math.Max(Time.frameCount + 1, lastQueued + 1);

@@ -127,7 +127,7 @@ namespace UnityEngine
 			return t.gameObject;
 		}
 
-		static Object LoadAsset(string file, string name)
+		internal static Object LoadAsset(string file, string name)
 		{
 			string[] lines = File.ReadAllLines(file).Where(l => l.Trim().Length > 0).ToArray();
 			Type t = lines.Length == 0 ? null : Serializer.FindType(lines[0].Trim());
@@ -140,18 +140,19 @@ namespace UnityEngine
 	public class AssetBundle : Object
 	{
 		readonly Dictionary<string, Object> m_Assets = new Dictionary<string, Object>();
-		readonly List<(string pattern, Type type, string prefab)> m_Listed = new List<(string, Type, string)>();
+		readonly List<(string pattern, Type type, string described)> m_Listed = new List<(string, Type, string)>();
 
 		internal AssetBundle(string name) { this.name = name; }
 
 		// A bundle file may list what it holds, one asset a line: its name (* matches any text) and its type, or a
-		// prefab description (a file named "<name>.prefab" beside the bundle, as Resources reads them) (# starts a comment).
+		// prefab or asset description (a .prefab or .asset file beside the bundle, as Resources reads them) (# starts
+		// a comment).
 		internal AssetBundle(string name, string file) : this(name)
 		{
 			foreach (string[] line in File.ReadAllLines(file).Select(l => l.Split(' ', StringSplitOptions.RemoveEmptyEntries)).Where(l => l.Length == 2 && l[0][0] != '#'))
 			{
-				string prefab = line[1].EndsWith(".prefab") ? Path.Combine(Path.GetDirectoryName(file), line[1]) : null;
-				m_Listed.Add(("^" + System.Text.RegularExpressions.Regex.Escape(line[0]).Replace("\\*", ".*") + "$", prefab is null ? Serializer.FindType(line[1]) : typeof(GameObject), prefab));
+				string described = line[1].EndsWith(".prefab") || line[1].EndsWith(".asset") ? Path.Combine(Path.GetDirectoryName(file), line[1]) : null;
+				m_Listed.Add(("^" + System.Text.RegularExpressions.Regex.Escape(line[0]).Replace("\\*", ".*") + "$", described is null ? Serializer.FindType(line[1]) : null, described));
 			}
 		}
 
@@ -178,10 +179,11 @@ namespace UnityEngine
 			string key = name + "|" + type.FullName;
 			if (m_Assets.TryGetValue(key, out Object o) && o) return o;
 			var listed = m_Listed.FirstOrDefault(l => System.Text.RegularExpressions.Regex.IsMatch(name, l.pattern));
-			if (type == typeof(object))
-				type = listed.type ?? Serializer.TypeOfFile(name);
-			o = listed.prefab is not null && type.IsAssignableFrom(typeof(GameObject)) ? Resources.LoadPrefab(listed.prefab, Path.GetFileNameWithoutExtension(name))
-				: Serializer.Blank(type, Path.GetFileNameWithoutExtension(name));
+			string itsName = Path.GetFileNameWithoutExtension(name);
+			if (listed.described is not null)
+				o = listed.described.EndsWith(".prefab") ? Resources.LoadPrefab(listed.described, itsName) : Resources.LoadAsset(listed.described, itsName);
+			else o = Serializer.Blank(type == typeof(object) ? listed.type ?? Serializer.TypeOfFile(name) : type, itsName);
+			if (o && !type.IsInstanceOfType(o)) o = null;
 			if (o) m_Assets[key] = o;
 			return o;
 		}

@@ -152,10 +152,11 @@ namespace UnityEngine
 			{
 				if (IsStandIn(f.DeclaringType)) continue;
 				// Unity never leaves an element of an array or list of a serializable class null.
-				if (f.GetValue(target) is IList items && (f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0]) is Type e && !e.IsValueType && e != typeof(string) && !typeof(Object).IsAssignableFrom(e))
+				if (f.GetValue(target) is IList items && (f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0]) is Type e
+					&& !e.IsPrimitive && !e.IsEnum && e != typeof(string) && !typeof(Object).IsAssignableFrom(e))
 					for (int i = 0; i < items.Count && depth < MaxDepth; i++)
 						if (items[i] is null) items[i] = Placeholder(e, f.Name, holder, depth);
-						else Fill(items[i], holder, depth + 1);
+						else { object item = items[i]; Fill(item, holder, depth + 1); items[i] = item; }
 				if (f.GetValue(target) is not null) continue;
 				object p = Placeholder(f.FieldType, f.Name, holder, depth);
 				if (p is not null) f.SetValue(target, p);
