@@ -227,7 +227,7 @@ public class RYConfigManager
 		return dict;
 	}
 
-	private static object Get(Dictionary<string, object> inDict, string inKey)
+	internal static object Get(Dictionary<string, object> inDict, string inKey)
 	{
 		object value = null;
 		if (inDict != null && inKey != null)

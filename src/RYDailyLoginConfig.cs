@@ -28,27 +28,19 @@ public class RYDailyLoginConfig
 		get { return RYConfigManager.SharedInstance().GetConfigFile(ConfigFiles.eDailyLoginConfig); }
 	}
 
-	private static object Get(Dictionary<string, object> inDict, string inKey)
-	{
-		object value = null;
-		if (inDict != null)
-			inDict.TryGetValue(inKey, out value);
-		return value;
-	}
-
 	private List<object> Days
 	{
-		get { return Get(Config, "days") as List<object> ?? new List<object>(); }
+		get { return RYConfigManager.Get(Config, "days") as List<object> ?? new List<object>(); }
 	}
 
 	public int GetLevelNumber()
 	{
-		return Convert.ToInt32(Get(Config, "level") ?? 0);
+		return Convert.ToInt32(RYConfigManager.Get(Config, "level") ?? 0);
 	}
 
 	public int GetNumberOfDaysAfterInstall()
 	{
-		return Convert.ToInt32(Get(Config, "days_after_install") ?? 0);
+		return Convert.ToInt32(RYConfigManager.Get(Config, "days_after_install") ?? 0);
 	}
 
 	public int GetMaxNumberOfDays()

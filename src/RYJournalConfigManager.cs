@@ -20,17 +20,9 @@ public class RYJournalConfigManager
 		return mGlobalRef;
 	}
 
-	private static object Get(Dictionary<string, object> inDict, string inKey)
-	{
-		object value = null;
-		if (inDict != null)
-			inDict.TryGetValue(inKey, out value);
-		return value;
-	}
-
 	private List<object> Days
 	{
-		get { return Get(RYConfigManager.SharedInstance().GetConfigFile(ConfigFiles.eChefJournal), "days") as List<object> ?? new List<object>(); }
+		get { return RYConfigManager.Get(RYConfigManager.SharedInstance().GetConfigFile(ConfigFiles.eChefJournal), "days") as List<object> ?? new List<object>(); }
 	}
 
 	private Dictionary<string, object> Day(int inDay)
@@ -41,7 +33,7 @@ public class RYJournalConfigManager
 
 	private List<object> Tasks(int inDay)
 	{
-		return Get(Day(inDay), "tasks") as List<object> ?? new List<object>();
+		return RYConfigManager.Get(Day(inDay), "tasks") as List<object> ?? new List<object>();
 	}
 
 	public bool IsDayPresent(int inDay)
@@ -51,12 +43,12 @@ public class RYJournalConfigManager
 
 	public int GetStartLevelNumber(int inDay)
 	{
-		return Convert.ToInt32(Get(Day(inDay), "start_level") ?? 0);
+		return Convert.ToInt32(RYConfigManager.Get(Day(inDay), "start_level") ?? 0);
 	}
 
 	public int GetEndLevelNumber(int inDay)
 	{
-		return Convert.ToInt32(Get(Day(inDay), "end_level") ?? 0);
+		return Convert.ToInt32(RYConfigManager.Get(Day(inDay), "end_level") ?? 0);
 	}
 
 	public int GetNumberOfTasks(int inDay)

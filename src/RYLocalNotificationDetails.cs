@@ -28,27 +28,19 @@ public class RYLocalNotificationDetails
 		get { return RYConfigManager.SharedInstance().GetConfigFile(ConfigFiles.eLocalNotifDetails); }
 	}
 
-	private static object Get(Dictionary<string, object> inDict, string inKey)
-	{
-		object value = null;
-		if (inDict != null)
-			inDict.TryGetValue(inKey, out value);
-		return value;
-	}
-
 	public List<LocalNotificationDataGeneric> GetDataRewardedDataFor(int inDay)
 	{
-		return Notifications(Get(Get(Details, "rewarded") as Dictionary<string, object>, inDay.ToString()));
+		return Notifications(RYConfigManager.Get(RYConfigManager.Get(Details, "rewarded") as Dictionary<string, object>, inDay.ToString()));
 	}
 
 	public List<LocalNotificationDataGeneric> GetDataJournalDataFor(int inDay)
 	{
-		return Notifications(Get(Get(Details, "journal") as Dictionary<string, object>, inDay.ToString()));
+		return Notifications(RYConfigManager.Get(RYConfigManager.Get(Details, "journal") as Dictionary<string, object>, inDay.ToString()));
 	}
 
 	public List<LocalNotificationDataGeneric> GetDataAchievementData()
 	{
-		return Notifications(Get(Details, "achievement"));
+		return Notifications(RYConfigManager.Get(Details, "achievement"));
 	}
 
 	/// <summary>
@@ -56,7 +48,7 @@ public class RYLocalNotificationDetails
 	/// </summary>
 	public int GetIntDataFromGenericNotificationForKey(string inKey)
 	{
-		return Convert.ToInt32(Get(Details, inKey) ?? 0);
+		return Convert.ToInt32(RYConfigManager.Get(Details, inKey) ?? 0);
 	}
 
 	private static List<LocalNotificationDataGeneric> Notifications(object inList)
@@ -71,21 +63,21 @@ public class RYLocalNotificationDetails
 			if (n == null)
 				continue;
 			Dictionary<AppleWatchRewardType, int> rewards = new Dictionary<AppleWatchRewardType, int>();
-			Dictionary<string, object> rewardCounts = Get(n, "rewards") as Dictionary<string, object>;
+			Dictionary<string, object> rewardCounts = RYConfigManager.Get(n, "rewards") as Dictionary<string, object>;
 			if (rewardCounts != null)
 			{
 				foreach (KeyValuePair<string, object> reward in rewardCounts)
 					rewards[(AppleWatchRewardType)Convert.ToInt32(reward.Key)] = Convert.ToInt32(reward.Value);
 			}
 			notifications.Add(new LocalNotificationDataGeneric(
-				(Get(n, "title") ?? string.Empty).ToString(),
-				(Get(n, "desc") ?? string.Empty).ToString(),
-				Convert.ToDouble(Get(n, "schedule_delay") ?? 0),
+				(RYConfigManager.Get(n, "title") ?? string.Empty).ToString(),
+				(RYConfigManager.Get(n, "desc") ?? string.Empty).ToString(),
+				Convert.ToDouble(RYConfigManager.Get(n, "schedule_delay") ?? 0),
 				rewards,
-				(JournalTaskType)Convert.ToInt32(Get(n, "task_type") ?? 0),
-				(Get(n, "reward_title") ?? string.Empty).ToString(),
-				(Get(n, "reward_desc") ?? string.Empty).ToString(),
-				Convert.ToInt32(Get(n, "notif_id") ?? 0)));
+				(JournalTaskType)Convert.ToInt32(RYConfigManager.Get(n, "task_type") ?? 0),
+				(RYConfigManager.Get(n, "reward_title") ?? string.Empty).ToString(),
+				(RYConfigManager.Get(n, "reward_desc") ?? string.Empty).ToString(),
+				Convert.ToInt32(RYConfigManager.Get(n, "notif_id") ?? 0)));
 		}
 		return notifications;
 	}

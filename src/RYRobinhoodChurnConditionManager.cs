@@ -32,14 +32,6 @@ public class RYRobinhoodChurnConditionManager
 		return mGlobalRef;
 	}
 
-	private static object Get(Dictionary<string, object> inDict, string inKey)
-	{
-		object value = null;
-		if (inDict != null)
-			inDict.TryGetValue(inKey, out value);
-		return value;
-	}
-
 	/// <summary>
 	/// The entry for the player's current churn type; null when it has none.
 	/// </summary>
@@ -48,13 +40,13 @@ public class RYRobinhoodChurnConditionManager
 		get
 		{
 			ChurnType churn = RYRobinHoodEventManager.SharedInstance().GetRobinhoodChurnType();
-			return Get(RYConfigManager.SharedInstance().GetConfigFile(ConfigFiles.eRobinhoodChurnCondition), ((int)churn).ToString()) as Dictionary<string, object>;
+			return RYConfigManager.Get(RYConfigManager.SharedInstance().GetConfigFile(ConfigFiles.eRobinhoodChurnCondition), ((int)churn).ToString()) as Dictionary<string, object>;
 		}
 	}
 
 	public SpinnerAutoOpenType GetAutoOpenSpinnerType()
 	{
-		return (SpinnerAutoOpenType)Convert.ToInt32(Get(Condition, "spinner_auto_open_type") ?? 0);
+		return (SpinnerAutoOpenType)Convert.ToInt32(RYConfigManager.Get(Condition, "spinner_auto_open_type") ?? 0);
 	}
 
 	/// <summary>
@@ -63,14 +55,14 @@ public class RYRobinhoodChurnConditionManager
 	/// </summary>
 	public void SetCustomMaxLevelsForRobinhoodChurn()
 	{
-		Dictionary<string, object> giftBox = Get(Condition, "gift_box") as Dictionary<string, object>;
+		Dictionary<string, object> giftBox = RYConfigManager.Get(Condition, "gift_box") as Dictionary<string, object>;
 		if (giftBox == null || RYUserConfigManager.SharedInstance().GetRobinhoodChurnGiftDetails() != null)
 			return;
-		int level = RYUserConfigManager.SharedInstance().LevelProgress.Count + 1 + Convert.ToInt32(Get(giftBox, "after_levels") ?? 0);
+		int level = RYUserConfigManager.SharedInstance().LevelProgress.Count + 1 + Convert.ToInt32(RYConfigManager.Get(giftBox, "after_levels") ?? 0);
 		RYUserConfigManager.SharedInstance().SetRobinhoodChurnGiftDetails(new Dictionary<string, object>
 		{
 			{ "level", level },
-			{ "content", Get(giftBox, "content") },
+			{ "content", RYConfigManager.Get(giftBox, "content") },
 		});
 	}
 
@@ -79,12 +71,12 @@ public class RYRobinhoodChurnConditionManager
 	/// </summary>
 	public int GetGiftBoxPlaceNextLevel()
 	{
-		return Convert.ToInt32(Get(RYUserConfigManager.SharedInstance().GetRobinhoodChurnGiftDetails(), "level") ?? -1);
+		return Convert.ToInt32(RYConfigManager.Get(RYUserConfigManager.SharedInstance().GetRobinhoodChurnGiftDetails(), "level") ?? -1);
 	}
 
 	public Dictionary<string, object> GetRobinhoodGiftContentDetils()
 	{
-		return Get(RYUserConfigManager.SharedInstance().GetRobinhoodChurnGiftDetails(), "content") as Dictionary<string, object>;
+		return RYConfigManager.Get(RYUserConfigManager.SharedInstance().GetRobinhoodChurnGiftDetails(), "content") as Dictionary<string, object>;
 	}
 
 	public void RemoveRobinhoodGiftData()
