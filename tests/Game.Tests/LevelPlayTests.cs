@@ -19,13 +19,13 @@ namespace Game.Tests
 	{
 		const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
-		static RYUserInterfaceManager Ui => RYUserInterfaceManager.SharedInstance();
-		static UserInterfaceStates Screen => Ui != null && Ui.CURRENT_UI != null ? Ui.CURRENT_UI.UI_STATE : UserInterfaceStates.NoState;
+		internal static RYUserInterfaceManager Ui => RYUserInterfaceManager.SharedInstance();
+		internal static UserInterfaceStates Screen => Ui != null && Ui.CURRENT_UI != null ? Ui.CURRENT_UI.UI_STATE : UserInterfaceStates.NoState;
 		static RYGridManager Grid => RYGameSceneManager.SharedInstance().mGridManager;
 		static RYGamePlayer Player => RYGamePlayer.SharedInstance();
 		static int Progress => RYUserConfigManager.SharedInstance().NormalLevelProgress.Count;
 
-		static bool Until(Func<bool> done, int frames)
+		internal static bool Until(Func<bool> done, int frames)
 		{
 			for (int f = 0; f < frames && !done(); f++) HeadlessEngine.Step();
 			return done();
@@ -52,7 +52,7 @@ namespace Game.Tests
 		}
 
 		// Starts the game from its first scene, as the host does, and waits for the level map.
-		static void Start()
+		internal static void Start()
 		{
 			NewProcess();
 			Program.RegisterScenes();
@@ -158,7 +158,7 @@ namespace Game.Tests
 
 		// Runs a test as a new process in a data folder of its own, with the console captured; the game's log
 		// must show no exception. Afterwards the game's statics are as the test found them, for the other tests.
-		static void Logged(Action test)
+		internal static void Logged(Action test)
 		{
 			string dataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
 			Dictionary<FieldInfo, object> statics = Statics.ToDictionary(f => f, f => f.GetValue(null));

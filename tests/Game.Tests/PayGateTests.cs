@@ -1,0 +1,45 @@
+using System.IO;
+using Almevia;
+using Almevia.UserInterface;
+using Xunit;
+using static Game.Tests.LevelPlayTests;
+
+namespace Game.Tests
+{
+	// The gate opened as the level map opens it on the player's next level (no data: the unlock button shown),
+	// its configuration a saved copy in the data folder: its goal unmet (6 chefs; the game has 5), it unlocks
+	// only for its price in stars, and sends the player to the star shop while the stars are too few.
+	[Collection("Engine")]
+	public class PayGateTests
+	{
+		[Fact]
+		public void AGateWhoseGoalsAreUnmetOpensTheShopWhenTheStarsAreTooFewAndUnlocksForItsPrice()
+		{
+			Logged(() =>
+			{
+				File.WriteAllText(Path.Combine(UnityEngine.Application.persistentDataPath, "paygate_details.json"),
+					"{\"paygates\":{\"level_5\":{\"price\":20,\"currency_type\":21,\"conditions\":[{\"condition_type\":0,\"count\":6}]}}}");
+				Start();
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				user.SetUserBalance(CurrencyType.eStars, 19);
+				RYGamePlayer.SharedInstance().CURRENT_LEVEL = 5;
+				Ui.DisplayUserInterface(UserInterfaceStates.PayGate);
+				Assert.True(Until(() => Screen == UserInterfaceStates.PayGate && !Ui.UI_ANIMATION_STATUS, 600), "no pay gate, screen " + Screen);
+				RYUIScreenPayGate gate = UnityEngine.Object.FindObjectOfType<RYUIScreenPayGate>();
+
+				gate.OnClickUnlockNowButton();
+				Assert.True(Until(() => Screen == UserInterfaceStates.ShopStarUIScreen && !Ui.UI_ANIMATION_STATUS, 600), "no star shop, screen " + Screen);
+				Assert.False(RYPayGateManager.SharedInstance().isPaygateUnlocked(5));
+				Assert.Equal(19, user.GetUserBalance(CurrencyType.eStars));
+
+				user.SetUserBalance(CurrencyType.eStars, 25);
+				Ui.CURRENT_UI.OnBackButtonClick();
+				Assert.True(Until(() => Screen == UserInterfaceStates.PayGate && !Ui.UI_ANIMATION_STATUS, 600), "not back at the gate, screen " + Screen);
+				gate.OnClickUnlockNowButton();
+				Assert.True(RYPayGateManager.SharedInstance().isPaygateUnlocked(5));
+				Assert.Equal(5, user.GetUserBalance(CurrencyType.eStars));
+				Assert.True(Until(() => Screen != UserInterfaceStates.PayGate, 900), "the gate did not close");
+			});
+		}
+	}
+}
