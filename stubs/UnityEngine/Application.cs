@@ -14,7 +14,7 @@ namespace UnityEngine
 		public static bool isEditor => false;
 		public static string version => "1.8.2";
 		public static SystemLanguage systemLanguage => SystemLanguage.English;
-		public static NetworkReachability internetReachability => HeadlessEngine.Reachability;
+		public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static int targetFrameRate { get; set; } = -1;
 
 		// The Assets folder: beside the built program, else in the current directory or one above it.

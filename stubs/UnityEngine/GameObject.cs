@@ -51,8 +51,7 @@ namespace UnityEngine
 		{
 			if (typeof(Transform).IsAssignableFrom(componentType)) return m_Transform;
 			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (t is not null && GetComponent(t) is null) AddComponent(t);
+				if (GetComponent(r.m_Type0) is null) AddComponent(r.m_Type0);
 			Component c = AttachNew(componentType);
 			HeadlessEngine.Added(c);
 			return c;

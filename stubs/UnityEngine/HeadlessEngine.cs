@@ -29,9 +29,6 @@ namespace UnityEngine
 		/// <summary>True once the game has called Application.Quit.</summary>
 		public static bool QuitRequested { get; internal set; }
 
-		/// <summary>What Application.internetReachability answers.</summary>
-		public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-
 		/// <summary>Adds a scene under the next build index (0 first); build creates its root objects with AddRoot. A scene of the same name is replaced.</summary>
 		public static void RegisterScene(string name, Action build)
 		{
@@ -54,8 +51,7 @@ namespace UnityEngine
 				go = new GameObject(name);
 				if (tag is not null) go.tag = tag;
 				foreach (Type t in components)
-					if (t is null) Debug.LogWarning("Scene root '" + name + "': its class is not in the build.");
-					else go.AddComponent(t);
+					go.AddComponent(t);
 			}
 			if (s_BuildRoots is not null) s_BuildRoots.Add(go);
 			else
@@ -376,10 +372,16 @@ namespace UnityEngine
 				return null;
 			}
 			var c = new Coroutine(owner, routine, name);
-			s_Coroutines.Add(c);
-			owner.m_Coroutines.Add(c);
-			Advance(c);
+			Begin(c);
 			return c;
+		}
+
+		// Registers a coroutine with the runner and its owner and runs it up to its first wait.
+		static void Begin(Coroutine c)
+		{
+			s_Coroutines.Add(c);
+			c.m_Owner.m_Coroutines.Add(c);
+			Advance(c);
 		}
 
 		internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
@@ -442,9 +444,7 @@ namespace UnityEngine
 				case IEnumerator e:
 					var child = new Coroutine(c.m_Owner, e, null) { m_Waiter = c };
 					c.m_WaitingOn = child;
-					s_Coroutines.Add(child);
-					c.m_Owner.m_Coroutines.Add(child);
-					Advance(child);
+					Begin(child);
 					if (!child.m_Done) return true;
 					c.m_WaitingOn = null;
 					return false;

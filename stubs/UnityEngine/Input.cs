@@ -33,7 +33,7 @@ namespace UnityEngine
 
 		public static bool simulateMouseWithTouches { get; set; } = true;
 		public static bool multiTouchEnabled { get; set; } = true;
-		public static DeviceOrientation deviceOrientation { get; private set; } = DeviceOrientation.Portrait;
+		public static DeviceOrientation deviceOrientation => DeviceOrientation.Portrait;
 		public static int touchCount => 0;
 		public static Touch GetTouch(int index) => throw new System.ArgumentException("Index out of bounds.");
 
@@ -53,12 +53,6 @@ namespace UnityEngine
 
 		/// <summary>Moves the mouse (the first finger) to a screen position in pixels and presses or releases its left button.</summary>
 		public static void SetMouse(Vector3 position, bool pressed) { Queue(new Change { key = KeyCode.Mouse0, pressed = pressed, mouse = position }); }
-
-		/// <summary>Presses or releases a key (for example KeyCode.Escape, the device's back button).</summary>
-		public static void SetKey(KeyCode key, bool pressed) { Queue(new Change { key = key, pressed = pressed }); }
-
-		/// <summary>Turns the device.</summary>
-		public static void SetDeviceOrientation(DeviceOrientation orientation) { deviceOrientation = orientation; }
 
 		// HeadlessEngine.Reset: frames count from 0 again, so nothing fed before may stay queued or held.
 		internal static void Reset()

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
@@ -48,9 +47,8 @@ namespace UnityEngine.Networking
 		public const string kHttpVerbGET = "GET", kHttpVerbPOST = "POST";
 
 		readonly Dictionary<string, string> requestHeaders = new Dictionary<string, string>();
-		Task<WebResult> task;
+		WebCall call;
 		WebResult result;
-		int sentFrame, waitedFrame = -1;
 
 		public UnityWebRequest(string url) : this(url, kHttpVerbGET) { }
 		public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
@@ -79,11 +77,7 @@ namespace UnityEngine.Networking
 
 		public UnityWebRequestAsyncOperation SendWebRequest()
 		{
-			if (task == null)
-			{
-				sentFrame = Time.frameCount;
-				task = WebRoute.Send(url, method, uploadHandler?.data, uploadHandler?.contentType, requestHeaders, timeout);
-			}
+			if (call == null) call = new WebCall(WebRoute.Send(url, method, uploadHandler?.data, uploadHandler?.contentType, requestHeaders, timeout));
 			return new UnityWebRequestAsyncOperation { webRequest = this };
 		}
 
@@ -93,8 +87,8 @@ namespace UnityEngine.Networking
 			get
 			{
 				if (result != null) return true;
-				if (task == null || !WebRoute.Done(task, sentFrame, ref waitedFrame)) return false;
-				result = task.Result;
+				result = call?.Result;
+				if (result == null) return false;
 				if (result.networkError == null) downloadHandler?.Receive(result.body);
 				return true;
 			}

@@ -25,16 +25,13 @@ namespace UnityEngine
 
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
-		readonly Task<WebResult> task;
-		readonly int sentFrame;
-		int waitedFrame = -1;
+		readonly WebCall call;
 		WebResult result;
 
 		public WWW(string url)
 		{
 			this.url = url;
-			sentFrame = Time.frameCount;
-			task = WebRoute.Send(url, "GET", null, null, new Dictionary<string, string>(), 0);
+			call = new WebCall(WebRoute.Send(url, "GET", null, null, new Dictionary<string, string>(), 0));
 		}
 
 		public string url { get; }
@@ -43,7 +40,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (result == null && WebRoute.Done(task, sentFrame, ref waitedFrame)) result = task.Result;
+				result ??= call.Result;
 				return result != null;
 			}
 		}

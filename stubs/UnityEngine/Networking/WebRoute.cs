@@ -73,19 +73,33 @@ namespace UnityEngine.Networking
 				return result;
 			});
 		}
+	}
+
+	// One request on its way, sent on the frame it was made.
+	internal sealed class WebCall
+	{
+		readonly Task<WebResult> task;
+		readonly int sentFrame = Time.frameCount;
+		int waitedFrame = -1;
+
+		internal WebCall(Task<WebResult> task) { this.task = task; }
 
 		/// <summary>
-		/// Lets a task finish while frames run: once a frame, a caller that finds it still running waits
-		/// up to one frame step (1/30 s) of real time, so simulated time does not race ahead of the network.
+		/// The outcome, or null until it is in and a frame after the one that sent it has begun. Lets the task
+		/// finish while frames run: once a frame, an ask that finds it still running waits up to one frame step
+		/// (1/30 s) of real time, so simulated time does not race ahead of the network.
 		/// </summary>
-		public static bool Done(Task task, int sentFrame, ref int waitedFrame)
+		public WebResult Result
 		{
-			if (!task.IsCompleted && waitedFrame != Time.frameCount)
+			get
 			{
-				waitedFrame = Time.frameCount;
-				task.Wait(TimeSpan.FromSeconds(1.0 / 30));
+				if (!task.IsCompleted && waitedFrame != Time.frameCount)
+				{
+					waitedFrame = Time.frameCount;
+					task.Wait(TimeSpan.FromSeconds(1.0 / 30));
+				}
+				return task.IsCompleted && Time.frameCount > sentFrame ? task.Result : null;
 			}
-			return task.IsCompleted && Time.frameCount > sentFrame;
 		}
 	}
 }
