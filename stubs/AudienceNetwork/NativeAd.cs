@@ -7,8 +7,6 @@ namespace AudienceNetwork
 {
 	public class NativeAd
 	{
-		public string PlacementId { get; private set; }
-
 		public Action NativeAdDidLoad { get; set; }
 		public Action NativeAdWillLogImpression { get; set; }
 		public Action<string> NativeAdDidFailWithError { get; set; }
@@ -20,10 +18,7 @@ namespace AudienceNetwork
 		public string IconImageURL { get { return null; } }
 		public string CoverImageURL { get { return null; } }
 
-		public NativeAd(string placementId)
-		{
-			PlacementId = placementId;
-		}
+		public NativeAd(string placementId) { }
 
 		public void LoadAd()
 		{

@@ -10,8 +10,8 @@ namespace DG.Tweening
 		// Kills the tweens whose target is this object; returns how many.
 		public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(t => Equals(t.target, target), complete); }
 
-		static Vector3 Get(Transform t, bool local) { return local ? t.localPosition : t.position; }
-		static void Set(Transform t, bool local, Vector3 v) { if (local) t.localPosition = v; else t.position = v; }
+		internal static Vector3 Get(Transform t, bool local) { return local ? t.localPosition : t.position; }
+		internal static void Set(Transform t, bool local, Vector3 v) { if (local) t.localPosition = v; else t.position = v; }
 
 		static Tweener Move(Transform t, bool local, Vector3 end, float duration)
 		{

@@ -1,6 +1,7 @@
 // Stand-in for the Facebook SDK's FB class: Init calls back and IsInitialized turns true; no one is ever logged in, log-ins come back cancelled and every other call comes back with an error.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Facebook.Unity
 {
@@ -18,7 +19,7 @@ namespace Facebook.Unity
 
 		public static void Init(Action onInitComplete = null)
 		{
-			FacebookCallbacks.Later(() =>
+			HeadlessEngine.NextFrame(() =>
 			{
 				IsInitialized = true;
 				if (onInitComplete != null)
@@ -69,7 +70,7 @@ namespace Facebook.Unity
 		static void Answer<T>(FacebookDelegate<T> callback, Result result) where T : IResult
 		{
 			if (callback != null)
-				FacebookCallbacks.Later(() => callback((T)(IResult)result));
+				HeadlessEngine.NextFrame(() => callback((T)(IResult)result));
 		}
 	}
 

@@ -32,10 +32,8 @@ namespace FancyScrollView
 
 		public void SetDataCount(int count) { dataCount = count; }
 
-		// How far a drag moves the list (0: not at all); no drags come here.
-		public float scrollSensitivity { get; private set; } = 1f;
-
-		public void SetScrollSensitivity(float sensitivity) { scrollSensitivity = sensitivity; }
+		// How far a drag moves the list; no drags come here.
+		public void SetScrollSensitivity(float sensitivity) { }
 
 		public void UpdatePosition(float newPosition)
 		{
@@ -80,7 +78,7 @@ namespace FancyScrollView
 		{
 			elapsed += deltaTime;
 			float t = duration <= 0f ? 1f : Mathf.Clamp01(elapsed / duration);
-			UpdatePosition(Mathf.Lerp(startPosition, endPosition, t * t * (3f - 2f * t)));
+			UpdatePosition(Mathf.SmoothStep(startPosition, endPosition, t));
 			if (t < 1f) return;
 			position = targetIndex;
 			OnItemSelected?.Invoke(targetIndex);

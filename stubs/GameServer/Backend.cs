@@ -17,9 +17,8 @@ namespace GameServer
 		// The language files, which the game asks for under the one name "loc_details".
 		static readonly string[] Languages = "en en_d de de_d it it_d es es_d fr fr_d ch ch_d ja ja_d th th_d ko ko_d sch sch_d pt pt_d tr tr_d".Split(' ');
 
-		internal static string Handle(int type, JObject request)
+		internal static string Handle(int type, JObject c, JObject m)
 		{
-			JObject c = request?["common"] as JObject ?? new JObject(), m = request?["message_data"] as JObject ?? new JObject();
 			JObject progress = Program.Section("progress"), gifts = Program.Section("gifts"), scores = Program.Section("scores");
 			string user = (string)m["user_id"];
 			switch (type)

@@ -25,9 +25,8 @@ namespace GameServer
 
 		static JObject Clans => Program.Section("clans");
 
-		internal static byte[] Handle(int type, JObject request, string authorization)
+		internal static byte[] Handle(int type, JObject c, JObject m, string authorization)
 		{
-			JObject c = request?["common"] as JObject ?? new JObject(), m = request?["message_data"] as JObject ?? new JObject();
 			JObject tokens = Program.Section("tokens");
 			string token = authorization != null && authorization.StartsWith("Bearer ") ? authorization.Substring(7) : null;
 			JObject reply;

@@ -16,9 +16,8 @@ namespace GameServer
 			[1] = 2, [3] = 4, [5] = 6, [7] = 8, [9] = 10, [11] = 12, [13] = 14, [15] = 16, [17] = 18, [19] = 20, [21] = 22, [24] = 25, [27] = 28, [29] = 30, [32] = 33,
 		};
 
-		internal static string Handle(int type, JObject request)
+		internal static string Handle(int type, JObject c, JObject m)
 		{
-			JObject c = request?["common"] as JObject ?? new JObject(), m = request?["message_data"] as JObject ?? new JObject();
 			JObject device = Program.Child(Program.Section("offer_devices"), (string)c["device_id"] ?? "");
 			var data = new JObject { ["status"] = 301 };
 			switch (type)

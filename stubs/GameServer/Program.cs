@@ -48,11 +48,13 @@ namespace GameServer
 			int type = int.TryParse(form["message_type"] ?? ctx.Request.QueryString["message_type"], out int t) ? t : 0;
 			JObject data = null;
 			try { data = form["data"] == null ? null : JObject.Parse(form["data"]); } catch (JsonException) { }
+			// Each server's request data: {common, message_data}.
+			JObject c = data?["common"] as JObject ?? new JObject(), m = data?["message_data"] as JObject ?? new JObject();
 			Console.WriteLine(ctx.Request.HttpMethod + " " + host + path + (type != 0 ? " message_type " + type : ""));
 			byte[] body;
-			if (path == "/client/api") body = Utf8(Backend.Handle(type, data));
-			else if (path.EndsWith("/clans/api/common.php")) body = Crews.Handle(type, data, ctx.Request.Headers["Authorization"]);
-			else if (path.EndsWith("/clientside_php/common.php")) body = Utf8(Offers.Handle(type, data));
+			if (path == "/client/api") body = Utf8(Backend.Handle(type, c, m));
+			else if (path.EndsWith("/clans/api/common.php")) body = Crews.Handle(type, c, m, ctx.Request.Headers["Authorization"]);
+			else if (path.EndsWith("/clientside_php/common.php")) body = Utf8(Offers.Handle(type, c, m));
 			else if (host == "www.google.co.in" || path == "/") body = Utf8("<html><body>online</body></html>");
 			else { Reply(ctx, 404, new byte[0]); return; }
 			if (stateFile != null && type != 0) File.WriteAllText(stateFile, State.ToString(Formatting.None));

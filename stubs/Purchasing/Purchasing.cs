@@ -14,12 +14,7 @@ namespace UnityEngine.Purchasing
 
 	public interface IPurchasingModule { }
 
-	public interface IStoreExtension { }
-
-	public interface IExtensionProvider
-	{
-		T GetExtension<T>() where T : IStoreExtension;
-	}
+	public interface IExtensionProvider { }
 
 	public interface IStoreListener
 	{
@@ -33,21 +28,16 @@ namespace UnityEngine.Purchasing
 	{
 		ProductCollection products { get; }
 		void InitiatePurchase(Product product);
-		void InitiatePurchase(string productId);
 		void ConfirmPendingPurchase(Product product);
 	}
 
 	public class ProductDefinition
 	{
 		public string id { get; private set; }
-		public string storeSpecificId { get; private set; }
-		public ProductType type { get; private set; }
 
-		public ProductDefinition(string id, string storeSpecificId, ProductType type)
+		internal ProductDefinition(string id)
 		{
 			this.id = id;
-			this.storeSpecificId = storeSpecificId;
-			this.type = type;
 		}
 	}
 
@@ -55,8 +45,6 @@ namespace UnityEngine.Purchasing
 	public class ProductMetadata
 	{
 		public string localizedPriceString { get { return string.Empty; } }
-		public string localizedTitle { get { return string.Empty; } }
-		public string localizedDescription { get { return string.Empty; } }
 		public string isoCurrencyCode { get { return string.Empty; } }
 		public decimal localizedPrice { get { return 0m; } }
 	}
@@ -65,10 +53,8 @@ namespace UnityEngine.Purchasing
 	{
 		public ProductDefinition definition { get; private set; }
 		public ProductMetadata metadata { get; private set; }
-		public bool availableToPurchase { get { return true; } }
 		public bool hasReceipt { get { return receipt != null; } }
 		public string receipt { get; internal set; }
-		public string transactionID { get; internal set; }
 
 		internal Product(ProductDefinition definition)
 		{
@@ -116,7 +102,7 @@ namespace UnityEngine.Purchasing
 		public ConfigurationBuilder AddProduct(string id, ProductType type)
 		{
 			if (definitions.Find(d => d.id == id) == null)
-				definitions.Add(new ProductDefinition(id, id, type));
+				definitions.Add(new ProductDefinition(id));
 			return this;
 		}
 	}
@@ -147,10 +133,11 @@ namespace UnityEngine.Purchasing
 		{
 			Product[] all = builder.definitions.ConvertAll(d => new Product(d)).ToArray();
 			StoreController controller = new StoreController(listener, new ProductCollection(all));
-			PurchasingCallbacks.Later(() => listener.OnInitialized(controller, controller));
+			HeadlessEngine.NextFrame(() => listener.OnInitialized(controller, controller));
 		}
 	}
 
+	// The store's answers reach the game's listener on the next frame.
 	internal class StoreController : IStoreController, IExtensionProvider
 	{
 		readonly IStoreListener listener;
@@ -164,30 +151,15 @@ namespace UnityEngine.Purchasing
 
 		public ProductCollection products { get; private set; }
 
-		public T GetExtension<T>() where T : IStoreExtension
-		{
-			return default(T);
-		}
-
-		public void InitiatePurchase(string productId)
-		{
-			Product product = products.WithID(productId);
-			if (product == null)
-				PurchasingCallbacks.Later(() => listener.OnPurchaseFailed(null, PurchaseFailureReason.ProductUnavailable));
-			else
-				InitiatePurchase(product);
-		}
-
 		public void InitiatePurchase(Product product)
 		{
 			if (product != null && StandardPurchasingModule.paidForTest.Remove(product.definition.id))
 			{
-				product.transactionID = "test-" + (++transactions);
-				product.receipt = "{\"Store\":\"TestStore\",\"TransactionID\":\"" + product.transactionID + "\",\"Payload\":\"\"}";
-				PurchasingCallbacks.Later(() => listener.ProcessPurchase(new PurchaseEventArgs(product)));
+				product.receipt = "{\"Store\":\"TestStore\",\"TransactionID\":\"test-" + (++transactions) + "\",\"Payload\":\"\"}";
+				HeadlessEngine.NextFrame(() => listener.ProcessPurchase(new PurchaseEventArgs(product)));
 			}
 			else
-				PurchasingCallbacks.Later(() => listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined));
+				HeadlessEngine.NextFrame(() => listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined));
 		}
 
 		public void ConfirmPendingPurchase(Product product) { }

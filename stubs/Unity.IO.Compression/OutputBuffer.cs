@@ -15,8 +15,6 @@ namespace Unity.IO.Compression
 			this.output = output;
 		}
 
-		public int BytesWritten { get { return position; } }
-
 		public int FreeBytes { get { return output.Length - position; } }
 
 		// Bytes the bits not yet written will take.

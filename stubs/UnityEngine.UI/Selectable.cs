@@ -7,7 +7,6 @@ namespace UnityEngine.UI
 	public class Selectable : UIBehaviour
 	{
 		[SerializeField] bool m_Interactable = true;
-		Graphic m_TargetGraphic;
 
 		public bool interactable
 		{
@@ -18,12 +17,7 @@ namespace UnityEngine.UI
 		// The target graphic as an Image; in a scene a control's target is the Image on its own object.
 		public Image image
 		{
-			get
-			{
-				if (m_TargetGraphic == null)
-					m_TargetGraphic = GetComponent<Image>() ?? gameObject.AddComponent<Image>();
-				return m_TargetGraphic as Image;
-			}
+			get { return GetComponent<Image>() ?? gameObject.AddComponent<Image>(); }
 		}
 	}
 

@@ -61,14 +61,11 @@ public class iTween : MonoBehaviour
 		};
 	}
 
-	static Vector3 Pos(Transform t, bool local) { return local ? t.localPosition : t.position; }
-	static void SetPos(Transform t, bool local, Vector3 v) { if (local) t.localPosition = v; else t.position = v; }
-
 	public static void MoveTo(GameObject target, Hashtable args)
 	{
 		Transform t = target.transform;
 		bool local = Local(args);
-		Launch(target, args, Lerp(() => Pos(t, local), v => SetPos(t, local, v), s => args.Contains("position") ? (Vector3)args["position"] : Axes(args, s)));
+		Launch(target, args, Lerp(() => ShortcutExtensions.Get(t, local), v => ShortcutExtensions.Set(t, local, v), s => args.Contains("position") ? (Vector3)args["position"] : Axes(args, s)));
 	}
 
 	public static void MoveTo(GameObject target, Vector3 position, float time) { MoveTo(target, Hash("position", position, "time", time)); }
@@ -77,7 +74,7 @@ public class iTween : MonoBehaviour
 	{
 		Transform t = target.transform;
 		bool local = Local(args);
-		Launch(target, args, Lerp(() => Pos(t, local), v => SetPos(t, local, v), s => s + Amount(args)));
+		Launch(target, args, Lerp(() => ShortcutExtensions.Get(t, local), v => ShortcutExtensions.Set(t, local, v), s => s + Amount(args)));
 	}
 
 	public static void ScaleTo(GameObject target, Hashtable args)
@@ -164,7 +161,7 @@ public class iTween : MonoBehaviour
 		return ShortcutExtensions.CatmullRom(v[i], v[i + 1], v[i + 2], v[i + 3], at - i);
 	}
 
-	// Unity's SendMessage: calls the method of that name on each behaviour of an active GameObject.
+	// Unity's SendMessage: calls the method of that name (with the argument, or without one) on each behaviour of an active GameObject.
 	void Send(string key, object arg)
 	{
 		if (!(args[key] is string method)) return;
@@ -172,15 +169,11 @@ public class iTween : MonoBehaviour
 		if (args.Contains(key + "params")) arg = args[key + "params"];
 		if (to == null || !to.activeInHierarchy) return;
 		foreach (MonoBehaviour mb in to.GetComponents<MonoBehaviour>())
-			for (Type type = mb.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType)
-			{
-				MethodInfo m = Array.Find(type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly),
-					x => x.Name == method && x.GetParameters().Length <= 1);
-				if (m == null) continue;
-				try { m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { arg }); }
-				catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
-				break;
-			}
+		{
+			MethodInfo m = HeadlessEngine.FindMethod(mb.GetType(), method, 1);
+			if (m != null) HeadlessEngine.Call(mb, m, new[] { arg });
+			else if ((m = HeadlessEngine.FindMethod(mb.GetType(), method, 0)) != null) HeadlessEngine.Call(mb, m, null);
+		}
 	}
 
 	void Update()
