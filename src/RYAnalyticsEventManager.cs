@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Text;
 using Almevia;
 using UnityEngine;
 using ZaldaLia.ClanSystem;
@@ -63,11 +62,14 @@ public class RYAnalyticsEventManager
     static string PlayedLevelName { get { return LevelName(RYGamePlayer.SharedInstance().CURRENT_LEVEL); } }
     static int Attempt(int inLevel) { return RYUserConfigManager.SharedInstance().getFailedAttemptCountForLevel(inLevel) + 1; }
 
-    static string DaysSinceInstall()
+    /// <summary>Whole days since the first launch.</summary>
+    internal static int InstallDays()
     {
         DateTime installed = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("Analytics_FirstLaunchDate", DateTime.Now.ToBinary().ToString())));
-        return DateTime.Now.Subtract(installed).Days.ToString("D3");
+        return DateTime.Now.Subtract(installed).Days;
     }
+
+    static string DaysSinceInstall() { return InstallDays().ToString("D3"); }
 
     static string CurrentScreen()
     {
@@ -76,20 +78,7 @@ public class RYAnalyticsEventManager
     }
 
     /// <summary>An enum value as an analytics name: eLowSkilledPlayer is "low_skilled_player".</summary>
-    static string Snake(Enum inValue)
-    {
-        string name = inValue.ToString();
-        if (name.Length > 1 && name[0] == 'e' && char.IsUpper(name[1]))
-            name = name.Substring(1);
-        StringBuilder sb = new StringBuilder();
-        for (int i = 0; i < name.Length; i++)
-        {
-            if (char.IsUpper(name[i]) && i > 0 && name[i - 1] != '_')
-                sb.Append('_');
-            sb.Append(char.ToLowerInvariant(name[i]));
-        }
-        return sb.ToString();
-    }
+    static string Snake(Enum inValue) { return RYConfigManager.KeyOf(inValue); }
 
     static string BoosterName(VirtualPurchaseItems inItem)
     {

@@ -13,8 +13,7 @@ public class RYAnnouncementInfo
 
 	public RYAnnouncementInfo(Dictionary<string, object> inData)
 	{
-		object value;
-		Id = inData.TryGetValue("id", out value) ? Convert.ToUInt16(value) : (ushort)0;
-		AnnoucementType = inData.TryGetValue("type", out value) ? (AnnouncementType)Convert.ToInt32(value) : AnnouncementType.eNone;
+		Id = Convert.ToUInt16(RYConfigManager.Get(inData, "id") ?? 0);
+		AnnoucementType = (AnnouncementType)Convert.ToInt32(RYConfigManager.Get(inData, "type") ?? AnnouncementType.eNone);
 	}
 }

@@ -43,8 +43,7 @@ public class RYAnnouncementManager : MonoBehaviour
 
 	private int ConfigValue(string inKey)
 	{
-		object value;
-		return RYConfigManager.SharedInstance().GetConfigFile(ConfigFiles.eAnnoucementConfig).TryGetValue(inKey, out value) ? Convert.ToInt32(value) : 0;
+		return Convert.ToInt32(RYConfigManager.Get(RYConfigManager.SharedInstance().GetConfigFile(ConfigFiles.eAnnoucementConfig), inKey) ?? 0);
 	}
 
 	public int MaxBannersToDisplay { get { return ConfigValue("max_banners"); } }

@@ -271,8 +271,7 @@ public class RYConfigManager
 
 	private List<int> IntList(ConfigFiles inFile, string inKey)
 	{
-		List<object> list = Get(inFile, inKey) as List<object>;
-		return list == null ? null : list.ConvertAll(Convert.ToInt32);
+		return IntListIn(File(inFile), inKey);
 	}
 
 	/// <summary>
@@ -518,7 +517,7 @@ public class RYConfigManager
 	public List<object> getDefaultOutOfMovesConfig() { return Get(ConfigFiles.eGameSettings, "out_of_moves_config") as List<object> ?? new List<object>(); }
 	public Dictionary<string, object> GetScoreSystemDetails() { return Dict(ConfigFiles.eGameSettings, "score_system") ?? new Dictionary<string, object>(); }
 	/// <summary>sound_config: { "&lt;AudioClips name&gt;": volume }; full volume (1) when absent.</summary>
-	public float getVolumeFromConfig(AudioClips inClip) { return Get(File(ConfigFiles.eSoundConfig), inClip.ToString()) is object volume ? Convert.ToSingle(volume) : 1f; }
+	public float getVolumeFromConfig(AudioClips inClip) { return Float(ConfigFiles.eSoundConfig, inClip.ToString(), 1f); }
 
 	/// <summary>game_settings "loading_delays": { "&lt;hint status&gt;" or "&lt;hint status&gt;_try_again": seconds }.</summary>
 	public int getLoadingDelay(HintStatus inHintStatus, bool inIsFromTryAgain)

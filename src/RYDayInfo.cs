@@ -14,13 +14,13 @@ public class RYDayInfo
 
 	public RYDayInfo(Dictionary<string, object> inDay)
 	{
-		REWARD_TYPE = (DailyLoginRewardCategory)Convert.ToInt32(Read(inDay, "reward_box") ?? (int)DailyLoginRewardCategory.eCommon);
-		SHOW_REWARD_COUNT = Convert.ToBoolean(Read(inDay, "show_count") ?? true);
-		mPrimaryRewards = Read(inDay, "rewards") as Dictionary<string, object>;
-		mBonusRewards = Read(inDay, "bonus_rewards") as Dictionary<string, object>;
-		STREAK_REGAIN_TYPE = (DailyLoginStreakRegainType)Convert.ToInt32(Read(inDay, "streak_regain_type") ?? (int)DailyLoginStreakRegainType.eNone);
-		STREAK_REGAIN_PRICE = Convert.ToSingle(Read(inDay, "streak_regain_price") ?? 0f);
-		STREAK_IAP_ID = Read(inDay, "streak_iap_id") as string ?? string.Empty;
+		REWARD_TYPE = (DailyLoginRewardCategory)Convert.ToInt32(RYConfigManager.Get(inDay, "reward_box") ?? (int)DailyLoginRewardCategory.eCommon);
+		SHOW_REWARD_COUNT = Convert.ToBoolean(RYConfigManager.Get(inDay, "show_count") ?? true);
+		mPrimaryRewards = RYConfigManager.Get(inDay, "rewards") as Dictionary<string, object>;
+		mBonusRewards = RYConfigManager.Get(inDay, "bonus_rewards") as Dictionary<string, object>;
+		STREAK_REGAIN_TYPE = (DailyLoginStreakRegainType)Convert.ToInt32(RYConfigManager.Get(inDay, "streak_regain_type") ?? (int)DailyLoginStreakRegainType.eNone);
+		STREAK_REGAIN_PRICE = Convert.ToSingle(RYConfigManager.Get(inDay, "streak_regain_price") ?? 0f);
+		STREAK_IAP_ID = RYConfigManager.Get(inDay, "streak_iap_id") as string ?? string.Empty;
 	}
 
 	public DailyLoginRewardCategory REWARD_TYPE { get; private set; }
@@ -34,19 +34,11 @@ public class RYDayInfo
 	/// </summary>
 	public int GetPrimaryRewardCount(DailyLoginRewardType inRewardType)
 	{
-		return Convert.ToInt32(Read(mPrimaryRewards, ((int)inRewardType).ToString()) ?? 0);
+		return Convert.ToInt32(RYConfigManager.Get(mPrimaryRewards, ((int)inRewardType).ToString()) ?? 0);
 	}
 
 	public int GetBonusRewardCount(DailyLoginRewardType inRewardType)
 	{
-		return Convert.ToInt32(Read(mBonusRewards, ((int)inRewardType).ToString()) ?? 0);
-	}
-
-	private static object Read(Dictionary<string, object> inDict, string inKey)
-	{
-		object value = null;
-		if (inDict != null)
-			inDict.TryGetValue(inKey, out value);
-		return value;
+		return Convert.ToInt32(RYConfigManager.Get(mBonusRewards, ((int)inRewardType).ToString()) ?? 0);
 	}
 }

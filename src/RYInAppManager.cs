@@ -247,8 +247,7 @@ public class RYInAppManager : IStoreListener
         bool freeTrial = inPurchase != null && inPurchase.mIsSubscription ? inPurchase.mFreeTrial : subscription != null && subscription.FREE_TRIAL_DURATION > 0 && !user.IsPackUsedAlready(subscription.PACK_ID);
         Product product = FindProduct(inProductId);
         string currency = product == null || string.IsNullOrEmpty(product.metadata.isoCurrencyCode) ? "USD" : product.metadata.isoCurrencyCode;
-        DateTime installed = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("Analytics_FirstLaunchDate", DateTime.Now.ToBinary().ToString())));
-        int days = DateTime.Now.Subtract(installed).Days;
+        int days = RYAnalyticsEventManager.InstallDays();
         int level = user.LevelProgress.Count + 1;
         RYServerInterface.SharedInstance().VerifyReceipt(inPurchase != null ? inPurchase.mCampaignId : 0, false, user.GetUserAttributionStatus(), days, inProductId, currency, level,
             user.getFailedAttemptCountForLevel(level) + 1, inName, (int)pack.Key, pack.Value, inPrice,

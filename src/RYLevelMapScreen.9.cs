@@ -253,7 +253,7 @@ public partial class RYLevelMapScreen : RYUserInterface
             m_startAnimationRoutine = StartCoroutine(EndStartAnimation());
         else
             isAnimating = false;
-        if (m_isPrepointerPauseCalled && !m_prePointerCheckExecuting && IsLevelMapOnTop())
+        if (m_isPrepointerPauseCalled && IsLevelMapOnTop())
             OnGameResumeRunPrepointerCheck(true);
     }
 

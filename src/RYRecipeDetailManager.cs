@@ -23,9 +23,7 @@ public class RYRecipeDetailManager
 
 	private Dictionary<string, object> Recipe(int inRecipeId)
 	{
-		object recipe;
-		RYConfigManager.SharedInstance().GetConfigFile(ConfigFiles.eRecipeDetails).TryGetValue(inRecipeId.ToString(), out recipe);
-		return recipe as Dictionary<string, object>;
+		return RYConfigManager.Get(RYConfigManager.SharedInstance().GetConfigFile(ConfigFiles.eRecipeDetails), inRecipeId.ToString()) as Dictionary<string, object>;
 	}
 
 	/// <summary>
@@ -33,11 +31,7 @@ public class RYRecipeDetailManager
 	/// </summary>
 	public object GetRecipeDataFromParam(int inRecipeId, RecipeParam inParam)
 	{
-		Dictionary<string, object> recipe = Recipe(inRecipeId);
-		object value = null;
-		if (recipe != null)
-			recipe.TryGetValue(RYConfigManager.KeyOf(inParam), out value);
-		return value;
+		return RYConfigManager.Get(Recipe(inRecipeId), RYConfigManager.KeyOf(inParam));
 	}
 
 	/// <summary>
@@ -45,11 +39,7 @@ public class RYRecipeDetailManager
 	/// </summary>
 	public bool shouldSetUpPose(int inRecipeId)
 	{
-		Dictionary<string, object> recipe = Recipe(inRecipeId);
-		object value = null;
-		if (recipe != null)
-			recipe.TryGetValue("set_up_pose", out value);
-		return value != null && Convert.ToBoolean(value);
+		return Convert.ToBoolean(RYConfigManager.Get(Recipe(inRecipeId), "set_up_pose") ?? false);
 	}
 
 	/// <summary>

@@ -34,9 +34,7 @@ public class RYSpecialEventDetailManager
 	/// </summary>
 	public object GetDataFromParam(SpecialEventParam inParam)
 	{
-		object value;
-		Details.TryGetValue(RYConfigManager.KeyOf(inParam), out value);
-		return value;
+		return RYConfigManager.Get(Details, RYConfigManager.KeyOf(inParam));
 	}
 
 	private List<object> Stages
@@ -61,10 +59,7 @@ public class RYSpecialEventDetailManager
 	{
 		List<object> stages = Stages;
 		Dictionary<string, object> stage = inStage >= 0 && inStage < stages.Count ? stages[inStage] as Dictionary<string, object> : null;
-		object levels = null;
-		if (stage != null)
-			stage.TryGetValue("levels", out levels);
-		return levels as List<object> ?? new List<object>();
+		return RYConfigManager.Get(stage, "levels") as List<object> ?? new List<object>();
 	}
 
 	/// <summary>
@@ -151,11 +146,7 @@ public class RYSpecialEventDetailManager
 	/// </summary>
 	public int GetChefLevel(ChefType inChef)
 	{
-		Dictionary<string, object> chef = ChefEntry(inChef);
-		object level = null;
-		if (chef != null)
-			chef.TryGetValue("chef_level", out level);
-		return level == null ? 1 : Convert.ToInt32(level);
+		return Convert.ToInt32(RYConfigManager.Get(ChefEntry(inChef), "chef_level") ?? 1);
 	}
 
 	private Dictionary<string, object> ChefEntry(ChefType inChef)

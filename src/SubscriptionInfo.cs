@@ -61,11 +61,7 @@ public class SubscriptionInfo
 
 	private void Read(Dictionary<string, object> inDetails)
 	{
-		if (inDetails == null)
-		{
-			inDetails = new Dictionary<string, object>();
-		}
-		Func<string, object> value = key => inDetails.ContainsKey(key) ? inDetails[key] : null;
+		Func<string, object> value = key => RYConfigManager.Get(inDetails, key);
 		PACK_ID = Convert.ToInt32(value("pack_id"));
 		PACK_NAME = Convert.ToString(value("pack_name"));
 		PACK_TYPE = (SubscriptionPackType)Convert.ToInt32(value("pack_type"));

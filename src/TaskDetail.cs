@@ -14,14 +14,14 @@ public class TaskDetail
 	{
 		TASK_TYPE = (JournalTaskType)ReadInt(inTask, "type");
 		COUNT = ReadInt(inTask, "count");
-		DESCRIPTION_KEY = Read(inTask, "desc_key") as string ?? string.Empty;
-		IS_NEW_JOURNAL_TASK = Convert.ToBoolean(Read(inTask, "is_new") ?? false);
+		DESCRIPTION_KEY = RYConfigManager.Get(inTask, "desc_key") as string ?? string.Empty;
+		IS_NEW_JOURNAL_TASK = Convert.ToBoolean(RYConfigManager.Get(inTask, "is_new") ?? false);
 		LEVEL_NUMBER = ReadInt(inTask, "level");
 		CHEF_ID = ReadInt(inTask, "chef_id");
 		EVOLVE_LEVEL = ReadInt(inTask, "evolve_level");
 		UPGRADE_LEVEL = ReadInt(inTask, "upgrade_level");
 		RECIPE_ID = new List<int>();
-		List<object> recipes = Read(inTask, "recipe_ids") as List<object>;
+		List<object> recipes = RYConfigManager.Get(inTask, "recipe_ids") as List<object>;
 		if (recipes != null) {
 			foreach (object recipe in recipes)
 				RECIPE_ID.Add(Convert.ToInt32(recipe));
@@ -39,16 +39,8 @@ public class TaskDetail
 	public int UPGRADE_LEVEL { get; private set; }
 	public List<int> RECIPE_ID { get; private set; }
 
-	private static object Read(Dictionary<string, object> inTask, string inKey)
-	{
-		object value = null;
-		if (inTask != null)
-			inTask.TryGetValue(inKey, out value);
-		return value;
-	}
-
 	private static int ReadInt(Dictionary<string, object> inTask, string inKey)
 	{
-		return Convert.ToInt32(Read(inTask, inKey) ?? 0);
+		return Convert.ToInt32(RYConfigManager.Get(inTask, inKey) ?? 0);
 	}
 }

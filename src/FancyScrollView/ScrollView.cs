@@ -57,7 +57,7 @@ namespace FancyScrollView
                 for (int i = 0; i < count; i++)
                     cells.Add(Instantiate(cellPrefab, transform));
             }
-            return new List<RYInGameUI>(cells);
+            return cells;
         }
 
         public void UpdateData(List<CellData> data, ScrollViewContext inContext)
