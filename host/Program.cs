@@ -11,30 +11,30 @@ public static class Program
 	public static void RegisterScenes()
 	{
 		// The first scene's manager, with its ten loading blocks.
-		HeadlessEngine.RegisterScene("RYFirstScene", () => HeadlessEngine.SetFields(Root("RYFirstSceneManager", null), "{\"m_LoadingBlocks\": 10}"));
+		HeadlessEngine.RegisterScene("RYFirstScene", () => HeadlessEngine.SetFields(Root(typeof(RYFirstSceneManager), null), "{\"m_LoadingBlocks\": 10}"));
 		// The game scene: its managers wake first, the interface manager (which shows the splash screen) last.
 		HeadlessEngine.RegisterScene("RYGameScene1", () =>
 		{
-			Component spine = Root("Almevia.SpineController.RYSpineAnimationController", null);
-			Component cellDisplay = Root("RYCellDisplayManager", null);
-			Root("RYLevelMapDataManager", null);
+			Component spine = Root(typeof(Almevia.SpineController.RYSpineAnimationController), null);
+			Component cellDisplay = Root(typeof(RYCellDisplayManager), null);
+			Root(typeof(RYLevelMapDataManager), null);
 			// The camera controller moves its child, the kitchen's camera; the main camera draws the grid and
 			// the game's 2D pieces from in front of the origin.
-			Component cam = Root("RYEnvtCamController", "Player");
+			Component cam = Root(typeof(RYEnvtCamController), "Player");
 			Set(cam, "myCamera", Part(cam, "Environment Camera", typeof(Camera), true));
 			HeadlessEngine.AddRoot("Main Camera", "MainCamera", typeof(Camera)).transform.position = new Vector3(0, 0, -10);
-			Component scene = Root("RYGameSceneManager", "GameSceneManager");
+			Component scene = Root(typeof(RYGameSceneManager), "GameSceneManager");
 			// The interface manager's canvas (its first child, which holds the screens), its dialogues and the
 			// gameplay screen, which it holds ready and the game scene manager points at; hidden until shown.
-			Component ui = Root("RYUserInterfaceManager", null);
+			Component ui = Root(typeof(RYUserInterfaceManager), null);
 			Part(ui, "Canvas", null, true);
-			Component play = Part(ui, "GamePlayScreen", Game("RYGamePlayScreen"), false);
+			Component play = Part(ui, "GamePlayScreen", typeof(RYGamePlayScreen), false);
 			HeadlessEngine.SetFields(play, "{\"mUserInterfaceState\": 24, \"mUserInterfaceType\": 1}"); // GameScene, a complete screen
 			Set(ui, "mPreLoadedUIs", play);
 			Set(scene, "mGamePlayScreen", play);
-			Set(ui, "mSimpleDialogue", Part(ui, "SimpleDialogue", Game("RYSimpleDialogue"), false));
-			Set(ui, "mTutorials", Part(ui, "Tutorials", Game("RYTutorialInterface"), false));
-			Set(ui, "mProgressEditUI", Part(ui, "ProgressEditUI", Game("RYProgressUI"), false));
+			Set(ui, "mSimpleDialogue", Part(ui, "SimpleDialogue", typeof(RYSimpleDialogue), false));
+			Set(ui, "mTutorials", Part(ui, "Tutorials", typeof(RYTutorialInterface), false));
+			Set(ui, "mProgressEditUI", Part(ui, "ProgressEditUI", typeof(RYProgressUI), false));
 			GamePlayContent(scene, play, cellDisplay, spine);
 		});
 	}
@@ -44,7 +44,7 @@ public static class Program
 	// instantiate (Assets/Resources/SceneAssets).
 	static void GamePlayContent(Component scene, Component play, Component cellDisplay, Component spine)
 	{
-		Set(spine, "mSpineChefModel", Resources.Load<GameObject>("SceneAssets/ChefModel").GetComponent(Game("RYChefHolder")));
+		Set(spine, "mSpineChefModel", Resources.Load<GameObject>("SceneAssets/ChefModel").GetComponent<RYChefHolder>());
 		HeadlessEngine.SetFields(cellDisplay, """
 			{"m_IngredientGoalSpritesDetails": [{"ingredientSet": 0, "m_sprites": 30}, {"ingredientSet": 1, "m_sprites": 30}, {"ingredientSet": 2, "m_sprites": 30}],
 			"m_IngredientPiecesSpritesDetails": [{"ingredientSet": 0, "m_sprites": 30}, {"ingredientSet": 1, "m_sprites": 30}, {"ingredientSet": 2, "m_sprites": 30}],
@@ -57,7 +57,7 @@ public static class Program
 			"m_inGameBoostersPositions": 5, "m_MaskGridImg": 2}
 			""");
 		// The goal panel's three goals, each an icon on a framed box, and its skip button.
-		Component goals = Part(play, "GoalPanel", Game("RYGoalsPanelScreen"), true);
+		Component goals = Part(play, "GoalPanel", typeof(RYGoalsPanelScreen), true);
 		Part(goals, "SkipButton", typeof(UnityEngine.UI.Image), true);
 		HeadlessEngine.SetFields(goals, """
 			{"m_goalDetails": [{"m_mainSprite": "Goal0/Frame/Icon"}, {"m_mainSprite": "Goal1/Frame/Icon"}, {"m_mainSprite": "Goal2/Frame/Icon"}],
@@ -65,16 +65,16 @@ public static class Program
 			""");
 		for (int g = 0; g < 3; g++) play.transform.Find("GoalPanel/Goal" + g + "/Frame").gameObject.AddComponent<UnityEngine.UI.Image>();
 		// The booster meter each chef in play gets a copy of, with the moves text of its animation.
-		Component meter = Part(play, "BoosterMeter", Game("RYBoosterMeter"), false);
+		Component meter = Part(play, "BoosterMeter", typeof(RYBoosterMeter), false);
 		Part(Part(meter, "Animation", typeof(UnityEngine.UI.Image), true), "Text", typeof(TMPro.TextMeshProUGUI), true);
 		HeadlessEngine.SetFields(meter, """{"mAnimationObject": "Animation"}""");
-		Component envt = Part(scene, "EnvtSystem", Game("RYEnvtSystem"), true);
-		envt.gameObject.AddComponent(Game("RYEffectManager"));
+		Component envt = Part(scene, "EnvtSystem", typeof(RYEnvtSystem), true);
+		envt.gameObject.AddComponent<RYEffectManager>();
 		Set(envt, "m_KitchenSet", Resources.Load<GameObject>("SceneAssets/KitchenSet"));
 		Set(envt, "goalBarPrefeb", Resources.Load<GameObject>("SceneAssets/GoalBar"));
 		Set(envt, "envtScriptableHolder", Resources.Load("ScriptableObjects/ApplianceDetails"));
-		Component grid = Part(scene, "GridManager", Game("RYGridManager"), true);
-		grid.gameObject.AddComponent(Game("RYUserTouch"));
+		Component grid = Part(scene, "GridManager", typeof(RYGridManager), true);
+		grid.gameObject.AddComponent<RYUserTouch>();
 		GameObject sprite = Resources.Load<GameObject>("SceneAssets/Sprite"), spriteBelow = Resources.Load<GameObject>("SceneAssets/SpriteBelow");
 		foreach (string f in new[] { "m_GridBaseUnitOrth", "m_GridBackground", "m_GridBackground_gradient", "m_GridBackground_top" }) Set(grid, f, sprite);
 		foreach (string f in new[] { "m_GridBackground_gradient_top", "pBlackOverlay" }) Set(grid, f, spriteBelow);
@@ -82,20 +82,16 @@ public static class Program
 		Set(grid, "m_cellUnit", Resources.Load<GameObject>("SceneAssets/Cell"));
 		Set(grid, "pTutorialWhitePanel", Resources.Load<GameObject>("SceneAssets/TutorialWhitePanel"));
 		Set(grid, "levelBalanceData", Resources.Load("SceneAssets/LevelBalancingData"));
-		Set(Part(scene, "GridBaseManager", Game("RYGridBaseManager"), true), "pBaseBorder", Resources.Load<GameObject>("SceneAssets/BaseBorder"));
+		Set(Part(scene, "GridBaseManager", typeof(RYGridBaseManager), true), "pBaseBorder", Resources.Load<GameObject>("SceneAssets/BaseBorder"));
 		// The level end effect's dancing chef stands on a chef holder's platform.
-		Component levelEnd = Part(scene, "LevelEndEffect", Game("RYLevelEndEffect"), false);
+		Component levelEnd = Part(scene, "LevelEndEffect", typeof(RYLevelEndEffect), false);
 		HeadlessEngine.SetFields(levelEnd, """{"mLevelEndPosition": 3, "mChef": "ChefHolder/Chef"}""");
-		levelEnd.transform.Find("ChefHolder").gameObject.AddComponent(Game("RYChefHolder"));
+		levelEnd.transform.Find("ChefHolder").gameObject.AddComponent<RYChefHolder>();
 	}
 
-	// The game's classes are found by name, so the start builds and runs while some are still out of the build.
-	static Type Game(string typeName) { return Type.GetType(typeName + ", Game"); }
-
-	static Component Root(string typeName, string tag)
+	static Component Root(Type type, string tag)
 	{
-		Type type = Game(typeName);
-		return HeadlessEngine.AddRoot(typeName.Substring(typeName.LastIndexOf('.') + 1), tag, type).GetComponent(type);
+		return HeadlessEngine.AddRoot(type.Name, tag, type).GetComponent(type);
 	}
 
 	// An object below a root, with a component of the type (none for null).

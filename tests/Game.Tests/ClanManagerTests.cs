@@ -2,17 +2,18 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 using ZaldaLia.ClanSystem;
+using static Game.Tests.LevelPlayTests;
 
 namespace Game.Tests
 {
 	[Collection("Engine")]
 	public class ClanManagerTests
 	{
-		class NoSavedCrew : IClanDataHandler
+		// No crew saved on this device (GameServerTests use it too).
+		internal class NoSavedCrew : IClanDataHandler
 		{
 			public void Save(ClanSaveData dataToSave) { }
 			public ClanSaveData Load() { return null; }
@@ -46,11 +47,7 @@ namespace Game.Tests
 			ServerResponseClanDetails details = null;
 			RequestStatus status = RequestStatus.eWaiting;
 			ClanManager.Instance.GetClanDetails((s, r) => { status = s; details = r; }, "c7");
-			for (int i = 0; i < 500 && details == null; i++)
-			{
-				HeadlessEngine.Step();
-				Thread.Sleep(10);
-			}
+			Until(() => details != null, 500, 10);
 			server.Stop();
 
 			Assert.StartsWith("message_type=104&data=", sent);

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Hearts come from game_settings.json (EngineCollection): 5 at most, one each 30 minutes.
+	// Hearts come from game_settings.json (Assets/Resources/LocalFiles): 5 at most, one each 30 minutes.
 	[Collection("Engine")]
 	public class EnergyTests
 	{

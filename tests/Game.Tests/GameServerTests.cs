@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using Almevia;
 using UnityEngine;
 using Xunit;
 using ZaldaLia.ClanSystem;
+using static Game.Tests.ClanManagerTests;
+using static Game.Tests.LevelPlayTests;
 
 namespace Game.Tests
 {
@@ -13,20 +14,9 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class GameServerTests
 	{
-		class NoSavedCrew : IClanDataHandler
-		{
-			public void Save(ClanSaveData dataToSave) { }
-			public ClanSaveData Load() { return null; }
-		}
-
 		static void RunUntil(Func<bool> done)
 		{
-			for (int i = 0; i < 1500 && !done(); i++)
-			{
-				HeadlessEngine.Step();
-				Thread.Sleep(5);
-			}
-			Assert.True(done(), "no answer from the stand-in game server (GAME_SERVER: " + Environment.GetEnvironmentVariable("GAME_SERVER") + ")");
+			Assert.True(Until(done, 1500, 5), "no answer from the stand-in game server (GAME_SERVER: " + Environment.GetEnvironmentVariable("GAME_SERVER") + ")");
 		}
 
 		[Fact]

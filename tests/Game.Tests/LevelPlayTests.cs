@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
+using System.Threading;
 using Almevia;
 using Almevia.UserInterface;
 using UnityEngine;
@@ -25,9 +26,14 @@ namespace Game.Tests
 		static RYGamePlayer Player => RYGamePlayer.SharedInstance();
 		static int Progress => RYUserConfigManager.SharedInstance().NormalLevelProgress.Count;
 
-		internal static bool Until(Func<bool> done, int frames)
+		// Steps frames until done, at most frames of them; with wait, sleeps that many ms a frame for work off the frames (web requests).
+		internal static bool Until(Func<bool> done, int frames, int wait = 0)
 		{
-			for (int f = 0; f < frames && !done(); f++) HeadlessEngine.Step();
+			for (int f = 0; f < frames && !done(); f++)
+			{
+				HeadlessEngine.Step();
+				if (wait > 0) Thread.Sleep(wait);
+			}
 			return done();
 		}
 
@@ -157,8 +163,8 @@ namespace Game.Tests
 		static HashSet<IngredientsType> Goals => new HashSet<IngredientsType>(Player.GOAL_DETAILS.Where(g => g.COUNT > 0).Select(g => (IngredientsType)g.SubType));
 
 		// Runs a test as a new process in a data folder of its own, with the console captured; the game's log
-		// must show no exception. Afterwards the game's statics are as the test found them, for the other tests.
-		internal static void Logged(Action test)
+		// must show no exception; returns the log. Afterwards the game's statics are as the test found them, for the other tests.
+		internal static string Logged(Action test)
 		{
 			string dataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
 			Dictionary<FieldInfo, object> statics = Statics.ToDictionary(f => f, f => f.GetValue(null));
@@ -176,6 +182,7 @@ namespace Game.Tests
 				Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
 			}
 			Assert.DoesNotContain("Exception:", log.ToString());
+			return log.ToString();
 		}
 
 		static string Tail(StringWriter log) { string s = log.ToString(); return s.Substring(Math.Max(0, s.Length - 4000)); }

@@ -1,8 +1,7 @@
-using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Game.Tests.LevelPlayTests;
 
 namespace Game.Tests
 {
@@ -18,28 +17,14 @@ namespace Game.Tests
 		[Fact]
 		public void ANewPlayerStartGoesFromTheFirstSceneToTheDisplayedLevelMap()
 		{
-			string dataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-			TextWriter console = Console.Out;
-			var log = new StringWriter();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-start-" + Guid.NewGuid().ToString("N")));
-			HeadlessEngine.Reset();
-			Console.SetOut(log);
-			try
+			string log = Logged(() =>
 			{
+				HeadlessEngine.Reset();
 				Program.RegisterScenes();
 				SceneManager.LoadScene(0);
-				for (int frame = 0; frame < 900 && !LevelMapShown(); frame++)
-					HeadlessEngine.Step();
-				Assert.True(LevelMapShown(), log.ToString());
-			}
-			finally
-			{
-				Console.SetOut(console);
-				HeadlessEngine.Reset();
-				Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
-			}
-			Assert.Contains("kiro--RYFirstSceneManager--Start", log.ToString());
-			Assert.DoesNotContain("Exception:", log.ToString());
+				Assert.True(Until(LevelMapShown, 900), "no level map");
+			});
+			Assert.Contains("kiro--RYFirstSceneManager--Start", log);
 		}
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Threading;
 using Almevia;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -37,7 +36,7 @@ namespace Game.Tests
 					var items = new Dictionary<string, object> { [Pack] = new Dictionary<string, object> { ["gold"] = 500, ["stars"] = 50 } };
 					store.BuyOfferPack(Pack, "gold_pack_1", 4.99f, items, (done, msg) => { paid = done; answer = msg; });
 					Assert.True(store.isIAPManagerBusy());
-					for (int f = 0; f < 1500 && answer == null; f++) { HeadlessEngine.Step(); Thread.Sleep(5); }
+					Until(() => answer != null, 1500, 5);
 					Assert.False(paid);
 					Assert.False(store.isIAPManagerBusy());
 					return answer;
