@@ -58,4 +58,25 @@ public class RYAchievementCell : MonoBehaviour
 		AchievedAndClaimedStruct counts = RYAchievementManager.SharedInstance().GetAchievedAndClaimedCount(mAchievementId);
 		return counts.AchievedCountPerAchievement > counts.ClaimedCountPerAchievement;
 	}
+
+	/// <summary>
+	/// The claim button: the first reached stage not yet claimed gives its reward_count in gold bars,
+	/// is marked claimed and saved; the screen hears of it and the cell shows the next stage.
+	/// </summary>
+	public void OnClickClaim()
+	{
+		if (!IsReadyForClaim())
+		{
+			return;
+		}
+		RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_ui_default_tap_01);
+		int stageIndex = RYAchievementManager.SharedInstance().GetAchievedAndClaimedCount(mAchievementId).ClaimedCountPerAchievement;
+		List<object> stages = RYAchievementDetailManager.SharedInstance().GetServerData((int)mAchievementId, AchivementParam.eAchivementTotalStages) as List<object>;
+		int reward = Convert.ToInt32(RYAchievementDetailManager.SharedInstance().GetServerStageData(stages[stageIndex] as Dictionary<string, object>, AchivementStageParam.eAchivementRewardCount));
+		RYUserConfigManager.SharedInstance().SetUserBalance(CurrencyType.eGoldBars, RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eGoldBars) + reward);
+		RYAchievementManager.SharedInstance().SetClaimStatus(mAchievementId, stageIndex, true);
+		RYUserConfigManager.SharedInstance().SaveUpdatedUserData();
+		GameEventManager.Instance.onEventAchievementClaimed((int)mAchievementId);
+		InitializeCell(mAchievementId);
+	}
 }

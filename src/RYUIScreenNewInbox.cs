@@ -6,8 +6,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The inbox of rewards waiting to be claimed. Its cells ask it for the item and sender icons, share
-/// its one claim at a time (CAN_CLAIM), borrow its flyer image and tell it of each claim.
+/// The inbox of rewards waiting to be claimed, a cell for each when it opens. Its cells ask it for the
+/// item and sender icons, share its one claim at a time (CAN_CLAIM), borrow its flyer image and tell it
+/// of each claim.
 /// </summary>
 public class RYUIScreenNewInbox : RYUserInterface
 {
@@ -16,6 +17,8 @@ public class RYUIScreenNewInbox : RYUserInterface
 	// Indexed by NewInboxItemType and by NewInboxItemSourceEnum.
 	[SerializeField] private Sprite[] m_itemSprites;
 	[SerializeField] private Sprite[] m_profileSprites;
+	[SerializeField] private RYUIScreenNewInboxCellDetails m_inboxCellPrefab;
+	[SerializeField] private Transform m_inboxCellParent;
 
 	private bool m_canClaim = true;
 	private bool m_tweenPlaying;
@@ -29,6 +32,19 @@ public class RYUIScreenNewInbox : RYUserInterface
 	public Image FlyerObject
 	{
 		get { return m_flyerObject; }
+	}
+
+	/// <summary>
+	/// One cell for each item waiting in the player's inbox.
+	/// </summary>
+	public override void OnDialogueEntryAnimationStarted()
+	{
+		foreach (NewInboxData item in RYUserConfigManager.SharedInstance().GetInboxItem())
+		{
+			RYUIScreenNewInboxCellDetails cell = Instantiate(m_inboxCellPrefab, m_inboxCellParent);
+			cell.Initialise(item, null);
+		}
+		base.OnDialogueEntryAnimationStarted();
 	}
 
 	public Sprite GetItemSpriteForType(NewInboxItemType inType)
