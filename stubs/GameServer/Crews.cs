@@ -170,12 +170,12 @@ namespace GameServer
 					if (action == 3 && Members(clan).Count >= (int)clan["max_cap"]) return Status(ClanFull);
 					Bump(clan, "chat");
 					if (action == 1) msg.Remove(); // the credited resource is claimed by the player it went to
-					if (action == 2) // a help: one more on the request, and a credited resource for the one who asked
+					if (action == 2) // a help: one more on the request, and a credited resource (its limit the asked resource's type) for the one who asked
 					{
 						msg["current_limit"] = (int)msg["current_limit"] + 1;
 						me["helps_given"] = (long)me["helps_given"] + 1;
 						clan["helps_given"] = (long)clan["helps_given"] + 1;
-						Say(clan, CreditedResource, me, (string)msg["sender_id"], 1);
+						Say(clan, CreditedResource, me, (string)msg["sender_id"], int.TryParse((string)msg["data"], out int resource) ? resource : 0);
 					}
 					if (action == 3 || action == 4) // a join request taken or turned down
 					{

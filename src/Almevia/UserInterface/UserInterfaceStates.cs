@@ -78,6 +78,9 @@ namespace Almevia.UserInterface
         UIChefCrewScreen,
         UICrewEnterName,
         UICrewEnterNameIndividual,
-        eNotEnoughGold
+        eNotEnoughGold,
+        AboutThisChef,
+        JoinAChefCrew,
+        ConfirmLeaveCrew
     }
 }
