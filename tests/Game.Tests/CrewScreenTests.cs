@@ -104,6 +104,36 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheIndividualTournamentAsksANameFirstAndOpensOnceItIsSaved()
+		{
+			Logged(() =>
+			{
+				Start();
+				OpenNextLevel();
+				PlayToLevelComplete();
+				HeadlessEngine.RunFrames(120);
+				UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
+				for (int f = 0; f < 3000 && Now != UserInterfaceStates.UICrewEnterNameIndividual; f++)
+				{
+					if (f % 20 == 0 && Idle)
+					{
+						if (Now == UserInterfaceStates.LevelMap) UnityEngine.Object.FindObjectOfType<RYLevelMapScreen>().OnClickIndividualTournament();
+						else Ui.CURRENT_UI.OnBackButtonClick();
+					}
+					HeadlessEngine.Step();
+				}
+				Wait(() => Now == UserInterfaceStates.UICrewEnterNameIndividual && Idle, "no name entry");
+				var enter = (RYUIScreenCrewEnterName)Ui.CURRENT_UI;
+				Field<InputField>(enter, "mNameInput").text = "Cleo";
+				enter.OnClickOk();
+				Wait(() => Now == UserInterfaceStates.CrewIndividualTournamentUI && Idle, "no individual tournament");
+				HeadlessEngine.RunFrames(60);
+				Assert.Equal(UserInterfaceStates.CrewIndividualTournamentUI, Now);
+				Assert.Equal("Cleo", RYUserConfigManager.SharedInstance().GetUsernameInCrew());
+			});
+		}
+
+		[Fact]
 		public void TwoPlayersCreateJoinChatHelpKickAndLeaveACrewThroughTheCrewScreen()
 		{
 			Logged(() =>
