@@ -14,7 +14,8 @@ using static Game.Tests.LevelPlayTests;
 namespace Game.Tests
 {
 	// Two players on the stand-in crew server (GAME_SERVER), each in a data folder of its own, taking turns
-	// (a turn is a fresh start of the game) through the map's crew button, the crew name entry and the crew screen.
+	// (a turn is a fresh start of the game, ended as a device closes it) through the map's crew button, the crew
+	// name entry and the crew screen; and the name entry before the individual tournament.
 	[Collection("Engine")]
 	public class CrewScreenTests
 	{
@@ -73,12 +74,6 @@ namespace Game.Tests
 			}
 			Wait(() => Now == UserInterfaceStates.UIChefCrewScreen && Idle, "no crew screen");
 			Assert.Equal(name, RYUserConfigManager.SharedInstance().GetUsernameInCrew());
-		}
-
-		// Ends the player's turn as a device closing the game does.
-		static void Close()
-		{
-			HeadlessEngine.Quit();
 		}
 
 		static void Send(string text)
@@ -153,13 +148,12 @@ namespace Game.Tests
 				Wait(() => Field<GameObject>(Crew, "mCrewPanel").activeSelf && Rows("mMemberParent").Length == 1, "crew not created");
 				string crewId = ClanManager.Instance.ClanID;
 				Assert.Equal(crewName, Field<TextMeshProUGUI>(Crew, "mCrewNameText").text);
-				Close();
+				HeadlessEngine.Quit();
 
 				// Bob finds no crew of a name none has, then finds Ann's, opens its page and joins; he writes and asks for lives.
 				OpenCrewScreen(bob, "Bob");
 				Field<InputField>(Crew, "mSearchInput").text = "No such crew " + Guid.NewGuid().ToString("N");
 				Crew.OnClickSearch();
-				HeadlessEngine.RunFrames(10);
 				Wait(() => Field<TextMeshProUGUI>(Crew, "mFlyerText").text == "crew_search_no_result", "no empty search");
 				Assert.Empty(Rows("mSearchResultParent"));
 				SearchAndJoin(crewName, crewId);
@@ -167,7 +161,7 @@ namespace Game.Tests
 				Send("hello Ann");
 				Crew.OnClickAskForLives();
 				Wait(() => Rows("mChatParent").Any(r => r.GetComponent<Button>() != null), "no help request");
-				Close();
+				HeadlessEngine.Quit();
 
 				// Ann, started again, is still in her crew; she reads Bob, answers and helps him.
 				OpenCrewScreen(ann, "Ann");
@@ -177,7 +171,7 @@ namespace Game.Tests
 				Assert.True(help.interactable);
 				help.onClick.Invoke();
 				Wait(() => Rows("mChatParent").Any(r => r.GetComponent<Button>() != null && !r.GetComponent<Button>().interactable), "help not given");
-				Close();
+				HeadlessEngine.Quit();
 
 				// Bob reads Ann, and the help he received is claimed into his inbox.
 				OpenCrewScreen(bob, "Bob");
@@ -186,7 +180,7 @@ namespace Game.Tests
 				var claimed = RYUserConfigManager.SharedInstance().GetCachedCrewMessages().mCachedRequests[0];
 				Assert.Equal(NewInboxItemType.eHearts, claimed.ItemType);
 				Assert.Equal("Ann", claimed.SenderName);
-				Close();
+				HeadlessEngine.Quit();
 
 				// Ann, the admin, kicks Bob through the confirmation.
 				OpenCrewScreen(ann, "Ann");
@@ -198,7 +192,7 @@ namespace Game.Tests
 				Wait(() => Now == UserInterfaceStates.ConfirmKickPlayer && Idle, "no kick confirmation");
 				((RYUIScreenConfirmKickPlayer)Ui.CURRENT_UI).OnClickYes();
 				Wait(() => Now == UserInterfaceStates.UIChefCrewScreen && Idle && Rows("mMemberParent").Length == 1, "not kicked");
-				Close();
+				HeadlessEngine.Quit();
 
 				// Bob is out; he joins again, then leaves through the confirmation.
 				OpenCrewScreen(bob, "Bob");
@@ -208,12 +202,12 @@ namespace Game.Tests
 				Wait(() => Now == UserInterfaceStates.ConfirmLeaveCrew && Idle, "no leave confirmation");
 				((RYUIScreenConfirm_LeaveCrew)Ui.CURRENT_UI).OnClickYes();
 				Wait(() => Now == UserInterfaceStates.UIChefCrewScreen && Idle && Field<GameObject>(Crew, "mNoCrewPanel").activeSelf, "not left");
-				Close();
+				HeadlessEngine.Quit();
 
 				// After a restart each keeps his own state: Bob has no crew, Ann has hers, alone.
 				OpenCrewScreen(bob, "Bob");
 				Assert.False(ClanManager.Instance.IsMemberOfClan);
-				Close();
+				HeadlessEngine.Quit();
 				OpenCrewScreen(ann, "Ann");
 				Wait(() => Field<GameObject>(Crew, "mCrewPanel").activeSelf && Rows("mMemberParent").Length == 1, "Ann's crew lost");
 				Assert.Equal(crewId, ClanManager.Instance.ClanID);
