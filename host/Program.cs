@@ -32,9 +32,9 @@ public static class Program
 			HeadlessEngine.SetFields(play, "{\"mUserInterfaceState\": 24, \"mUserInterfaceType\": 1}"); // GameScene, a complete screen
 			Set(ui, "mPreLoadedUIs", play);
 			Set(scene, "mGamePlayScreen", play);
-			Set(ui, "mSimpleDialogue", Part(ui, "SimpleDialogue", typeof(RYSimpleDialogue), false));
+			Set(ui, "mSimpleDialogue", SimpleDialogue(Part(ui, "SimpleDialogue", typeof(RYSimpleDialogue), false)));
 			Set(ui, "mTutorials", Part(ui, "Tutorials", typeof(RYTutorialInterface), false));
-			Set(ui, "mProgressEditUI", Part(ui, "ProgressEditUI", typeof(RYProgressUI), false));
+			Set(ui, "mProgressEditUI", ProgressEditUI(Part(ui, "ProgressEditUI", typeof(RYProgressUI), false)));
 			GamePlayContent(scene, play, cellDisplay, spine);
 		});
 	}
@@ -87,6 +87,28 @@ public static class Program
 		Component levelEnd = Part(scene, "LevelEndEffect", typeof(RYLevelEndEffect), false);
 		HeadlessEngine.SetFields(levelEnd, """{"mLevelEndPosition": 3, "mChef": "ChefHolder/Chef"}""");
 		levelEnd.transform.Find("ChefHolder").gameObject.AddComponent<RYChefHolder>();
+	}
+
+	// The simple dialogue's slide-in panels: each slides its panel in from the side, with Bob on it.
+	static Component SimpleDialogue(Component dialogue)
+	{
+		HeadlessEngine.SetFields(dialogue, """
+			{"SlideDialogue": {"mMainObject": "Slide"}, "IAPSuccessDialogue": {"mMainObject": "IAPSuccess"},
+			"SyncGameDialogue": {"mMainObject": "GameSync"}, "m_sbuLoginScreen": {"mMainObject": "SubLogin"}}
+			""");
+		foreach (string panel in new[] { "Slide", "IAPSuccess", "GameSync", "SubLogin" })
+			HeadlessEngine.SetFields(dialogue.transform.Find(panel).gameObject.AddComponent<RYSlidingAnimationWithBob>(), """{"m_panel": "Panel", "m_rySpineUIBOB": "Panel/Bob"}""");
+		return dialogue;
+	}
+
+	// The progress edit panel: its level, gold and stars input fields (each a text with its input field) and the
+	// images of its two toggles.
+	static Component ProgressEditUI(Component panel)
+	{
+		HeadlessEngine.SetFields(panel, """{"mLevelProgress": "Level", "mGolds": "Golds", "mStars": "Stars", "mAutoUpgrage": "AutoUpgrade", "mEndGameAttempt": "EndGameAttempt"}""");
+		foreach (string input in new[] { "Level", "Golds", "Stars" }) panel.transform.Find(input).gameObject.AddComponent<UnityEngine.UI.InputField>();
+		foreach (string toggle in new[] { "AutoUpgrade", "EndGameAttempt" }) panel.transform.Find(toggle).gameObject.AddComponent<UnityEngine.UI.Image>();
+		return panel;
 	}
 
 	static Component Root(Type type, string tag)

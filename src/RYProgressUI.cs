@@ -94,8 +94,16 @@ public class RYProgressUI : MonoBehaviour
         totalFilesDownloaded.text = "Files Downloaded : " + RYAnalyticsEventManager.SharedInstance().totalFilesDownloaded.ToString();
         m_filesDownloaded.text = RYAnalyticsEventManager.SharedInstance().filesDownloadedNames;
     }
+    /// <summary>
+    /// Saves levels 1 to lvl as played, so the next level to play is lvl + 1; as an edit, without
+    /// the server sync or the leaderboard update.
+    /// </summary>
     void AddLevelProgress (int lvl)
     {
+        for (int i = 1; i <= lvl; i++)
+        {
+            RYUserConfigManager.SharedInstance().SaveLevelProgress(i, 0, 0, 1, i == lvl, true);
+        }
     }
 
     public void OnToggleEndGameAttempt()

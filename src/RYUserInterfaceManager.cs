@@ -375,6 +375,10 @@ public class RYUserInterfaceManager : MonoBehaviour {
 		}
 	}
 
+	public void RemoveFromStack (RYUserInterface inUserInterface) {
+		mUserInterfaceStacks.Remove (inUserInterface);
+	}
+
 	public RYUserInterface GetAnyUSerInterfaceInHierarchy (UserInterfaceStates inState) {
 		RYUserInterface inUserInterface = null;
 		foreach (RYUserInterface eachUI in mUserInterfaceStacks) {

@@ -102,7 +102,8 @@ namespace UnityEngine
 					int colon = head.IndexOf(':');
 					if (colon >= 0) { go = Child(root, head.Substring(0, colon).Trim()); head = head.Substring(colon + 1); }
 					string typeName = head.Trim();
-					if (typeName.Length == 0) continue;
+					// An object's line without a type sets the object itself: {"active": false} has it start hidden.
+					if (typeName.Length == 0) { if (brace >= 0) go.SetActive((bool)Newtonsoft.Json.Linq.JObject.Parse(line.Substring(brace))["active"]); continue; }
 					Type t = Serializer.FindType(typeName);
 					if (t is null) { Debug.LogWarning("Prefab " + file + ": no type " + typeName); continue; }
 					Component c = go.AddComponent(t);

@@ -157,7 +157,10 @@ namespace UnityEngine
 					for (int i = 0; i < items.Count && depth < MaxDepth; i++)
 						if (items[i] is null) items[i] = Placeholder(e, f.Name, holder, depth);
 						else { object item = items[i]; Fill(item, holder, depth + 1); items[i] = item; }
-				if (f.GetValue(target) is not null) continue;
+				// A serializable object already there (described, or made by its class) gets its own null fields filled.
+				object v = f.GetValue(target);
+				if (v is not null && v.GetType().IsClass && !(v is Object) && !(v is string) && !(v is IList) && depth < MaxDepth) Fill(v, holder, depth + 1);
+				if (v is not null) continue;
 				object p = Placeholder(f.FieldType, f.Name, holder, depth);
 				if (p is not null) f.SetValue(target, p);
 			}
@@ -237,8 +240,8 @@ namespace UnityEngine
 		// A description's fields (a prefab line's or a scene root's JSON) on a component: JSON values, where an array
 		// or list of engine objects may be given as a count, that many blank placeholders on new objects under it,
 		// or an engine object (or an array or list of them) as the path (paths) of objects below it, made as needed,
-		// holding a component of the field's type; and an array or list of a serializable class as an array of such
-		// descriptions.
+		// holding a component of the field's type; and a serializable class as such a description, an array or list
+		// of them as an array of such descriptions.
 		internal static void Describe(Component c, string json) { Describe(c, c.gameObject, Newtonsoft.Json.Linq.JObject.Parse(json)); }
 
 		static void Describe(object target, GameObject holder, Newtonsoft.Json.Linq.JObject fields)
@@ -260,6 +263,14 @@ namespace UnityEngine
 						found.SetValue(r == typeof(GameObject) ? go : go.GetComponent(r) ?? go.AddComponent(r), i);
 					}
 					field.SetValue(target, r == t ? found.GetValue(0) : t.IsArray ? found : Activator.CreateInstance(t, found));
+					p.Remove();
+					continue;
+				}
+				if (r is null && t is not null && p.Value is Newtonsoft.Json.Linq.JObject nested)
+				{
+					object o = field.GetValue(target) ?? New(t);
+					Describe(o, holder, nested);
+					field.SetValue(target, o);
 					p.Remove();
 					continue;
 				}

@@ -224,9 +224,19 @@ namespace Almevia.UserInterface
 				manager.OnPopUpClosed(closeData);
 				manager.StartCoroutine(manager.ClosingTopMostUI());
 			} else {
-				// Closed by the manager, or another screen was opened over this one meanwhile: the
-				// manager's own closing takes it off the stack.
+				// Closed by the manager, whose own closing takes it off the stack; or another screen was
+				// opened over this one meanwhile: it leaves the stack where it stands, unheard of below.
 				manager.UI_EXIT_ANIMATION_STATUS = false;
+				if (handBack) {
+					manager.RemoveFromStack(this);
+					mPopUpCloseData = null;
+					transform.localScale = Vector3.one;
+					if (SHOULD_DESTROY) {
+						Destroy(gameObject);
+					} else {
+						gameObject.SetActive(false);
+					}
+				}
 			}
 		}
 
@@ -244,14 +254,15 @@ namespace Almevia.UserInterface
 			}
 			mIsClosing = true;
 			mHandBackOnExit = inHandBack;
+			// An exit during the entry ends the entry first: its end hands the input back to the manager.
+			Transform element = ELEMENT;
+			element.DOKill(true);
 			RYUserInterfaceManager manager = RYUserInterfaceManager.SharedInstance();
 			if (manager != null) {
 				manager.UI_EXIT_ANIMATION_STATUS = true;
 			}
 			OnDialogueExitAnimationStarted();
 
-			Transform element = ELEMENT;
-			element.DOKill();
 			switch (mCurrentExitAnimation) {
 			case UserInterfaceExitAnimation.DialogueScaletoZero:
 				element.DOScale(Vector3.zero, kExitScaleTime).SetEase(Ease.InBack).OnComplete(FinishExit);
