@@ -101,12 +101,13 @@ public static class Program
 		return dialogue;
 	}
 
-	// The progress edit panel: its level, gold and stars input fields (each a text with its input field) and the
-	// images of its two toggles.
+	// The progress edit panel: its level, gold and stars input fields (each showing its text in the text the panel
+	// reads) and the images of its two toggles.
 	static Component ProgressEditUI(Component panel)
 	{
 		HeadlessEngine.SetFields(panel, """{"mLevelProgress": "Level", "mGolds": "Golds", "mStars": "Stars", "mAutoUpgrage": "AutoUpgrade", "mEndGameAttempt": "EndGameAttempt"}""");
-		foreach (string input in new[] { "Level", "Golds", "Stars" }) panel.transform.Find(input).gameObject.AddComponent<UnityEngine.UI.InputField>();
+		foreach (string input in new[] { "Level", "Golds", "Stars" })
+			Set(panel.transform.Find(input).gameObject.AddComponent<UnityEngine.UI.InputField>(), "m_TextComponent", panel.transform.Find(input).GetComponent<UnityEngine.UI.Text>());
 		foreach (string toggle in new[] { "AutoUpgrade", "EndGameAttempt" }) panel.transform.Find(toggle).gameObject.AddComponent<UnityEngine.UI.Image>();
 		return panel;
 	}

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI's Selectable, Button, Slider, Scrollbar, InputField and Dropdown: they keep their values, and a button's onClick runs its listeners when invoked; no pointer input comes here.
+// Stand-in for UnityEngine.UI's Selectable, Button, Slider, Scrollbar, InputField and Dropdown: they keep their values (an input field shows its text in its text component), and a button's onClick runs its listeners when invoked; no pointer input comes here.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -62,11 +62,13 @@ namespace UnityEngine.UI
 	public class InputField : Selectable
 	{
 		[SerializeField] string m_Text = string.Empty;
+		// The text that shows what is typed.
+		[SerializeField] Text m_TextComponent;
 
 		public string text
 		{
 			get { return m_Text; }
-			set { m_Text = value ?? string.Empty; }
+			set { m_Text = value ?? string.Empty; if (m_TextComponent != null) m_TextComponent.text = m_Text; }
 		}
 	}
 

@@ -114,21 +114,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheMapsLivesButtonOpensMoreLivesWhenLivesAreShort()
+		public void TheMapsEventLivesButtonOpensMoreLivesWhenLivesAreShort()
 		{
 			Logged(() =>
 			{
 				MapAfterLevelOne();
 				RYEnergyController.SharedInstance().ReduceEnergy();
-				Map.OnClickHealthButton();
-				Assert.True(Until(() => Idle(UserInterfaceStates.GetMoreLivesPopUp), 600), "no more lives, screen " + Screen);
+				Map.OnClickSpecialEventHealthButton();
+				Assert.True(Until(() => Idle(UserInterfaceStates.SpecialEventGetMoreLivesPopUp), 600), "no more lives, screen " + Screen);
 				Ui.CURRENT_UI.OnBackButtonClick();
 				TapsStillTaken();
 			});
 		}
 
 		[Fact]
-		public void TheProgressPanelSetsTheLevelToPlayNextAndKeepsIt()
+		public void TheProgressPanelSetsTheLevelToPlayNextWhichTheMapOpensAfterARestart()
 		{
 			Logged(() =>
 			{
@@ -136,14 +136,13 @@ namespace Game.Tests
 				Map.OnProgressButtonClick();
 				RYProgressUI panel = Ui.mProgressEditUI;
 				Assert.True(panel.gameObject.activeSelf);
-				panel.mLevelProgress.text = "3";
+				panel.mLevelProgress.GetComponent<UnityEngine.UI.InputField>().text = "3";
 				panel.OnUpdateProgressClicked();
 				panel.OnCloseClicked();
 				Assert.Equal(2, RYUserConfigManager.SharedInstance().LevelProgress.Count);
-				TapsStillTaken();
 
 				Start();
-				Assert.Equal(2, RYUserConfigManager.SharedInstance().LevelProgress.Count);
+				Assert.Equal(3, OpenNextLevel());
 			});
 		}
 	}
