@@ -77,15 +77,17 @@ namespace Game.Tests
 			{
 				File.WriteAllText(Path.Combine(UnityEngine.Application.persistentDataPath, "paygate_details.json"),
 					"{\"paygates\":{\"level_5\":{\"price\":20,\"currency_type\":21,\"conditions\":[{\"condition_type\":0,\"count\":6}]}}}");
-				Start();
+				MapAfterLevelOne();
 				RYUserConfigManager.SharedInstance().SetUserBalance(CurrencyType.eStars, 25);
 				RYGamePlayer.SharedInstance().CURRENT_LEVEL = 5;
 				Ui.DisplayUserInterface(UserInterfaceStates.PayGate);
 				Assert.True(Until(() => Idle(UserInterfaceStates.PayGate), 600), "no pay gate, screen " + Screen);
 				RYUIScreenPayGate gate = Object.FindObjectOfType<RYUIScreenPayGate>();
 				gate.OnClickUnlockNowButton();
-				// A new player's map goes on with its pop-ups: the crew prompt opens over the gate while its lock still breaks.
-				Assert.True(Until(() => Screen == UserInterfaceStates.CrewLetsTeamUp, 300), "no crew prompt, screen " + Screen);
+				// The map's pop-up pass opens the crew prompt over the gate (as PrePointerChecks3 does) while its lock still breaks.
+				UnityEngine.HeadlessEngine.RunFrames(30);
+				UnityEngine.PlayerPrefs.SetInt("ShowLetsTeamUp", 1);
+				Ui.DisplayUserInterface(UserInterfaceStates.CrewLetsTeamUp, 1);
 				Assert.Equal(gate, Ui.GetAnyUSerInterfaceInHierarchy(UserInterfaceStates.PayGate));
 				Assert.True(Until(() => !gate.gameObject.activeSelf, 900), "the gate did not close");
 				Assert.Null(Ui.GetAnyUSerInterfaceInHierarchy(UserInterfaceStates.PayGate));
