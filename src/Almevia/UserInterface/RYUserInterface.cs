@@ -229,8 +229,6 @@ namespace Almevia.UserInterface
 				manager.UI_EXIT_ANIMATION_STATUS = false;
 				if (handBack) {
 					manager.RemoveFromStack(this);
-					mPopUpCloseData = null;
-					transform.localScale = Vector3.one;
 					if (SHOULD_DESTROY) {
 						Destroy(gameObject);
 					} else {
