@@ -438,8 +438,8 @@ public class RYLevelFailReminderScreen : RYUserInterface
                 m_goldTopParent.SetActive(false);
                 UserInterfaceCommunicationData data = new UserInterfaceCommunicationData(UserInterfaceStates.LevelFailReminderScreen,
                     AlertStatus.eNuetral, null);
-                // Any currency other than gold bars is sent to the energy screen.
-                RYUserInterfaceManager.SharedInstance().DisplayUserInterface(boosterCurrency != CurrencyType.eGoldBars ? UserInterfaceStates.NotEnoughEnergyScreen : UserInterfaceStates.eNotEnoughGold, data);
+                // Any currency other than gold bars is sent to the star shop.
+                RYUserInterfaceManager.SharedInstance().DisplayUserInterface(boosterCurrency != CurrencyType.eGoldBars ? UserInterfaceStates.ShopStarUIScreen : UserInterfaceStates.ShopGoldbarUIScreen, data);
             }
         }
     }

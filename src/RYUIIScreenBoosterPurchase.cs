@@ -286,8 +286,8 @@ public class RYUIIScreenBoosterPurchase : RYUserInterface
                 m_currencyIconParent.SetActive(false);
                 // The data names this screen so the currency shop knows where to return.
                 RYUserInterface.UserInterfaceCommunicationData data = new UserInterfaceCommunicationData(UserInterfaceStates.InGameBoosterShop, AlertStatus.eNuetral);
-                // Any currency other than gold bars opens the auction coin shop.
-                RYUserInterfaceManager.SharedInstance().DisplayUserInterface((currencyType == CurrencyType.eGoldBars) ? UserInterfaceStates.BuyGoldBars : UserInterfaceStates.BuyAuctionCoin, data); 
+                // Any currency other than gold bars opens the star shop.
+                RYUserInterfaceManager.SharedInstance().DisplayUserInterface((currencyType == CurrencyType.eGoldBars) ? UserInterfaceStates.ShopGoldbarUIScreen : UserInterfaceStates.ShopStarUIScreen, data); 
             }
         }
         else
