@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Almevia;
+using Almevia.UserInterface;
+using Application = UnityEngine.Application;
+using HeadlessEngine = UnityEngine.HeadlessEngine;
+using Xunit;
+using static Game.Tests.LevelPlayTests;
+
+namespace Game.Tests
+{
+	// Screens the game shows that had none: the new game alert, the new booster, the subscriber's daily gold,
+	// and the shops that a booster bought without enough currency opens.
+	[Collection("Engine")]
+	public class MissingScreensTests
+	{
+		static RYLevelMapScreen Map => UnityEngine.Object.FindObjectOfType<RYLevelMapScreen>();
+		static bool Idle => !Ui.UI_ANIMATION_STATUS && !Ui.UI_EXIT_ANIMATION_STATUS;
+
+		// Runs the map's pop-up pass, closing with its back button each other screen it shows, until wanted is
+		// on top (true) or the pass is over with the map on top (false).
+		static bool Pass(UserInterfaceStates wanted)
+		{
+			for (int f = 0; f < 9000; f++)
+			{
+				if (Screen == wanted && Idle) return true;
+				if (Screen == UserInterfaceStates.LevelMap && Idle && f > 90 && !Map.IsPrePointerExecuting()) return false;
+				if (Screen != UserInterfaceStates.LevelMap && Idle && f % 20 == 0)
+					Ui.CURRENT_UI.OnBackButtonClick();
+				HeadlessEngine.Step();
+			}
+			throw new Exception("the pass did not end, screen " + Screen);
+		}
+
+		// A new player's first level won from the map, and the map shown again (its pass then runs).
+		static void WinLevelOne()
+		{
+			Start();
+			OpenNextLevel();
+			PlayToLevelComplete();
+			HeadlessEngine.RunFrames(120);
+			UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
+			Assert.True(Until(() => Screen == UserInterfaceStates.LevelMap, 600), "no level map after level complete");
+		}
+
+		static string DataFile(string name) => Path.Combine(Application.persistentDataPath, name + ".json");
+
+		// game_settings as shipped, with the keys given added.
+		static void Settings(string keys)
+		{
+			string shipped = UnityEngine.Resources.Load<UnityEngine.TextAsset>("LocalFiles/game_settings").text.TrimEnd();
+			File.WriteAllText(DataFile("game_settings"), shipped.Substring(0, shipped.Length - 1) + ", " + keys + "}");
+		}
+
+		[Fact]
+		public void TheNewGameAlertShowsOnceInTheMapsPassAtItsLevelAndAgainFromItsButton()
+		{
+			Logged(() =>
+			{
+				WinLevelOne();
+				Assert.False(Pass(UserInterfaceStates.NewGameAlertScreen));
+				// The player quits; the next start has the alert enabled at the player's level 2 (the first
+				// start of an install deletes a saved game_settings).
+				HeadlessEngine.Quit();
+				Settings("\"new_game_alert_enabled\": true, \"new_game_alert_level\": 2");
+				Start();
+				Assert.True(Pass(UserInterfaceStates.NewGameAlertScreen), "no new game alert");
+				Ui.CURRENT_UI.OnBackButtonClick();
+				Assert.False(Pass(UserInterfaceStates.NewGameAlertScreen));
+
+				HeadlessEngine.RunFrames(60);
+				Map.OnClickNewGame();
+				Assert.True(Until(() => Screen == UserInterfaceStates.NewGameAlertScreen && Idle, 300), "no alert from the button");
+				Ui.CURRENT_UI.OnBackButtonClick();
+				Assert.True(Until(() => Screen == UserInterfaceStates.LevelMap && Idle, 300), "not back at the map");
+				Assert.False(Map.IsPrePointerExecuting());
+
+				// The next start: the pass shows it no more.
+				HeadlessEngine.Quit();
+				Start();
+				Assert.False(Pass(UserInterfaceStates.NewGameAlertScreen));
+			});
+		}
+
+		[Fact]
+		public void TheBoosterUnlockedAtTheNextLevelIsShownAfterTheWinAndItsQuantityCreditedOnce()
+		{
+			Logged(() =>
+			{
+				File.WriteAllText(DataFile("virtual_items_details"), "{\"14\": {\"unlock_level\": 2, \"quantity\": 3, \"name\": \"smasher\", \"description\": \"smasher_desc\"}}");
+				WinLevelOne();
+				// The booster's art entry (the game scene's art table is blank here).
+				HeadlessEngine.SetFields(UnityEngine.Object.FindObjectOfType<RYCellDisplayManager>(), "{\"m_virtualItemDetails\": [{\"m_item\": 14}]}");
+				Assert.True(Pass(UserInterfaceStates.NewBoosterScreen), "no new booster screen");
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				Assert.Equal(3, user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSmasher));
+				Ui.CURRENT_UI.OnBackButtonClick();
+				Assert.False(Pass(UserInterfaceStates.NewBoosterScreen));
+				Assert.Equal(3, user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSmasher));
+
+				HeadlessEngine.RunFrames(60);
+				Map.OnClickGoldButton();
+				Assert.True(Until(() => Screen == UserInterfaceStates.ShopGoldbarUIScreen && Idle, 300), "the map took no tap, screen " + Screen);
+			});
+		}
+	}
+}
