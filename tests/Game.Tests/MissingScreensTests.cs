@@ -104,5 +104,54 @@ namespace Game.Tests
 				Assert.True(Until(() => Screen == UserInterfaceStates.ShopGoldbarUIScreen && Idle, 300), "the map took no tap, screen " + Screen);
 			});
 		}
+
+		[Fact]
+		public void ABoosterBoughtWithTooLittleCurrencyOpensItsShopAndBackAtTheCallerTheNextTapBuysIt()
+		{
+			Logged(() =>
+			{
+				// The smasher sold for gold bars, the swapper for stars, each in one pack of 3 for 50.
+				File.WriteAllText(DataFile("virtual_items_details"), "{\"14\": {\"currency_type\": 22, \"ingame_cost_units\": [[50, 3, 0]]},"
+					+ " \"16\": {\"currency_type\": 21, \"ingame_cost_units\": [[50, 3, 0]]}}");
+				Start();
+				OpenNextLevel();
+				// The game scene's art table and the in-game shop's pack rows (blank here).
+				HeadlessEngine.SetFields(UnityEngine.Object.FindObjectOfType<RYCellDisplayManager>(), "{\"m_virtualItemDetails\": [{\"m_item\": 14}, {\"m_item\": 16}]}");
+				HeadlessEngine.SetFields(UnityEngine.Resources.Load<UnityEngine.GameObject>("UserInterfaces/InGameBoosterShop").GetComponent<RYUIIScreenBoosterPurchase>(),
+					"{\"m_boosterTypeImage\": 2, \"m_boosterCountText\": 1, \"m_boosterPriceText\": 1, \"m_offerTag\": 1, \"m_offerTagText\": 1, \"m_boosterPurchaseBtnImage\": 1}");
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				user.SetUserBalance(CurrencyType.eGoldBars, 10);
+				user.SetUserBalance(CurrencyType.eStars, 10);
+
+				// The fail reminder's smasher, as the goal panel shows it at a level's start: gold bars too few.
+				Ui.DisplayUserInterface(UserInterfaceStates.LevelFailReminderScreen, new RYUserInterface.UserInterfaceCommunicationData(UserInterfaceStates.GameScene,
+					AlertStatus.eNuetral, new Dictionary<string, object> { { "booster", VirtualPurchaseItems.eSmasher } }));
+				Assert.True(Until(() => Screen == UserInterfaceStates.LevelFailReminderScreen && Idle, 300), "no fail reminder, screen " + Screen);
+				RYLevelFailReminderScreen reminder = UnityEngine.Object.FindObjectOfType<RYLevelFailReminderScreen>();
+				reminder.OnClickSuggestionButton();
+				Assert.True(Until(() => Screen == UserInterfaceStates.ShopGoldbarUIScreen && Idle, 300), "no gold shop, screen " + Screen);
+				Ui.CURRENT_UI.OnBackButtonClick();
+				Assert.True(Until(() => Screen == UserInterfaceStates.LevelFailReminderScreen && Idle, 300), "not back at the reminder, screen " + Screen);
+				Assert.Equal(0, user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSmasher));
+				user.SetUserBalance(CurrencyType.eGoldBars, 60);
+				reminder.OnClickSuggestionButton();
+				Assert.Equal(3, user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSmasher));
+				Assert.Equal(10, user.GetUserBalance(CurrencyType.eGoldBars));
+				Assert.True(Until(() => Screen == UserInterfaceStates.GameScene && Idle, 300), "the reminder did not close, screen " + Screen);
+
+				// The in-game shop's swapper, as a tap on the booster tray opens it: stars too few.
+				Ui.DisplayUserInterface(UserInterfaceStates.InGameBoosterShop, VirtualPurchaseItems.eSwapper);
+				Assert.True(Until(() => Screen == UserInterfaceStates.InGameBoosterShop && Idle, 300), "no booster shop, screen " + Screen);
+				RYUIIScreenBoosterPurchase shop = UnityEngine.Object.FindObjectOfType<RYUIIScreenBoosterPurchase>();
+				shop.OnClickBoosterBuy(0);
+				Assert.True(Until(() => Screen == UserInterfaceStates.ShopStarUIScreen && Idle, 300), "no star shop, screen " + Screen);
+				Ui.CURRENT_UI.OnBackButtonClick();
+				Assert.True(Until(() => Screen == UserInterfaceStates.InGameBoosterShop && Idle, 300), "not back at the booster shop, screen " + Screen);
+				user.SetUserBalance(CurrencyType.eStars, 60);
+				shop.OnClickBoosterBuy(0);
+				Assert.Equal(3, user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSwapper));
+				Assert.Equal(10, user.GetUserBalance(CurrencyType.eStars));
+			});
+		}
 	}
 }
