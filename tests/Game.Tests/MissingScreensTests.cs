@@ -19,8 +19,9 @@ namespace Game.Tests
 		static bool Idle => !Ui.UI_ANIMATION_STATUS && !Ui.UI_EXIT_ANIMATION_STATUS;
 
 		// Runs the map's pop-up pass, closing with its back button each other screen it shows, until wanted is
-		// on top (true) or the pass is over with the map on top (false).
-		static bool Pass(UserInterfaceStates wanted)
+		// on top (true) or the pass is over with the map on top (false); with wait, sleeping that many ms a frame
+		// for the server's answers.
+		static bool Pass(UserInterfaceStates wanted, int wait = 0)
 		{
 			for (int f = 0; f < 9000; f++)
 			{
@@ -29,13 +30,16 @@ namespace Game.Tests
 				if (Screen != UserInterfaceStates.LevelMap && Idle && f % 20 == 0)
 					Ui.CURRENT_UI.OnBackButtonClick();
 				HeadlessEngine.Step();
+				if (wait > 0) System.Threading.Thread.Sleep(wait);
 			}
 			throw new Exception("the pass did not end, screen " + Screen);
 		}
 
-		// A new player's first level won from the map, and the map shown again (its pass then runs).
+		// A new player's first level won from the map, and the map shown again (its pass then runs). The daily
+		// login is kept for later levels: its screen is not these tests' (with the server's time it is due).
 		static void WinLevelOne()
 		{
+			File.WriteAllText(DataFile("daily_login_config"), "{\"level\": 100}");
 			Start();
 			OpenNextLevel();
 			PlayToLevelComplete();
@@ -151,6 +155,43 @@ namespace Game.Tests
 				shop.OnClickBoosterBuy(0);
 				Assert.Equal(3, user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSwapper));
 				Assert.Equal(10, user.GetUserBalance(CurrencyType.eStars));
+			});
+		}
+
+		// Needs the stand-in game server (GAME_SERVER) for the server time that subscriptions run on.
+		[Fact]
+		public void ASubscribersDailyGoldIsShownByTheMapsPassAndCreditedOnceADay()
+		{
+			Logged(() =>
+			{
+				File.WriteAllText(DataFile("subscription_details"), "{\"packs\": [{\"pack_id\": 1, \"product_id\": \"subscription_1\", \"duration\": 10080, \"daily_extra_gold\": 25}], \"terms\": []}");
+				WinLevelOne();
+				RYSubscriptionManager subscription = RYSubscriptionManager.SharedInstance();
+				Assert.True(Until(() => subscription.IS_SUB_INITIALIZED, 1500, 5), "no server time (GAME_SERVER: " + Environment.GetEnvironmentVariable("GAME_SERVER") + ")");
+				Assert.False(Pass(UserInterfaceStates.SubscriptionDialyLogin, 2));
+				// The pack bought, as the subscription screen hands on a paid purchase, a day before.
+				subscription.OnSubscriptionPurchased(0);
+				long now = Convert.ToInt64(UnityEngine.PlayerPrefs.GetString("current_time_new"));
+				UnityEngine.PlayerPrefs.SetString("subscription_last_login_time", new DateTime(now).AddDays(-1).Ticks.ToString());
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				long gold = user.GetUserBalance(CurrencyType.eGoldBars);
+
+				HeadlessEngine.Quit();
+				Start();
+				Assert.True(Pass(UserInterfaceStates.SubscriptionDialyLogin, 2), "no daily gold");
+				user = RYUserConfigManager.SharedInstance();
+				Assert.Equal(gold + 25, user.GetUserBalance(CurrencyType.eGoldBars));
+				Ui.CURRENT_UI.OnBackButtonClick();
+				Assert.False(Pass(UserInterfaceStates.SubscriptionDialyLogin, 2));
+
+				// Later the same day: no more gold.
+				HeadlessEngine.Quit();
+				Start();
+				Assert.False(Pass(UserInterfaceStates.SubscriptionDialyLogin, 2));
+				Assert.Equal(gold + 25, RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eGoldBars));
+				HeadlessEngine.RunFrames(60);
+				Map.OnClickGoldButton();
+				Assert.True(Until(() => Screen == UserInterfaceStates.ShopGoldbarUIScreen && Idle, 300), "the map took no tap, screen " + Screen);
 			});
 		}
 	}
