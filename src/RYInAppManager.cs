@@ -256,8 +256,8 @@ public class RYInAppManager : IStoreListener
             response => inVerified(response != null && response.m_status == eResponseStatus.Success));
     }
 
-    /// <summary>A verified purchase no screen waits for: the pack's currency, boosters and unlimited lives.</summary>
-    void Credit(string inProductId)
+    /// <summary>A verified purchase no screen waits for, or a shop pack's cell, credits this: the pack's currency, boosters and unlimited lives.</summary>
+    public void Credit(string inProductId)
     {
         RYUserConfigManager user = RYUserConfigManager.SharedInstance();
         KeyValuePair<CurrencyType, int> pack;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Almevia;
+using Almevia.UserInterface;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,7 +9,7 @@ using UnityEngine.UI;
 /// <summary>
 /// One pack in the star or gold shop: a normal pack, a combo pack with its boosters, or a special
 /// offer (robinhood) shown among the packs. It shows the pack's art, how much it gives, its tag and
-/// its price.
+/// its price. Its buy button buys the pack.
 /// </summary>
 public class RYUIScreenIAPCells : MonoBehaviour
 {
@@ -20,6 +21,10 @@ public class RYUIScreenIAPCells : MonoBehaviour
 	[SerializeField] private GameObject m_tagObject;
 	[SerializeField] private TextMeshProUGUI m_boostersText;
 
+	private int mProductId;
+	private CurrencyType mCurrencyType;
+	private int mOfferCampaignId = -1;
+
 	/// <summary>
 	/// inBoosters (a combo pack's "special_items": booster key to count) is null for a normal pack.
 	/// </summary>
@@ -28,6 +33,8 @@ public class RYUIScreenIAPCells : MonoBehaviour
 		RYInAppDetailManager details = RYInAppDetailManager.SharedInstance();
 		RYLocalizationManager localization = RYLocalizationManager.SharedInstance();
 
+		mProductId = inProductId;
+		mCurrencyType = inCurrencyType;
 		m_packImage.sprite = inSprite;
 		InAppParam nameParam = inCellType == IAPCellType.eCombo ? InAppParam.eComboPackName : InAppParam.eProductName;
 		m_nameText.text = localization.getLocalizedString(Convert.ToString(details.GetInAppData(inProductId, inCurrencyType, nameParam)));
@@ -49,12 +56,60 @@ public class RYUIScreenIAPCells : MonoBehaviour
 	{
 		RYLocalizationManager localization = RYLocalizationManager.SharedInstance();
 
+		mOfferCampaignId = inOffer.mCompaignID;
 		m_nameText.text = localization.getLocalizedString(inOffer.mOfferName);
 		m_countText.text = (inOffer.mStarCount > 0 ? inOffer.mStarCount : inOffer.mGoldCount).ToString("n0");
 		m_priceText.text = inOffer.mPrice.ToString("c2");
 		m_tagObject.SetActive(inOffer.mOffPercent > 0f);
 		m_tagText.text = inOffer.mOffPercent > 0f ? inOffer.mOffPercent + "%" : string.Empty;
 		ShowBoosters(inOffer.mRewards);
+	}
+
+	/// <summary>
+	/// The buy button. An offer opens its own screen, which buys it. A pack is bought through the store; what it
+	/// gives is credited only when the purchase comes back done (paid and verified by the server), and the success
+	/// dialogue, which the shop's balance follows, shows; otherwise the purchase failed dialogue shows.
+	/// </summary>
+	public void OnClickBuyButton()
+	{
+		RYInAppManager store = RYInAppManager.SharedInstance();
+		if (store.isIAPManagerBusy())
+			return;
+		RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_ui_default_tap_01);
+		if (mOfferCampaignId >= 0)
+		{
+			Dictionary<string, object> offer = new Dictionary<string, object>();
+			offer.Add("offer_index", RYSpecialOfferManagerBundle.SharedInstance().GetOfferDetailsBundleList().FindIndex(o => o.mCompaignID == mOfferCampaignId));
+			RYUserInterface shop = RYUserInterfaceManager.SharedInstance().CURRENT_UI;
+			RYUserInterfaceManager.SharedInstance().DisplayUserInterface(UserInterfaceStates.SpecialOfferBundle, new RYUserInterface.UserInterfaceCommunicationData(shop.UI_STATE, AlertStatus.eNuetral, offer));
+			return;
+		}
+		RYInAppDetailManager details = RYInAppDetailManager.SharedInstance();
+		string storeId = Convert.ToString(details.GetInAppData(mProductId, mCurrencyType, InAppParam.eGoogleStoreId));
+		string name = Convert.ToString(details.GetInAppData(mProductId, mCurrencyType, InAppParam.eProductName));
+		float price = Convert.ToSingle(details.GetInAppData(mProductId, mCurrencyType, InAppParam.eProductPrice));
+		store.BuyOfferPack(storeId, name, price, null, (isPurchaseDone, msg) =>
+		{
+			RYAnalyticsEventManager.SharedInstance().PurchaseEvent(isPurchaseDone, name, storeId, msg);
+			Dictionary<string, object> dialogue = new Dictionary<string, object>();
+			if (isPurchaseDone)
+			{
+				store.Credit(storeId);
+				RYUserConfigManager.SharedInstance().IN_APP_PURCHASE = true;
+				dialogue.Add("alert_type", SimpleAlertTypes.eCommonIAPSuccessDialogue);
+				dialogue.Add("title", "purchase_success");
+				dialogue.Add("desc", mCurrencyType == CurrencyType.eStars ? "purchase_success_stars_desc" : "purchase_success_gold_desc");
+				dialogue.Add("bob_animation_name", "encouraging");
+			}
+			else
+			{
+				dialogue.Add("alert_type", SimpleAlertTypes.eCommonSlideInPanel);
+				dialogue.Add("title", "purchase_failed");
+				dialogue.Add("desc", "purchase_failed_desc");
+				dialogue.Add("bob_animation_name", "sad");
+			}
+			RYUserInterfaceManager.SharedInstance().mSimpleDialogue.DisplaySimpleDialogue(dialogue);
+		});
 	}
 
 	/// <summary>

@@ -1,0 +1,91 @@
+using System;
+using System.Linq;
+using Almevia;
+using Almevia.UserInterface;
+using UnityEngine.Purchasing;
+using Xunit;
+using static Game.Tests.LevelPlayTests;
+
+namespace Game.Tests
+{
+	// Shops, subscriptions, offers and tournaments used from the level map through their screens' own handlers.
+	[Collection("Engine")]
+	public class ShopAndTournamentTests
+	{
+		static RYLevelMapScreen Map => UnityEngine.Object.FindObjectOfType<RYLevelMapScreen>();
+		static RYUserConfigManager User => RYUserConfigManager.SharedInstance();
+
+		// Opens a screen from the idle map (the pop-ups the map shows on its way closed with their back button)
+		// and waits for it to be on top and still.
+		static void Open(Action tap, UserInterfaceStates screen)
+		{
+			for (int f = 0; f < 3000 && !(Screen == UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && !Map.IsPrePointerExecuting()); f++)
+			{
+				if (Screen != UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && f % 20 == 19)
+					Ui.CURRENT_UI.OnBackButtonClick();
+				UnityEngine.HeadlessEngine.Step();
+			}
+			Assert.True(Screen == UserInterfaceStates.LevelMap && !Map.IsPrePointerExecuting(), "map not idle, screen " + Screen);
+			UnityEngine.HeadlessEngine.RunFrames(30); // the map's buttons come in
+			tap();
+			Assert.True(Until(() => Screen == screen && !Ui.UI_ANIMATION_STATUS, 600), "no " + screen + ", screen " + Screen);
+			UnityEngine.HeadlessEngine.RunFrames(30);
+		}
+
+		// Closes the screen on top with its back button and waits for the map.
+		static void BackToMap()
+		{
+			Ui.CURRENT_UI.OnBackButtonClick();
+			Assert.True(Until(() => Screen == UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS, 600), "no map, screen " + Screen);
+		}
+
+		// Taps a pack's buy button; the purchase's answer comes back and the game's dialogue shows it, then closes.
+		static void Buy(RYUIScreenIAPCells cell)
+		{
+			cell.OnClickBuyButton();
+			Assert.True(RYInAppManager.SharedInstance().isIAPManagerBusy());
+			Assert.True(Until(() => !RYInAppManager.SharedInstance().isIAPManagerBusy(), 1500, 5), "purchase never answered");
+			UnityEngine.HeadlessEngine.RunFrames(60);
+		}
+
+		// A new player's map opens level 1 by itself: it is played and won, and the map is back.
+		static void StartPastLevel1()
+		{
+			Start();
+			OpenNextLevel();
+			PlayToLevelComplete();
+			UnityEngine.HeadlessEngine.RunFrames(120);
+			UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
+			// The map's pop-ups are closed; then the map opens the next level's team selection, which is closed too.
+			for (int f = 0; f < 3000 && Screen != UserInterfaceStates.TeamSelectionWithGoal; f++)
+			{
+				if (Screen != UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && f % 20 == 19)
+					Ui.CURRENT_UI.OnBackButtonClick();
+				UnityEngine.HeadlessEngine.Step();
+			}
+			Assert.True(Until(() => Screen == UserInterfaceStates.TeamSelectionWithGoal && !Ui.UI_ANIMATION_STATUS, 600), "no team selection, screen " + Screen);
+			BackToMap();
+		}
+
+		[Fact]
+		public void EachShopBuysAPackUnpaidAndAPaidOneTheReceiptCheckRefusesCreditingNothing()
+		{
+			Logged(() =>
+			{
+				StartPastLevel1();
+				foreach (var (screen, currency) in new[] { (UserInterfaceStates.ShopGoldbarUIScreen, CurrencyType.eGoldBars), (UserInterfaceStates.ShopStarUIScreen, CurrencyType.eStars) })
+				{
+					Open(() => { if (currency == CurrencyType.eGoldBars) Map.OnClickGoldButton(); else Map.OnClickStarButton(); }, screen);
+					RYUIScreenIAPCells[] cells = Ui.CURRENT_UI.GetComponentsInChildren<RYUIScreenIAPCells>().Where(c => c.name.Contains("Clone")).ToArray();
+					Assert.Equal(2, cells.Length);
+					long balance = User.GetUserBalance(currency);
+					Buy(cells[0]);
+					StandardPurchasingModule.PayForTest(currency == CurrencyType.eGoldBars ? "com.example.gold_pack_2" : "com.example.star_pack_2");
+					Buy(cells[1]);
+					Assert.Equal(balance, User.GetUserBalance(currency));
+					BackToMap();
+				}
+			});
+		}
+	}
+}
