@@ -87,5 +87,36 @@ namespace Game.Tests
 				}
 			});
 		}
+
+		[Fact]
+		public void TheSubscriptionAgreedToAndBoughtUnpaidThenPaidButRefusedStaysInactive()
+		{
+			Logged(() =>
+			{
+				StartPastLevel1();
+				// As the settings' subscription button opens it, over the map.
+				Open(() => Ui.DisplayUserInterface(UserInterfaceStates.SubscriptionAllScreen), UserInterfaceStates.SubscriptionAllScreen);
+				Assert.True(Until(() => Screen == UserInterfaceStates.SubscriptionAllScreen && !Ui.UI_ANIMATION_STATUS, 600), "no subscriptions, screen " + Screen);
+				var subscriptions = UnityEngine.Object.FindObjectOfType<RYUIScreenSubscriptionAll>();
+				foreach (bool paid in new[] { false, true })
+				{
+					UnityEngine.HeadlessEngine.RunFrames(30);
+					if (paid) StandardPurchasingModule.PayForTest("com.example.subscription_weekly");
+					subscriptions.OnClickPurchaseSubscription();
+					Assert.True(Until(() => Screen == UserInterfaceStates.SubscriptionTermsCondition && !Ui.UI_ANIMATION_STATUS, 600), "no terms, screen " + Screen);
+					var terms = UnityEngine.Object.FindObjectOfType<RYUIScreenSubTandC>();
+					UnityEngine.HeadlessEngine.RunFrames(30);
+					terms.OnScrollingStarted();
+					terms.OnScrollValueChanges();
+					terms.OnClickContinue();
+					Assert.True(Until(() => RYInAppManager.SharedInstance().isIAPManagerBusy(), 300), "no purchase");
+					Assert.True(Until(() => !RYInAppManager.SharedInstance().isIAPManagerBusy(), 1500, 5), "purchase never answered");
+					Assert.True(Until(() => Screen == UserInterfaceStates.SubscriptionAllScreen && !Ui.UI_ANIMATION_STATUS, 600), "screen " + Screen);
+					Assert.False(RYSubscriptionManager.SharedInstance().IS_SUBCRIPTION_ACTIVE);
+				}
+				UnityEngine.HeadlessEngine.RunFrames(60);
+				BackToMap();
+			});
+		}
 	}
 }
