@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Almevia;
-using Almevia.UserInterface;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -23,7 +22,8 @@ public class RYUIScreenIAPCells : MonoBehaviour
 
 	private int mProductId;
 	private CurrencyType mCurrencyType;
-	private int mOfferCampaignId = -1;
+	private bool mIsOffer;
+	private RYSpecialOfferManagerBundle.OFFER_DETAILS mOffer;
 
 	/// <summary>
 	/// inBoosters (a combo pack's "special_items": booster key to count) is null for a normal pack.
@@ -56,7 +56,8 @@ public class RYUIScreenIAPCells : MonoBehaviour
 	{
 		RYLocalizationManager localization = RYLocalizationManager.SharedInstance();
 
-		mOfferCampaignId = inOffer.mCompaignID;
+		mIsOffer = true;
+		mOffer = inOffer;
 		m_nameText.text = localization.getLocalizedString(inOffer.mOfferName);
 		m_countText.text = (inOffer.mStarCount > 0 ? inOffer.mStarCount : inOffer.mGoldCount).ToString("n0");
 		m_priceText.text = inOffer.mPrice.ToString("c2");
@@ -66,9 +67,9 @@ public class RYUIScreenIAPCells : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The buy button. An offer opens its own screen, which buys it. A pack is bought through the store; what it
-	/// gives is credited only when the purchase comes back done (paid and verified by the server), and the success
-	/// dialogue, which the shop's balance follows, shows; otherwise the purchase failed dialogue shows.
+	/// The buy button: the pack (or offer) is bought through the store. What it gives is credited only when the
+	/// purchase comes back done (paid and verified by the server), and the success dialogue, which the shop's
+	/// balance follows, shows; otherwise the purchase failed dialogue shows.
 	/// </summary>
 	public void OnClickBuyButton()
 	{
@@ -76,25 +77,20 @@ public class RYUIScreenIAPCells : MonoBehaviour
 		if (store.isIAPManagerBusy())
 			return;
 		RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_ui_default_tap_01);
-		if (mOfferCampaignId >= 0)
-		{
-			Dictionary<string, object> offer = new Dictionary<string, object>();
-			offer.Add("offer_index", RYSpecialOfferManagerBundle.SharedInstance().GetOfferDetailsBundleList().FindIndex(o => o.mCompaignID == mOfferCampaignId));
-			RYUserInterface shop = RYUserInterfaceManager.SharedInstance().CURRENT_UI;
-			RYUserInterfaceManager.SharedInstance().DisplayUserInterface(UserInterfaceStates.SpecialOfferBundle, new RYUserInterface.UserInterfaceCommunicationData(shop.UI_STATE, AlertStatus.eNuetral, offer));
-			return;
-		}
 		RYInAppDetailManager details = RYInAppDetailManager.SharedInstance();
-		string storeId = Convert.ToString(details.GetInAppData(mProductId, mCurrencyType, InAppParam.eGoogleStoreId));
-		string name = Convert.ToString(details.GetInAppData(mProductId, mCurrencyType, InAppParam.eProductName));
-		float price = Convert.ToSingle(details.GetInAppData(mProductId, mCurrencyType, InAppParam.eProductPrice));
+		string storeId = mIsOffer ? mOffer.mStoreSpecificID : Convert.ToString(details.GetInAppData(mProductId, mCurrencyType, InAppParam.eGoogleStoreId));
+		string name = mIsOffer ? mOffer.mAnalyticsName : Convert.ToString(details.GetInAppData(mProductId, mCurrencyType, InAppParam.eProductName));
+		float price = mIsOffer ? mOffer.mPrice : Convert.ToSingle(details.GetInAppData(mProductId, mCurrencyType, InAppParam.eProductPrice));
 		store.BuyOfferPack(storeId, name, price, null, (isPurchaseDone, msg) =>
 		{
 			RYAnalyticsEventManager.SharedInstance().PurchaseEvent(isPurchaseDone, name, storeId, msg);
 			Dictionary<string, object> dialogue = new Dictionary<string, object>();
 			if (isPurchaseDone)
 			{
-				store.Credit(storeId);
+				if (mIsOffer)
+					CreditOffer();
+				else
+					store.Credit(storeId);
 				RYUserConfigManager.SharedInstance().IN_APP_PURCHASE = true;
 				dialogue.Add("alert_type", SimpleAlertTypes.eCommonIAPSuccessDialogue);
 				dialogue.Add("title", "purchase_success");
@@ -109,7 +105,30 @@ public class RYUIScreenIAPCells : MonoBehaviour
 				dialogue.Add("bob_animation_name", "sad");
 			}
 			RYUserInterfaceManager.SharedInstance().mSimpleDialogue.DisplaySimpleDialogue(dialogue);
-		});
+		}, mIsOffer ? mOffer.mCompaignID : 0, mIsOffer ? mOffer.mOfferType : RYSpecialOfferManagerBundle.OfferType.eNone);
+	}
+
+	/// <summary>
+	/// An offer's gold, stars, chef and rewards, as its own screen credits them (reward keys: 1 colour bomb,
+	/// 2 picker, 3 swapper, 4 hours of unlimited lives, 5 magic wand); the offer is then used up.
+	/// </summary>
+	private void CreditOffer()
+	{
+		RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+		user.SetUserBalance(CurrencyType.eGoldBars, user.GetUserBalance(CurrencyType.eGoldBars) + mOffer.mGoldCount);
+		user.SetUserBalance(CurrencyType.eStars, user.GetUserBalance(CurrencyType.eStars) + mOffer.mStarCount);
+		if (mOffer.mOfferType == RYSpecialOfferManagerBundle.OfferType.eChefWithBoosters || mOffer.mOfferType == RYSpecialOfferManagerBundle.OfferType.eSeasonalChef)
+			user.SaveChefPurchasedLevel(mOffer.mChef_id, user.LevelProgress.Count + 1, "shop_special_offer", SpecialChefPurchaseLocation.eRobinhoodOffer);
+		VirtualPurchaseItems[] boosters = { VirtualPurchaseItems.eColorBomb, VirtualPurchaseItems.eSmasher, VirtualPurchaseItems.eSwapper, VirtualPurchaseItems.eNone, VirtualPurchaseItems.eMagicWand };
+		foreach (KeyValuePair<string, object> reward in mOffer.mRewards ?? new Dictionary<string, object>())
+		{
+			int key = Convert.ToInt32(reward.Key), count = Convert.ToInt32(reward.Value);
+			if (key == 4)
+				RYUnlimitedLivesManager.SharedInstance().AddUnlimitedLives(count * 60);
+			else if (key >= 1 && key <= 5 && count > 0)
+				user.SetUserInGameBoosterCount(boosters[key - 1], user.GetUserInGameBoosterCount(boosters[key - 1]) + count);
+		}
+		RYSpecialOfferManagerBundle.SharedInstance().OfferPurchased(mOffer.mCompaignID);
 	}
 
 	/// <summary>

@@ -157,6 +157,8 @@ namespace UnityEngine
 					for (int i = 0; i < items.Count && depth < MaxDepth; i++)
 						if (items[i] is null) items[i] = Placeholder(e, f.Name, holder, depth);
 						else { object item = items[i]; Fill(item, holder, depth + 1); items[i] = item; }
+				// A serializable class's value has its own fields filled.
+				if (f.GetValue(target) is object v && v is not Object && v is not IList && v is not string && !f.FieldType.IsValueType && depth < MaxDepth) Fill(v, holder, depth + 1);
 				if (f.GetValue(target) is not null) continue;
 				object p = Placeholder(f.FieldType, f.Name, holder, depth);
 				if (p is not null) f.SetValue(target, p);
@@ -237,8 +239,8 @@ namespace UnityEngine
 		// A description's fields (a prefab line's or a scene root's JSON) on a component: JSON values, where an array
 		// or list of engine objects may be given as a count, that many blank placeholders on new objects under it,
 		// or an engine object (or an array or list of them) as the path (paths) of objects below it, made as needed,
-		// holding a component of the field's type; and an array or list of a serializable class as an array of such
-		// descriptions.
+		// holding a component of the field's type; and a serializable class as such a description, an array or list of
+		// them as an array of such descriptions.
 		internal static void Describe(Component c, string json) { Describe(c, c.gameObject, Newtonsoft.Json.Linq.JObject.Parse(json)); }
 
 		static void Describe(object target, GameObject holder, Newtonsoft.Json.Linq.JObject fields)
@@ -260,6 +262,14 @@ namespace UnityEngine
 						found.SetValue(r == typeof(GameObject) ? go : go.GetComponent(r) ?? go.AddComponent(r), i);
 					}
 					field.SetValue(target, r == t ? found.GetValue(0) : t.IsArray ? found : Activator.CreateInstance(t, found));
+					p.Remove();
+					continue;
+				}
+				if (p.Value is Newtonsoft.Json.Linq.JObject one && t is not null && r is null && e is null && t.IsClass && t != typeof(string))
+				{
+					object o = field.GetValue(target) ?? New(t);
+					Describe(o, holder, one);
+					field.SetValue(target, o);
 					p.Remove();
 					continue;
 				}

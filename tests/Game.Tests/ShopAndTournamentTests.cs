@@ -49,7 +49,8 @@ namespace Game.Tests
 		}
 
 		// A new player's map opens level 1 by itself: it is played and won, and the map is back.
-		static void StartPastLevel1()
+		// With stopAt, it stops once the map shows that screen.
+		static void StartPastLevel1(UserInterfaceStates stopAt = UserInterfaceStates.TeamSelectionWithGoal)
 		{
 			Start();
 			OpenNextLevel();
@@ -57,14 +58,15 @@ namespace Game.Tests
 			UnityEngine.HeadlessEngine.RunFrames(120);
 			UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
 			// The map's pop-ups are closed; then the map opens the next level's team selection, which is closed too.
-			for (int f = 0; f < 3000 && Screen != UserInterfaceStates.TeamSelectionWithGoal; f++)
+			for (int f = 0; f < 3000 && Screen != UserInterfaceStates.TeamSelectionWithGoal && Screen != stopAt; f++)
 			{
 				if (Screen != UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && f % 20 == 19)
 					Ui.CURRENT_UI.OnBackButtonClick();
 				UnityEngine.HeadlessEngine.Step();
 			}
-			Assert.True(Until(() => Screen == UserInterfaceStates.TeamSelectionWithGoal && !Ui.UI_ANIMATION_STATUS, 600), "no team selection, screen " + Screen);
-			BackToMap();
+			Assert.True(Until(() => Screen == stopAt && !Ui.UI_ANIMATION_STATUS, 600), "no " + stopAt + ", screen " + Screen);
+			if (stopAt == UserInterfaceStates.TeamSelectionWithGoal)
+				BackToMap();
 		}
 
 		[Fact]
@@ -115,6 +117,31 @@ namespace Game.Tests
 					Assert.False(RYSubscriptionManager.SharedInstance().IS_SUBCRIPTION_ACTIVE);
 				}
 				UnityEngine.HeadlessEngine.RunFrames(60);
+				BackToMap();
+			});
+		}
+
+		[Fact]
+		public void TheOfferTheMapShowsByItselfIsBoughtUnpaidThenPaidButRefusedAndCreditsNothing()
+		{
+			Logged(() =>
+			{
+				// The offer service's offer (special_offer_details_bundle) opens by itself in the map's checks.
+				StartPastLevel1(UserInterfaceStates.SpecialOfferBundle);
+				var offer = UnityEngine.Object.FindObjectOfType<RYUIScreenSpecialOfferBundle>();
+				long gold = User.GetUserBalance(CurrencyType.eGoldBars);
+				foreach (bool paid in new[] { false, true })
+				{
+					UnityEngine.HeadlessEngine.RunFrames(30);
+					if (paid) StandardPurchasingModule.PayForTest("com.example.gold_offer_1");
+					offer.OnClickBuyNowButton();
+					Assert.True(Until(() => RYInAppManager.SharedInstance().isIAPManagerBusy(), 300, 5), "no purchase");
+					Assert.True(Until(() => !RYInAppManager.SharedInstance().isIAPManagerBusy(), 1500, 5), "purchase never answered");
+					UnityEngine.HeadlessEngine.RunFrames(30);
+					Assert.Equal(UserInterfaceStates.SpecialOfferBundle, Screen);
+				}
+				Assert.Equal(gold, User.GetUserBalance(CurrencyType.eGoldBars));
+				Assert.Single(RYSpecialOfferManagerBundle.SharedInstance().GetOfferDetailsBundleList());
 				BackToMap();
 			});
 		}

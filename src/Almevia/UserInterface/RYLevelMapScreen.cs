@@ -262,8 +262,16 @@
 
         private IEnumerator WaitAndOpenSpecialOffersButton()
         {
-            PrePointerChecks();
-            yield break;
+            // An offer not yet shown gets its end time here and opens by itself; its screen goes on
+            // with the checks when it closes.
+            int offerIndex = RYSpecialOfferManagerBundle.SharedInstance().GetIndexOfSpecialOfferToAutoDisplay();
+            if (offerIndex < 0)
+            {
+                PrePointerChecks();
+                yield break;
+            }
+            yield return mWait05;
+            OnClickSpecialOffersButtonAutoLaunch(true, offerIndex);
         }
 
         private IEnumerator WaitToDisplayRewardCreditPopUp()
