@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Almevia;
 using Almevia.UserInterface;
 using UnityEngine.Purchasing;
@@ -70,7 +72,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void EachShopBuysAPackUnpaidAndAPaidOneTheReceiptCheckRefusesCreditingNothing()
+		public void EachShopBuysItsOfferUnpaidAndAPaidPackTheReceiptCheckRefusesCreditingNothing()
 		{
 			Logged(() =>
 			{
@@ -78,13 +80,16 @@ namespace Game.Tests
 				foreach (var (screen, currency) in new[] { (UserInterfaceStates.ShopGoldbarUIScreen, CurrencyType.eGoldBars), (UserInterfaceStates.ShopStarUIScreen, CurrencyType.eStars) })
 				{
 					Open(() => { if (currency == CurrencyType.eGoldBars) Map.OnClickGoldButton(); else Map.OnClickStarButton(); }, screen);
-					RYUIScreenIAPCells[] cells = Ui.CURRENT_UI.GetComponentsInChildren<RYUIScreenIAPCells>().Where(c => c.name.Contains("Clone")).ToArray();
-					Assert.Equal(2, cells.Length);
-					long balance = User.GetUserBalance(currency);
-					Buy(cells[0]);
+					// The shop's tiles: its two packs, and in the gold shop the gold offer the map has shown, bought unpaid.
+					List<RYUIScreenIAPCells> Tiles(string list) => (List<RYUIScreenIAPCells>)Ui.CURRENT_UI.GetType().GetField(list, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Ui.CURRENT_UI);
+					Assert.Equal(2, Tiles("m_iapCellList").Count);
+					Assert.Equal(currency == CurrencyType.eGoldBars ? 1 : 0, Tiles("m_iapRobinhoodCellList").Count);
+					long gold = User.GetUserBalance(CurrencyType.eGoldBars), stars = User.GetUserBalance(CurrencyType.eStars);
+					Buy(Tiles("m_iapRobinhoodCellList").Concat(Tiles("m_iapCellList")).First());
 					StandardPurchasingModule.PayForTest(currency == CurrencyType.eGoldBars ? "com.example.gold_pack_2" : "com.example.star_pack_2");
-					Buy(cells[1]);
-					Assert.Equal(balance, User.GetUserBalance(currency));
+					Buy(Tiles("m_iapCellList")[1]);
+					Assert.Equal(gold, User.GetUserBalance(CurrencyType.eGoldBars));
+					Assert.Equal(stars, User.GetUserBalance(CurrencyType.eStars));
 					BackToMap();
 				}
 			});
