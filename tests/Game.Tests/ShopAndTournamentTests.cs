@@ -150,5 +150,20 @@ namespace Game.Tests
 				BackToMap();
 			});
 		}
+
+		[Fact]
+		public void TheTeamOpenedInALevelShowsItsChefsAndClosesBackToTheLevel()
+		{
+			Logged(() =>
+			{
+				LevelPlayTests.Start();
+				OpenNextLevel();
+				UnityEngine.Object.FindObjectOfType<RYGamePlayScreen>().OnclickUpgradeChefButton();
+				Assert.True(Until(() => Screen == UserInterfaceStates.TeamSelectionInGameplay && !Ui.UI_ANIMATION_STATUS, 600), "no team selection, screen " + Screen);
+				UnityEngine.HeadlessEngine.RunFrames(60);
+				Ui.CURRENT_UI.OnBackButtonClick();
+				Assert.True(Until(() => Screen == UserInterfaceStates.GameScene && !Ui.UI_ANIMATION_STATUS, 600), "no level, screen " + Screen);
+			});
+		}
 	}
 }
