@@ -318,7 +318,7 @@ public class RYIndividualCrewTournamentUI : RYUserInterface {
 
 		// Waits out any request already in flight before asking for fresh details, then waits
 		// again until the manager reports Ready.
-		while (RYIndividualTournamentManager.Instance.Processing || !RYIndividualTournamentManager.Instance.Ready)
+		while (RYIndividualTournamentManager.Instance.Processing)
 		{
 			yield return RYConstants.kPointOneSeconds;
 		}

@@ -608,6 +608,8 @@ public partial class RYLevelMapScreen : RYUserInterface
                     {
                         RYGamePlayer.SharedInstance().VolatileUserData = new RYVolatileUserData();
                     }
+                    // The individual tournament is fetched with the player's data.
+                    RYIndividualTournamentManager.Instance.FetchUpdatedTournamentDetails();
                 }
             });
         }

@@ -300,10 +300,13 @@ public partial class RYLevelMapScreen : RYUserInterface
     #endregion
 
     #region TOURNAMENTS
+    /// <summary>The tournaments are fetched again; the buttons show once the managers are ready.</summary>
     private void CheckForTournamentButtons()
     {
         if (!gameObject.activeInHierarchy)
             return;
+        RYTournmentManager.Instance.FetchUpdatedTournamentDetails();
+        RYIndividualTournamentManager.Instance.FetchUpdatedTournamentDetails();
         StopCoroutine("DisplayTournamentButton");
         StopCoroutine("IndividualTournament");
         StartCoroutine("DisplayTournamentButton");
@@ -572,7 +575,7 @@ public partial class RYLevelMapScreen : RYUserInterface
         RYTutorialManager.SharedInstance().TriggerCurrentTutorialExecuted();
     }
 
-    /// <summary>Checks the connection: the tournament buttons need it.</summary>
+    /// <summary>Checks the connection: the tournament buttons need it (and the individual one the player's data, loaded when online).</summary>
     private void OnInternetConnected()
     {
         if (!gameObject.activeInHierarchy)
@@ -580,6 +583,8 @@ public partial class RYLevelMapScreen : RYUserInterface
         StartCoroutine(RYServerInterface.SharedInstance().CheckForInternet(isOnline =>
         {
             NetworkConnectionStatus(isOnline);
+            if (isOnline)
+                CustomDataCheck();
             CheckForTournamentButtons();
         }));
     }

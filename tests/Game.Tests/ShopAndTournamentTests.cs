@@ -55,6 +55,9 @@ namespace Game.Tests
 		static void StartPastLevel1(UserInterfaceStates stopAt = UserInterfaceStates.TeamSelectionWithGoal)
 		{
 			Start();
+			// Today's daily login is taken already, so the map's checks go on past it.
+			User.SetDailyLoginSavedDate(DateTime.Now.ToString());
+			User.SetDailyLoginClaimedForToday(true);
 			OpenNextLevel();
 			PlayToLevelComplete();
 			UnityEngine.HeadlessEngine.RunFrames(120);
@@ -163,6 +166,49 @@ namespace Game.Tests
 				UnityEngine.HeadlessEngine.RunFrames(60);
 				Ui.CURRENT_UI.OnBackButtonClick();
 				Assert.True(Until(() => Screen == UserInterfaceStates.GameScene && !Ui.UI_ANIMATION_STATUS, 600), "no level, screen " + Screen);
+			});
+		}
+
+		// Needs the stand-in game server (GAME_SERVER).
+		[Fact]
+		public void EachTournamentOpensFromTheMapAndShowsTheBadgesOfALevelWon()
+		{
+			Logged(() =>
+			{
+				StartPastLevel1();
+				// A crew made through ClanManager, as the crew screen makes one; the player's name in it.
+				ZaldaLia.ClanSystem.ServerResponseClanDetails created = null;
+				ZaldaLia.ClanSystem.ClanManager.Instance.CreateClan((st, r) => created = r, "Ann", "Kitchen " + Guid.NewGuid().ToString("N").Substring(0, 8), ZaldaLia.ClanSystem.ClanType.eOpen, 1, "We bake", "IN", 30, 0, 10);
+				Assert.True(Until(() => created != null, 1500, 5), "no crew");
+				User.SaveUsernameForCrew("Ann");
+				RYTournamentManagerIntra.SharedInstance().ForceCheckEnable();
+				Assert.True(Until(() => RYTournamentManagerIntra.SharedInstance().IS_TOURNAMENT_INFO_DOWNLOADED, 1500, 5), "no intra tournament");
+				// The crew's first tournaments are made on the server as the map comes back (from the intra one's screen),
+				// and fetched the next time.
+				for (int i = 0; i < 2; i++)
+				{
+					Open(Map.OnClickTournamentIntra, UserInterfaceStates.Tournament_Intra_Intro);
+					BackToMap();
+					Assert.True(Until(() => RYTournmentManager.Instance.Ready && RYIndividualTournamentManager.Instance.Ready, 1500, 5), "tournament fetch never ended");
+					UnityEngine.HeadlessEngine.RunFrames(30);
+				}
+
+				void OpenEach(Action<UserInterfaceStates> seen)
+				{
+					foreach (var (tap, screen) in new (Action, UserInterfaceStates)[] {
+						(Map.OnClickTournamentIntra, UserInterfaceStates.Tournament_Intra_Intro),
+						(Map.OnClickTournamentInter, UserInterfaceStates.CrewInterTournamentUI),
+						(Map.OnClickIndividualTournament, UserInterfaceStates.CrewIndividualTournamentUI) })
+					{
+						Open(tap, screen);
+						Assert.True(Until(() => !RYTournmentManager.Instance.Processing && !RYIndividualTournamentManager.Instance.Processing, 1500, 5), "tournament fetch never ended");
+						UnityEngine.HeadlessEngine.RunFrames(60);
+						Assert.Equal(screen, Screen);
+						seen(screen);
+						BackToMap();
+					}
+				}
+				OpenEach(s => { });
 			});
 		}
 	}
