@@ -50,19 +50,24 @@ namespace Game.Tests
 			UnityEngine.HeadlessEngine.RunFrames(60);
 		}
 
-		// A new player's map opens level 1 by itself: it is played and won, and the map is back.
-		// With stopAt, it stops once the map shows that screen.
+		// A new player's map opens level 1 by itself: it is played and won (see WinNextLevel).
 		static void StartPastLevel1(UserInterfaceStates stopAt = UserInterfaceStates.TeamSelectionWithGoal)
 		{
 			Start();
 			// Today's daily login is taken already, so the map's checks go on past it.
 			User.SetDailyLoginSavedDate(DateTime.Now.ToString());
 			User.SetDailyLoginClaimedForToday(true);
+			WinNextLevel(stopAt);
+		}
+
+		// The next level opened from the map and won; back on the map, its pop-ups are closed (up to stopAt); then the
+		// map opens the next level's team selection, which is closed too.
+		static void WinNextLevel(UserInterfaceStates stopAt = UserInterfaceStates.TeamSelectionWithGoal)
+		{
 			OpenNextLevel();
 			PlayToLevelComplete();
 			UnityEngine.HeadlessEngine.RunFrames(120);
 			UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
-			// The map's pop-ups are closed; then the map opens the next level's team selection, which is closed too.
 			for (int f = 0; f < 3000 && Screen != UserInterfaceStates.TeamSelectionWithGoal && Screen != stopAt; f++)
 			{
 				if (Screen != UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && f % 20 == 19)
@@ -196,7 +201,7 @@ namespace Game.Tests
 				void OpenEach(Action<UserInterfaceStates> seen)
 				{
 					foreach (var (tap, screen) in new (Action, UserInterfaceStates)[] {
-						(Map.OnClickTournamentIntra, UserInterfaceStates.Tournament_Intra_Intro),
+						(Map.OnClickTournamentIntra, RYTournamentManagerIntra.SharedInstance().SELF_TOTAL_BADGES > 0 ? UserInterfaceStates.Tournament_Intra_Running : UserInterfaceStates.Tournament_Intra_Intro),
 						(Map.OnClickTournamentInter, UserInterfaceStates.CrewInterTournamentUI),
 						(Map.OnClickIndividualTournament, UserInterfaceStates.CrewIndividualTournamentUI) })
 					{
@@ -209,6 +214,23 @@ namespace Game.Tests
 					}
 				}
 				OpenEach(s => { });
+				// The new crew's tournaments start at 0; the individual one (no crew needed, this device's entry) has its own.
+				Assert.Equal(0, RYTournamentManagerIntra.SharedInstance().SELF_TOTAL_BADGES);
+				Assert.Equal(0, RYTournmentManager.Instance.GetCurrentScore());
+				long individual = RYIndividualTournamentManager.Instance.GetCurrentScore();
+				Assert.True(individual >= User.getUserBadgeCountForLevel(1));
+
+				// A level won adds its badges to each tournament; each screen, opened again, shows them.
+				WinNextLevel();
+				int badges = User.getUserBadgeCountForLevel(2);
+				Assert.InRange(badges, 1, 3);
+				Assert.True(Until(() => RYTournamentManagerIntra.SharedInstance().SELF_TOTAL_BADGES == badges, 1500, 5), "no intra score");
+				OpenEach(screen =>
+				{
+					if (screen == UserInterfaceStates.Tournament_Intra_Running) Assert.Equal(badges, RYTournamentManagerIntra.SharedInstance().SELF_TOTAL_BADGES);
+					if (screen == UserInterfaceStates.CrewInterTournamentUI) Assert.Equal(badges, RYTournmentManager.Instance.GetCurrentScore());
+					if (screen == UserInterfaceStates.CrewIndividualTournamentUI) Assert.Equal(individual + badges, RYIndividualTournamentManager.Instance.GetCurrentScore());
+				});
 			});
 		}
 	}
