@@ -200,12 +200,12 @@ namespace Game.Tests
 
 				void OpenEach(Action<UserInterfaceStates> seen)
 				{
-					foreach (var (tap, screen) in new (Action, UserInterfaceStates)[] {
-						(Map.OnClickTournamentIntra, RYTournamentManagerIntra.SharedInstance().SELF_TOTAL_BADGES > 0 ? UserInterfaceStates.Tournament_Intra_Running : UserInterfaceStates.Tournament_Intra_Intro),
-						(Map.OnClickTournamentInter, UserInterfaceStates.CrewInterTournamentUI),
-						(Map.OnClickIndividualTournament, UserInterfaceStates.CrewIndividualTournamentUI) })
+					foreach (var (tap, button, screen) in new (Action, string, UserInterfaceStates)[] {
+						(Map.OnClickTournamentIntra, "m_intraTournamentButton", RYTournamentManagerIntra.SharedInstance().SELF_TOTAL_BADGES > 0 ? UserInterfaceStates.Tournament_Intra_Running : UserInterfaceStates.Tournament_Intra_Intro),
+						(Map.OnClickTournamentInter, "m_interTournamentButton", UserInterfaceStates.CrewInterTournamentUI),
+						(Map.OnClickIndividualTournament, "m_individual_TournamentButton", UserInterfaceStates.CrewIndividualTournamentUI) })
 					{
-						Open(tap, screen);
+						Open(() => { Assert.True(((UnityEngine.GameObject)typeof(RYLevelMapScreen).GetField(button, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Map)).activeSelf, button + " hidden"); tap(); }, screen);
 						Assert.True(Until(() => !RYTournmentManager.Instance.Processing && !RYIndividualTournamentManager.Instance.Processing, 1500, 5), "tournament fetch never ended");
 						UnityEngine.HeadlessEngine.RunFrames(60);
 						Assert.Equal(screen, Screen);
