@@ -94,7 +94,7 @@ public class RYUIScreenIAPCells : MonoBehaviour
 				RYUserConfigManager.SharedInstance().IN_APP_PURCHASE = true;
 				dialogue.Add("alert_type", SimpleAlertTypes.eCommonIAPSuccessDialogue);
 				dialogue.Add("title", "purchase_success");
-				dialogue.Add("desc", mCurrencyType == CurrencyType.eStars ? "purchase_success_stars_desc" : "purchase_success_gold_desc");
+				dialogue.Add("desc", (mIsOffer ? mOffer.mStarCount > 0 : mCurrencyType == CurrencyType.eStars) ? "purchase_success_stars_desc" : "purchase_success_gold_desc");
 				dialogue.Add("bob_animation_name", "encouraging");
 			}
 			else
@@ -123,9 +123,9 @@ public class RYUIScreenIAPCells : MonoBehaviour
 		foreach (KeyValuePair<string, object> reward in mOffer.mRewards ?? new Dictionary<string, object>())
 		{
 			int key = Convert.ToInt32(reward.Key), count = Convert.ToInt32(reward.Value);
-			if (key == 4)
+			if (key == 4 && count > 0)
 				RYUnlimitedLivesManager.SharedInstance().AddUnlimitedLives(count * 60);
-			else if (key >= 1 && key <= 5 && count > 0)
+			else if (key >= 1 && key <= 5 && key != 4 && count > 0)
 				user.SetUserInGameBoosterCount(boosters[key - 1], user.GetUserInGameBoosterCount(boosters[key - 1]) + count);
 		}
 		RYSpecialOfferManagerBundle.SharedInstance().OfferPurchased(mOffer.mCompaignID);

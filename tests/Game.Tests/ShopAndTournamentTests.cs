@@ -41,13 +41,22 @@ namespace Game.Tests
 			Assert.True(Until(() => Screen == UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS, 600), "no map, screen " + Screen);
 		}
 
-		// Taps a pack's buy button; the purchase's answer comes back and the game's dialogue shows it, then closes.
+		// Taps a pack's buy button; the purchase's answer comes back and the game says so.
 		static void Buy(RYUIScreenIAPCells cell)
 		{
 			cell.OnClickBuyButton();
 			Assert.True(RYInAppManager.SharedInstance().isIAPManagerBusy());
 			Assert.True(Until(() => !RYInAppManager.SharedInstance().isIAPManagerBusy(), 1500, 5), "purchase never answered");
+			Said();
+		}
+
+		// The game's dialogue shows the purchase's answer; its OK button closes it.
+		static void Said()
+		{
+			Assert.True(Until(() => Ui.mSimpleDialogue.gameObject.activeSelf, 60), "no dialogue");
 			UnityEngine.HeadlessEngine.RunFrames(60);
+			Ui.mSimpleDialogue.OnOKButtonClick();
+			Assert.True(Until(() => !Ui.mSimpleDialogue.gameObject.activeSelf, 300), "dialogue not closed");
 		}
 
 		// A new player's map opens level 1 by itself: it is played and won (see WinNextLevel).
@@ -126,6 +135,7 @@ namespace Game.Tests
 					terms.OnClickContinue();
 					Assert.True(Until(() => RYInAppManager.SharedInstance().isIAPManagerBusy(), 300), "no purchase");
 					Assert.True(Until(() => !RYInAppManager.SharedInstance().isIAPManagerBusy(), 1500, 5), "purchase never answered");
+					Said();
 					Assert.True(Until(() => Screen == UserInterfaceStates.SubscriptionAllScreen && !Ui.UI_ANIMATION_STATUS, 600), "screen " + Screen);
 					Assert.False(RYSubscriptionManager.SharedInstance().IS_SUBCRIPTION_ACTIVE);
 				}
@@ -150,7 +160,7 @@ namespace Game.Tests
 					offer.OnClickBuyNowButton();
 					Assert.True(Until(() => RYInAppManager.SharedInstance().isIAPManagerBusy(), 300, 5), "no purchase");
 					Assert.True(Until(() => !RYInAppManager.SharedInstance().isIAPManagerBusy(), 1500, 5), "purchase never answered");
-					UnityEngine.HeadlessEngine.RunFrames(30);
+					Said();
 					Assert.Equal(UserInterfaceStates.SpecialOfferBundle, Screen);
 				}
 				Assert.Equal(gold, User.GetUserBalance(CurrencyType.eGoldBars));
