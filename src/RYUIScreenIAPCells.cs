@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// <summary>
 /// One pack in the star or gold shop: a normal pack, a combo pack with its boosters, or a special
 /// offer (robinhood) shown among the packs. It shows the pack's art, how much it gives, its tag and
-/// its price.
+/// its price. Its buy button buys the pack.
 /// </summary>
 public class RYUIScreenIAPCells : MonoBehaviour
 {
@@ -20,6 +20,11 @@ public class RYUIScreenIAPCells : MonoBehaviour
 	[SerializeField] private GameObject m_tagObject;
 	[SerializeField] private TextMeshProUGUI m_boostersText;
 
+	private int mProductId;
+	private CurrencyType mCurrencyType;
+	private bool mIsOffer;
+	private RYSpecialOfferManagerBundle.OFFER_DETAILS mOffer;
+
 	/// <summary>
 	/// inBoosters (a combo pack's "special_items": booster key to count) is null for a normal pack.
 	/// </summary>
@@ -28,6 +33,8 @@ public class RYUIScreenIAPCells : MonoBehaviour
 		RYInAppDetailManager details = RYInAppDetailManager.SharedInstance();
 		RYLocalizationManager localization = RYLocalizationManager.SharedInstance();
 
+		mProductId = inProductId;
+		mCurrencyType = inCurrencyType;
 		m_packImage.sprite = inSprite;
 		InAppParam nameParam = inCellType == IAPCellType.eCombo ? InAppParam.eComboPackName : InAppParam.eProductName;
 		m_nameText.text = localization.getLocalizedString(Convert.ToString(details.GetInAppData(inProductId, inCurrencyType, nameParam)));
@@ -49,12 +56,79 @@ public class RYUIScreenIAPCells : MonoBehaviour
 	{
 		RYLocalizationManager localization = RYLocalizationManager.SharedInstance();
 
+		mIsOffer = true;
+		mOffer = inOffer;
 		m_nameText.text = localization.getLocalizedString(inOffer.mOfferName);
 		m_countText.text = (inOffer.mStarCount > 0 ? inOffer.mStarCount : inOffer.mGoldCount).ToString("n0");
 		m_priceText.text = inOffer.mPrice.ToString("c2");
 		m_tagObject.SetActive(inOffer.mOffPercent > 0f);
 		m_tagText.text = inOffer.mOffPercent > 0f ? inOffer.mOffPercent + "%" : string.Empty;
 		ShowBoosters(inOffer.mRewards);
+	}
+
+	/// <summary>
+	/// The buy button: the pack (or offer) is bought through the store. What it gives is credited only when the
+	/// purchase comes back done (paid and verified by the server), and the success dialogue, which the shop's
+	/// balance follows, shows; otherwise the purchase failed dialogue shows.
+	/// </summary>
+	public void OnClickBuyButton()
+	{
+		RYInAppManager store = RYInAppManager.SharedInstance();
+		if (store.isIAPManagerBusy())
+			return;
+		RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_ui_default_tap_01);
+		RYInAppDetailManager details = RYInAppDetailManager.SharedInstance();
+		string storeId = mIsOffer ? mOffer.mStoreSpecificID : Convert.ToString(details.GetInAppData(mProductId, mCurrencyType, InAppParam.eGoogleStoreId));
+		string name = mIsOffer ? mOffer.mAnalyticsName : Convert.ToString(details.GetInAppData(mProductId, mCurrencyType, InAppParam.eProductName));
+		float price = mIsOffer ? mOffer.mPrice : Convert.ToSingle(details.GetInAppData(mProductId, mCurrencyType, InAppParam.eProductPrice));
+		store.BuyOfferPack(storeId, name, price, null, (isPurchaseDone, msg) =>
+		{
+			RYAnalyticsEventManager.SharedInstance().PurchaseEvent(isPurchaseDone, name, storeId, msg);
+			Dictionary<string, object> dialogue = new Dictionary<string, object>();
+			if (isPurchaseDone)
+			{
+				if (mIsOffer)
+					CreditOffer();
+				else
+					store.Credit(storeId);
+				RYUserConfigManager.SharedInstance().IN_APP_PURCHASE = true;
+				dialogue.Add("alert_type", SimpleAlertTypes.eCommonIAPSuccessDialogue);
+				dialogue.Add("title", "purchase_success");
+				dialogue.Add("desc", (mIsOffer ? mOffer.mStarCount > 0 : mCurrencyType == CurrencyType.eStars) ? "purchase_success_stars_desc" : "purchase_success_gold_desc");
+				dialogue.Add("bob_animation_name", "encouraging");
+			}
+			else
+			{
+				dialogue.Add("alert_type", SimpleAlertTypes.eCommonSlideInPanel);
+				dialogue.Add("title", "purchase_failed");
+				dialogue.Add("desc", "purchase_failed_desc");
+				dialogue.Add("bob_animation_name", "sad");
+			}
+			RYUserInterfaceManager.SharedInstance().mSimpleDialogue.DisplaySimpleDialogue(dialogue);
+		}, mIsOffer ? mOffer.mCompaignID : 0, mIsOffer ? mOffer.mOfferType : RYSpecialOfferManagerBundle.OfferType.eNone);
+	}
+
+	/// <summary>
+	/// An offer's gold, stars, chef and rewards, as its own screen credits them (reward keys: 1 colour bomb,
+	/// 2 picker, 3 swapper, 4 hours of unlimited lives, 5 magic wand); the offer is then used up.
+	/// </summary>
+	private void CreditOffer()
+	{
+		RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+		user.SetUserBalance(CurrencyType.eGoldBars, user.GetUserBalance(CurrencyType.eGoldBars) + mOffer.mGoldCount);
+		user.SetUserBalance(CurrencyType.eStars, user.GetUserBalance(CurrencyType.eStars) + mOffer.mStarCount);
+		if (mOffer.mOfferType == RYSpecialOfferManagerBundle.OfferType.eChefWithBoosters || mOffer.mOfferType == RYSpecialOfferManagerBundle.OfferType.eSeasonalChef)
+			user.SaveChefPurchasedLevel(mOffer.mChef_id, user.LevelProgress.Count + 1, "shop_special_offer", SpecialChefPurchaseLocation.eRobinhoodOffer);
+		VirtualPurchaseItems[] boosters = { VirtualPurchaseItems.eColorBomb, VirtualPurchaseItems.eSmasher, VirtualPurchaseItems.eSwapper, VirtualPurchaseItems.eNone, VirtualPurchaseItems.eMagicWand };
+		foreach (KeyValuePair<string, object> reward in mOffer.mRewards ?? new Dictionary<string, object>())
+		{
+			int key = Convert.ToInt32(reward.Key), count = Convert.ToInt32(reward.Value);
+			if (key == 4 && count > 0)
+				RYUnlimitedLivesManager.SharedInstance().AddUnlimitedLives(count * 60);
+			else if (key >= 1 && key <= 5 && key != 4 && count > 0)
+				user.SetUserInGameBoosterCount(boosters[key - 1], user.GetUserInGameBoosterCount(boosters[key - 1]) + count);
+		}
+		RYSpecialOfferManagerBundle.SharedInstance().OfferPurchased(mOffer.mCompaignID);
 	}
 
 	/// <summary>
