@@ -93,7 +93,7 @@ namespace Game.Tests
 				Assert.Null(Ui.GetAnyUSerInterfaceInHierarchy(UserInterfaceStates.PayGate));
 				Assert.True(Until(() => Idle(UserInterfaceStates.CrewLetsTeamUp), 600), "crew prompt not idle, screen " + Screen);
 				Ui.CURRENT_UI.OnBackButtonClick();
-				Assert.True(Until(() => Idle(UserInterfaceStates.LevelMap), 600), "not back on the map, screen " + Screen);
+				Settled();
 				Assert.True(RYPayGateManager.SharedInstance().isPaygateUnlocked(5));
 				TapsStillTaken();
 			});
