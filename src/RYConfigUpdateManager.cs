@@ -77,8 +77,8 @@ public class RYConfigUpdateManager : MonoBehaviour
 
     public void SaveConfig()
     {
-        // Persists the fingerprint hashes under "game_config". Nothing in this class calls it, so
-        // the updated hashes survive a restart only if a caller saves them.
+        // Persists the fingerprint hashes under "game_config"; UpdateGameConfigHandler calls it once
+        // the downloaded files have been taken in.
         RYUtilities.SaveToFile(
             "game_config",
             RYUtilities.GetUTF8EncodedBytes( Json.Serialize( m_FingerPrintDict ) ),
@@ -579,6 +579,7 @@ public class RYConfigUpdateManager : MonoBehaviour
                 }
 
                 RYJournalManager.SharedInstance().JournalSetup( false );
+                SaveConfig();
             }
 
             RYAnalyticsEventManager.SharedInstance().filesDownloadedNames = allDownloadedFiles;

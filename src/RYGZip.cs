@@ -25,19 +25,16 @@ public class RYGZip : System.IDisposable
     }
     #endregion
 
-    /// <summary>
-    /// Returns an empty string and does not compress.
-    /// </summary>
     public static string Compress (string raw)
     {
         Debug.Log("haha--RYGZip--Compress");
-        return "";
+        return UniversalGZCompress(raw);
     }
 
     public static string DecompressBase64 (string gzip)
     {
         Debug.Log("haha--RYGZip--DecompressBase64");
-        return "";
+        return UniversalGZDecompress(gzip);
     }
 
     /// <summary>

@@ -234,8 +234,8 @@ public class RYGameSyncManager : MonoBehaviour
 
         if (isFbOrGameCenterLoggedIn)
         {
-            // Only an explicit Failure status from CheckBestGame triggers an upload of local
-            // progress. That status means the server has no save. On Success nothing is uploaded.
+            // A Failure status from CheckBestGame means the server has no save; on Success the
+            // local progress is uploaded only when it is ahead of the cloud's level.
             RYServerInterface.SharedInstance().CheckBestGame((resp)=>{
                 if(resp.m_status == Almevia.eResponseStatus.Success)
                 {
@@ -251,9 +251,9 @@ public class RYGameSyncManager : MonoBehaviour
                             if(json_data != null)
                             {
                                 int currentLevel = Convert.ToInt32(json_data["level"]);
-                                // currentLevel and levelProgressCount are computed here but not
-                                // used afterwards.
                                 int levelProgressCount = RYUserConfigManager.SharedInstance().LevelProgress.Count;
+                                if(levelProgressCount > currentLevel)
+                                    PostUserProgressToServer();
                             }
                         }
                     }

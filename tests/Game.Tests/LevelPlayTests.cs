@@ -69,7 +69,7 @@ namespace Game.Tests
 		// From the map to the next level's grid: a new player's map opens level 1 by itself, otherwise the
 		// level's button is tapped once the map is idle. Dialogues the map shows on its way are closed with
 		// their back button; team selection is left with its play button.
-		static int OpenNextLevel()
+		internal static int OpenNextLevel()
 		{
 			int level = Progress + 1;
 			for (int f = 0; f < 3000 && Screen != UserInterfaceStates.GameScene; f++)
@@ -189,7 +189,7 @@ namespace Game.Tests
 
 		// Plays the open level with the longest chains of its goals' ingredients (others when there are none)
 		// until the level complete screen shows.
-		static void PlayToLevelComplete()
+		internal static void PlayToLevelComplete()
 		{
 			for (int m = Player.REMAINING_MOVES; m > 0 && Screen == UserInterfaceStates.GameScene && !Player.isGoalCleared(); m--)
 			{

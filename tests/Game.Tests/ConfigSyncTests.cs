@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Text;
+using Almevia;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.LevelPlayTests;
+
+namespace Game.Tests
+{
+	// Configs handed out by the stand-in game server, and the cloud save, through the game's own start and screens.
+	[Collection("Engine")]
+	public class ConfigSyncTests
+	{
+		// A stand-in game server of this test's own (the build .ci/run makes), handing out the configs of dir.
+		static Process StartServer(string dir, out string url)
+		{
+			string root = AppContext.BaseDirectory;
+			while (root != null && !File.Exists(Path.Combine(root, "stubs/GameServer/GameServer.csproj"))) root = Path.GetDirectoryName(root);
+			string dll = Path.Combine(root ?? "", "stubs/GameServer/bin/Debug/net10.0/GameServer.dll");
+			Assert.True(File.Exists(dll), "the stand-in game server is not built: dotnet build stubs/GameServer/GameServer.csproj");
+			var free = new TcpListener(System.Net.IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			var server = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" --port {port} --configs \"{dir}\"") { RedirectStandardOutput = true });
+			url = "http://127.0.0.1:" + port;
+			for (int i = 0; i < 100; i++)
+			{
+				try { using (new TcpClient("127.0.0.1", port)) return server; }
+				catch (SocketException) { System.Threading.Thread.Sleep(100); }
+			}
+			server.Kill();
+			throw new Exception("the stand-in game server did not start");
+		}
+
+		[Fact]
+		public void ServerConfigsReplaceTheShippedOnesAndStayAfterARestartWithoutTheServer()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "game-configs-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			string settings = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Assets/Resources/LocalFiles/game_settings.json")).Replace("\"max_hearts\": 5", "\"max_hearts\": 7");
+			File.WriteAllText(Path.Combine(dir, "game_settings.json"), settings);
+			string gameServer = Environment.GetEnvironmentVariable("GAME_SERVER");
+			Process server = StartServer(dir, out string url);
+			try
+			{
+				Logged(() =>
+				{
+					Environment.SetEnvironmentVariable("GAME_SERVER", url);
+					Start();
+					Assert.True(Until(() => RYConfigManager.SharedInstance().getMaxHeartsCount() == 7, 1500, 5), "game_settings not taken from the server");
+					Assert.NotEmpty(RYConfigManager.SharedInstance().GetLoadTexts());
+					HeadlessEngine.Quit();
+
+					// A restart with no server: the saved copy and the server's fingerprint are read again.
+					Environment.SetEnvironmentVariable("GAME_SERVER", null);
+					Start();
+					Assert.Equal(7, RYConfigManager.SharedInstance().getMaxHeartsCount());
+					var fingerprints = (Dictionary<string, object>)MiniJSON.Json.Deserialize(RYUtilities.LoadFromFile("game_config"));
+					Assert.Equal(Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(settings))).ToLowerInvariant(), fingerprints["game_settings"]);
+				});
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("GAME_SERVER", gameServer);
+				server.Kill();
+				server.WaitForExit();
+				Directory.Delete(dir, true);
+			}
+		}
+	}
+}
