@@ -74,5 +74,62 @@ namespace Game.Tests
 				Directory.Delete(dir, true);
 			}
 		}
+		static Dictionary<string, object> CloudQuickData()
+		{
+			RYServerResponse best = null;
+			RYServerInterface.SharedInstance().CheckBestGame(r => best = r);
+			Assert.True(Until(() => best != null, 1500, 5), "no answer from the stand-in game server (GAME_SERVER: " + Environment.GetEnvironmentVariable("GAME_SERVER") + ")");
+			Assert.Equal(eResponseStatus.Success, best.m_status);
+			return (Dictionary<string, object>)MiniJSON.Json.Deserialize(((Dictionary<string, object>)best.m_data)["quick_data"].ToString());
+		}
+
+		static RYUserConfigManager User => RYUserConfigManager.SharedInstance();
+
+		[Fact]
+		public void LevelsWonOnOneDeviceAreLoadedOnAnotherByTheSameSignedInPlayer()
+		{
+			long stars = 0, gold = 0; int badges = 0;
+			Social.SignInForTest("player-" + Guid.NewGuid().ToString("N"));
+			try
+			{
+				Logged(() =>
+				{
+					Start();
+					for (int i = 0; i < 2; i++)
+					{
+						OpenNextLevel();
+						PlayToLevelComplete();
+						HeadlessEngine.RunFrames(120);
+						UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
+						Assert.True(Until(() => LevelPlayTests.Screen == Almevia.UserInterface.UserInterfaceStates.LevelMap, 600), "no level map after level complete");
+					}
+					// The progress is posted as the level is won, before that level's stars are credited.
+					Dictionary<string, object> cloud = null;
+					Assert.True(Until(() => Convert.ToInt32((cloud = CloudQuickData())["level"]) == 2, 20, 5), "the cloud did not get level 2");
+					stars = Convert.ToInt64(cloud["star"]);
+					gold = Convert.ToInt64(cloud["gold"]);
+					Assert.True(stars > 0);
+					badges = User.getUserBadgeCountForLevel(1) + User.getUserBadgeCountForLevel(2);
+				});
+
+				// Another device: a new data folder, the same player; the map offers the cloud's progress.
+				Logged(() =>
+				{
+					Start();
+					Assert.Equal(0, User.LevelProgress.Count);
+					GameSyncButtonClickEvents sync = null;
+					Assert.True(Until(() => (sync = UnityEngine.Object.FindObjectOfType<GameSyncButtonClickEvents>()) != null, 1500, 5), "no game sync dialogue");
+					sync.OnClickLoadGame();
+					Assert.True(Until(() => User.LevelProgress.Count == 2, 1500, 5), "progress not loaded");
+					Assert.Equal(stars, User.GetUserBalance(CurrencyType.eStars));
+					Assert.Equal(gold, User.GetUserBalance(CurrencyType.eGoldBars));
+					Assert.Equal(badges, User.getUserBadgeCountForLevel(1) + User.getUserBadgeCountForLevel(2));
+				});
+			}
+			finally
+			{
+				Social.SignInForTest(null);
+			}
+		}
 	}
 }
