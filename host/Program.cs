@@ -32,7 +32,11 @@ public static class Program
 			HeadlessEngine.SetFields(play, "{\"mUserInterfaceState\": 24, \"mUserInterfaceType\": 1}"); // GameScene, a complete screen
 			Set(ui, "mPreLoadedUIs", play);
 			Set(scene, "mGamePlayScreen", play);
-			Set(ui, "mSimpleDialogue", Part(ui, "SimpleDialogue", typeof(RYSimpleDialogue), false));
+			Component dialogue = Part(ui, "SimpleDialogue", typeof(RYSimpleDialogue), false);
+			Set(ui, "mSimpleDialogue", dialogue);
+			// The game sync dialogue's panel, which slides in with Bob.
+			Part(dialogue, "SyncGame", typeof(RYSlidingAnimationWithBob), false);
+			HeadlessEngine.SetFields(dialogue, "{\"SyncGameDialogue\": {\"mMainObject\": \"SyncGame\"}}");
 			Set(ui, "mTutorials", Part(ui, "Tutorials", typeof(RYTutorialInterface), false));
 			Set(ui, "mProgressEditUI", Part(ui, "ProgressEditUI", typeof(RYProgressUI), false));
 			GamePlayContent(scene, play, cellDisplay, spine);

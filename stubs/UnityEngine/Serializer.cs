@@ -56,6 +56,9 @@ namespace UnityEngine
 			return IsStandIn(t) || t.IsDefined(typeof(SerializableAttribute), false);
 		}
 
+		// A game's serializable class (not an engine object, list or stand-in type).
+		static bool Plain(Type t) { return t.IsClass && !t.IsArray && !typeof(Object).IsAssignableFrom(t) && IsElement(t) && !IsStandIn(t) && t != typeof(string); }
+
 		internal static Type FindType(string name)
 		{
 			if (s_Types.TryGetValue(name, out Type t)) return t;
@@ -157,7 +160,12 @@ namespace UnityEngine
 					for (int i = 0; i < items.Count && depth < MaxDepth; i++)
 						if (items[i] is null) items[i] = Placeholder(e, f.Name, holder, depth);
 						else { object item = items[i]; Fill(item, holder, depth + 1); items[i] = item; }
-				if (f.GetValue(target) is not null) continue;
+				// A serializable class's object that is there (a description's) gets its missing fields too, as list items do.
+				if (f.GetValue(target) is object v)
+				{
+					if (Plain(f.FieldType) && depth < MaxDepth) Fill(v, holder, depth + 1);
+					continue;
+				}
 				object p = Placeholder(f.FieldType, f.Name, holder, depth);
 				if (p is not null) f.SetValue(target, p);
 			}
@@ -260,6 +268,14 @@ namespace UnityEngine
 						found.SetValue(r == typeof(GameObject) ? go : go.GetComponent(r) ?? go.AddComponent(r), i);
 					}
 					field.SetValue(target, r == t ? found.GetValue(0) : t.IsArray ? found : Activator.CreateInstance(t, found));
+					p.Remove();
+					continue;
+				}
+				if (t is not null && Plain(t) && p.Value is Newtonsoft.Json.Linq.JObject nested)
+				{
+					object o = field.GetValue(target) ?? New(t);
+					Describe(o, holder, nested);
+					field.SetValue(target, o);
 					p.Remove();
 					continue;
 				}

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using Almevia;
@@ -74,56 +75,63 @@ namespace Game.Tests
 				Directory.Delete(dir, true);
 			}
 		}
+		// The cloud's quick data (gold, star, level) of the signed-in player; null when the cloud has no save.
 		static Dictionary<string, object> CloudQuickData()
 		{
 			RYServerResponse best = null;
 			RYServerInterface.SharedInstance().CheckBestGame(r => best = r);
 			Assert.True(Until(() => best != null, 1500, 5), "no answer from the stand-in game server (GAME_SERVER: " + Environment.GetEnvironmentVariable("GAME_SERVER") + ")");
-			Assert.Equal(eResponseStatus.Success, best.m_status);
-			return (Dictionary<string, object>)MiniJSON.Json.Deserialize(((Dictionary<string, object>)best.m_data)["quick_data"].ToString());
+			return best.m_status != eResponseStatus.Success ? null : (Dictionary<string, object>)MiniJSON.Json.Deserialize(((Dictionary<string, object>)best.m_data)["quick_data"].ToString());
 		}
 
 		static RYUserConfigManager User => RYUserConfigManager.SharedInstance();
 
-		[Fact]
-		public void LevelsWonOnOneDeviceAreLoadedOnAnotherByTheSameSignedInPlayer()
+		// Wins the level the map opens and goes back to the map.
+		static void WinALevel()
 		{
-			long stars = 0, gold = 0; int badges = 0;
+			OpenNextLevel();
+			PlayToLevelComplete();
+			HeadlessEngine.RunFrames(120);
+			UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
+			Assert.True(Until(() => LevelPlayTests.Screen == Almevia.UserInterface.UserInterfaceStates.LevelMap, 600), "no level map after level complete");
+		}
+
+		[Fact]
+		public void ALevelWonOnOneDeviceIsLoadedOnAnotherByTheSameSignedInPlayer()
+		{
+			Dictionary<string, object> cloud = null;
+			Dictionary<string, object> level1 = null;
 			Social.SignInForTest("player-" + Guid.NewGuid().ToString("N"));
 			try
 			{
 				Logged(() =>
 				{
+					// The map's first sync check finds no cloud save and posts level 0; the level won is posted as it is won.
 					Start();
-					for (int i = 0; i < 2; i++)
-					{
-						OpenNextLevel();
-						PlayToLevelComplete();
-						HeadlessEngine.RunFrames(120);
-						UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
-						Assert.True(Until(() => LevelPlayTests.Screen == Almevia.UserInterface.UserInterfaceStates.LevelMap, 600), "no level map after level complete");
-					}
-					// The progress is posted as the level is won, before that level's stars are credited.
-					Dictionary<string, object> cloud = null;
-					Assert.True(Until(() => Convert.ToInt32((cloud = CloudQuickData())["level"]) == 2, 20, 5), "the cloud did not get level 2");
-					stars = Convert.ToInt64(cloud["star"]);
-					gold = Convert.ToInt64(cloud["gold"]);
-					Assert.True(stars > 0);
-					badges = User.getUserBadgeCountForLevel(1) + User.getUserBadgeCountForLevel(2);
+					Assert.True(Until(() => (cloud = CloudQuickData()) != null, 300, 5), "no first save posted");
+					Assert.Equal(0L, Convert.ToInt64(cloud["level"]));
+					WinALevel();
+					Assert.True(Until(() => Convert.ToInt32((cloud = CloudQuickData())["level"]) == 1, 20, 5), "the cloud did not get level 1");
+					level1 = (Dictionary<string, object>)User.LevelProgress["level_1"];
 				});
 
-				// Another device: a new data folder, the same player; the map offers the cloud's progress.
+				// Another device, a new data folder: its new player wins the level the map opens (not ahead of
+				// the cloud, so not posted); back on the map, the sync dialogue's "Load game" brings the cloud's save.
 				Logged(() =>
 				{
 					Start();
-					Assert.Equal(0, User.LevelProgress.Count);
-					GameSyncButtonClickEvents sync = null;
-					Assert.True(Until(() => (sync = UnityEngine.Object.FindObjectOfType<GameSyncButtonClickEvents>()) != null, 1500, 5), "no game sync dialogue");
-					sync.OnClickLoadGame();
-					Assert.True(Until(() => User.LevelProgress.Count == 2, 1500, 5), "progress not loaded");
-					Assert.Equal(stars, User.GetUserBalance(CurrencyType.eStars));
-					Assert.Equal(gold, User.GetUserBalance(CurrencyType.eGoldBars));
-					Assert.Equal(badges, User.getUserBadgeCountForLevel(1) + User.getUserBadgeCountForLevel(2));
+					WinALevel();
+					RYSimpleDialogue dialogue = Ui.mSimpleDialogue;
+					FieldInfo shown = typeof(RYSimpleDialogue).GetField("mAlertStype", BindingFlags.NonPublic | BindingFlags.Instance);
+					Assert.True(Until(() => (SimpleAlertTypes)shown.GetValue(dialogue) == SimpleAlertTypes.eGameSyncDialogue, 600, 5), "no game sync dialogue");
+					Assert.NotEqual(Convert.ToInt64(cloud["star"]), User.GetUserBalance(CurrencyType.eStars));
+					UnityEngine.Object.FindObjectOfType<GameSyncButtonClickEvents>().OnClickLoadGame();
+					Assert.True(Until(() => User.GetUserBalance(CurrencyType.eStars) == Convert.ToInt64(cloud["star"]), 600, 5), "stars not loaded");
+					var loaded = (Dictionary<string, object>)User.LevelProgress["level_1"];
+					Assert.Equal(1, User.LevelProgress.Count);
+					Assert.Equal(Convert.ToInt64(level1["score"]), Convert.ToInt64(loaded["score"]));
+					Assert.Equal(Convert.ToInt64(level1["badgeCount"]), Convert.ToInt64(loaded["badgeCount"]));
+					Assert.Equal(Convert.ToInt64(cloud["gold"]), User.GetUserBalance(CurrencyType.eGoldBars));
 				});
 			}
 			finally
