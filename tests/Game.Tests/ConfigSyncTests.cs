@@ -139,5 +139,19 @@ namespace Game.Tests
 				Social.SignInForTest(null);
 			}
 		}
+
+		[Fact]
+		public void AReturningPlayerWhoWinsALevelSeesLevelComplete()
+		{
+			Logged(() =>
+			{
+				// The first session is kept on quit; the next start reads it when the level is won (churn_previous_days).
+				Start();
+				HeadlessEngine.Quit();
+				Start();
+				OpenNextLevel();
+				PlayToLevelComplete();
+			});
+		}
 	}
 }
