@@ -4,7 +4,7 @@ using MiniJSON;
 using UnityEngine;
 /// <summary>
 /// Coordinates cloud save sync: pulls the server save into the local managers and pushes local
-/// progress when the server reports no save.
+/// progress when the server reports no save or a lower level.
 /// </summary>
 public class RYGameSyncManager : MonoBehaviour
 {
