@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Security.Cryptography;
@@ -30,6 +29,7 @@ namespace Game.Tests
 			int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
 			free.Stop();
 			var server = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" --port {port} --configs \"{dir}\"") { RedirectStandardOutput = true });
+			server.BeginOutputReadLine(); // its log is not kept
 			url = "http://127.0.0.1:" + port;
 			for (int i = 0; i < 100; i++)
 			{
@@ -75,6 +75,7 @@ namespace Game.Tests
 				Directory.Delete(dir, true);
 			}
 		}
+
 		// The cloud's quick data (gold, star, level) of the signed-in player; null when the cloud has no save.
 		static Dictionary<string, object> CloudQuickData()
 		{
