@@ -820,8 +820,9 @@ public partial class RYGridManager : MonoBehaviour
         }
         #endregion
 
-        // Unsubscribing firstMatchDone keeps it from running again on later matches; removing a
-        // handler that is not subscribed does nothing.
+        // The first chain of the level raises FirstMatch; unsubscribing firstMatchDone keeps it
+        // from running again on later matches; removing a handler that is not subscribed does nothing.
+        if (FirstMatch != null) FirstMatch();
         FirstMatch -= new GameEvent(firstMatchDone);
         updateMatchedCellsAndBoosterAffectedCellsCount();
         m_chopAdvancedIndex = -1;

@@ -460,6 +460,7 @@ public partial class RYGridManager : MonoBehaviour
             m_allMoveEffectsCompleted = true;
             hideOverlay();
             animateBoosterUsageHint();
+            triggerFilledBoosterMeters();
             RYGamePlayer.SharedInstance().m_itemsFalling = false;
 
             // On the tutorial level the first two moves go straight on even with no match, so the

@@ -68,6 +68,18 @@ public partial class RYGridManager : MonoBehaviour
     }
 
     /// <summary>
+    /// Once a move has settled, each chef whose meter is full fires its booster onto the grid.
+    /// </summary>
+    void triggerFilledBoosterMeters()
+    {
+        List<RYChefHolder> chefs = RYGameSceneManager.SharedInstance().mChefController.mChefGenerated;
+        for (int i = 0; chefs != null && i < chefs.Count; i++)
+        {
+            if (chefs[i].mChefModel.BOOSTER_METER.isMeterFilled()) chefs[i].mChefModel.BOOSTER_METER.TriggerBoosterForChef();
+        }
+    }
+
+    /// <summary>
     /// While a chain is drawn, each chef's meter previews what the chain would add.
     /// </summary>
     void fillBoosterMeterAlpha()

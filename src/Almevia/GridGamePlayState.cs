@@ -21,8 +21,11 @@ namespace Almevia
         eGameOverLost,
         eGameOverWon,
         eLevelCloseClicked,
-        eNormal,
         ePickerMode,
-        eSwapperMode
+        eSwapperMode,
+        /// <summary>
+        /// The play state under the name the idle hint and table-cloth timers wait for.
+        /// </summary>
+        eNormal = ePlay
     }
 }

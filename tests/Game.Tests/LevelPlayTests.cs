@@ -22,9 +22,9 @@ namespace Game.Tests
 
 		internal static RYUserInterfaceManager Ui => RYUserInterfaceManager.SharedInstance();
 		internal static UserInterfaceStates Screen => Ui != null && Ui.CURRENT_UI != null ? Ui.CURRENT_UI.UI_STATE : UserInterfaceStates.NoState;
-		static RYGridManager Grid => RYGameSceneManager.SharedInstance().mGridManager;
-		static RYGamePlayer Player => RYGamePlayer.SharedInstance();
-		static int Progress => RYUserConfigManager.SharedInstance().NormalLevelProgress.Count;
+		internal static RYGridManager Grid => RYGameSceneManager.SharedInstance().mGridManager;
+		internal static RYGamePlayer Player => RYGamePlayer.SharedInstance();
+		internal static int Progress => RYUserConfigManager.SharedInstance().NormalLevelProgress.Count;
 
 		// Steps frames until done, at most frames of them; with wait, sleeps that many ms a frame for work off the frames (web requests).
 		internal static bool Until(Func<bool> done, int frames, int wait = 0)
@@ -69,7 +69,7 @@ namespace Game.Tests
 		// From the map to the next level's grid: a new player's map opens level 1 by itself, otherwise the
 		// level's button is tapped once the map is idle. Dialogues the map shows on its way are closed with
 		// their back button; team selection is left with its play button.
-		static int OpenNextLevel()
+		internal static int OpenNextLevel()
 		{
 			int level = Progress + 1;
 			for (int f = 0; f < 3000 && Screen != UserInterfaceStates.GameScene; f++)
@@ -91,7 +91,7 @@ namespace Game.Tests
 		}
 
 		// Unity sends a tapped level cell OnMouseDown and OnMouseUp; the stand-in has no colliders, so the test does.
-		static void TapLevel(int level)
+		internal static void TapLevel(int level)
 		{
 			RYLevelController cell = UnityEngine.Object.FindObjectsOfType<RYLevelController>()
 				.First(c => (int)typeof(RYLevelController).GetField("LevelNo", Any).GetValue(c) == level);
@@ -104,7 +104,7 @@ namespace Game.Tests
 		}
 
 		// The longest chain (up to max) of one ingredient over neighbouring cells (8 directions) passing the filter.
-		static List<RYCell> FindChain(int min, int max, Func<IngredientsType, bool> wanted)
+		internal static List<RYCell> FindChain(int min, int max, Func<IngredientsType, bool> wanted)
 		{
 			RYCell[,] cells = Grid.CELL_HOLDER;
 			int rows = Grid.TOTAL_ROWS, cols = Grid.TOTAL_COLUMNS;
@@ -135,7 +135,7 @@ namespace Game.Tests
 		}
 
 		// A finger drag: down on the first cell, over the others, up on the last, at the cells' screen positions.
-		static void Drag(IList<RYCell> chain)
+		internal static void Drag(IList<RYCell> chain)
 		{
 			Vector3 At(RYCell c) => Camera.main.WorldToScreenPoint(c.transform.position);
 			Input.SetMouse(At(chain[0]), true);
@@ -145,7 +145,7 @@ namespace Game.Tests
 			HeadlessEngine.RunFrames(2);
 		}
 
-		static void Settle()
+		internal static void Settle()
 		{
 			Until(() => Grid.GRID_ACTION_COMPLETED, 600);
 			HeadlessEngine.RunFrames(10);
@@ -160,7 +160,7 @@ namespace Game.Tests
 			return board;
 		}
 
-		static HashSet<IngredientsType> Goals => new HashSet<IngredientsType>(Player.GOAL_DETAILS.Where(g => g.COUNT > 0).Select(g => (IngredientsType)g.SubType));
+		internal static HashSet<IngredientsType> Goals => new HashSet<IngredientsType>(Player.GOAL_DETAILS.Where(g => g.COUNT > 0).Select(g => (IngredientsType)g.SubType));
 
 		// Runs a test as a new process in a data folder of its own, with the console captured; the game's log
 		// must show no exception; returns the log. Afterwards the game's statics are as the test found them, for the other tests.
@@ -189,7 +189,7 @@ namespace Game.Tests
 
 		// Plays the open level with the longest chains of its goals' ingredients (others when there are none)
 		// until the level complete screen shows.
-		static void PlayToLevelComplete()
+		internal static void PlayToLevelComplete()
 		{
 			for (int m = Player.REMAINING_MOVES; m > 0 && Screen == UserInterfaceStates.GameScene && !Player.isGoalCleared(); m--)
 			{
