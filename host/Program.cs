@@ -50,12 +50,18 @@ public static class Program
 			"m_IngredientPiecesSpritesDetails": [{"ingredientSet": 0, "m_sprites": 30}, {"ingredientSet": 1, "m_sprites": 30}, {"ingredientSet": 2, "m_sprites": 30}],
 			"m_boosterDetailsNew": [{"m_ingredientSet": 0, "m_boosterDetail": []}], "m_musicSprite": 2, "m_soundSprite": 2,
 			"mGridBackgroundSprites": 8, "mSpecialEventGridBackgroundSprite": 8, "mSplashesNewTypes": 5,
-			"mHorizontalBoosterIndiviualSprite": 5, "mDiagonalBoosterIndiviualSprite": 5, "mSubscriptionIcons": 2}
+			"mHorizontalBoosterIndiviualSprite": 5, "mDiagonalBoosterIndiviualSprite": 5, "mSubscriptionIcons": 2,
+			"m_virtualItemDetails": [{"m_item": 14}, {"m_item": 15}, {"m_item": 16}, {"m_item": 17}]}
 			""");
+		Set(cellDisplay, "m_RayEffect", Resources.Load<GameObject>("SceneAssets/RayEffect").GetComponent<RYRayEffect>());
 		HeadlessEngine.SetFields(play, """
 			{"CompleateImg": 3, "objGoals": 3, "objGoalsBorder": 3, "objGoalsBase": 3, "BaseGoals": 3, "textObjective_Count": 3,
 			"m_inGameBoostersPositions": 5, "m_MaskGridImg": 2}
 			""");
+		// The booster tray, which fills itself with copies of one booster button.
+		Component tray = Part(play, "BoosterTray", typeof(FancyScrollView.ScrollView), true);
+		Set(play, "m_scrollView", tray);
+		Set(tray, "cellPrefab", Resources.Load<GameObject>("SceneAssets/InGameBooster").GetComponent<RYInGameUI>());
 		// The goal panel's three goals, each an icon on a framed box, and its skip button.
 		Component goals = Part(play, "GoalPanel", typeof(RYGoalsPanelScreen), true);
 		Part(goals, "SkipButton", typeof(UnityEngine.UI.Image), true);

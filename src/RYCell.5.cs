@@ -41,10 +41,15 @@ public partial class RYCell : MonoBehaviour, IRYCell
                        lEffect.StartParticleAnimation(val);
                    }
 
-                   // The blast starts only after the scale tween has finished, plus another 0.1 s
-                   // in waitForEffect. Any visual change made to the tile before then is shown
-                   // under the shrinking tile.
-                   StartCoroutine(waitForEffect(inBooster));
+                   // A booster's own circular blast (val, from animateAffectedCellsList, which has
+                   // already set its cells off) only shows, and is complete here. A tile hit by a
+                   // blast goes on to its blast, which starts only after the scale tween has
+                   // finished, plus another 0.1 s in waitForEffect. Any visual change made to the
+                   // tile before then is shown under the shrinking tile.
+                   if (val)
+                       IsNewBoosterEffectCompleted = true;
+                   else
+                       StartCoroutine(waitForEffect(inBooster));
                });
     }
 
