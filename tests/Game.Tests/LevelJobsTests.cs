@@ -72,12 +72,16 @@ namespace Game.Tests
 				Start();
 				RYEnergyController lives = RYEnergyController.SharedInstance();
 				while (lives.GetCurrentEnergy() > 1) lives.ReduceEnergy();
+				// Level 1 won, level 2 played with chains of three of other ingredients than its goal's, until out of moves.
+				OpenNextLevel();
+				PlayToLevelComplete();
+				HeadlessEngine.RunFrames(120);
+				UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
+				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.LevelMap, 600), "no level map after level complete");
 				int level = OpenNextLevel();
 				while (Player.REMAINING_MOVES > 0 && LevelPlayTests.Screen == UserInterfaceStates.GameScene)
 				{
-					var pc = PlainChain();
-					Assert.True(pc != null, "moves " + Player.REMAINING_MOVES + " goals " + string.Join(",", Goals) + " " + string.Join(" ", Grid.CELL_HOLDER.Cast<RYCell>().Select(c => c.CELL_INDEX + "/" + c.CELL_TYPE + "/" + c.CELL_BOOSTER)));
-					Drag(pc);
+					Drag(FindChain(3, 3, t => !Goals.Contains(t)) ?? FindChain(3, 3, t => true));
 					Settle();
 				}
 				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.OutOfMovesPopUp && !Ui.UI_ANIMATION_STATUS, 600), "no out of moves");
@@ -92,7 +96,7 @@ namespace Game.Tests
 				Ui.CURRENT_UI.OnBackButtonClick();
 				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS, 600), "no level map, screen " + LevelPlayTests.Screen);
 				Assert.Equal(0, lives.GetCurrentEnergy());
-				Assert.Equal(0, Progress);
+				Assert.Equal(1, Progress);
 				HeadlessEngine.RunFrames(300);
 				TapLevel(level);
 				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.GetMoreLivesPopUp, 300), "no get more lives, screen " + LevelPlayTests.Screen);
