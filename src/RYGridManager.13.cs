@@ -277,14 +277,14 @@ public partial class RYGridManager : MonoBehaviour {
 				// alpha for the popper and magic wand modes.
 				case Almevia.GridGamePlayState.ePopperSelected:
 					if(inCell != null){
-						StartCoroutine(pickerMode(inCell));
+						StartCoroutine(utiliseBooster(inCell));
 					} else {
 						RYGameSceneManager.SharedInstance().mEnvtSystem.setHealthPointAlpha(0);
 					}
 					break;
 				case Almevia.GridGamePlayState.eColorBombSelected:
 					if(inCell != null){
-						StartCoroutine(colorBombMode(inCell));
+						StartCoroutine(useInGameBoosterColorBomb(inCell));
 					}
 					break;
 				case Almevia.GridGamePlayState.eRowColumnBlasterSelected:
