@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Almevia;
 using Almevia.UserInterface;
 using UnityEngine;
@@ -32,6 +33,14 @@ namespace Game.Tests
 			return Fits(start) || boosters ? Extend(new List<RYCell> { start }) : null;
 		}
 
+		// A chain of three through the booster's cell: between two of its neighbours of its ingredient, or from it on.
+		static List<RYCell> ChainThrough(RYCell booster)
+		{
+			List<RYCell> near = Grid.CELL_HOLDER.Cast<RYCell>().Where(c => c != null && c != booster && Math.Abs(c.X - booster.X) <= 1 && Math.Abs(c.Y - booster.Y) <= 1
+				&& c.CELL_INDEX == booster.CELL_INDEX && c.CELL_TYPE == CellTypes.eNormal).ToList();
+			return near.Count >= 2 ? new List<RYCell> { near[0], booster, near[1] } : ChainFrom(booster, true);
+		}
+
 		// The longest chain (three to six) of an ingredient that is no goal, over cells without boosters.
 		static List<RYCell> PlainChain() => Enumerable.Range(3, 4).Reverse().Select(n => Grid.CELL_HOLDER.Cast<RYCell>()
 			.Where(c => c != null && !Goals.Contains(c.CELL_INDEX)).Select(c => ChainFrom(c, false, n)).FirstOrDefault(c => c != null)).FirstOrDefault(c => c != null);
@@ -46,9 +55,9 @@ namespace Game.Tests
 				Assert.NotEmpty(RYGameSceneManager.SharedInstance().mChefController.mChefGenerated);
 				// Chains fill the meters of their ingredients' chefs until one fires its booster onto a cell a chain can pass.
 				List<RYCell> through = null;
-				for (int m = 0; m < 15 && LevelPlayTests.Screen == UserInterfaceStates.GameScene; m++)
+				for (int m = 0; m < 19 && LevelPlayTests.Screen == UserInterfaceStates.GameScene; m++)
 				{
-					through = Grid.CELL_HOLDER.Cast<RYCell>().Where(c => c != null && c.CELL_BOOSTER != 0).Select(c => ChainFrom(c, true)).FirstOrDefault(c => c != null);
+					through = Grid.CELL_HOLDER.Cast<RYCell>().Where(c => c != null && c.CELL_BOOSTER != 0).Select(ChainThrough).FirstOrDefault(c => c != null);
 					if (through != null) break;
 					Drag(PlainChain() ?? FindChain(3, 3, t => true));
 					Settle();
@@ -57,10 +66,10 @@ namespace Game.Tests
 				Assert.NotNull(through);
 				Drag(through);
 				Settle();
-				// The chain took the booster's cells with it.
+				// The chain set its booster off over the cells in its reach.
 				Assert.True(Enum.GetValues(typeof(IngredientsType)).Cast<IngredientsType>().Sum(t => Grid.totalCellsAffectedByBooster(t)) > 0, "the chef's booster did not go off");
-				var BF = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-				Assert.True(Grid.GRID_ACTION_COMPLETED, "busy " + typeof(RYGridManager).GetField("m_isGridBusy", BF).GetValue(Grid) + " falling " + typeof(RYGridManager).GetField("m_isCellsFalling", BF).GetValue(Grid) + " state " + Grid.GRID_PLAY_STATE + " post " + typeof(RYGridManager).GetField("postCellFallComplete", BF)?.GetValue(Grid) + " chain " + string.Join(" ", through.Select(c => c.CELL_INDEX + "/" + c.CELL_BOOSTER)) + " waiting " + string.Join(" | ", Grid.CELL_HOLDER.Cast<RYCell>().Where(c => !c.ANIMATION_COMPLETED).Select(c => c.X + "," + c.Y + " " + c.CELL_INDEX + " " + string.Join(",", new[] { "isCustomBoosterActionCompleted", "isAnimationCompleted", "IsNewBoosterEffectCompleted", "m_allAffectedCellsDestroyed", "mAffectedBooster" }.Select(n => n + "=" + typeof(RYCell).GetField(n, BF)?.GetValue(c))) + " lists " + string.Join(",", typeof(RYCell).GetFields(BF).Where(f => f.FieldType == typeof(List<RYCell>)).Select(f => f.Name + ":" + ((List<RYCell>)f.GetValue(c))?.Count(x => !x.ANIMATION_COMPLETED))))));
+				// The blast is over and the grid takes chains again.
+				Assert.True(Grid.GRID_ACTION_COMPLETED);
 			});
 		}
 
@@ -100,6 +109,73 @@ namespace Game.Tests
 				HeadlessEngine.RunFrames(300);
 				TapLevel(level);
 				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.GetMoreLivesPopUp, 300), "no get more lives, screen " + LevelPlayTests.Screen);
+			});
+		}
+
+		[Fact]
+		public void TheHintShowsAfterTheLevelsIdleTime()
+		{
+			Logged(() =>
+			{
+				Start();
+				OpenNextLevel();
+				FieldInfo hint = typeof(RYGridManager).GetField("m_hintShowing", BindingFlags.NonPublic | BindingFlags.Instance);
+				Assert.False((bool)hint.GetValue(Grid));
+				// The level has no hint_dur: the hint waits the default 5 s of an idle grid.
+				Assert.True(Until(() => (bool)hint.GetValue(Grid), 30 * 6), "no hint");
+			});
+		}
+
+		[Fact]
+		public void QuittingAStartedLevelFromThePauseMenuCostsALife()
+		{
+			Logged(() =>
+			{
+				Start();
+				OpenNextLevel();
+				int lives = RYEnergyController.SharedInstance().GetCurrentEnergy();
+				Drag(PlainChain());
+				Settle();
+				Assert.True(Player.USER_MADE_MOVE);
+				RYGamePlayScreen play = UnityEngine.Object.FindObjectOfType<RYGamePlayScreen>();
+				play.OnPauseClicked();
+				HeadlessEngine.RunFrames(30);
+				play.OnClickEndGame();
+				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.EndGamePopUp && !Ui.UI_ANIMATION_STATUS, 300), "no end game");
+				UnityEngine.Object.FindObjectOfType<RYUIScreenEndGame>().OnClickEndGame();
+				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS, 600), "no level map, screen " + LevelPlayTests.Screen);
+				Assert.Equal(lives - 1, RYEnergyController.SharedInstance().GetCurrentEnergy());
+			});
+		}
+
+		[Fact]
+		public void ABoosterBoughtWithGoldInTheInGameShopIsUsedOnTheGrid()
+		{
+			Logged(() =>
+			{
+				Start();
+				OpenNextLevel();
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				long gold = user.GetUserBalance(CurrencyType.eGoldBars);
+				RYInGameUI picker = UnityEngine.Object.FindObjectsOfType<RYInGameUI>().First(u => u.m_currentInGameType == InGameUIDisplay.ePicker);
+				// None owned: the tap opens the shop, where the first pack is bought.
+				picker.OnBooster_PickerClicked();
+				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.InGameBoosterShop && !Ui.UI_ANIMATION_STATUS, 300), "no booster shop");
+				UnityEngine.Object.FindObjectOfType<RYUIIScreenBoosterPurchase>().OnClickBoosterBuy(0);
+				HeadlessEngine.RunFrames(60);
+				Assert.Equal(gold - 20, user.GetUserBalance(CurrencyType.eGoldBars));
+				Assert.Equal(1, user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSmasher));
+				Ui.CURRENT_UI.OnBackButtonClick();
+				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.GameScene && !Ui.UI_ANIMATION_STATUS && Grid.GRID_ACTION_COMPLETED, 300), "not back in play");
+				// Owned: the tap picks it, and a tap on a cell smashes that cell.
+				picker.OnBooster_PickerClicked();
+				Assert.Equal(GridGamePlayState.ePopperSelected, Grid.GRID_PLAY_STATE);
+				int moves = Player.REMAINING_MOVES;
+				Drag(new List<RYCell> { Grid.CELL_HOLDER[3, 3] });
+				Settle();
+				Assert.Equal(0, user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSmasher));
+				Assert.Equal(GridGamePlayState.ePlay, Grid.GRID_PLAY_STATE);
+				Assert.Equal(moves, Player.REMAINING_MOVES);
 			});
 		}
 	}
