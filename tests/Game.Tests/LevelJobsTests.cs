@@ -63,7 +63,7 @@ namespace Game.Tests
 					Settle();
 					HeadlessEngine.RunFrames(30);
 				}
-				Assert.NotNull(through);
+				Assert.True(through != null, "screen " + LevelPlayTests.Screen + " moves " + Player.REMAINING_MOVES);
 				Drag(through);
 				Settle();
 				// The chain set its booster off over the cells in its reach.
