@@ -45,6 +45,32 @@ namespace Game.Tests
 		static List<RYCell> PlainChain() => Enumerable.Range(3, 4).Reverse().Select(n => Grid.CELL_HOLDER.Cast<RYCell>()
 			.Where(c => c != null && !Goals.Contains(c.CELL_INDEX)).Select(c => ChainFrom(c, false, n)).FirstOrDefault(c => c != null)).FirstOrDefault(c => c != null);
 
+		// Level 1 won, level 2 played with chains of three of other ingredients than its goal's until out of
+		// moves, and given up: the out-of-moves screen (and what it opens on the way) closed until the level
+		// fail screen shows. Returns the level.
+		static int LoseLevelTwo()
+		{
+			OpenNextLevel();
+			PlayToLevelComplete();
+			HeadlessEngine.RunFrames(120);
+			UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
+			Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.LevelMap, 600), "no level map after level complete");
+			int level = OpenNextLevel();
+			while (Player.REMAINING_MOVES > 0 && LevelPlayTests.Screen == UserInterfaceStates.GameScene)
+			{
+				Drag(FindChain(3, 3, t => !Goals.Contains(t)) ?? FindChain(3, 3, t => true));
+				Settle();
+			}
+			Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.OutOfMovesPopUp && !Ui.UI_ANIMATION_STATUS, 600), "no out of moves");
+			for (int f = 0; f < 1500 && LevelPlayTests.Screen != UserInterfaceStates.LevelFail; f++)
+			{
+				if (!Ui.UI_ANIMATION_STATUS && f % 30 == 0) Ui.CURRENT_UI.OnBackButtonClick();
+				HeadlessEngine.Step();
+			}
+			Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.LevelFail && !Ui.UI_ANIMATION_STATUS, 600), "no level fail, screen " + LevelPlayTests.Screen);
+			return level;
+		}
+
 		[Fact]
 		public void AChefsFullBoosterMeterFiresItsBoosterOntoTheGridAndAChainThroughItBlasts()
 		{
@@ -81,26 +107,7 @@ namespace Game.Tests
 				Start();
 				RYEnergyController lives = RYEnergyController.SharedInstance();
 				while (lives.GetCurrentEnergy() > 1) lives.ReduceEnergy();
-				// Level 1 won, level 2 played with chains of three of other ingredients than its goal's, until out of moves.
-				OpenNextLevel();
-				PlayToLevelComplete();
-				HeadlessEngine.RunFrames(120);
-				UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
-				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.LevelMap, 600), "no level map after level complete");
-				int level = OpenNextLevel();
-				while (Player.REMAINING_MOVES > 0 && LevelPlayTests.Screen == UserInterfaceStates.GameScene)
-				{
-					Drag(FindChain(3, 3, t => !Goals.Contains(t)) ?? FindChain(3, 3, t => true));
-					Settle();
-				}
-				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.OutOfMovesPopUp && !Ui.UI_ANIMATION_STATUS, 600), "no out of moves");
-				// Giving up: the out-of-moves screen (and what it opens on the way) closed until the level fail screen shows.
-				for (int f = 0; f < 1500 && LevelPlayTests.Screen != UserInterfaceStates.LevelFail; f++)
-				{
-					if (!Ui.UI_ANIMATION_STATUS && f % 30 == 0) Ui.CURRENT_UI.OnBackButtonClick();
-					HeadlessEngine.Step();
-				}
-				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.LevelFail && !Ui.UI_ANIMATION_STATUS, 600), "no level fail, screen " + LevelPlayTests.Screen);
+				int level = LoseLevelTwo();
 				Assert.Equal(1, lives.GetCurrentEnergy());
 				Ui.CURRENT_UI.OnBackButtonClick();
 				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS, 600), "no level map, screen " + LevelPlayTests.Screen);
@@ -109,6 +116,28 @@ namespace Game.Tests
 				HeadlessEngine.RunFrames(300);
 				TapLevel(level);
 				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.GetMoreLivesPopUp, 300), "no get more lives, screen " + LevelPlayTests.Screen);
+			});
+		}
+
+		[Fact]
+		public void TryAgainOnTheLevelFailScreenCostsALifeAndStartsTheLevelAgain()
+		{
+			Logged(() =>
+			{
+				Start();
+				int level = LoseLevelTwo();
+				int lives = RYEnergyController.SharedInstance().GetCurrentEnergy();
+				UnityEngine.Object.FindObjectOfType<RYGameOverScreen>().OnClickTryAgain();
+				// The level loads again: its grid is built anew (the initial load animation runs), then play starts.
+				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.GameScene && Player.m_InitialLoadAnimation, 1500), "no level again");
+				Assert.True(Until(() => !Player.m_InitialLoadAnimation && Grid.GRID_ACTION_COMPLETED && Grid.m_introCompleted, 1500), "grid not ready");
+				HeadlessEngine.RunFrames(30);
+				Assert.Equal(lives - 1, RYEnergyController.SharedInstance().GetCurrentEnergy());
+				Assert.Equal(level, Player.CURRENT_LEVEL);
+				Assert.Equal(10, Player.REMAINING_MOVES);
+				Drag(FindChain(3, 3, t => true));
+				Settle();
+				Assert.Equal(9, Player.REMAINING_MOVES);
 			});
 		}
 
