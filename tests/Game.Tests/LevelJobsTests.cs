@@ -10,7 +10,7 @@ using static Game.Tests.LevelPlayTests;
 
 namespace Game.Tests
 {
-	// Jobs of a level beyond its chains: the chefs' booster meters, a lost level.
+	// Jobs of a level beyond its chains: the chefs' booster meters, a lost or quit level, the idle hint, the in-game booster shop.
 	[Collection("Engine")]
 	public class LevelJobsTests
 	{
