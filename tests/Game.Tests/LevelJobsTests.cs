@@ -1,0 +1,211 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Almevia;
+using Almevia.UserInterface;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.LevelPlayTests;
+
+namespace Game.Tests
+{
+	// Jobs of a level beyond its chains: the chefs' booster meters, a lost or quit level, the idle hint, the in-game booster shop.
+	[Collection("Engine")]
+	public class LevelJobsTests
+	{
+		// A chain of the length from the cell over neighbouring cells of its ingredient, through booster cells or not.
+		static List<RYCell> ChainFrom(RYCell start, bool boosters, int length = 3)
+		{
+			RYCell[,] cells = Grid.CELL_HOLDER;
+			bool Fits(RYCell c) => c != null && c.CELL_INDEX == start.CELL_INDEX && c.CELL_TYPE == CellTypes.eNormal && (boosters || c.CELL_BOOSTER == 0);
+			List<RYCell> Extend(List<RYCell> path)
+			{
+				if (path.Count == length) return path;
+				RYCell last = path[path.Count - 1];
+				for (int i = last.X - 1; i <= last.X + 1; i++)
+					for (int j = last.Y - 1; j <= last.Y + 1; j++)
+						if (i >= 0 && j >= 0 && i < Grid.TOTAL_ROWS && j < Grid.TOTAL_COLUMNS && !path.Contains(cells[i, j]) && Fits(cells[i, j])
+							&& Extend(new List<RYCell>(path) { cells[i, j] }) is List<RYCell> found)
+							return found;
+				return null;
+			}
+			return Fits(start) || boosters ? Extend(new List<RYCell> { start }) : null;
+		}
+
+		// A chain of three through the booster's cell: between two of its neighbours of its ingredient, or from it on.
+		static List<RYCell> ChainThrough(RYCell booster)
+		{
+			List<RYCell> near = Grid.CELL_HOLDER.Cast<RYCell>().Where(c => c != null && c != booster && Math.Abs(c.X - booster.X) <= 1 && Math.Abs(c.Y - booster.Y) <= 1
+				&& c.CELL_INDEX == booster.CELL_INDEX && c.CELL_TYPE == CellTypes.eNormal).ToList();
+			return near.Count >= 2 ? new List<RYCell> { near[0], booster, near[1] } : ChainFrom(booster, true);
+		}
+
+		// The longest chain (three to six) of an ingredient that is no goal, over cells without boosters.
+		static List<RYCell> PlainChain() => Enumerable.Range(3, 4).Reverse().Select(n => Grid.CELL_HOLDER.Cast<RYCell>()
+			.Where(c => c != null && !Goals.Contains(c.CELL_INDEX)).Select(c => ChainFrom(c, false, n)).FirstOrDefault(c => c != null)).FirstOrDefault(c => c != null);
+
+		// Level 1 won, level 2 played with chains of three of other ingredients than its goal's until out of
+		// moves, and given up: the out-of-moves screen (and what it opens on the way) closed until the level
+		// fail screen shows. Returns the level.
+		static int LoseLevelTwo()
+		{
+			OpenNextLevel();
+			PlayToLevelComplete();
+			HeadlessEngine.RunFrames(120);
+			UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
+			Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.LevelMap, 600), "no level map after level complete");
+			int level = OpenNextLevel();
+			while (Player.REMAINING_MOVES > 0 && LevelPlayTests.Screen == UserInterfaceStates.GameScene)
+			{
+				Drag(FindChain(3, 3, t => !Goals.Contains(t)) ?? FindChain(3, 3, t => true));
+				Settle();
+			}
+			Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.OutOfMovesPopUp && !Ui.UI_ANIMATION_STATUS, 600), "no out of moves");
+			for (int f = 0; f < 1500 && LevelPlayTests.Screen != UserInterfaceStates.LevelFail; f++)
+			{
+				if (!Ui.UI_ANIMATION_STATUS && f % 30 == 0) Ui.CURRENT_UI.OnBackButtonClick();
+				HeadlessEngine.Step();
+			}
+			Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.LevelFail && !Ui.UI_ANIMATION_STATUS, 600), "no level fail, screen " + LevelPlayTests.Screen);
+			return level;
+		}
+
+		[Fact]
+		public void AChefsFullBoosterMeterFiresItsBoosterOntoTheGridAndAChainThroughItBlasts()
+		{
+			Logged(() =>
+			{
+				Start();
+				OpenNextLevel();
+				Assert.NotEmpty(RYGameSceneManager.SharedInstance().mChefController.mChefGenerated);
+				// Chains fill the meters of their ingredients' chefs until one fires its booster onto a cell a chain can pass.
+				List<RYCell> through = null;
+				for (int m = 0; m < 19 && LevelPlayTests.Screen == UserInterfaceStates.GameScene; m++)
+				{
+					through = Grid.CELL_HOLDER.Cast<RYCell>().Where(c => c != null && c.CELL_BOOSTER != 0).Select(ChainThrough).FirstOrDefault(c => c != null);
+					if (through != null) break;
+					Drag(PlainChain() ?? FindChain(3, 3, t => true));
+					Settle();
+					HeadlessEngine.RunFrames(30);
+				}
+				Assert.True(through != null, "screen " + LevelPlayTests.Screen + " moves " + Player.REMAINING_MOVES);
+				Drag(through);
+				Settle();
+				// The chain set its booster off over the cells in its reach.
+				Assert.True(Enum.GetValues(typeof(IngredientsType)).Cast<IngredientsType>().Sum(t => Grid.totalCellsAffectedByBooster(t)) > 0, "the chef's booster did not go off");
+				// The blast is over and the grid takes chains again.
+				Assert.True(Grid.GRID_ACTION_COMPLETED);
+			});
+		}
+
+		[Fact]
+		public void ALevelLostOutOfMovesGoesThroughLevelFailBackToTheMapWithALifeLessAndNoLivesLeftOpensGetMoreLives()
+		{
+			Logged(() =>
+			{
+				Start();
+				RYEnergyController lives = RYEnergyController.SharedInstance();
+				while (lives.GetCurrentEnergy() > 1) lives.ReduceEnergy();
+				int level = LoseLevelTwo();
+				Assert.Equal(1, lives.GetCurrentEnergy());
+				Ui.CURRENT_UI.OnBackButtonClick();
+				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS, 600), "no level map, screen " + LevelPlayTests.Screen);
+				Assert.Equal(0, lives.GetCurrentEnergy());
+				Assert.Equal(1, Progress);
+				HeadlessEngine.RunFrames(300);
+				TapLevel(level);
+				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.GetMoreLivesPopUp, 300), "no get more lives, screen " + LevelPlayTests.Screen);
+			});
+		}
+
+		[Fact]
+		public void TryAgainOnTheLevelFailScreenCostsALifeAndStartsTheLevelAgain()
+		{
+			Logged(() =>
+			{
+				Start();
+				int level = LoseLevelTwo();
+				int lives = RYEnergyController.SharedInstance().GetCurrentEnergy();
+				UnityEngine.Object.FindObjectOfType<RYGameOverScreen>().OnClickTryAgain();
+				// The level loads again: its grid is built anew (the initial load animation runs), then play starts.
+				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.GameScene && Player.m_InitialLoadAnimation, 1500), "no level again");
+				Assert.True(Until(() => !Player.m_InitialLoadAnimation && Grid.GRID_ACTION_COMPLETED && Grid.m_introCompleted, 1500), "grid not ready");
+				HeadlessEngine.RunFrames(30);
+				Assert.Equal(lives - 1, RYEnergyController.SharedInstance().GetCurrentEnergy());
+				Assert.Equal(level, Player.CURRENT_LEVEL);
+				Assert.Equal(10, Player.REMAINING_MOVES);
+				Drag(FindChain(3, 3, t => true));
+				Settle();
+				Assert.Equal(9, Player.REMAINING_MOVES);
+			});
+		}
+
+		[Fact]
+		public void TheHintShowsAfterTheLevelsIdleTime()
+		{
+			Logged(() =>
+			{
+				Start();
+				OpenNextLevel();
+				FieldInfo hint = typeof(RYGridManager).GetField("m_hintShowing", BindingFlags.NonPublic | BindingFlags.Instance);
+				Assert.False((bool)hint.GetValue(Grid));
+				// The level has no hint_dur: the hint waits the default 5 s of an idle grid.
+				Assert.True(Until(() => (bool)hint.GetValue(Grid), 30 * 6), "no hint");
+			});
+		}
+
+		[Fact]
+		public void QuittingAStartedLevelFromThePauseMenuCostsALife()
+		{
+			Logged(() =>
+			{
+				Start();
+				OpenNextLevel();
+				int lives = RYEnergyController.SharedInstance().GetCurrentEnergy();
+				Drag(PlainChain());
+				Settle();
+				Assert.True(Player.USER_MADE_MOVE);
+				RYGamePlayScreen play = UnityEngine.Object.FindObjectOfType<RYGamePlayScreen>();
+				play.OnPauseClicked();
+				HeadlessEngine.RunFrames(30);
+				play.OnClickEndGame();
+				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.EndGamePopUp && !Ui.UI_ANIMATION_STATUS, 300), "no end game");
+				UnityEngine.Object.FindObjectOfType<RYUIScreenEndGame>().OnClickEndGame();
+				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS, 600), "no level map, screen " + LevelPlayTests.Screen);
+				Assert.Equal(lives - 1, RYEnergyController.SharedInstance().GetCurrentEnergy());
+			});
+		}
+
+		[Fact]
+		public void ABoosterBoughtWithGoldInTheInGameShopIsUsedOnTheGrid()
+		{
+			Logged(() =>
+			{
+				Start();
+				OpenNextLevel();
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				long gold = user.GetUserBalance(CurrencyType.eGoldBars);
+				RYInGameUI picker = UnityEngine.Object.FindObjectsOfType<RYInGameUI>().First(u => u.m_currentInGameType == InGameUIDisplay.ePicker);
+				// None owned: the tap opens the shop, where the first pack is bought.
+				picker.OnBooster_PickerClicked();
+				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.InGameBoosterShop && !Ui.UI_ANIMATION_STATUS, 300), "no booster shop");
+				UnityEngine.Object.FindObjectOfType<RYUIIScreenBoosterPurchase>().OnClickBoosterBuy(0);
+				HeadlessEngine.RunFrames(60);
+				Assert.Equal(gold - 20, user.GetUserBalance(CurrencyType.eGoldBars));
+				Assert.Equal(1, user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSmasher));
+				Ui.CURRENT_UI.OnBackButtonClick();
+				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.GameScene && !Ui.UI_ANIMATION_STATUS && Grid.GRID_ACTION_COMPLETED, 300), "not back in play");
+				// Owned: the tap picks it, and a tap on a cell smashes that cell.
+				picker.OnBooster_PickerClicked();
+				Assert.Equal(GridGamePlayState.ePopperSelected, Grid.GRID_PLAY_STATE);
+				int moves = Player.REMAINING_MOVES;
+				Drag(new List<RYCell> { Grid.CELL_HOLDER[3, 3] });
+				Settle();
+				Assert.Equal(0, user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSmasher));
+				Assert.Equal(GridGamePlayState.ePlay, Grid.GRID_PLAY_STATE);
+				Assert.Equal(moves, Player.REMAINING_MOVES);
+			});
+		}
+	}
+}
