@@ -1,0 +1,74 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using Almevia;
+using Almevia.UserInterface;
+using HeadlessEngine = UnityEngine.HeadlessEngine;
+using Xunit;
+using static Game.Tests.LevelPlayTests;
+
+namespace Game.Tests
+{
+	// Screens opened from the level map through their own buttons (or their own automatic opening), used, and closed back to the map.
+	[Collection("Engine")]
+	public class LevelMapScreensTests
+	{
+		static RYLevelMapScreen Map => UnityEngine.Object.FindObjectOfType<RYLevelMapScreen>();
+
+		static object Get(object o, string field) => o.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+		static bool MapIdle => Screen == UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && (bool)Get(Map, "m_canTakeButtonsClick") && !(bool)Get(Map, "isAnimating");
+
+		static void Shows(UserInterfaceStates state)
+		{
+			Assert.True(Until(() => Screen == state && !Ui.UI_ANIMATION_STATUS, 900), "no " + state + ", screen " + Screen);
+		}
+
+		// A player who has won the first levels (saved as the game saves a won level), started again: the map idle.
+		static RYLevelMapScreen Reached(int levels)
+		{
+			Start();
+			for (int l = 1; l <= levels; l++)
+				RYUserConfigManager.SharedInstance().SaveLevelProgress(l, 0, 1000, 3, true);
+			Start();
+			// The map's own pop-ups on the way in are closed with their back button.
+			int idle = 0;
+			Until(() =>
+			{
+				if (Screen != UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && idle++ % 30 == 29) Ui.CURRENT_UI.OnBackButtonClick();
+				return MapIdle && ++idle > 60;
+			}, 1500);
+			Assert.True(MapIdle, "map not idle, screen " + Screen);
+			return Map;
+		}
+
+		// Back to the map, which takes the next tap (the settings button opens settings again).
+		static void BackOnMap(RYLevelMapScreen map)
+		{
+			Assert.True(Until(() => MapIdle, 900), "not back on the map, screen " + Screen);
+			map.OnClickSettingButton();
+			Shows(UserInterfaceStates.Settings);
+			Ui.CURRENT_UI.OnBackButtonClick();
+			Assert.True(Until(() => MapIdle, 900), "settings did not close, screen " + Screen);
+		}
+
+		[Fact]
+		public void SettingsStoresTheMusicToggleAndOpensReferAFriend()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(5);
+				map.OnClickSettingButton();
+				Shows(UserInterfaceStates.Settings);
+				RYUIScreenSettings settings = UnityEngine.Object.FindObjectOfType<RYUIScreenSettings>();
+				settings.OnClickMusic();
+				Assert.Equal(0, UnityEngine.PlayerPrefs.GetInt("music_enabled", 1));
+				settings.OnClickReferAFriend();
+				Shows(UserInterfaceStates.ReferAFriend);
+				UnityEngine.Object.FindObjectOfType<RYUIReferAFriend>().OnClickExitButton();
+				Shows(UserInterfaceStates.Settings);
+				settings.OnBackButtonClick();
+				BackOnMap(map);
+			});
+		}
+	}
+}
