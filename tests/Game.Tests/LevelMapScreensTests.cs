@@ -23,12 +23,12 @@ namespace Game.Tests
 			Assert.True(Until(() => Screen == state && !Ui.UI_ANIMATION_STATUS, 900), "no " + state + ", screen " + Screen);
 		}
 
-		// A player who has won the first levels (saved as the game saves a won level), started again: the map idle.
+		// A player who has won the first levels (with 2, 3, 1, 2, 3... stars, saved as the game saves a won level), started again: the map idle.
 		static RYLevelMapScreen Reached(int levels)
 		{
 			Start();
 			for (int l = 1; l <= levels; l++)
-				RYUserConfigManager.SharedInstance().SaveLevelProgress(l, 0, 1000, 3, true);
+				RYUserConfigManager.SharedInstance().SaveLevelProgress(l, 0, 1000, l % 3 + 1, true);
 			Start();
 			// The map's own pop-ups on the way in are closed with their back button.
 			int idle = 0;
@@ -49,6 +49,18 @@ namespace Game.Tests
 			Shows(UserInterfaceStates.Settings);
 			Ui.CURRENT_UI.OnBackButtonClick();
 			Assert.True(Until(() => MapIdle, 900), "settings did not close, screen " + Screen);
+		}
+
+		[Fact]
+		public void EachWonLevelOnTheMapShowsItsStarsAsMedals()
+		{
+			Logged(() =>
+			{
+				Reached(5);
+				var cells = UnityEngine.Object.FindObjectsOfType<RYLevelController>().ToDictionary(c => (int)Get(c, "LevelNo"));
+				for (int l = 1; l <= 5; l++)
+					Assert.Equal(l % 3 + 1, ((RYLevelMapMedals)Get(cells[l], "medalObj")).m_medals.Count(m => m.gameObject.activeSelf));
+			});
 		}
 
 		[Fact]
