@@ -25,6 +25,8 @@ public class RYChefDescriptionScreen : RYUserInterface
 	// bought yet goes straight).
 	[SerializeField] private Transform m_upgradeChefAnchor;
 	[SerializeField] private Transform m_infoChefAnchor;
+	// A ring for each chef, in the order of their unlock levels; rings beyond the chefs show coming soon.
+	[SerializeField] private RYRingController[] m_rings;
 
 	private UserInterfaceStates mSourceState = UserInterfaceStates.NoState;
 	private bool mAutoCloseAfterEvolve;
@@ -69,6 +71,19 @@ public class RYChefDescriptionScreen : RYUserInterface
 		mChefUpgradeUI.gameObject.SetActive(false);
 		mChefInfoUI.gameObject.SetActive(false);
 		UpdateBackButtonState(true);
+		List<int> chefs = RYChefDetailManager.SharedInstance().GetAllChefIds();
+		for (int i = 0; i < m_rings.Length; i++)
+		{
+			m_rings[i].ResetRingController();
+			if (i >= chefs.Count)
+			{
+				m_rings[i].SetCommingSoonData(null);
+				continue;
+			}
+			bool isSpecial = (ChefSpecialType)Convert.ToInt32(RYChefDetailManager.SharedInstance().GetChefDataFromParam(chefs[i], ChefParam.eChefSpecialType)) != ChefSpecialType.eNormal;
+			IngredientsType ringIngredient = (IngredientsType)Convert.ToInt32(RYChefDetailManager.SharedInstance().GetChefDataFromParam(chefs[i], ChefParam.eIngredientType));
+			m_rings[i].SetRingData(null, RYChefDetailManager.SharedInstance().IsCharacterUnlocked(chefs[i]), chefs[i], isSpecial, ringIngredient, null, null);
+		}
 		if (otherData != null && otherData.ContainsKey("chef"))
 		{
 			mSelectedChefId = Convert.ToInt32(otherData["chef"]);

@@ -8,7 +8,7 @@
 //                                                  "Child/Path:" alone makes an empty object)
 //                   a JSON object after the type name sets serialized fields, e.g. `RYFoo {"m_count": 3}`
 //                   (an array or list of engine objects given as a count gets that many blank ones; an engine
-//                   object given as a path, or a list of paths, is the object below the component's own, with a
+//                   object given as a path, or a list of paths, is the object below the component's own ("..": its parent), with a
 //                   component of the field's type; an array or list of a serializable class is a JSON array of
 //                   such objects);
 //                   a line starting with # is a comment. Type names are full names (Namespace.Class).
@@ -120,7 +120,7 @@ namespace UnityEngine
 			Transform t = root.transform;
 			foreach (string part in path.Split('/'))
 			{
-				Transform next = t.Find(part);
+				Transform next = part == ".." ? t.parent : t.Find(part);
 				if (next is null) { next = new GameObject(part).transform; next.SetParent(t, false); }
 				t = next;
 			}

@@ -237,8 +237,8 @@ namespace UnityEngine
 		// A description's fields (a prefab line's or a scene root's JSON) on a component: JSON values, where an array
 		// or list of engine objects may be given as a count, that many blank placeholders on new objects under it,
 		// or an engine object (or an array or list of them) as the path (paths) of objects below it, made as needed,
-		// holding a component of the field's type; and an array or list of a serializable class as an array of such
-		// descriptions.
+		// holding a component of the field's type; and a serializable class (or an array or list of them) as such a
+		// description (an array of them).
 		internal static void Describe(Component c, string json) { Describe(c, c.gameObject, Newtonsoft.Json.Linq.JObject.Parse(json)); }
 
 		static void Describe(object target, GameObject holder, Newtonsoft.Json.Linq.JObject fields)
@@ -260,6 +260,14 @@ namespace UnityEngine
 						found.SetValue(r == typeof(GameObject) ? go : go.GetComponent(r) ?? go.AddComponent(r), i);
 					}
 					field.SetValue(target, r == t ? found.GetValue(0) : t.IsArray ? found : Activator.CreateInstance(t, found));
+					p.Remove();
+					continue;
+				}
+				if (t is not null && e is null && !typeof(Object).IsAssignableFrom(t) && p.Value is Newtonsoft.Json.Linq.JObject one)
+				{
+					object o = field.GetValue(target) ?? New(t);
+					Describe(o, holder, one);
+					field.SetValue(target, o);
 					p.Remove();
 					continue;
 				}

@@ -82,5 +82,25 @@ namespace Game.Tests
 				BackOnMap(map);
 			});
 		}
+
+		[Fact]
+		public void TheChefButtonOpensTheChefsAPickedChefShowsItsUpgradePanelAndCloseReturnsToTheMap()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(5);
+				map.OnClickChefUpgradeUIButton();
+				Shows(UserInterfaceStates.ChefDescriptionScreen);
+				RYChefDescriptionScreen chefs = UnityEngine.Object.FindObjectOfType<RYChefDescriptionScreen>();
+				RYRingController ring = chefs.GetComponentsInChildren<RYRingController>()[1];
+				Assert.True(Until(() => (bool)Get(ring, "isChefLoaded"), 300), "chef not loaded");
+				ring.OnClickedChefSelectButton();
+				Assert.True(Until(() => chefs.mChefUpgradeUI.gameObject.activeSelf && !chefs.isScreenMoveFinish(), 300), "no upgrade panel");
+				Assert.Equal(RYChefDetailManager.SharedInstance().GetAllChefIds()[1], (int)Get(chefs, "mSelectedChefId"));
+				HeadlessEngine.RunFrames(60);
+				chefs.OnPressedCloseButton(false);
+				BackOnMap(map);
+			});
+		}
 	}
 }
