@@ -16,7 +16,7 @@ namespace Game.Tests
 		static RYLevelMapScreen Map => UnityEngine.Object.FindObjectOfType<RYLevelMapScreen>();
 
 		static object Get(object o, string field) => o.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-		static bool MapIdle => Screen == UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && (bool)Get(Map, "m_canTakeButtonsClick") && !(bool)Get(Map, "isAnimating");
+		static bool MapIdle => Screen == UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && (bool)Get(Map, "m_canTakeButtonsClick") && !(bool)Get(Map, "isAnimating") && RYChunkManager.SharedInstance().getLevelClickAlow();
 
 		static void Shows(UserInterfaceStates state)
 		{
@@ -99,6 +99,25 @@ namespace Game.Tests
 				Assert.Equal(RYChefDetailManager.SharedInstance().GetAllChefIds()[1], (int)Get(chefs, "mSelectedChefId"));
 				HeadlessEngine.RunFrames(60);
 				chefs.OnPressedCloseButton(false);
+				BackOnMap(map);
+			});
+		}
+
+		[Fact]
+		public void ALevelTappedWithNoLivesOpensGetMoreLivesWhereGoldBuysAFullSet()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(2);
+				RYEnergyController energy = RYEnergyController.SharedInstance();
+				for (int i = 0; i < 5; i++) GameEventManager.Instance.onEventReduceEnergySuccess();
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				user.SetUserBalance(CurrencyType.eGoldBars, 1000);
+				TapLevel(3);
+				Shows(UserInterfaceStates.GetMoreLivesPopUp);
+				UnityEngine.Object.FindObjectOfType<RYUIScreenNoMoreLives>().OnClickBuyLives();
+				Assert.True(energy.IsEnergyFull());
+				Assert.True(user.GetUserBalance(CurrencyType.eGoldBars) < 1000);
 				BackOnMap(map);
 			});
 		}

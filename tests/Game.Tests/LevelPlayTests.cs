@@ -91,7 +91,7 @@ namespace Game.Tests
 		}
 
 		// Unity sends a tapped level cell OnMouseDown and OnMouseUp; the stand-in has no colliders, so the test does.
-		static void TapLevel(int level)
+		internal static void TapLevel(int level)
 		{
 			RYLevelController cell = UnityEngine.Object.FindObjectsOfType<RYLevelController>()
 				.First(c => (int)typeof(RYLevelController).GetField("LevelNo", Any).GetValue(c) == level);
