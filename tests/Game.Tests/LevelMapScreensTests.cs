@@ -121,5 +121,24 @@ namespace Game.Tests
 				BackOnMap(map);
 			});
 		}
+
+		[Fact]
+		public void UnlimitedLivesCountDownOnTheMapAndEnd()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(2);
+				RYUnlimitedLivesManager lives = RYUnlimitedLivesManager.SharedInstance();
+				lives.AddUnlimitedLives(1);
+				var timer = (TMPro.TextMeshProUGUI)Get(map, "m_unlimitedLivesTimerText");
+				Assert.True(Until(() => timer.text != "", 30), "no countdown");
+				// The period's end, brought to a second from now, read again as the game reads it.
+				UnityEngine.PlayerPrefs.SetString("UnlimitedLives_EndTime", DateTime.Now.AddSeconds(1).ToBinary().ToString());
+				Assert.True(lives.IsUnlimitedLivesEnabled());
+				Assert.True(Until(() => timer.text == "", 100, 20), "the countdown did not end");
+				Assert.False(lives.IsUnlimitedLivesEnabled());
+				BackOnMap(map);
+			});
+		}
 	}
 }
