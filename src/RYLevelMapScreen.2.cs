@@ -670,6 +670,8 @@ public partial class RYLevelMapScreen : RYUserInterface
                     popupDetails.Add("regainNextOnly", (savedDayIndex + 1));
                     RYUserConfigManager.SharedInstance().SetCurrentDailyLoginIndex(curIndex);
                     ResetAnimation();
+                    RYUserInterfaceManager.SharedInstance().DisplayUserInterface(UserInterfaceStates.DailyLoginScreen,
+                        popupDetails);
                     RYUserConfigManager.SharedInstance().SetDailyLoginClaimedForToday(false);
                     if (curIndex != maxDays - 1)
                     {

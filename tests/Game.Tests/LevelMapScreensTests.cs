@@ -23,21 +23,34 @@ namespace Game.Tests
 			Assert.True(Until(() => Screen == state && !Ui.UI_ANIMATION_STATUS, 900), "no " + state + ", screen " + Screen);
 		}
 
-		// A player who has won the first levels (with 2, 3, 1, 2, 3... stars, saved as the game saves a won level), started again: the map idle.
-		static RYLevelMapScreen Reached(int levels)
+		// A player who has won the first levels (with 2, 3, 1, 2, 3... stars, saved as the game saves a won level),
+		// started again: the map idle, or the screen wanted shown by the map.
+		static RYLevelMapScreen Reached(int levels, UserInterfaceStates wanted = UserInterfaceStates.NoState)
 		{
 			Start();
 			for (int l = 1; l <= levels; l++)
 				RYUserConfigManager.SharedInstance().SaveLevelProgress(l, 0, 1000, l % 3 + 1, true);
+			return Restart(wanted);
+		}
+
+		// The game started again; the map's other pop-ups on the way in are closed with their back button.
+		static RYLevelMapScreen Restart(UserInterfaceStates wanted = UserInterfaceStates.NoState)
+		{
 			Start();
-			// The map's own pop-ups on the way in are closed with their back button.
+			return ToMap(wanted);
+		}
+
+		// The map's pop-ups closed with their back button until the map is idle, or the one wanted shows.
+		static RYLevelMapScreen ToMap(UserInterfaceStates wanted = UserInterfaceStates.NoState)
+		{
 			int idle = 0;
 			Until(() =>
 			{
+				if (Screen == wanted && !Ui.UI_ANIMATION_STATUS) return true;
 				if (Screen != UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && idle++ % 30 == 29) Ui.CURRENT_UI.OnBackButtonClick();
-				return MapIdle && ++idle > 60;
-			}, 1500);
-			Assert.True(MapIdle, "map not idle, screen " + Screen);
+				return wanted == UserInterfaceStates.NoState && MapIdle && ++idle > 60;
+			}, 1500, wanted == UserInterfaceStates.NoState ? 0 : 2);
+			Assert.True(wanted == UserInterfaceStates.NoState ? MapIdle : Screen == wanted, "map not idle or no " + wanted + ", screen " + Screen);
 			return Map;
 		}
 
@@ -49,6 +62,18 @@ namespace Game.Tests
 			Shows(UserInterfaceStates.Settings);
 			Ui.CURRENT_UI.OnBackButtonClick();
 			Assert.True(Until(() => MapIdle, 900), "settings did not close, screen " + Screen);
+		}
+
+		// The player taps the screen's panels (its back button) as they come, until it has closed.
+		static void TapUntilClosed(Almevia.UserInterface.RYUserInterface screen, Action tap = null)
+		{
+			int f = 0;
+			Assert.True(Until(() =>
+			{
+				if (++f % 30 == 0 && screen != null && screen.gameObject.activeInHierarchy) (tap ?? screen.OnBackButtonClick)();
+				return !screen.gameObject.activeInHierarchy;
+			}, 1500), screen.GetType().Name + " did not close, screen " + Screen);
+			ToMap();
 		}
 
 		[Fact]
@@ -138,6 +163,36 @@ namespace Game.Tests
 				Assert.True(Until(() => timer.text == "", 100, 20), "the countdown did not end");
 				Assert.False(lives.IsUnlimitedLivesEnabled());
 				BackOnMap(map);
+			});
+		}
+
+		// Its panels tapped as they come: the intro's, the day's (tap anywhere), then the one that closes it.
+		static void TapDailyLoginUntilClosed()
+		{
+			RYUIScreenDailyLogin login = UnityEngine.Object.FindObjectOfType<RYUIScreenDailyLogin>();
+			bool Shown(string panel) => ((UnityEngine.GameObject)Get(login, panel)).activeSelf;
+			TapUntilClosed(login, () =>
+			{
+				if (Shown("mOnClickSkipPanel") && !Shown("mOnClickAnywherePanel") && !Shown("mOnClikIntroContinuePanel")) login.OnClickSkipPanel();
+				else login.OnBackButtonClick();
+			});
+		}
+
+		// Needs the stand-in game server (GAME_SERVER) for the server's day.
+		[Fact]
+		public void DailyLoginShowsOnTheMapClosesAndShowsAgainOnTheNextServerDay()
+		{
+			Logged(() =>
+			{
+				Reached(2, UserInterfaceStates.DailyLoginScreen);
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				TapDailyLoginUntilClosed();
+
+				// The next day by the server's clock: the day claimed moved back one day.
+				user.SetDailyLoginSavedDate(DateTime.Parse(user.GetDailyLoginSavedDate()).AddDays(-1).ToString());
+				Restart(UserInterfaceStates.DailyLoginScreen);
+				TapDailyLoginUntilClosed();
+				BackOnMap(Map);
 			});
 		}
 	}
