@@ -588,7 +588,30 @@ public class RYConfigManager
 
 	// Spin wheel: game_settings "spin_wheel": { "<SpinWheelConfig key>": value, "contents": {
 	// "<SpinRewards>": { "<ContentsOfSpinItems key>": value } }, "booster_pile": { the same } }.
-	public object GetIngredientsForSpinWheel(SpinWheelConfig inConfig) { return Get(Dict(ConfigFiles.eGameSettings, "spin_wheel"), KeyOf(inConfig)); }
+	// "spin_wheel_items": { "<item number>": { "<ContentsOfSpinItems key>": value } } comes as SpinObjects keyed by
+	// item number, "spin_wheel_item_number" (the wheel's item numbers in slot order) as a List<int>.
+	public object GetIngredientsForSpinWheel(SpinWheelConfig inConfig)
+	{
+		object value = Get(Dict(ConfigFiles.eGameSettings, "spin_wheel"), KeyOf(inConfig));
+		if (inConfig == SpinWheelConfig.eSpinWheelItems && value is Dictionary<string, object> items)
+		{
+			Dictionary<int, object> byNumber = new Dictionary<int, object>();
+			foreach (KeyValuePair<string, object> item in items)
+			{
+				Dictionary<string, object> details = item.Value as Dictionary<string, object>;
+				byNumber[Convert.ToInt32(item.Key)] = new SpinObjects
+				{
+					mProbability = Convert.ToSingle(Get(details, KeyOf(ContentsOfSpinItems.eProbability)) ?? 0),
+					mSpinCount = Convert.ToInt32(Get(details, KeyOf(ContentsOfSpinItems.eSpinCount)) ?? 0),
+					mItemCount = Convert.ToInt32(Get(details, KeyOf(ContentsOfSpinItems.eItemCount)) ?? 0)
+				};
+			}
+			return byNumber;
+		}
+		if (inConfig == SpinWheelConfig.eSpinWheelItemNumber && value is List<object> numbers)
+			return numbers.ConvertAll(n => Convert.ToInt32(n));
+		return value;
+	}
 	public object GetSpinWheelContentDetails(SpinRewards inReward, ContentsOfSpinItems inContent) { return SpinItem("contents", inReward, inContent); }
 	public object GetSpinWheelBoosterPileItemDetails(SpinRewards inReward, ContentsOfSpinItems inContent) { return SpinItem("booster_pile", inReward, inContent); }
 	private object SpinItem(string inGroup, SpinRewards inReward, ContentsOfSpinItems inContent)

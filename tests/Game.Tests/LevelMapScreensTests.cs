@@ -195,5 +195,28 @@ namespace Game.Tests
 				BackOnMap(Map);
 			});
 		}
+
+		[Fact]
+		public void TheSpinButtonOpensTheWheelWhoseSpinCreditsTheRewardItStopsOn()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(5);
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				long gold = user.GetUserBalance(CurrencyType.eGoldBars), stars = user.GetUserBalance(CurrencyType.eStars);
+				int hearts = RYEnergyController.SharedInstance().GetCurrentEnergy();
+				map.OnSpinButtonClick();
+				Shows(UserInterfaceStates.SpinWheel);
+				RYUISpinWheel wheel = UnityEngine.Object.FindObjectOfType<RYUISpinWheel>();
+				wheel.OnClickSpinButton();
+				HeadlessEngine.RunFrames(60);
+				wheel.OnClickSpinButton();
+				HeadlessEngine.RunFrames(300);
+				Assert.True(user.GetUserBalance(CurrencyType.eGoldBars) > gold || user.GetUserBalance(CurrencyType.eStars) > stars
+					|| RYEnergyController.SharedInstance().GetCurrentEnergy() > hearts || RYUnlimitedLivesManager.SharedInstance().IsUnlimitedLivesEnabled()
+					|| user.GetUserInGameBoosterCount(VirtualPurchaseItems.eColorBomb) + user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSwapper) + user.GetUserInGameBoosterCount(VirtualPurchaseItems.ePicker) > 0, "nothing credited");
+				TapUntilClosed(wheel);
+			});
+		}
 	}
 }
