@@ -50,7 +50,7 @@ public static class Program
 			"m_IngredientPiecesSpritesDetails": [{"ingredientSet": 0, "m_sprites": 30}, {"ingredientSet": 1, "m_sprites": 30}, {"ingredientSet": 2, "m_sprites": 30}],
 			"m_boosterDetailsNew": [{"m_ingredientSet": 0, "m_boosterDetail": []}], "m_musicSprite": 2, "m_soundSprite": 2,
 			"mGridBackgroundSprites": 8, "mSpecialEventGridBackgroundSprite": 8, "mSplashesNewTypes": 5,
-			"mHorizontalBoosterIndiviualSprite": 5, "mDiagonalBoosterIndiviualSprite": 5, "mSubscriptionIcons": 2}
+			"mHorizontalBoosterIndiviualSprite": 5, "mDiagonalBoosterIndiviualSprite": 5, "mSubscriptionIcons": 2, "m_virtualItemDetails": [{}]}
 			""");
 		HeadlessEngine.SetFields(play, """
 			{"CompleateImg": 3, "objGoals": 3, "objGoalsBorder": 3, "objGoalsBase": 3, "BaseGoals": 3, "textObjective_Count": 3,

@@ -214,8 +214,23 @@ namespace Game.Tests
 				HeadlessEngine.RunFrames(300);
 				Assert.True(user.GetUserBalance(CurrencyType.eGoldBars) > gold || user.GetUserBalance(CurrencyType.eStars) > stars
 					|| RYEnergyController.SharedInstance().GetCurrentEnergy() > hearts || RYUnlimitedLivesManager.SharedInstance().IsUnlimitedLivesEnabled()
-					|| user.GetUserInGameBoosterCount(VirtualPurchaseItems.eColorBomb) + user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSwapper) + user.GetUserInGameBoosterCount(VirtualPurchaseItems.ePicker) > 0, "nothing credited");
+					|| user.GetUserInGameBoosterCount(VirtualPurchaseItems.eColorBomb) + user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSwapper) + user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSmasher) > 0, "nothing credited");
 				TapUntilClosed(wheel);
+			});
+		}
+
+		[Fact]
+		public void AGiftLevelTappedShowsItsRewardCreditsItAndReturnsToTheMap()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(3);
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				TapLevel(4);
+				Shows(UserInterfaceStates.RewardOpenLevelMapScreen);
+				Assert.True(user.isGiftClaimedForLevel(GiftType.eNormalGift, 4));
+				TapUntilClosed(Ui.CURRENT_UI);
+				BackOnMap(map);
 			});
 		}
 	}
