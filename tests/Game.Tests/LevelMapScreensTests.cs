@@ -233,5 +233,18 @@ namespace Game.Tests
 				BackOnMap(map);
 			});
 		}
+
+		[Fact]
+		public void TheBadgeChestButtonOpensTheChestAndItClosesBackToTheMap()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(5);
+				map.OnClickBadgeChest();
+				Shows(UserInterfaceStates.BadgeChestScreen);
+				TapUntilClosed(Ui.CURRENT_UI);
+				BackOnMap(map);
+			});
+		}
 	}
 }
