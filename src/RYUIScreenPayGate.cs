@@ -662,11 +662,8 @@ public class RYUIScreenPayGate : RYUserInterface
 	{
 		base.UpdateDetails(data);
 		// Any non-null data marks the screen as opened from a locked level, which removes the
-		// unlock option.
-		if (data != null)
-		{
-			m_isFromLockedLevel = true;
-		}
+		// unlock option; the screen is reused, so each opening sets it afresh.
+		m_isFromLockedLevel = data != null;
 	}
 
 }

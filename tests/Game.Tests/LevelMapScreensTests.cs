@@ -246,5 +246,25 @@ namespace Game.Tests
 				BackOnMap(map);
 			});
 		}
+
+		[Fact]
+		public void APayGateReusedAfterALockedLevelsViewShowsItsUnlockButtonAgain()
+		{
+			Logged(() =>
+			{
+				Reached(2);
+				Ui.DisplayUserInterface(UserInterfaceStates.PayGate, "locked");
+				Shows(UserInterfaceStates.PayGate);
+				RYUIScreenPayGate gate = UnityEngine.Object.FindObjectOfType<RYUIScreenPayGate>();
+				Assert.False(((UnityEngine.Component)Get(gate, "m_unlockButton")).gameObject.activeSelf);
+				gate.OnBackButtonClick();
+				ToMap();
+				Ui.DisplayUserInterface(UserInterfaceStates.PayGate);
+				Shows(UserInterfaceStates.PayGate);
+				Assert.True(((UnityEngine.Component)Get(gate, "m_unlockButton")).gameObject.activeSelf);
+				gate.OnBackButtonClick();
+				ToMap();
+			});
+		}
 	}
 }
