@@ -57,6 +57,7 @@ namespace DG.Tweening
 				Vector3 e = tw.isRelative ? s + end : end;
 				if (mode == RotateMode.Fast && !tw.isRelative) e = s + new Vector3(Wrap(e.x - s.x), Wrap(e.y - s.y), Wrap(e.z - s.z));
 				if (tw.isFrom) { Vector3 c = s; s = e; e = c; }
+				if (tw.isSpeedBased) tw.duration = duration > 0f ? Vector3.Distance(s, e) / duration : 0f;
 				return p =>
 				{
 					Vector3 v = Vector3.LerpUnclamped(s, e, p);

@@ -47,7 +47,11 @@ namespace Game.Tests
 			Until(() =>
 			{
 				if (Screen == wanted && !Ui.UI_ANIMATION_STATUS) return true;
-				if (Screen != UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && idle++ % 30 == 29) Ui.CURRENT_UI.OnBackButtonClick();
+				if (Screen != UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && idle++ % 30 == 29)
+				{
+					if (Screen == UserInterfaceStates.DailyLoginScreen) TapDailyLogin();
+					else Ui.CURRENT_UI.OnBackButtonClick();
+				}
 				return wanted == UserInterfaceStates.NoState && MapIdle && ++idle > 60;
 			}, 1500, wanted == UserInterfaceStates.NoState ? 0 : 2);
 			Assert.True(wanted == UserInterfaceStates.NoState ? MapIdle : Screen == wanted, "map not idle or no " + wanted + ", screen " + Screen);
@@ -167,15 +171,12 @@ namespace Game.Tests
 		}
 
 		// Its panels tapped as they come: the intro's, the day's (tap anywhere), then the one that closes it.
-		static void TapDailyLoginUntilClosed()
+		static void TapDailyLogin()
 		{
 			RYUIScreenDailyLogin login = UnityEngine.Object.FindObjectOfType<RYUIScreenDailyLogin>();
 			bool Shown(string panel) => ((UnityEngine.GameObject)Get(login, panel)).activeSelf;
-			TapUntilClosed(login, () =>
-			{
-				if (Shown("mOnClickSkipPanel") && !Shown("mOnClickAnywherePanel") && !Shown("mOnClikIntroContinuePanel")) login.OnClickSkipPanel();
-				else login.OnBackButtonClick();
-			});
+			if (Shown("mOnClickSkipPanel") && !Shown("mOnClickAnywherePanel") && !Shown("mOnClikIntroContinuePanel")) login.OnClickSkipPanel();
+			else login.OnBackButtonClick();
 		}
 
 		// Needs the stand-in game server (GAME_SERVER) for the server's day.
@@ -186,12 +187,12 @@ namespace Game.Tests
 			{
 				Reached(2, UserInterfaceStates.DailyLoginScreen);
 				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
-				TapDailyLoginUntilClosed();
+				TapUntilClosed(UnityEngine.Object.FindObjectOfType<RYUIScreenDailyLogin>(), TapDailyLogin);
 
 				// The next day by the server's clock: the day claimed moved back one day.
 				user.SetDailyLoginSavedDate(DateTime.Parse(user.GetDailyLoginSavedDate()).AddDays(-1).ToString());
 				Restart(UserInterfaceStates.DailyLoginScreen);
-				TapDailyLoginUntilClosed();
+				TapUntilClosed(UnityEngine.Object.FindObjectOfType<RYUIScreenDailyLogin>(), TapDailyLogin);
 				BackOnMap(Map);
 			});
 		}
