@@ -1003,6 +1003,14 @@ public class RYUIScreenDailyLogin : RYUserInterface
         DailyLoginRewardCategory rewardBoxtype = RYDailyLoginConfig.SharedInstance().GetRewardBoxTypeForDay(mCurDayIndex);
         switch (rewardBoxtype)
         {
+            case DailyLoginRewardCategory.eCommon:
+                // A common day is claimed at the tap: its primary rewards are credited and its
+                // bonus rewards go to the giant cell's totals.
+                RYUserConfigManager.SharedInstance().SetDailyLoginClaimedForToday(true);
+                RYUserConfigManager.SharedInstance().SetLoginRewardClaimStatusForDay(mCurDayIndex, RewardClaimStatus.eClaimed);
+                RYUserConfigManager.SharedInstance().SetPrevDailyLoginIndex(mCurDayIndex);
+                inCell.OnClickClaim(mGiantCell, REWARD_SPRITES_BASKET);
+                break;
             case DailyLoginRewardCategory.eGiant:
                 {
                     RYUserConfigManager.SharedInstance().SetDailyLoginClaimedForToday(true);

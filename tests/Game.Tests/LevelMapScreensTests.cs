@@ -174,25 +174,35 @@ namespace Game.Tests
 		static void TapDailyLogin()
 		{
 			RYUIScreenDailyLogin login = UnityEngine.Object.FindObjectOfType<RYUIScreenDailyLogin>();
+			RYUserConfigManager user = RYUserConfigManager.SharedInstance();
 			bool Shown(string panel) => ((UnityEngine.GameObject)Get(login, panel)).activeSelf;
-			if (Shown("mOnClickSkipPanel") && !Shown("mOnClickAnywherePanel") && !Shown("mOnClikIntroContinuePanel")) login.OnClickSkipPanel();
-			else login.OnBackButtonClick();
+			if (!user.IsDailyLoginIntroDone()) { if (Shown("mOnClikIntroContinuePanel")) login.OnClickIntroContinue(); }
+			else if (!user.IsDailyLoginClaimedForToday()) { if (Shown("mOnClickAnywherePanel")) login.OnClickAnyWhere(); }
+			else if (Shown("mOnClickSkipPanel")) login.OnClickSkipPanel();
 		}
 
 		// Needs the stand-in game server (GAME_SERVER) for the server's day.
 		[Fact]
-		public void DailyLoginShowsOnTheMapClosesAndShowsAgainOnTheNextServerDay()
+		public void DailyLoginShowsOnTheMapAndClaimsDayOneThenDayTwoOnTheNextServerDay()
 		{
 			Logged(() =>
 			{
 				Reached(2, UserInterfaceStates.DailyLoginScreen);
 				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				long gold = user.GetUserBalance(CurrencyType.eGoldBars);
 				TapUntilClosed(UnityEngine.Object.FindObjectOfType<RYUIScreenDailyLogin>(), TapDailyLogin);
+				Assert.Equal(RewardClaimStatus.eClaimed, user.GetLoginRewardClaimStatusForDay(0));
+				Assert.Equal(gold + 50, user.GetUserBalance(CurrencyType.eGoldBars));
 
 				// The next day by the server's clock: the day claimed moved back one day.
 				user.SetDailyLoginSavedDate(DateTime.Parse(user.GetDailyLoginSavedDate()).AddDays(-1).ToString());
+				HeadlessEngine.Quit();
 				Restart(UserInterfaceStates.DailyLoginScreen);
+				user = RYUserConfigManager.SharedInstance();
+				long stars = user.GetUserBalance(CurrencyType.eStars);
 				TapUntilClosed(UnityEngine.Object.FindObjectOfType<RYUIScreenDailyLogin>(), TapDailyLogin);
+				Assert.Equal(RewardClaimStatus.eClaimed, user.GetLoginRewardClaimStatusForDay(1));
+				Assert.Equal(stars + 5, user.GetUserBalance(CurrencyType.eStars));
 				BackOnMap(Map);
 			});
 		}
