@@ -277,5 +277,33 @@ namespace Game.Tests
 				ToMap();
 			});
 		}
+
+		[Fact]
+		public void TheAutoChefUpgradesUpgradeNowOpensTheChefWhoseUpgradeButtonUpgradesIt()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(5);
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				int chef = RYChefDetailManager.SharedInstance().GetAllChefIds()[0];
+				user.SetUserBalance(CurrencyType.eStars, 500);
+				// As the map's pass shows it for a chef ready to be upgraded.
+				Ui.DisplayUserInterface(UserInterfaceStates.AutoChefUpgrade, new Almevia.UserInterface.RYUserInterface.UserInterfaceCommunicationData(UserInterfaceStates.LevelMap, AlertStatus.eOk, chef));
+				Shows(UserInterfaceStates.AutoChefUpgrade);
+				UnityEngine.Object.FindObjectOfType<RYAutoChefUpgrade>().OnUpgradeNowClicked();
+				Shows(UserInterfaceStates.ChefDescriptionScreen);
+				RYChefDescriptionScreen chefs = UnityEngine.Object.FindObjectOfType<RYChefDescriptionScreen>();
+				Assert.True(Until(() => chefs.mChefUpgradeUI.gameObject.activeSelf && !chefs.mChefUpgradeUI.IsAnimationRunning(), 300), "no upgrade panel");
+				int evolve = user.GetChefEvolveLevel((ChefType)chef), upgrade = user.GetChefUpgradeLevel((ChefType)chef);
+				chefs.mChefUpgradeUI.OnClickUpgradeButtonClick();
+				Assert.True(Until(() => user.GetChefEvolveLevel((ChefType)chef) != evolve || user.GetChefUpgradeLevel((ChefType)chef) != upgrade, 900), "the chef was not upgraded");
+				Assert.True(Until(() => !chefs.mChefUpgradeUI.IsAnimationRunning(), 1500), "the upgrade did not finish");
+				// game_settings gives no upgrade levels for an evolve level, so the next step is the next evolve level.
+				Assert.Equal(evolve + 1, user.GetChefEvolveLevel((ChefType)chef));
+				chefs.OnPressedCloseButton(false);
+				ToMap();
+				BackOnMap(map);
+			});
+		}
 	}
 }
