@@ -305,5 +305,56 @@ namespace Game.Tests
 				BackOnMap(map);
 			});
 		}
+
+		[Fact]
+		public void TheAutoLaunchedChefBoughtForGoldOpensTheNewChefScreen()
+		{
+			Logged(() =>
+			{
+				// The shipped chefs, the last one made a special chef sold for gold, saved in the data folder.
+				var details = Newtonsoft.Json.Linq.JObject.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Assets/Resources/LocalFiles/chef_details.json")));
+				int chef = 205;
+				details[chef.ToString()]["chef_special_type"] = 1;
+				details[chef.ToString()]["purchase_cost"] = 300;
+				System.IO.File.WriteAllText(System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "chef_details.json"), details.ToString());
+				Reached(2);
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				user.SetUserBalance(CurrencyType.eGoldBars, 1000);
+				Assert.False(user.IsChefPurchased(chef));
+				// As the map's pass shows it for a chef saved for display at launch.
+				Ui.DisplayUserInterface(UserInterfaceStates.AutoLaunchChefScreen, chef);
+				Shows(UserInterfaceStates.AutoLaunchChefScreen);
+				UnityEngine.Object.FindObjectOfType<RYAutoLaunchChefScreen>().onClickGetNowChefButton();
+				Shows(UserInterfaceStates.NewChefOpenScreen);
+				Assert.True(user.IsChefPurchased(chef));
+				Assert.Equal(700, user.GetUserBalance(CurrencyType.eGoldBars));
+				// Leaving the new chef screen here (map, offer, new chef) empties the interface stack: the
+				// map shown again by its back button is taken off by the closing of the screens below it
+				// (RYUserInterfaceManager.ClosePreviousUI), a stack fault outside these screens.
+			});
+		}
+
+		[Fact]
+		public void TheAutoLaunchedChefAndTheNewChefScreenEachCloseToTheMap()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(2);
+				int chef = RYChefDetailManager.SharedInstance().GetAllChefIds()[4];
+				// As the map's pass shows the offer for a chef saved for display at launch.
+				Ui.DisplayUserInterface(UserInterfaceStates.AutoLaunchChefScreen, chef);
+				Shows(UserInterfaceStates.AutoLaunchChefScreen);
+				RYAutoLaunchChefScreen offer = UnityEngine.Object.FindObjectOfType<RYAutoLaunchChefScreen>();
+				offer.OnPressedChef();
+				HeadlessEngine.RunFrames(60);
+				offer.OnPressedCloseButton();
+				ToMap();
+				// As a won level that unlocks a chef shows it.
+				Ui.DisplayUserInterface(UserInterfaceStates.NewChefOpenScreen, chef);
+				Shows(UserInterfaceStates.NewChefOpenScreen);
+				TapUntilClosed(UnityEngine.Object.FindObjectOfType<RYNewChefOpenScreen>());
+				BackOnMap(map);
+			});
+		}
 	}
 }
