@@ -356,5 +356,35 @@ namespace Game.Tests
 				BackOnMap(map);
 			});
 		}
+
+		// Needs the stand-in game server (GAME_SERVER): the event runs on the server's clock.
+		[Fact]
+		public void TheSpecialEventButtonOpensTheEventWhoseFirstLevelIsPlayedAndTheMapTakesTheNextTap()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(2);
+				var button = (UnityEngine.GameObject)Get(map, "mSpecialEventButton");
+				Assert.True(Until(() => button.activeSelf, 300, 2), "no special event button");
+				map.OnClickSpecialEventButton();
+				Shows(UserInterfaceStates.SpecialEventScreen);
+				RySpecialEventLevelMap eventMap = UnityEngine.Object.FindObjectOfType<RySpecialEventLevelMap>();
+				HeadlessEngine.RunFrames(300);
+				eventMap.m_levels[0].OnClickCell();
+				Shows(UserInterfaceStates.TeamSelectionWithGoal);
+				HeadlessEngine.RunFrames(60);
+				UnityEngine.Object.FindObjectOfType<RYTeamSelectionUserInterface>().OnRustUpButton();
+				Assert.True(Until(() => Screen == UserInterfaceStates.GameScene && RYGameSceneManager.SharedInstance().mGridManager.GRID_ACTION_COMPLETED
+					&& RYGameSceneManager.SharedInstance().mGridManager.m_introCompleted && !RYGamePlayer.SharedInstance().m_InitialLoadAnimation, 1500), "no event level, screen " + Screen);
+				Assert.Equal(10001, RYGamePlayer.SharedInstance().CURRENT_LEVEL);
+				PlayToLevelComplete();
+				HeadlessEngine.RunFrames(120);
+				UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
+				Shows(UserInterfaceStates.SpecialEventScreen);
+				Assert.InRange(RYUserConfigManager.SharedInstance().getUserBadgeCountForLevel(10001), 1, 3);
+				TapUntilClosed(UnityEngine.Object.FindObjectOfType<RYUIScreenSpecialEvent>());
+				BackOnMap(map);
+			});
+		}
 	}
 }

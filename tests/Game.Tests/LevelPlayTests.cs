@@ -189,7 +189,7 @@ namespace Game.Tests
 
 		// Plays the open level with the longest chains of its goals' ingredients (others when there are none)
 		// until the level complete screen shows.
-		static void PlayToLevelComplete()
+		internal static void PlayToLevelComplete()
 		{
 			for (int m = Player.REMAINING_MOVES; m > 0 && Screen == UserInterfaceStates.GameScene && !Player.isGoalCleared(); m--)
 			{
