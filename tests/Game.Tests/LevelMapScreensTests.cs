@@ -246,14 +246,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheBadgeChestButtonOpensTheChestAndItClosesBackToTheMap()
+		public void TheBadgeChestFilledToItsTargetOpensCreditsItsRewardsAndClosesToTheMap()
 		{
 			Logged(() =>
 			{
 				RYLevelMapScreen map = Reached(5);
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				// The medals won fill the chest to its target (badge_chest_config).
+				user.SetBadgeChestProgress(6);
+				long gold = user.GetUserBalance(CurrencyType.eGoldBars);
+				int bombs = user.GetUserInGameBoosterCount(VirtualPurchaseItems.eColorBomb);
 				map.OnClickBadgeChest();
 				Shows(UserInterfaceStates.BadgeChestScreen);
-				TapUntilClosed(Ui.CURRENT_UI);
+				RYUIScreenBadgeChest chest = UnityEngine.Object.FindObjectOfType<RYUIScreenBadgeChest>();
+				Assert.True(Until(() => (bool)Get(chest, "mCanClaim"), 300), "the chest cannot be opened");
+				chest.OnClickOpen();
+				Assert.Equal(gold + 100, user.GetUserBalance(CurrencyType.eGoldBars));
+				Assert.Equal(bombs + 1, user.GetUserInGameBoosterCount(VirtualPurchaseItems.eColorBomb));
+				Assert.Equal(0, user.GetBadgeChestProgress());
+				HeadlessEngine.RunFrames(120);
+				TapUntilClosed(chest, chest.OnClickTapToClaim);
 				BackOnMap(map);
 			});
 		}
