@@ -246,6 +246,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AGiftAheadOfThePlayerTappedOnTheMapShowsItsRewardAndReturnsToTheMap()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(1);
+				// Unity sends the gift's box OnMouseDown and OnMouseUp; the stand-in has no colliders, so the test does.
+				RYGiftController gift = UnityEngine.Object.FindObjectsOfType<RYGiftController>().First(g => g.GetMyLevel() == 4);
+				typeof(RYGiftController).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(gift, null);
+				typeof(RYGiftController).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(gift, null);
+				Shows(UserInterfaceStates.RewardLevelMapScreen);
+				Assert.False(RYUserConfigManager.SharedInstance().isGiftClaimedForLevel(GiftType.eNormalGift, 4));
+				TapUntilClosed(Ui.CURRENT_UI);
+				BackOnMap(map);
+			});
+		}
+
+		[Fact]
 		public void TheBadgeChestFilledToItsTargetOpensCreditsItsRewardsAndClosesToTheMap()
 		{
 			Logged(() =>
