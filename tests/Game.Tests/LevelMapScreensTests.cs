@@ -93,7 +93,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SettingsStoresTheMusicToggleAndOpensReferAFriend()
+		public void SettingsStoresItsTogglesAndOpensAboutUsAndReferAFriend()
 		{
 			Logged(() =>
 			{
@@ -103,6 +103,12 @@ namespace Game.Tests
 				RYUIScreenSettings settings = UnityEngine.Object.FindObjectOfType<RYUIScreenSettings>();
 				settings.OnClickMusic();
 				Assert.Equal(0, UnityEngine.PlayerPrefs.GetInt("music_enabled", 1));
+				settings.OnClickNotification();
+				Assert.Equal(0, UnityEngine.PlayerPrefs.GetInt("isEnableNotification", 1));
+				settings.OnClickAboutUS();
+				Shows(UserInterfaceStates.AboutUsScreen);
+				Ui.CURRENT_UI.OnBackButtonClick();
+				Shows(UserInterfaceStates.Settings);
 				settings.OnClickReferAFriend();
 				Shows(UserInterfaceStates.ReferAFriend);
 				UnityEngine.Object.FindObjectOfType<RYUIReferAFriend>().OnClickExitButton();
