@@ -1,0 +1,425 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using Almevia;
+using Almevia.UserInterface;
+using HeadlessEngine = UnityEngine.HeadlessEngine;
+using Xunit;
+using static Game.Tests.LevelPlayTests;
+
+namespace Game.Tests
+{
+	// Screens opened from the level map through their own buttons (or their own automatic opening), used, and closed back to the map.
+	[Collection("Engine")]
+	public class LevelMapScreensTests
+	{
+		static RYLevelMapScreen Map => UnityEngine.Object.FindObjectOfType<RYLevelMapScreen>();
+
+		static object Get(object o, string field) => o.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+		static bool MapIdle => Screen == UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && (bool)Get(Map, "m_canTakeButtonsClick") && !(bool)Get(Map, "isAnimating") && RYChunkManager.SharedInstance().getLevelClickAlow();
+
+		static void Shows(UserInterfaceStates state)
+		{
+			Assert.True(Until(() => Screen == state && !Ui.UI_ANIMATION_STATUS, 900), "no " + state + ", screen " + Screen);
+		}
+
+		// A player who has won the first levels (with 2, 3, 1, 2, 3... stars, saved as the game saves a won level),
+		// started again: the map idle, or the screen wanted shown by the map.
+		static RYLevelMapScreen Reached(int levels, UserInterfaceStates wanted = UserInterfaceStates.NoState)
+		{
+			Start();
+			for (int l = 1; l <= levels; l++)
+				RYUserConfigManager.SharedInstance().SaveLevelProgress(l, 0, 1000, l % 3 + 1, true);
+			return Restart(wanted);
+		}
+
+		// The game started again; the map's other pop-ups on the way in are closed with their back button.
+		static RYLevelMapScreen Restart(UserInterfaceStates wanted = UserInterfaceStates.NoState)
+		{
+			Start();
+			return ToMap(wanted);
+		}
+
+		// The map's pop-ups closed with their back button until the map is idle, or the one wanted shows.
+		static RYLevelMapScreen ToMap(UserInterfaceStates wanted = UserInterfaceStates.NoState)
+		{
+			int idle = 0;
+			Until(() =>
+			{
+				if (Screen == wanted && !Ui.UI_ANIMATION_STATUS) return true;
+				if (Screen != UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && idle++ % 30 == 29)
+				{
+					if (Screen == UserInterfaceStates.DailyLoginScreen) TapDailyLogin();
+					else Ui.CURRENT_UI.OnBackButtonClick();
+				}
+				return wanted == UserInterfaceStates.NoState && MapIdle && ++idle > 60;
+			}, 1500, wanted == UserInterfaceStates.NoState ? 0 : 2);
+			Assert.True(wanted == UserInterfaceStates.NoState ? MapIdle : Screen == wanted, "map not idle or no " + wanted + ", screen " + Screen);
+			return Map;
+		}
+
+		// Back to the map, which takes the next tap (the settings button opens settings again).
+		static void BackOnMap(RYLevelMapScreen map)
+		{
+			Assert.True(Until(() => MapIdle, 900), "not back on the map, screen " + Screen);
+			map.OnClickSettingButton();
+			Shows(UserInterfaceStates.Settings);
+			Ui.CURRENT_UI.OnBackButtonClick();
+			Assert.True(Until(() => MapIdle, 900), "settings did not close, screen " + Screen);
+		}
+
+		// The player taps the screen's panels (its back button) as they come, until it has closed.
+		static void TapUntilClosed(Almevia.UserInterface.RYUserInterface screen, Action tap = null)
+		{
+			int f = 0;
+			Assert.True(Until(() =>
+			{
+				if (++f % 30 == 0 && screen != null && screen.gameObject.activeInHierarchy) (tap ?? screen.OnBackButtonClick)();
+				return !screen.gameObject.activeInHierarchy;
+			}, 1500), screen.GetType().Name + " did not close, screen " + Screen);
+			ToMap();
+		}
+
+		[Fact]
+		public void EachWonLevelOnTheMapShowsItsStarsAsMedals()
+		{
+			Logged(() =>
+			{
+				Reached(5);
+				var cells = UnityEngine.Object.FindObjectsOfType<RYLevelController>().ToDictionary(c => (int)Get(c, "LevelNo"));
+				for (int l = 1; l <= 5; l++)
+					Assert.Equal(l % 3 + 1, ((RYLevelMapMedals)Get(cells[l], "medalObj")).m_medals.Count(m => m.gameObject.activeSelf));
+			});
+		}
+
+		[Fact]
+		public void SettingsStoresItsTogglesAndOpensAboutUsAndReferAFriend()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(5);
+				map.OnClickSettingButton();
+				Shows(UserInterfaceStates.Settings);
+				RYUIScreenSettings settings = UnityEngine.Object.FindObjectOfType<RYUIScreenSettings>();
+				settings.OnClickMusic();
+				Assert.Equal(0, UnityEngine.PlayerPrefs.GetInt("music_enabled", 1));
+				settings.OnClickNotification();
+				Assert.Equal(0, UnityEngine.PlayerPrefs.GetInt("isEnableNotification", 1));
+				settings.OnClickAboutUS();
+				Shows(UserInterfaceStates.AboutUsScreen);
+				Ui.CURRENT_UI.OnBackButtonClick();
+				Shows(UserInterfaceStates.Settings);
+				settings.OnClickReferAFriend();
+				Shows(UserInterfaceStates.ReferAFriend);
+				UnityEngine.Object.FindObjectOfType<RYUIReferAFriend>().OnClickExitButton();
+				Shows(UserInterfaceStates.Settings);
+				settings.OnBackButtonClick();
+				BackOnMap(map);
+			});
+		}
+
+		[Fact]
+		public void TheChefButtonOpensTheChefsAPickedChefShowsItsUpgradePanelAndCloseReturnsToTheMap()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(5);
+				map.OnClickChefUpgradeUIButton();
+				Shows(UserInterfaceStates.ChefDescriptionScreen);
+				RYChefDescriptionScreen chefs = UnityEngine.Object.FindObjectOfType<RYChefDescriptionScreen>();
+				RYRingController ring = chefs.GetComponentsInChildren<RYRingController>()[1];
+				Assert.True(Until(() => (bool)Get(ring, "isChefLoaded"), 300), "chef not loaded");
+				ring.OnClickedChefSelectButton();
+				Assert.True(Until(() => chefs.mChefUpgradeUI.gameObject.activeSelf && !chefs.isScreenMoveFinish(), 300), "no upgrade panel");
+				Assert.Equal(RYChefDetailManager.SharedInstance().GetAllChefIds()[1], (int)Get(chefs, "mSelectedChefId"));
+				HeadlessEngine.RunFrames(60);
+				chefs.OnPressedCloseButton(false);
+				BackOnMap(map);
+			});
+		}
+
+		[Fact]
+		public void ALevelTappedWithNoLivesOpensGetMoreLivesWhereGoldBuysAFullSet()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(2);
+				RYEnergyController energy = RYEnergyController.SharedInstance();
+				for (int i = 0; i < 5; i++) GameEventManager.Instance.onEventReduceEnergySuccess();
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				user.SetUserBalance(CurrencyType.eGoldBars, 1000);
+				TapLevel(3);
+				Shows(UserInterfaceStates.GetMoreLivesPopUp);
+				UnityEngine.Object.FindObjectOfType<RYUIScreenNoMoreLives>().OnClickBuyLives();
+				Assert.True(energy.IsEnergyFull());
+				Assert.True(user.GetUserBalance(CurrencyType.eGoldBars) < 1000);
+				BackOnMap(map);
+			});
+		}
+
+		[Fact]
+		public void UnlimitedLivesCountDownOnTheMapAndEnd()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(2);
+				RYUnlimitedLivesManager lives = RYUnlimitedLivesManager.SharedInstance();
+				lives.AddUnlimitedLives(1);
+				var timer = (TMPro.TextMeshProUGUI)Get(map, "m_unlimitedLivesTimerText");
+				Assert.True(Until(() => timer.text != "", 30), "no countdown");
+				// The period's end, brought to a second from now, read again as the game reads it.
+				UnityEngine.PlayerPrefs.SetString("UnlimitedLives_EndTime", DateTime.Now.AddSeconds(1).ToBinary().ToString());
+				Assert.True(lives.IsUnlimitedLivesEnabled());
+				Assert.True(Until(() => timer.text == "", 100, 20), "the countdown did not end");
+				Assert.False(lives.IsUnlimitedLivesEnabled());
+				BackOnMap(map);
+			});
+		}
+
+		// Its panels tapped as they come: the intro's, the day's (tap anywhere), then the one that closes it.
+		static void TapDailyLogin()
+		{
+			RYUIScreenDailyLogin login = UnityEngine.Object.FindObjectOfType<RYUIScreenDailyLogin>();
+			RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+			bool Shown(string panel) => ((UnityEngine.GameObject)Get(login, panel)).activeSelf;
+			if (!user.IsDailyLoginIntroDone()) { if (Shown("mOnClikIntroContinuePanel")) login.OnClickIntroContinue(); }
+			else if (!user.IsDailyLoginClaimedForToday()) { if (Shown("mOnClickAnywherePanel")) login.OnClickAnyWhere(); }
+			else if (Shown("mOnClickSkipPanel")) login.OnClickSkipPanel();
+		}
+
+		// Needs the stand-in game server (GAME_SERVER) for the server's day.
+		[Fact]
+		public void DailyLoginShowsOnTheMapAndClaimsDayOneThenDayTwoOnTheNextServerDay()
+		{
+			Logged(() =>
+			{
+				Reached(2, UserInterfaceStates.DailyLoginScreen);
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				long gold = user.GetUserBalance(CurrencyType.eGoldBars);
+				TapUntilClosed(UnityEngine.Object.FindObjectOfType<RYUIScreenDailyLogin>(), TapDailyLogin);
+				Assert.Equal(RewardClaimStatus.eClaimed, user.GetLoginRewardClaimStatusForDay(0));
+				Assert.Equal(gold + 50, user.GetUserBalance(CurrencyType.eGoldBars));
+
+				// The next day by the server's clock: the day claimed moved back one day.
+				user.SetDailyLoginSavedDate(DateTime.Parse(user.GetDailyLoginSavedDate()).AddDays(-1).ToString());
+				HeadlessEngine.Quit();
+				Restart(UserInterfaceStates.DailyLoginScreen);
+				user = RYUserConfigManager.SharedInstance();
+				long stars = user.GetUserBalance(CurrencyType.eStars);
+				TapUntilClosed(UnityEngine.Object.FindObjectOfType<RYUIScreenDailyLogin>(), TapDailyLogin);
+				Assert.Equal(RewardClaimStatus.eClaimed, user.GetLoginRewardClaimStatusForDay(1));
+				Assert.Equal(stars + 5, user.GetUserBalance(CurrencyType.eStars));
+				BackOnMap(Map);
+			});
+		}
+
+		[Fact]
+		public void TheSpinButtonOpensTheWheelWhoseSpinCreditsTheRewardItStopsOn()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(5);
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				long gold = user.GetUserBalance(CurrencyType.eGoldBars), stars = user.GetUserBalance(CurrencyType.eStars);
+				int hearts = RYEnergyController.SharedInstance().GetCurrentEnergy();
+				map.OnSpinButtonClick();
+				Shows(UserInterfaceStates.SpinWheel);
+				RYUISpinWheel wheel = UnityEngine.Object.FindObjectOfType<RYUISpinWheel>();
+				wheel.OnClickSpinButton();
+				HeadlessEngine.RunFrames(60);
+				wheel.OnClickSpinButton();
+				HeadlessEngine.RunFrames(300);
+				Assert.True(user.GetUserBalance(CurrencyType.eGoldBars) > gold || user.GetUserBalance(CurrencyType.eStars) > stars
+					|| RYEnergyController.SharedInstance().GetCurrentEnergy() > hearts || RYUnlimitedLivesManager.SharedInstance().IsUnlimitedLivesEnabled()
+					|| user.GetUserInGameBoosterCount(VirtualPurchaseItems.eColorBomb) + user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSwapper) + user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSmasher) > 0, "nothing credited");
+				TapUntilClosed(wheel);
+			});
+		}
+
+		[Fact]
+		public void AGiftLevelTappedShowsItsRewardCreditsItAndReturnsToTheMap()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(3);
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				TapLevel(4);
+				Shows(UserInterfaceStates.RewardOpenLevelMapScreen);
+				Assert.True(user.isGiftClaimedForLevel(GiftType.eNormalGift, 4));
+				TapUntilClosed(Ui.CURRENT_UI);
+				BackOnMap(map);
+			});
+		}
+
+		[Fact]
+		public void AGiftAheadOfThePlayerTappedOnTheMapShowsItsRewardAndReturnsToTheMap()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(1);
+				// Unity sends the gift's box OnMouseDown and OnMouseUp; the stand-in has no colliders, so the test does.
+				RYGiftController gift = UnityEngine.Object.FindObjectsOfType<RYGiftController>().First(g => g.GetMyLevel() == 4);
+				typeof(RYGiftController).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(gift, null);
+				typeof(RYGiftController).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(gift, null);
+				Shows(UserInterfaceStates.RewardLevelMapScreen);
+				Assert.False(RYUserConfigManager.SharedInstance().isGiftClaimedForLevel(GiftType.eNormalGift, 4));
+				TapUntilClosed(Ui.CURRENT_UI);
+				BackOnMap(map);
+			});
+		}
+
+		[Fact]
+		public void TheBadgeChestFilledToItsTargetOpensCreditsItsRewardsAndClosesToTheMap()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(5);
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				// The medals won fill the chest to its target (badge_chest_config).
+				user.SetBadgeChestProgress(6);
+				long gold = user.GetUserBalance(CurrencyType.eGoldBars);
+				int bombs = user.GetUserInGameBoosterCount(VirtualPurchaseItems.eColorBomb);
+				map.OnClickBadgeChest();
+				Shows(UserInterfaceStates.BadgeChestScreen);
+				RYUIScreenBadgeChest chest = UnityEngine.Object.FindObjectOfType<RYUIScreenBadgeChest>();
+				Assert.True(Until(() => (bool)Get(chest, "mCanClaim"), 300), "the chest cannot be opened");
+				chest.OnClickOpen();
+				Assert.Equal(gold + 100, user.GetUserBalance(CurrencyType.eGoldBars));
+				Assert.Equal(bombs + 1, user.GetUserInGameBoosterCount(VirtualPurchaseItems.eColorBomb));
+				Assert.Equal(0, user.GetBadgeChestProgress());
+				HeadlessEngine.RunFrames(120);
+				TapUntilClosed(chest, chest.OnClickTapToClaim);
+				BackOnMap(map);
+			});
+		}
+
+		[Fact]
+		public void APayGateReusedAfterALockedLevelsViewShowsItsUnlockButtonAgain()
+		{
+			Logged(() =>
+			{
+				Reached(2);
+				Ui.DisplayUserInterface(UserInterfaceStates.PayGate, "locked");
+				Shows(UserInterfaceStates.PayGate);
+				RYUIScreenPayGate gate = UnityEngine.Object.FindObjectOfType<RYUIScreenPayGate>();
+				Assert.False(((UnityEngine.Component)Get(gate, "m_unlockButton")).gameObject.activeSelf);
+				gate.OnBackButtonClick();
+				ToMap();
+				Ui.DisplayUserInterface(UserInterfaceStates.PayGate);
+				Shows(UserInterfaceStates.PayGate);
+				Assert.True(((UnityEngine.Component)Get(gate, "m_unlockButton")).gameObject.activeSelf);
+				gate.OnBackButtonClick();
+				ToMap();
+			});
+		}
+
+		[Fact]
+		public void TheAutoChefUpgradesUpgradeNowOpensTheChefWhoseUpgradeButtonUpgradesIt()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(5);
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				int chef = RYChefDetailManager.SharedInstance().GetAllChefIds()[0];
+				user.SetUserBalance(CurrencyType.eStars, 500);
+				// As the map's pass shows it for a chef ready to be upgraded.
+				Ui.DisplayUserInterface(UserInterfaceStates.AutoChefUpgrade, new Almevia.UserInterface.RYUserInterface.UserInterfaceCommunicationData(UserInterfaceStates.LevelMap, AlertStatus.eOk, chef));
+				Shows(UserInterfaceStates.AutoChefUpgrade);
+				UnityEngine.Object.FindObjectOfType<RYAutoChefUpgrade>().OnUpgradeNowClicked();
+				Shows(UserInterfaceStates.ChefDescriptionScreen);
+				RYChefDescriptionScreen chefs = UnityEngine.Object.FindObjectOfType<RYChefDescriptionScreen>();
+				Assert.True(Until(() => chefs.mChefUpgradeUI.gameObject.activeSelf && !chefs.mChefUpgradeUI.IsAnimationRunning(), 300), "no upgrade panel");
+				int evolve = user.GetChefEvolveLevel((ChefType)chef), upgrade = user.GetChefUpgradeLevel((ChefType)chef);
+				chefs.mChefUpgradeUI.OnClickUpgradeButtonClick();
+				Assert.True(Until(() => user.GetChefEvolveLevel((ChefType)chef) != evolve || user.GetChefUpgradeLevel((ChefType)chef) != upgrade, 900), "the chef was not upgraded");
+				Assert.True(Until(() => !chefs.mChefUpgradeUI.IsAnimationRunning(), 1500), "the upgrade did not finish");
+				// game_settings gives no upgrade levels for an evolve level, so the next step is the next evolve level.
+				Assert.Equal(evolve + 1, user.GetChefEvolveLevel((ChefType)chef));
+				chefs.OnPressedCloseButton(false);
+				ToMap();
+				BackOnMap(map);
+			});
+		}
+
+		[Fact]
+		public void TheAutoLaunchedChefBoughtForGoldOpensTheNewChefScreen()
+		{
+			Logged(() =>
+			{
+				// The shipped chefs, the last one made a special chef sold for gold, saved in the data folder.
+				var details = Newtonsoft.Json.Linq.JObject.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Assets/Resources/LocalFiles/chef_details.json")));
+				int chef = 205;
+				details[chef.ToString()]["chef_special_type"] = 1;
+				details[chef.ToString()]["purchase_cost"] = 300;
+				System.IO.File.WriteAllText(System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "chef_details.json"), details.ToString());
+				Reached(2);
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				user.SetUserBalance(CurrencyType.eGoldBars, 1000);
+				Assert.False(user.IsChefPurchased(chef));
+				// As the map's pass shows it for a chef saved for display at launch.
+				Ui.DisplayUserInterface(UserInterfaceStates.AutoLaunchChefScreen, chef);
+				Shows(UserInterfaceStates.AutoLaunchChefScreen);
+				UnityEngine.Object.FindObjectOfType<RYAutoLaunchChefScreen>().onClickGetNowChefButton();
+				Shows(UserInterfaceStates.NewChefOpenScreen);
+				Assert.True(user.IsChefPurchased(chef));
+				Assert.Equal(700, user.GetUserBalance(CurrencyType.eGoldBars));
+				// Leaving the new chef screen here (map, offer, new chef) empties the interface stack: the
+				// map shown again by its back button is taken off by the closing of the screens below it
+				// (RYUserInterfaceManager.ClosePreviousUI), a stack fault outside these screens.
+			});
+		}
+
+		[Fact]
+		public void TheAutoLaunchedChefAndTheNewChefScreenEachCloseToTheMap()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(2);
+				int chef = RYChefDetailManager.SharedInstance().GetAllChefIds()[4];
+				// As the map's pass shows the offer for a chef saved for display at launch.
+				Ui.DisplayUserInterface(UserInterfaceStates.AutoLaunchChefScreen, chef);
+				Shows(UserInterfaceStates.AutoLaunchChefScreen);
+				RYAutoLaunchChefScreen offer = UnityEngine.Object.FindObjectOfType<RYAutoLaunchChefScreen>();
+				offer.OnPressedChef();
+				HeadlessEngine.RunFrames(60);
+				offer.OnPressedCloseButton();
+				ToMap();
+				// As a won level that unlocks a chef shows it.
+				Ui.DisplayUserInterface(UserInterfaceStates.NewChefOpenScreen, chef);
+				Shows(UserInterfaceStates.NewChefOpenScreen);
+				TapUntilClosed(UnityEngine.Object.FindObjectOfType<RYNewChefOpenScreen>());
+				BackOnMap(map);
+			});
+		}
+
+		// Needs the stand-in game server (GAME_SERVER): the event runs on the server's clock.
+		[Fact]
+		public void TheSpecialEventButtonOpensTheEventWhoseFirstLevelIsPlayedAndTheMapTakesTheNextTap()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(2);
+				var button = (UnityEngine.GameObject)Get(map, "mSpecialEventButton");
+				Assert.True(Until(() => button.activeSelf, 300, 2), "no special event button");
+				map.OnClickSpecialEventButton();
+				Shows(UserInterfaceStates.SpecialEventScreen);
+				RySpecialEventLevelMap eventMap = UnityEngine.Object.FindObjectOfType<RySpecialEventLevelMap>();
+				HeadlessEngine.RunFrames(300);
+				eventMap.m_levels[0].OnClickCell();
+				Shows(UserInterfaceStates.TeamSelectionWithGoal);
+				HeadlessEngine.RunFrames(60);
+				UnityEngine.Object.FindObjectOfType<RYTeamSelectionUserInterface>().OnRustUpButton();
+				Assert.True(Until(() => Screen == UserInterfaceStates.GameScene && RYGameSceneManager.SharedInstance().mGridManager.GRID_ACTION_COMPLETED
+					&& RYGameSceneManager.SharedInstance().mGridManager.m_introCompleted && !RYGamePlayer.SharedInstance().m_InitialLoadAnimation, 1500), "no event level, screen " + Screen);
+				Assert.Equal(10001, RYGamePlayer.SharedInstance().CURRENT_LEVEL);
+				PlayToLevelComplete();
+				HeadlessEngine.RunFrames(120);
+				UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
+				Shows(UserInterfaceStates.SpecialEventScreen);
+				Assert.InRange(RYUserConfigManager.SharedInstance().getUserBadgeCountForLevel(10001), 1, 3);
+				TapUntilClosed(UnityEngine.Object.FindObjectOfType<RYUIScreenSpecialEvent>());
+				BackOnMap(map);
+			});
+		}
+	}
+}
