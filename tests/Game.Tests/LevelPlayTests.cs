@@ -188,13 +188,19 @@ namespace Game.Tests
 		static string Tail(StringWriter log) { string s = log.ToString(); return s.Substring(Math.Max(0, s.Length - 4000)); }
 
 		// Plays the open level with the longest chains of its goals' ingredients (others when there are none)
-		// until the level complete screen shows.
+		// until the level complete screen shows; out of moves, a player buys five more with gold (twice at most).
 		internal static void PlayToLevelComplete()
 		{
-			for (int m = Player.REMAINING_MOVES; m > 0 && Screen == UserInterfaceStates.GameScene && !Player.isGoalCleared(); m--)
+			for (int buys = 0; ; buys++)
 			{
-				Drag(FindChain(3, 7, t => Goals.Contains(t)) ?? FindChain(3, 7, t => true));
-				Settle();
+				for (int m = Player.REMAINING_MOVES; m > 0 && Screen == UserInterfaceStates.GameScene && !Player.isGoalCleared(); m--)
+				{
+					Drag(FindChain(3, 7, t => Goals.Contains(t)) ?? FindChain(3, 7, t => true));
+					Settle();
+				}
+				if (buys == 2 || Player.isGoalCleared() || !Until(() => Screen == UserInterfaceStates.OutOfMovesPopUp && !Ui.UI_ANIMATION_STATUS, 600)) break;
+				UnityEngine.Object.FindObjectOfType<RYUIScreenOutOfMoves>().OnAddFiveMovesBtnClick();
+				Assert.True(Until(() => Screen == UserInterfaceStates.GameScene && !Ui.UI_ANIMATION_STATUS && Player.REMAINING_MOVES > 0, 600), "no moves bought, screen " + Screen);
 			}
 			Assert.True(Until(() => Screen == UserInterfaceStates.LevelComplete, 1500), "no level complete, screen " + Screen);
 		}
