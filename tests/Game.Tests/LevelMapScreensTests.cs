@@ -342,7 +342,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheAutoLaunchedChefBoughtForGoldOpensTheNewChefScreen()
+		public void TheAutoLaunchedChefBoughtForGoldOpensTheNewChefScreenWhichClosesToTheMap()
 		{
 			Logged(() =>
 			{
@@ -363,9 +363,9 @@ namespace Game.Tests
 				Shows(UserInterfaceStates.NewChefOpenScreen);
 				Assert.True(user.IsChefPurchased(chef));
 				Assert.Equal(700, user.GetUserBalance(CurrencyType.eGoldBars));
-				// Leaving the new chef screen here (map, offer, new chef) empties the interface stack: the
-				// map shown again by its back button is taken off by the closing of the screens below it
-				// (RYUserInterfaceManager.ClosePreviousUI), a stack fault outside these screens.
+				Ui.CURRENT_UI.OnBackButtonClick();
+				ToMap();
+				Assert.Equal(3, OpenNextLevel());
 			});
 		}
 
