@@ -93,7 +93,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SettingsStoresItsTogglesAndOpensAboutUsAndReferAFriend()
+		public void SettingsStoresItsTogglesOpensAboutUsAndReferAFriendAndTellsOfAFailedRestore()
 		{
 			Logged(() =>
 			{
@@ -113,6 +113,11 @@ namespace Game.Tests
 				Shows(UserInterfaceStates.ReferAFriend);
 				UnityEngine.Object.FindObjectOfType<RYUIReferAFriend>().OnClickExitButton();
 				Shows(UserInterfaceStates.Settings);
+				// The billing stand-in restores nothing: the failure's slide-in dialogue, closed by its button.
+				settings.OnClickRestorePurchase();
+				Assert.True(Until(() => Ui.mSimpleDialogue.gameObject.activeSelf, 60), "no restore failure dialogue");
+				Ui.mSimpleDialogue.OnCloseButtonClick();
+				Assert.True(Until(() => !Ui.mSimpleDialogue.gameObject.activeSelf, 300), "the failure dialogue stayed");
 				settings.OnBackButtonClick();
 				BackOnMap(map);
 			});
