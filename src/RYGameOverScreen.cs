@@ -20,6 +20,12 @@ public class RYGameOverScreen : Almevia.UserInterface.RYUserInterface {
     public override void OnBackButtonClick()
     {
         EndLostLevel();
+        ShowMap();
+    }
+
+    // The map, or the event screen when the level was the event's.
+    void ShowMap()
+    {
         RYUserInterfaceManager.SharedInstance().DisplayUserInterface(RYSpecialEventManager.SharedInstance().IS_SPECIAL_EVENT_SCREEN ? UserInterfaceStates.SpecialEventScreen : UserInterfaceStates.LevelMap);
     }
 
@@ -39,7 +45,7 @@ public class RYGameOverScreen : Almevia.UserInterface.RYUserInterface {
         }
         else
         {
-            RYUserInterfaceManager.SharedInstance().DisplayUserInterface(RYSpecialEventManager.SharedInstance().IS_SPECIAL_EVENT_SCREEN ? UserInterfaceStates.SpecialEventScreen : UserInterfaceStates.LevelMap);
+            ShowMap();
         }
     }
 
@@ -47,13 +53,7 @@ public class RYGameOverScreen : Almevia.UserInterface.RYUserInterface {
     {
         RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_ui_default_tap_01);
         base.OnBackButtonClick();
-        RYGameSceneManager.SharedInstance().ResetGameScene(false);
-        if (!RYUnlimitedLivesManager.SharedInstance().IsUnlimitedLivesEnabled())
-        {
-            GameEventManager.Instance.onEventReduceEnergySuccess();
-        }
-        RYAnalyticsEventManager.SharedInstance().LevelOverEvents(RYGamePlayer.SharedInstance().CURRENT_LEVEL, false, "Out of Moves", RYGamePlayer.SharedInstance().IS_NEAR_MISS);
-        RYUserInterfaceManager.SharedInstance().mTutorials.CloseTutorials();
-        RYTutorialManager.SharedInstance().EndTutorial(false);
+        // The fail reminder's own end of a lost level.
+        RYLevelFailReminderScreen.ResetOtherData();
     }
 }

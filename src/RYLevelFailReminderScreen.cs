@@ -453,7 +453,7 @@ public class RYLevelFailReminderScreen : RYUserInterface
         base.OnPopUpClosed(inData);
     }
 
-    void ResetOtherData()
+    internal static void ResetOtherData()
     {
         RYGameSceneManager.SharedInstance().ResetGameScene(false);
         if (!RYUnlimitedLivesManager.SharedInstance().IsUnlimitedLivesEnabled())

@@ -175,10 +175,7 @@ public class RYUIScreenChefCrew : RYUserInterface
 		mCrewIconInner.sprite = icon != null ? icon.m_iconImageInner : null;
 
 		// Members by score, highest first; the first three ranks take badges 0 to 2, later ones the last.
-		for (int i = mMemberParent.childCount - 1; i >= 0; i--)
-		{
-			Destroy(mMemberParent.GetChild(i).gameObject);
-		}
+		ClearChildren(mMemberParent);
 		List<MemberInfo> members = inInfo.MemberList.OrderByDescending(o => o.Score).ToList();
 		for (int i = 0; i < members.Count; i++)
 		{
@@ -210,10 +207,7 @@ public class RYUIScreenChefCrew : RYUserInterface
 	/// </summary>
 	private void ShowMessages(IList<MessageInfo> inMessages)
 	{
-		for (int i = mChatParent.childCount - 1; i >= 0; i--)
-		{
-			Destroy(mChatParent.GetChild(i).gameObject);
-		}
+		ClearChildren(mChatParent);
 		foreach (MessageInfo info in inMessages)
 		{
 			switch (info.MessageType)
@@ -253,10 +247,7 @@ public class RYUIScreenChefCrew : RYUserInterface
 
 	private void ShowSearchResults(IList<ClanInfoAdvanced> inClans)
 	{
-		for (int i = mSearchResultParent.childCount - 1; i >= 0; i--)
-		{
-			Destroy(mSearchResultParent.GetChild(i).gameObject);
-		}
+		ClearChildren(mSearchResultParent);
 		if (inClans == null || inClans.Count == 0)
 		{
 			ShowFlyerText("crew_search_no_result");
@@ -268,6 +259,14 @@ public class RYUIScreenChefCrew : RYUserInterface
 			row.GetComponentInChildren<TextMeshProUGUI>(true).text = clan.Name;
 			row.onClick.AddListener(() => OnClickSearchResult(clan));
 			row.gameObject.SetActive(true);
+		}
+	}
+
+	private void ClearChildren(Transform parent)
+	{
+		for (int i = parent.childCount - 1; i >= 0; i--)
+		{
+			Destroy(parent.GetChild(i).gameObject);
 		}
 	}
 
