@@ -18,10 +18,7 @@ namespace Game.Tests
 		static void WinLevelOne()
 		{
 			Start();
-			OpenNextLevel();
-			PlayToLevelComplete();
-			UnityEngine.HeadlessEngine.RunFrames(120);
-			Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
+			WinAndContinue();
 		}
 
 		// Taps a map button once the map has stayed idle a while, dialogues it shows on its way closed with their back button.

@@ -90,10 +90,7 @@ namespace Game.Tests
 		// Wins the level the map opens and goes back to the map.
 		static void WinALevel()
 		{
-			OpenNextLevel();
-			PlayToLevelComplete();
-			HeadlessEngine.RunFrames(120);
-			UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
+			WinAndContinue();
 			Assert.True(Until(() => LevelPlayTests.Screen == Almevia.UserInterface.UserInterfaceStates.LevelMap, 600), "no level map after level complete");
 		}
 

@@ -46,10 +46,7 @@ namespace Game.Tests
 			// A new player's map opens level 1 by itself: it is played first.
 			if (RYUserConfigManager.SharedInstance().LevelProgress.Count == 0)
 			{
-				OpenNextLevel();
-				PlayToLevelComplete();
-				HeadlessEngine.RunFrames(120);
-				UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
+				WinAndContinue();
 			}
 			for (int f = 0; f < 3000 && Now != UserInterfaceStates.UIChefCrewScreen && Now != UserInterfaceStates.UICrewEnterName; f++)
 			{
@@ -104,10 +101,7 @@ namespace Game.Tests
 			Logged(() =>
 			{
 				Start();
-				OpenNextLevel();
-				PlayToLevelComplete();
-				HeadlessEngine.RunFrames(120);
-				UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
+				WinAndContinue();
 				for (int f = 0; f < 3000 && Now != UserInterfaceStates.UICrewEnterNameIndividual; f++)
 				{
 					if (f % 20 == 0 && Idle)

@@ -50,10 +50,7 @@ namespace Game.Tests
 		// fail screen shows. Returns the level.
 		static int LoseLevelTwo()
 		{
-			OpenNextLevel();
-			PlayToLevelComplete();
-			HeadlessEngine.RunFrames(120);
-			UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
+			WinAndContinue();
 			Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.LevelMap, 600), "no level map after level complete");
 			int level = OpenNextLevel();
 			while (Player.REMAINING_MOVES > 0 && LevelPlayTests.Screen == UserInterfaceStates.GameScene)

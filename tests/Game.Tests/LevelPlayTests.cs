@@ -145,6 +145,15 @@ namespace Game.Tests
 			HeadlessEngine.RunFrames(2);
 		}
 
+		// The next level opened from the map and played to its level complete screen, whose continue is tapped.
+		internal static void WinAndContinue()
+		{
+			OpenNextLevel();
+			PlayToLevelComplete();
+			HeadlessEngine.RunFrames(120);
+			UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
+		}
+
 		internal static void Settle()
 		{
 			Until(() => Grid.GRID_ACTION_COMPLETED, 600);
@@ -230,10 +239,7 @@ namespace Game.Tests
 			Logged(() =>
 			{
 				Start();
-				OpenNextLevel();
-				PlayToLevelComplete();
-				HeadlessEngine.RunFrames(120);
-				UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
+				WinAndContinue();
 				Assert.True(Until(() => Screen == UserInterfaceStates.LevelMap, 600), "no level map after level complete");
 				int level = OpenNextLevel();
 				Assert.Equal(2, level);

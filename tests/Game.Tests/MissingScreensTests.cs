@@ -41,10 +41,7 @@ namespace Game.Tests
 		{
 			File.WriteAllText(DataFile("daily_login_config"), "{\"level\": 100}");
 			Start();
-			OpenNextLevel();
-			PlayToLevelComplete();
-			HeadlessEngine.RunFrames(120);
-			UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
+			WinAndContinue();
 			Assert.True(Until(() => Screen == UserInterfaceStates.LevelMap, 600), "no level map after level complete");
 		}
 

@@ -73,10 +73,7 @@ namespace Game.Tests
 		// map opens the next level's team selection, which is closed too.
 		static void WinNextLevel(UserInterfaceStates stopAt = UserInterfaceStates.TeamSelectionWithGoal)
 		{
-			OpenNextLevel();
-			PlayToLevelComplete();
-			UnityEngine.HeadlessEngine.RunFrames(120);
-			UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();
+			WinAndContinue();
 			for (int f = 0; f < 3000 && Screen != UserInterfaceStates.TeamSelectionWithGoal && Screen != stopAt; f++)
 			{
 				if (Screen != UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && f % 20 == 19)
