@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK's FB class: Init calls back and IsInitialized turns true; no one is ever logged in, log-ins come back cancelled and every other call comes back with an error.
+// Stand-in for the Facebook SDK's FB class: Init calls back and IsInitialized turns true; no one is ever logged in, log-ins come back cancelled and every other call comes back with an error (the app link: the link a test opened the app from, if any).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -61,9 +61,14 @@ namespace Facebook.Unity
 			Answer(callback, new Result { Error = NotLoggedIn });
 		}
 
+		// The link the app was opened from: none, unless a test opens the app from one (OpenFromLinkForTest).
+		static string s_AppLink;
+
+		public static void OpenFromLinkForTest(string url) { s_AppLink = url; }
+
 		public static void GetAppLink(FacebookDelegate<IAppLinkResult> callback)
 		{
-			Answer(callback, new Result { Error = NotLoggedIn });
+			Answer(callback, s_AppLink == null ? new Result { Error = NotLoggedIn } : new Result { Url = s_AppLink });
 		}
 
 		// The SDK answers on a later frame, after the call has returned.

@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK's result interfaces and the result the stand-in answers with (cancelled or an error, never data).
+// Stand-in for the Facebook SDK's result interfaces and the result the stand-in answers with (cancelled, an error or an app link's URL, never data).
 using System.Collections.Generic;
 
 namespace Facebook.Unity
@@ -30,6 +30,6 @@ namespace Facebook.Unity
 		public bool Cancelled { get; set; }
 		public IDictionary<string, object> ResultDictionary { get { return null; } }
 		public string RawResult { get { return null; } }
-		public string Url { get { return null; } }
+		public string Url { get; set; }
 	}
 }

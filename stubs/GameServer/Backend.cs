@@ -37,7 +37,11 @@ namespace GameServer
 					}
 					var fingerprint = new JObject();
 					foreach (var (key, text) in Configs()) fingerprint[key] = Convert.ToHexString(MD5.HashData(Program.Utf8(text))).ToLowerInvariant();
-					return Answer(true, new JObject { ["fingerprint"] = fingerprint });
+					// and a free offer (one marked "free") that the player has not redeemed
+					var answer = new JObject { ["fingerprint"] = fingerprint };
+					var free = Program.Section("offers").Properties().FirstOrDefault(o => (bool?)o.Value["free"] == true && Offer(o.Name, c) != null);
+					if (free != null) answer["free_offer"] = Offer(free.Name, c);
+					return Answer(true, answer);
 				case 124: // UpdateIAPDetails: the iap_details config, when there is one
 					var iap = Configs().FirstOrDefault(f => f.key == "iap_details").text;
 					return Answer(true, iap == null ? null : new JObject { ["iap_details"] = Convert.ToBase64String(Program.Gzip(Program.Utf8(iap))) });
@@ -113,7 +117,13 @@ namespace GameServer
 				case 131: // ErrorAnalysis
 				case 132: // FetchAttributionStatus: accepted, no attribution known
 					return Answer(true);
-				default: // VerifyReceipt (no store here: not verified), RedeemFreeOffer and DeepLinkOffer (no offers here), Apple Watch calls
+				case 130: // DeepLinkOffer: the offer of the id (status 0), or its redemption (status 1)
+				case 105: // RedeemFreeOffer: the offer of offer_id redeemed
+					var offer = Offer((string)(m["id"] ?? m["offer_id"]) ?? "", c);
+					if (offer != null && type == 130 && (int?)m["status"] != 1) return Answer(true, new JObject { ["offer_data"] = offer });
+					if (offer != null) Program.Child(Program.Section("offers_redeemed"), (string)offer["offer_id"])[Player(c)] = Program.Now;
+					return Answer(offer != null);
+				default: // VerifyReceipt (no store here: not verified), Apple Watch calls
 					return Answer(false);
 			}
 		}
@@ -126,6 +136,19 @@ namespace GameServer
 		{
 			if (m["fbid"] != null) yield return "fb:" + m["fbid"];
 			if (m["gpgs_id"] != null) yield return "gp:" + m["gpgs_id"];
+		}
+
+		/// <summary>The one redeeming an offer: the Facebook id, else the device.</summary>
+		static string Player(JObject c) => (string)c["fbid"] ?? (string)c["unique_id"] ?? "";
+
+		/// <summary>The offer of the id in the state's "offers" ({offer_title, offer_desc, reward_items: {reward type: count}}), as the
+		/// game reads it; null when there is none or the player has redeemed it.</summary>
+		static JObject Offer(string id, JObject c)
+		{
+			if (!(Program.Section("offers")[id] is JObject offer) || Program.Section("offers_redeemed")[id]?[Player(c)] != null) return null;
+			var data = (JObject)offer.DeepClone();
+			data["offer_id"] = int.Parse(id);
+			return data;
 		}
 
 		static IEnumerable<(string key, string text)> Configs() =>

@@ -58,7 +58,16 @@ namespace UnityEngine
 	{
 		public static string deviceModel => "Headless";
 		public static string deviceName => "Headless";
-		public static string deviceUniqueIdentifier => "headless-device";
+		// This install's id: made once for each data folder and kept there.
+		public static string deviceUniqueIdentifier
+		{
+			get
+			{
+				string file = Path.Combine(Application.persistentDataPath, "device_id");
+				if (!File.Exists(file)) File.WriteAllText(file, Guid.NewGuid().ToString("N"));
+				return File.ReadAllText(file);
+			}
+		}
 		public static string operatingSystem => "Android OS (headless)";
 		public static int processorCount => Environment.ProcessorCount;
 		public static int systemMemorySize => 4096;

@@ -17,8 +17,8 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class ConfigSyncTests
 	{
-		// A stand-in game server of this test's own (the build .ci/run makes), handing out the configs of dir.
-		static Process StartServer(string dir, out string url)
+		// A stand-in game server of a test's own (the build .ci/run makes), started with args (its configs, its state).
+		internal static Process StartServer(string args, out string url)
 		{
 			string root = AppContext.BaseDirectory;
 			while (root != null && !File.Exists(Path.Combine(root, "stubs/GameServer/GameServer.csproj"))) root = Path.GetDirectoryName(root);
@@ -28,7 +28,7 @@ namespace Game.Tests
 			free.Start();
 			int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
 			free.Stop();
-			var server = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" --port {port} --configs \"{dir}\"") { RedirectStandardOutput = true });
+			var server = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" --port {port} {args}") { RedirectStandardOutput = true });
 			server.BeginOutputReadLine(); // its log is not kept
 			url = "http://127.0.0.1:" + port;
 			for (int i = 0; i < 100; i++)
@@ -48,7 +48,7 @@ namespace Game.Tests
 			string settings = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Assets/Resources/LocalFiles/game_settings.json")).Replace("\"max_hearts\": 5", "\"max_hearts\": 7");
 			File.WriteAllText(Path.Combine(dir, "game_settings.json"), settings);
 			string gameServer = Environment.GetEnvironmentVariable("GAME_SERVER");
-			Process server = StartServer(dir, out string url);
+			Process server = StartServer($"--configs \"{dir}\"", out string url);
 			try
 			{
 				Logged(() =>

@@ -95,30 +95,38 @@ namespace Game.Tests
 				&& Field<GameObject>(Crew, "mCrewPanel").activeSelf, "not joined");
 		}
 
+		// Two players, each on a device (data folder) of its own: each has an entry of its own, with its own level won.
 		[Fact]
-		public void TheIndividualTournamentAsksANameFirstAndOpensOnceItIsSaved()
+		public void TheIndividualTournamentAsksANameFirstAndOpensOnceItIsSavedOnTheEntryOfEachPlayer()
 		{
 			Logged(() =>
 			{
-				Start();
-				WinAndContinue();
-				for (int f = 0; f < 3000 && Now != UserInterfaceStates.UICrewEnterNameIndividual; f++)
+				var entries = new System.Collections.Generic.HashSet<string>();
+				foreach (string name in new[] { "Cleo", "Dan" })
 				{
-					if (f % 20 == 0 && Idle)
+					Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "solo-" + name + "-" + Guid.NewGuid().ToString("N")));
+					Start();
+					WinAndContinue();
+					for (int f = 0; f < 3000 && Now != UserInterfaceStates.UICrewEnterNameIndividual; f++)
 					{
-						if (Now == UserInterfaceStates.LevelMap) UnityEngine.Object.FindObjectOfType<RYLevelMapScreen>().OnClickIndividualTournament();
-						else Ui.CURRENT_UI.OnBackButtonClick();
+						if (f % 20 == 0 && Idle)
+						{
+							if (Now == UserInterfaceStates.LevelMap) UnityEngine.Object.FindObjectOfType<RYLevelMapScreen>().OnClickIndividualTournament();
+							else Ui.CURRENT_UI.OnBackButtonClick();
+						}
+						HeadlessEngine.Step();
 					}
-					HeadlessEngine.Step();
+					Wait(() => Now == UserInterfaceStates.UICrewEnterNameIndividual && Idle, "no name entry");
+					var enter = (RYUIScreenCrewEnterName)Ui.CURRENT_UI;
+					Field<InputField>(enter, "mNameInput").text = name;
+					enter.OnClickOk();
+					Wait(() => Now == UserInterfaceStates.CrewIndividualTournamentUI && Idle, "no individual tournament");
+					HeadlessEngine.RunFrames(60);
+					Assert.Equal(UserInterfaceStates.CrewIndividualTournamentUI, Now);
+					Assert.Equal(name, RYUserConfigManager.SharedInstance().GetUsernameInCrew());
+					Assert.True(entries.Add(RYIndividualTournamentManager.Instance.GetUID()), name + " has another's entry");
+					Assert.Equal(RYUserConfigManager.SharedInstance().getUserBadgeCountForLevel(1), RYIndividualTournamentManager.Instance.GetCurrentScore());
 				}
-				Wait(() => Now == UserInterfaceStates.UICrewEnterNameIndividual && Idle, "no name entry");
-				var enter = (RYUIScreenCrewEnterName)Ui.CURRENT_UI;
-				Field<InputField>(enter, "mNameInput").text = "Cleo";
-				enter.OnClickOk();
-				Wait(() => Now == UserInterfaceStates.CrewIndividualTournamentUI && Idle, "no individual tournament");
-				HeadlessEngine.RunFrames(60);
-				Assert.Equal(UserInterfaceStates.CrewIndividualTournamentUI, Now);
-				Assert.Equal("Cleo", RYUserConfigManager.SharedInstance().GetUsernameInCrew());
 			});
 		}
 

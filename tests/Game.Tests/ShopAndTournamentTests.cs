@@ -240,5 +240,51 @@ namespace Game.Tests
 				});
 			});
 		}
+
+		// The game comes back to the front from a deep link (as it does from any return, it asks for the link it was
+		// opened from); a stand-in game server of its own holds offer 77 (50 gold), which the player takes once.
+		[Fact]
+		public void ADeepLinkToTheServersOfferCreditsItsGiftOnceAndASecondUseOrAnUnknownOfferIsRefused()
+		{
+			string state = System.IO.Path.GetTempFileName(), gameServer = Environment.GetEnvironmentVariable("GAME_SERVER");
+			System.IO.File.WriteAllText(state, "{\"offers\": {\"77\": {\"offer_title\": \"gift\", \"offer_desc\": \"gift_desc\", \"reward_items\": {\"5\": 50}}}}");
+			var server = ConfigSyncTests.StartServer($"--state \"{state}\"", out string url);
+			var shown = typeof(RYSimpleDialogue).GetField("mAlertStype", BindingFlags.NonPublic | BindingFlags.Instance);
+			bool Offered() => Ui.mSimpleDialogue.gameObject.activeSelf && (SimpleAlertTypes)shown.GetValue(Ui.mSimpleDialogue) == SimpleAlertTypes.eCreditFreeOffer;
+			try
+			{
+				Logged(() =>
+				{
+					Environment.SetEnvironmentVariable("GAME_SERVER", url);
+					StartPastLevel1();
+					// The first link's offer is taken; the same link again, and a link to an offer the server does not hold, show nothing.
+					foreach (var (id, taken) in new[] { ("77", true), ("77", false), ("78", false) })
+					{
+						Facebook.Unity.FB.OpenFromLinkForTest("https://game.example/share?id=" + id + "&target_url=x");
+						UnityEngine.HeadlessEngine.SendApplicationPause(true);
+						UnityEngine.HeadlessEngine.RunFrames(30);
+						UnityEngine.HeadlessEngine.SendApplicationPause(false);
+						long gold = User.GetUserBalance(CurrencyType.eGoldBars);
+						Assert.Equal(taken, Until(Offered, 300, 5));
+						if (taken)
+						{
+							UnityEngine.HeadlessEngine.RunFrames(60);
+							UnityEngine.Object.FindObjectOfType<RYGiftFromUsSimpleDialogue>().OnClickContinue();
+							Assert.True(Until(() => !Ui.mSimpleDialogue.gameObject.activeSelf, 600, 5), "gift not closed");
+						}
+						Assert.Equal(taken ? gold + 50 : gold, User.GetUserBalance(CurrencyType.eGoldBars));
+						Assert.Equal(UserInterfaceStates.LevelMap, Screen);
+					}
+				});
+			}
+			finally
+			{
+				Facebook.Unity.FB.OpenFromLinkForTest(null);
+				Environment.SetEnvironmentVariable("GAME_SERVER", gameServer);
+				server.Kill();
+				server.WaitForExit();
+				System.IO.File.Delete(state);
+			}
+		}
 	}
 }
