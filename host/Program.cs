@@ -84,6 +84,8 @@ public static class Program
 		GameObject sprite = Resources.Load<GameObject>("SceneAssets/Sprite"), spriteBelow = Resources.Load<GameObject>("SceneAssets/SpriteBelow");
 		foreach (string f in new[] { "m_GridBaseUnitOrth", "m_GridBackground", "m_GridBackground_gradient", "m_GridBackground_top" }) Set(grid, f, sprite);
 		foreach (string f in new[] { "m_GridBackground_gradient_top", "pBlackOverlay" }) Set(grid, f, spriteBelow);
+		// The dim panel behind a picked booster, which fades through its sprite.
+		Set(play, "pBoosterpanel", sprite);
 		HeadlessEngine.SetFields(grid, """{"m_TotalBorderRenderer": 2}""");
 		Set(grid, "m_cellUnit", Resources.Load<GameObject>("SceneAssets/Cell"));
 		Set(grid, "pTutorialWhitePanel", Resources.Load<GameObject>("SceneAssets/TutorialWhitePanel"));

@@ -1,5 +1,6 @@
 using Almevia;
 using Almevia.UserInterface;
+using System.Collections.Generic;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;
@@ -35,11 +36,21 @@ public class RYUIScreenNewInbox : RYUserInterface
 	}
 
 	/// <summary>
-	/// One cell for each item waiting in the player's inbox.
+	/// One cell for each item waiting in the player's inbox, and one for each crew member's help
+	/// claimed from the crew (a life, with the helper's name).
 	/// </summary>
 	public override void OnDialogueEntryAnimationStarted()
 	{
-		foreach (NewInboxData item in RYUserConfigManager.SharedInstance().GetInboxItem())
+		List<NewInboxData> items = RYUserConfigManager.SharedInstance().GetInboxItem();
+		RYCrewHelpMessagePooling.CachedMessageInfo crewHelp = RYUserConfigManager.SharedInstance().GetCachedCrewMessages();
+		if (crewHelp != null && crewHelp.mCachedRequests != null)
+		{
+			foreach (RYCrewHelpMessagePooling.CrewHelpedRequest help in crewHelp.mCachedRequests)
+			{
+				items.Add(new NewInboxData(1, help.SenderName, NewInboxItemSourceEnum.eClanHelp, help.ItemType, help.MessageId) { CREW_MESSAGE = help });
+			}
+		}
+		foreach (NewInboxData item in items)
 		{
 			RYUIScreenNewInboxCellDetails cell = Instantiate(m_inboxCellPrefab, m_inboxCellParent);
 			cell.Initialise(item, null);

@@ -56,6 +56,11 @@ namespace Game.Tests
 				UnityEngine.HeadlessEngine.RunFrames(60);
 				Ui.CURRENT_UI.OnBackButtonClick();
 				Assert.True(Until(() => Screen == UserInterfaceStates.LevelMap, 600), "no level map after achievements");
+				// Opened again, it shows the one achievement once.
+				Open(() => Map.OnClickAchivementButton(), UserInterfaceStates.AchievementUIScreen);
+				Assert.Single(Object.FindObjectsOfType<RYAchievementCell>());
+				Ui.CURRENT_UI.OnBackButtonClick();
+				Assert.True(Until(() => Screen == UserInterfaceStates.LevelMap, 600), "no level map after achievements");
 
 				// A restart reads the claim back from the saved files.
 				Start();
@@ -86,6 +91,10 @@ namespace Game.Tests
 				// At full lives a claim only says so.
 				cell.OnClickClaim();
 				Assert.Equal(1, RYUserConfigManager.SharedInstance().GetTotalInboxItemCount(NewInboxItemType.eHearts));
+				// Opened again, it shows the heart left once.
+				Ui.CURRENT_UI.OnBackButtonClick();
+				Open(() => Map.onClickFbMsgButton(), UserInterfaceStates.NewInboxScreen);
+				Assert.Single(Object.FindObjectsOfType<RYUIScreenNewInboxCellDetails>());
 			});
 		}
 	}

@@ -174,6 +174,17 @@ namespace Game.Tests
 				var claimed = RYUserConfigManager.SharedInstance().GetCachedCrewMessages().mCachedRequests[0];
 				Assert.Equal(NewInboxItemType.eHearts, claimed.ItemType);
 				Assert.Equal("Ann", claimed.SenderName);
+				// A life lost, Bob claims Ann's help from his inbox as a life.
+				RYEnergyController energy = RYEnergyController.SharedInstance();
+				GameEventManager.Instance.onEventReduceEnergySuccess();
+				int lives = energy.GetCurrentEnergy();
+				Ui.CURRENT_UI.OnBackButtonClick();
+				Wait(() => Now == UserInterfaceStates.LevelMap && Idle, "no map");
+				UnityEngine.Object.FindObjectOfType<RYLevelMapScreen>().onClickFbMsgButton();
+				Wait(() => Now == UserInterfaceStates.NewInboxScreen && Idle, "no inbox");
+				UnityEngine.Object.FindObjectsOfType<RYUIScreenNewInboxCellDetails>().Single().OnClickClaim();
+				Assert.Equal(lives + 1, energy.GetCurrentEnergy());
+				Assert.Empty(RYUserConfigManager.SharedInstance().GetCachedCrewMessages().mCachedRequests);
 				HeadlessEngine.Quit();
 
 				// Ann, the admin, kicks Bob through the confirmation.

@@ -177,7 +177,7 @@ namespace Game.Tests
 		[Fact]
 		public void ABoosterBoughtWithGoldInTheInGameShopIsUsedOnTheGrid()
 		{
-			Logged(() =>
+			string log = Logged(() =>
 			{
 				Start();
 				OpenNextLevel();
@@ -193,7 +193,12 @@ namespace Game.Tests
 				Assert.Equal(1, user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSmasher));
 				Ui.CURRENT_UI.OnBackButtonClick();
 				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.GameScene && !Ui.UI_ANIMATION_STATUS && Grid.GRID_ACTION_COMPLETED, 300), "not back in play");
-				// Owned: the tap picks it, and a tap on a cell smashes that cell.
+				// Owned: the tap picks it, a second tap puts it back, a third picks it again, and a tap on a cell smashes that cell.
+				picker.OnBooster_PickerClicked();
+				Assert.Equal(GridGamePlayState.ePopperSelected, Grid.GRID_PLAY_STATE);
+				picker.OnBooster_PickerClicked();
+				Assert.Equal(GridGamePlayState.ePlay, Grid.GRID_PLAY_STATE);
+				HeadlessEngine.RunFrames(30);
 				picker.OnBooster_PickerClicked();
 				Assert.Equal(GridGamePlayState.ePopperSelected, Grid.GRID_PLAY_STATE);
 				int moves = Player.REMAINING_MOVES;
@@ -203,6 +208,8 @@ namespace Game.Tests
 				Assert.Equal(GridGamePlayState.ePlay, Grid.GRID_PLAY_STATE);
 				Assert.Equal(moves, Player.REMAINING_MOVES);
 			});
+			// The dim panel behind a picked booster fades in and out.
+			Assert.DoesNotContain("DOTween:", log);
 		}
 	}
 }

@@ -137,6 +137,9 @@ namespace Game.Tests
 				ring.OnClickedChefSelectButton();
 				Assert.True(Until(() => chefs.mChefUpgradeUI.gameObject.activeSelf && !chefs.isScreenMoveFinish(), 300), "no upgrade panel");
 				Assert.Equal(RYChefDetailManager.SharedInstance().GetAllChefIds()[1], (int)Get(chefs, "mSelectedChefId"));
+				Assert.True(Until(() => !chefs.mChefUpgradeUI.IsAnimationRunning(), 300), "the upgrade panel did not settle");
+				chefs.mChefUpgradeUI.OnInfoButtonClicked();
+				Assert.True(Until(() => chefs.mChefInfoUI.gameObject.activeSelf && !chefs.mChefUpgradeUI.gameObject.activeSelf, 300), "no info panel");
 				HeadlessEngine.RunFrames(60);
 				chefs.OnPressedCloseButton(false);
 				BackOnMap(map);

@@ -167,17 +167,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheTeamOpenedInALevelShowsItsChefsAndClosesBackToTheLevel()
+		public void TheTeamOpenedTwiceInALevelClosesBackToTheLevelWhichPlaysOn()
 		{
 			Logged(() =>
 			{
 				LevelPlayTests.Start();
 				OpenNextLevel();
-				UnityEngine.Object.FindObjectOfType<RYGamePlayScreen>().OnclickUpgradeChefButton();
-				Assert.True(Until(() => Screen == UserInterfaceStates.TeamSelectionInGameplay && !Ui.UI_ANIMATION_STATUS, 600), "no team selection, screen " + Screen);
-				UnityEngine.HeadlessEngine.RunFrames(60);
-				Ui.CURRENT_UI.OnBackButtonClick();
-				Assert.True(Until(() => Screen == UserInterfaceStates.GameScene && !Ui.UI_ANIMATION_STATUS, 600), "no level, screen " + Screen);
+				for (int i = 0; i < 2; i++)
+				{
+					UnityEngine.Object.FindObjectOfType<RYGamePlayScreen>().OnclickUpgradeChefButton();
+					Assert.True(Until(() => Screen == UserInterfaceStates.TeamSelectionInGameplay && !Ui.UI_ANIMATION_STATUS, 600), "no team selection, screen " + Screen);
+					UnityEngine.HeadlessEngine.RunFrames(60);
+					Ui.CURRENT_UI.OnBackButtonClick();
+					Assert.True(Until(() => Screen == UserInterfaceStates.GameScene && !Ui.UI_ANIMATION_STATUS, 600), "no level, screen " + Screen);
+				}
+				int moves = Player.REMAINING_MOVES;
+				Drag(FindChain(3, 3, t => true));
+				Settle();
+				Assert.Equal(moves - 1, Player.REMAINING_MOVES);
 			});
 		}
 
