@@ -144,7 +144,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ALevelTappedWithNoLivesOpensGetMoreLivesWhereGoldBuysAFullSet()
+		public void ALevelTappedWithNoLivesOpensGetMoreLivesWhereGoldBuysAFullSetAtTheHeartsPrice()
 		{
 			Logged(() =>
 			{
@@ -157,7 +157,8 @@ namespace Game.Tests
 				Shows(UserInterfaceStates.GetMoreLivesPopUp);
 				UnityEngine.Object.FindObjectOfType<RYUIScreenNoMoreLives>().OnClickBuyLives();
 				Assert.True(energy.IsEnergyFull());
-				Assert.True(user.GetUserBalance(CurrencyType.eGoldBars) < 1000);
+				// Five hearts at the shipped price of one (virtual item 11).
+				Assert.Equal(950, user.GetUserBalance(CurrencyType.eGoldBars));
 				BackOnMap(map);
 			});
 		}

@@ -89,16 +89,15 @@ namespace Game.Tests
 		{
 			Logged(() =>
 			{
-				File.WriteAllText(DataFile("virtual_items_details"), "{\"14\": {\"unlock_level\": 2, \"quantity\": 3, \"name\": \"smasher\", \"description\": \"smasher_desc\"}}");
+				// The shipped magic wand unlocks at level 20: levels 1 to 19 won.
 				WinLevelOne();
-				// The booster's art entry (the game scene's art table is blank here).
-				HeadlessEngine.SetFields(UnityEngine.Object.FindObjectOfType<RYCellDisplayManager>(), "{\"m_virtualItemDetails\": [{\"m_item\": 14}]}");
+				for (int level = 2; level < 20; level++) WinAndContinue();
 				Assert.True(Pass(UserInterfaceStates.NewBoosterScreen), "no new booster screen");
 				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
-				Assert.Equal(3, user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSmasher));
+				Assert.Equal(3, user.GetUserInGameBoosterCount(VirtualPurchaseItems.eMagicWand));
 				Ui.CURRENT_UI.OnBackButtonClick();
 				Assert.False(Pass(UserInterfaceStates.NewBoosterScreen));
-				Assert.Equal(3, user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSmasher));
+				Assert.Equal(3, user.GetUserInGameBoosterCount(VirtualPurchaseItems.eMagicWand));
 
 				HeadlessEngine.RunFrames(60);
 				Map.OnClickGoldButton();

@@ -6,12 +6,24 @@ using static Game.Tests.LevelPlayTests;
 
 namespace Game.Tests
 {
-	// The gate opened as the level map opens it on the player's next level (no data: the unlock button shown),
-	// its configuration a saved copy in the data folder: its goal unmet (6 chefs; the game has 5), it unlocks
-	// only for its price in stars, and sends the player to the star shop while the stars are too few.
+	// The gate that the level map opens by itself on the player's next level once the level before is won.
 	[Collection("Engine")]
 	public class PayGateTests
 	{
+		// The map's pop-ups closed with their back button until the screen wanted is idle.
+		static void Reach(UserInterfaceStates wanted)
+		{
+			int f = 0;
+			Assert.True(Until(() =>
+			{
+				if (Screen != wanted && Screen != UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && ++f % 20 == 0)
+					Ui.CURRENT_UI.OnBackButtonClick();
+				return Screen == wanted && !Ui.UI_ANIMATION_STATUS;
+			}, 3000, 2), "no " + wanted + ", screen " + Screen);
+		}
+
+		// Its configuration a saved copy in the data folder: its goal unmet (6 chefs; the game has 5), it unlocks
+		// only for its price in stars, and sends the player to the star shop while the stars are too few.
 		[Fact]
 		public void AGateWhoseGoalsAreUnmetOpensTheShopWhenTheStarsAreTooFewAndUnlocksForItsPrice()
 		{
@@ -20,11 +32,10 @@ namespace Game.Tests
 				File.WriteAllText(Path.Combine(UnityEngine.Application.persistentDataPath, "paygate_details.json"),
 					"{\"paygates\":{\"level_5\":{\"price\":20,\"currency_type\":21,\"conditions\":[{\"condition_type\":0,\"count\":6}]}}}");
 				Start();
+				for (int level = 1; level < 5; level++) WinAndContinue();
+				Reach(UserInterfaceStates.PayGate);
 				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
 				user.SetUserBalance(CurrencyType.eStars, 19);
-				RYGamePlayer.SharedInstance().CURRENT_LEVEL = 5;
-				Ui.DisplayUserInterface(UserInterfaceStates.PayGate);
-				Assert.True(Until(() => Screen == UserInterfaceStates.PayGate && !Ui.UI_ANIMATION_STATUS, 600), "no pay gate, screen " + Screen);
 				RYUIScreenPayGate gate = UnityEngine.Object.FindObjectOfType<RYUIScreenPayGate>();
 
 				gate.OnClickUnlockNowButton();
@@ -39,6 +50,31 @@ namespace Game.Tests
 				Assert.True(RYPayGateManager.SharedInstance().isPaygateUnlocked(5));
 				Assert.Equal(5, user.GetUserBalance(CurrencyType.eStars));
 				Assert.True(Until(() => Screen != UserInterfaceStates.PayGate, 900), "the gate did not close");
+			});
+		}
+
+		// The shipped gate (level 20, its goal met) unlocked; level 20, the first city's last, won: the next city
+		// is announced, and its first level follows.
+		[Fact]
+		public void TheShippedGateReachedByPlayUnlocksAndItsLevelWonOpensTheNextCity()
+		{
+			Logged(() =>
+			{
+				// game_settings ships one city: a second one listed, in the data folder after the install's first
+				// start (which deletes a saved game_settings).
+				Start();
+				UnityEngine.HeadlessEngine.Quit();
+				File.WriteAllText(Path.Combine(UnityEngine.Application.persistentDataPath, "game_settings.json"), UnityEngine.Resources.Load<UnityEngine.TextAsset>("LocalFiles/game_settings").text
+					.Replace("\"cities_display_order\": [1]", "\"cities_display_order\": [1, 2]"));
+				Start();
+				for (int level = 1; level < 20; level++) WinAndContinue();
+				Reach(UserInterfaceStates.PayGate);
+				UnityEngine.Object.FindObjectOfType<RYUIScreenPayGate>().OnClickUnlockNowButton();
+				Assert.True(RYPayGateManager.SharedInstance().isPaygateUnlocked(20));
+				WinAndContinue();
+				Reach(UserInterfaceStates.NewWorldUnlocked);
+				Ui.CURRENT_UI.OnBackButtonClick();
+				Assert.Equal(21, OpenNextLevel());
 			});
 		}
 	}
