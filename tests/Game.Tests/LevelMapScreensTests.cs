@@ -147,7 +147,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ALevelTappedWithNoLivesOpensGetMoreLivesWhereGoldBuysAFullSet()
+		public void ALevelTappedWithNoLivesOpensGetMoreLivesWhereGoldBuysAFullSetAtTheHeartsPrice()
 		{
 			Logged(() =>
 			{
@@ -160,7 +160,8 @@ namespace Game.Tests
 				Shows(UserInterfaceStates.GetMoreLivesPopUp);
 				UnityEngine.Object.FindObjectOfType<RYUIScreenNoMoreLives>().OnClickBuyLives();
 				Assert.True(energy.IsEnergyFull());
-				Assert.True(user.GetUserBalance(CurrencyType.eGoldBars) < 1000);
+				// Five hearts at the shipped price of one (virtual item 11).
+				Assert.Equal(950, user.GetUserBalance(CurrencyType.eGoldBars));
 				BackOnMap(map);
 			});
 		}
