@@ -78,6 +78,8 @@ public class RYUtilityManagerController : MonoBehaviour
         RYUnlimitedLivesManager.SharedInstance().OnPauseApplication();
 
         RYJournalManager.SharedInstance().SET_JOURNAL = true;
+        // The journal's day is set up from the configurations there are, as after a config download.
+        RYJournalManager.SharedInstance().JournalSetup();
         RYAdsManager.SharedInstance();
 
         RYHelpShiftManager.SharedInstance();

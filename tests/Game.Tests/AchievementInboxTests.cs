@@ -28,7 +28,7 @@ namespace Game.Tests
 			{
 				idle = Screen == UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS ? idle + 1 : 0;
 				if (Screen != UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && f % 20 == 0)
-					Ui.CURRENT_UI.OnBackButtonClick();
+					CloseTop();
 				UnityEngine.HeadlessEngine.Step();
 			}
 			tap();

@@ -108,6 +108,8 @@ namespace Game.Tests
 					Start();
 					Assert.True(Until(() => (cloud = CloudQuickData()) != null, 300, 5), "no first save posted");
 					Assert.Equal(0L, Convert.ToInt64(cloud["level"]));
+					// Stars the player has (level 1's own wait in the chef journal until its day's reward is collected).
+					User.SetUserBalance(CurrencyType.eStars, 25);
 					WinALevel();
 					Assert.True(Until(() => Convert.ToInt32((cloud = CloudQuickData())["level"]) == 1, 20, 5), "the cloud did not get level 1");
 					level1 = (Dictionary<string, object>)User.LevelProgress["level_1"];

@@ -53,7 +53,7 @@ namespace Game.Tests
 				if (f % 20 == 0 && Idle)
 				{
 					if (Now == UserInterfaceStates.LevelMap) UnityEngine.Object.FindObjectOfType<RYLevelMapScreen>().OnClickChefCrewButton();
-					else Ui.CURRENT_UI.OnBackButtonClick();
+					else CloseTop();
 				}
 				HeadlessEngine.Step();
 			}
@@ -107,7 +107,7 @@ namespace Game.Tests
 					if (f % 20 == 0 && Idle)
 					{
 						if (Now == UserInterfaceStates.LevelMap) UnityEngine.Object.FindObjectOfType<RYLevelMapScreen>().OnClickIndividualTournament();
-						else Ui.CURRENT_UI.OnBackButtonClick();
+						else CloseTop();
 					}
 					HeadlessEngine.Step();
 				}

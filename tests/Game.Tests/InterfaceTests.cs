@@ -26,7 +26,7 @@ namespace Game.Tests
 				if (f % 20 == 19 && Ui.mSimpleDialogue.gameObject.activeSelf && !Ui.mSimpleDialogue.CLOSE_ANIM_STATUS)
 					Ui.mSimpleDialogue.OnCloseButtonClick();
 				else if (f % 20 == 19 && Screen != UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS)
-					Ui.CURRENT_UI.OnBackButtonClick();
+					CloseTop();
 				UnityEngine.HeadlessEngine.Step();
 			}
 			Assert.True(quiet >= 90, "the map did not settle, screen " + Screen);

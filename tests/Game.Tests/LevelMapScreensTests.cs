@@ -111,7 +111,11 @@ namespace Game.Tests
 				Shows(UserInterfaceStates.Settings);
 				settings.OnClickReferAFriend();
 				Shows(UserInterfaceStates.ReferAFriend);
-				UnityEngine.Object.FindObjectOfType<RYUIReferAFriend>().OnClickExitButton();
+				// Its rewards for one friend and for three (reward_details: 50 gold bars a friend).
+				RYUIReferAFriend refer = UnityEngine.Object.FindObjectOfType<RYUIReferAFriend>();
+				Assert.Equal("50", ((TMPro.TextMeshProUGUI)Get(refer, "mRewardAmountForReferingOneUser")).text);
+				Assert.Equal("150", ((TMPro.TextMeshProUGUI)Get(refer, "mRewardAmountForReferingThreeUser")).text);
+				refer.OnClickExitButton();
 				Shows(UserInterfaceStates.Settings);
 				// The billing stand-in restores nothing: the failure's slide-in dialogue, closed by its button.
 				settings.OnClickRestorePurchase();
@@ -219,7 +223,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheSpinButtonOpensTheWheelWhoseSpinCreditsTheRewardItStopsOn()
+		public void TheSpinButtonOpensTheWheelWhoseSpinCreditsTheRewardItStopsOnAndWhoseNextSpinsCostGold()
 		{
 			Logged(() =>
 			{
@@ -237,7 +241,91 @@ namespace Game.Tests
 				Assert.True(user.GetUserBalance(CurrencyType.eGoldBars) > gold || user.GetUserBalance(CurrencyType.eStars) > stars
 					|| RYEnergyController.SharedInstance().GetCurrentEnergy() > hearts || RYUnlimitedLivesManager.SharedInstance().IsUnlimitedLivesEnabled()
 					|| user.GetUserInGameBoosterCount(VirtualPurchaseItems.eColorBomb) + user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSwapper) + user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSmasher) > 0, "nothing credited");
+				// The prize collected; the next spin costs gold (game_settings: 10, then 5 more a spin), less any gold it wins.
+				wheel.OnClickEmptyObject();
+				HeadlessEngine.RunFrames(60);
+				Assert.Equal("10", ((TMPro.TextMeshProUGUI)Get(wheel, "mExtraGoldForSpinText")).text);
+				wheel.OnClickSpinButton();
+				HeadlessEngine.RunFrames(60);
+				gold = user.GetUserBalance(CurrencyType.eGoldBars);
+				wheel.OnClickSpinButton();
+				Assert.Contains(user.GetUserBalance(CurrencyType.eGoldBars) - gold, new long[] { -10, 50 - 10, 25 - 10 });
+				HeadlessEngine.RunFrames(300);
+				// Too little gold for the third: the spin button opens the gold shop, which closes back to the wheel.
+				user.SetUserBalance(CurrencyType.eGoldBars, 5);
+				wheel.OnClickEmptyObject();
+				HeadlessEngine.RunFrames(60);
+				wheel.OnClickSpinButton();
+				Shows(UserInterfaceStates.ShopGoldbarUIScreen);
+				Ui.CURRENT_UI.OnBackButtonClick();
+				Shows(UserInterfaceStates.SpinWheel);
 				TapUntilClosed(wheel);
+			});
+		}
+
+		// Needs the stand-in game server (GAME_SERVER): the timed gift runs on the server's clock.
+		[Fact]
+		public void TheTimedGiftAppearsOnALevelAheadAndIsClaimedWhenTheMapOpensThatLevel()
+		{
+			Logged(() =>
+			{
+				// gift_config: once a level is won, a timed gift (a swapper) on level 3.
+				RYLevelMapScreen map = Reached(1);
+				Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<RYGiftController>().Any(g => g.GetMyType() == GiftType.eTimedGift && g.GetMyLevel() == 3), 900, 2), "no timed gift on the map");
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				int swappers = user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSwapper);
+				// Level 2 won: the map opens level 3, whose gift comes first.
+				WinAndContinue();
+				ToMap(UserInterfaceStates.RewardOpenLevelMapScreen);
+				Assert.True(user.isGiftClaimedForLevel(GiftType.eTimedGift, 3));
+				Assert.Equal(swappers + 1, user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSwapper));
+				TapUntilClosed(Ui.CURRENT_UI);
+				BackOnMap(map);
+			});
+		}
+
+		[Fact]
+		public void TheChefJournalOpensAfterLevelOneIsWonAndItsDaysRewardIsCollectedIntoTheStars()
+		{
+			Logged(() =>
+			{
+				Start();
+				WinAndContinue();
+				// chef_journal: day 1 is level 1, whose one task the win does; the level's stars wait in the journal.
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				int reward = user.GetChefJournalStar();
+				Assert.True(reward > 0);
+				long stars = user.GetUserBalance(CurrencyType.eStars);
+				RYLevelMapScreen map = ToMap(UserInterfaceStates.ChefJournal);
+				RYUIJournal journal = UnityEngine.Object.FindObjectOfType<RYUIJournal>();
+				// Its collect button, then the reward screen's tap to start the next day, which the journal has not: it closes.
+				TapUntilClosed(journal, CloseTop);
+				Assert.Equal(stars + reward, user.GetUserBalance(CurrencyType.eStars));
+				Assert.Equal(0, user.GetChefJournalStar());
+				BackOnMap(map);
+			});
+		}
+
+		[Fact]
+		public void AFriendsBeatenShareGoesToTheFacebookLogInWhoseCancelIsToldAndTheScreenClosesToTheMap()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(2);
+				// As the map's pass shows it for a friend beaten.
+				Ui.DisplayUserInterface(UserInterfaceStates.FriendsBeaten);
+				Shows(UserInterfaceStates.FriendsBeaten);
+				RYFriendsBeaten beaten = UnityEngine.Object.FindObjectOfType<RYFriendsBeaten>();
+				// game_settings enables sharing; the player is not logged in to Facebook, so the share logs in first.
+				Assert.True(((UnityEngine.GameObject)Get(beaten, "mShareButton")).activeSelf);
+				beaten.OnClickShare();
+				Assert.Equal(UserInterfaceStates.FBLoginLevelMap, Screen);
+				// The stand-in's log-in comes back cancelled: the failure is told over the friends beaten screen.
+				Assert.True(Until(() => Screen == UserInterfaceStates.FriendsBeaten && Ui.mSimpleDialogue.gameObject.activeSelf, 600), "no failure told, screen " + Screen);
+				Ui.mSimpleDialogue.OnCloseButtonClick();
+				Assert.True(Until(() => !Ui.mSimpleDialogue.gameObject.activeSelf, 300), "the failure dialogue stayed");
+				TapUntilClosed(beaten);
+				BackOnMap(map);
 			});
 		}
 
@@ -319,14 +407,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheAutoChefUpgradesUpgradeNowOpensTheChefWhoseUpgradeButtonUpgradesIt()
+		public void TheAutoChefUpgradesUpgradeNowOpensTheChefWhoseUpgradeButtonUpgradesItForStarsOrOpensTheStarShop()
 		{
 			Logged(() =>
 			{
 				RYLevelMapScreen map = Reached(5);
 				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
 				int chef = RYChefDetailManager.SharedInstance().GetAllChefIds()[0];
-				user.SetUserBalance(CurrencyType.eStars, 500);
+				user.SetUserBalance(CurrencyType.eStars, 20);
 				// As the map's pass shows it for a chef ready to be upgraded.
 				Ui.DisplayUserInterface(UserInterfaceStates.AutoChefUpgrade, new Almevia.UserInterface.RYUserInterface.UserInterfaceCommunicationData(UserInterfaceStates.LevelMap, AlertStatus.eOk, chef));
 				Shows(UserInterfaceStates.AutoChefUpgrade);
@@ -335,7 +423,15 @@ namespace Game.Tests
 				RYChefDescriptionScreen chefs = UnityEngine.Object.FindObjectOfType<RYChefDescriptionScreen>();
 				Assert.True(Until(() => chefs.mChefUpgradeUI.gameObject.activeSelf && !chefs.mChefUpgradeUI.IsAnimationRunning(), 300), "no upgrade panel");
 				int evolve = user.GetChefEvolveLevel((ChefType)chef), upgrade = user.GetChefUpgradeLevel((ChefType)chef);
+				// The upgrade costs 30 stars (chef_details): short of them, the star shop opens, and closes back to the chef.
 				chefs.mChefUpgradeUI.OnClickUpgradeButtonClick();
+				Shows(UserInterfaceStates.ShopStarUIScreen);
+				Ui.CURRENT_UI.OnBackButtonClick();
+				Shows(UserInterfaceStates.ChefDescriptionScreen);
+				Assert.Equal(evolve, user.GetChefEvolveLevel((ChefType)chef));
+				user.SetUserBalance(CurrencyType.eStars, 500);
+				chefs.mChefUpgradeUI.OnClickUpgradeButtonClick();
+				Assert.Equal(470, user.GetUserBalance(CurrencyType.eStars));
 				Assert.True(Until(() => user.GetChefEvolveLevel((ChefType)chef) != evolve || user.GetChefUpgradeLevel((ChefType)chef) != upgrade, 900), "the chef was not upgraded");
 				Assert.True(Until(() => !chefs.mChefUpgradeUI.IsAnimationRunning(), 1500), "the upgrade did not finish");
 				// game_settings gives no upgrade levels for an evolve level, so the next step is the next evolve level.

@@ -66,9 +66,19 @@ namespace Game.Tests
 			Assert.True(Until(() => Screen == UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS, 1500), "no level map");
 		}
 
+		// The screen on top closed as a player closes it: its back button; the chef journal of a day whose tasks
+		// are done (its back waits for the reward) by collecting the reward, then starting the next day.
+		internal static void CloseTop()
+		{
+			RYUIJournal journal = Screen == UserInterfaceStates.ChefJournal ? UnityEngine.Object.FindObjectOfType<RYUIJournal>() : null;
+			if (journal == null) Ui.CURRENT_UI.OnBackButtonClick();
+			else if ((bool)typeof(RYUIJournal).GetField("isStarCollected", Any).GetValue(journal)) journal.StartNewDay();
+			else journal.OnNavigateButtonClick();
+		}
+
 		// From the map to the next level's grid: a new player's map opens level 1 by itself, otherwise the
-		// level's button is tapped once the map is idle. Dialogues the map shows on its way are closed with
-		// their back button; team selection is left with its play button.
+		// level's button is tapped once the map is idle. Dialogues the map shows on its way are closed
+		// (CloseTop); team selection is left with its play button.
 		internal static int OpenNextLevel()
 		{
 			int level = Progress + 1;
@@ -78,13 +88,15 @@ namespace Game.Tests
 				if (Screen == UserInterfaceStates.TeamSelectionWithGoal && idle && f > 60)
 					UnityEngine.Object.FindObjectOfType<RYTeamSelectionUserInterface>().OnRustUpButton();
 				else if (Screen != UserInterfaceStates.LevelMap && Screen != UserInterfaceStates.TeamSelectionWithGoal && idle)
-					Ui.CURRENT_UI.OnBackButtonClick();
+					CloseTop();
 				else if (Screen == UserInterfaceStates.LevelMap && idle && f % 300 == 280 && RYChunkManager.SharedInstance().getLevelClickAlow())
 					TapLevel(level);
 				HeadlessEngine.Step();
 			}
+			// The grid filled too: the last level's flags stay set while the level's recipe comes in.
 			Assert.True(Until(() => Screen == UserInterfaceStates.GameScene && Grid.GRID_ACTION_COMPLETED && Grid.m_introCompleted
-				&& !Player.m_InitialLoadAnimation, 1500), "level " + level + " grid not ready; screen " + Screen);
+				&& !Player.m_InitialLoadAnimation && Grid.CELL_HOLDER != null && Grid.CELL_HOLDER.Cast<RYCell>().Any(c => c != null && c.CELL_TYPE != CellTypes.eEmpty), 1500),
+				"level " + level + " grid not ready; screen " + Screen);
 			HeadlessEngine.RunFrames(30);
 			Assert.Equal(level, Player.CURRENT_LEVEL);
 			return level;
@@ -236,13 +248,15 @@ namespace Game.Tests
 		[Fact]
 		public void TheNextLevelOpenedFromTheMapAndPlayedWithoutMeetingItsGoalsEndsOutOfMoves()
 		{
-			Logged(() =>
+			string log = Logged(() =>
 			{
 				Start();
 				WinAndContinue();
 				Assert.True(Until(() => Screen == UserInterfaceStates.LevelMap, 600), "no level map after level complete");
 				int level = OpenNextLevel();
 				Assert.Equal(2, level);
+				// Its recipe served, from the recipe's bundle (the basket, which levels without a recipe serve).
+				Assert.True(Grid.m_recipeCompleted, "no recipe served");
 				// Chains of three, of other ingredients while there are some: the goals stay unmet.
 				while (Player.REMAINING_MOVES > 0 && Screen == UserInterfaceStates.GameScene)
 				{
@@ -255,6 +269,8 @@ namespace Game.Tests
 				Assert.False(Player.isGoalCleared());
 				Assert.Equal(1, Progress);
 			});
+			// The bundle of level 2's oil spills opened.
+			Assert.DoesNotContain("Unable to open archive", log);
 		}
 
 		[Fact]

@@ -28,7 +28,7 @@ namespace Game.Tests
 				if (Screen == wanted && Idle) return true;
 				if (Screen == UserInterfaceStates.LevelMap && Idle && f > 90 && !Map.IsPrePointerExecuting()) return false;
 				if (Screen != UserInterfaceStates.LevelMap && Idle && f % 20 == 0)
-					Ui.CURRENT_UI.OnBackButtonClick();
+					CloseTop();
 				HeadlessEngine.Step();
 				if (wait > 0) System.Threading.Thread.Sleep(wait);
 			}

@@ -24,7 +24,7 @@ namespace Game.Tests
 			for (int f = 0; f < 3000 && !(Screen == UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && !Map.IsPrePointerExecuting()); f++)
 			{
 				if (Screen != UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && f % 20 == 19)
-					Ui.CURRENT_UI.OnBackButtonClick();
+					CloseTop();
 				UnityEngine.HeadlessEngine.Step();
 			}
 			Assert.True(Screen == UserInterfaceStates.LevelMap && !Map.IsPrePointerExecuting(), "map not idle, screen " + Screen);
@@ -77,7 +77,7 @@ namespace Game.Tests
 			for (int f = 0; f < 3000 && Screen != UserInterfaceStates.TeamSelectionWithGoal && Screen != stopAt; f++)
 			{
 				if (Screen != UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && f % 20 == 19)
-					Ui.CURRENT_UI.OnBackButtonClick();
+					CloseTop();
 				UnityEngine.HeadlessEngine.Step();
 			}
 			Assert.True(Until(() => Screen == stopAt && !Ui.UI_ANIMATION_STATUS, 600), "no " + stopAt + ", screen " + Screen);
@@ -227,8 +227,9 @@ namespace Game.Tests
 				long individual = RYIndividualTournamentManager.Instance.GetCurrentScore();
 				Assert.True(individual >= User.getUserBadgeCountForLevel(1));
 
-				// A level won adds its badges to each tournament; each screen, opened again, shows them.
-				WinNextLevel();
+				// A level won adds its badges to each tournament; each screen, opened again, shows them. (The map opens
+				// level 3's timed gift (gift_config) before its team selection.)
+				WinNextLevel(UserInterfaceStates.RewardOpenLevelMapScreen);
 				int badges = User.getUserBadgeCountForLevel(2);
 				Assert.InRange(badges, 1, 3);
 				Assert.True(Until(() => RYTournamentManagerIntra.SharedInstance().SELF_TOTAL_BADGES == badges, 1500, 5), "no intra score");
