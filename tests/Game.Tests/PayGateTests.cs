@@ -60,12 +60,6 @@ namespace Game.Tests
 		{
 			Logged(() =>
 			{
-				// game_settings ships one city: a second one listed, in the data folder after the install's first
-				// start (which deletes a saved game_settings).
-				Start();
-				UnityEngine.HeadlessEngine.Quit();
-				File.WriteAllText(Path.Combine(UnityEngine.Application.persistentDataPath, "game_settings.json"), UnityEngine.Resources.Load<UnityEngine.TextAsset>("LocalFiles/game_settings").text
-					.Replace("\"cities_display_order\": [1]", "\"cities_display_order\": [1, 2]"));
 				Start();
 				for (int level = 1; level < 20; level++) WinAndContinue();
 				Reach(UserInterfaceStates.PayGate);
