@@ -469,11 +469,14 @@ public class RYChunkManager
         });
     }
 
-    /// <summary>Progress was replaced by a cloud sync: pointer and friends are placed again.</summary>
+    /// <summary>
+    /// Progress was replaced by a cloud sync: the map is built again around the level to play, so
+    /// its level cells, medals, pointer and friends show the loaded progress.
+    /// </summary>
     public void UpdateFBProgressLevels()
     {
-        UpdateLevelPointer();
-        UpdateFbData();
+        ResetValues();
+        RYUtilityManagerController.GetController().GetComponent<RYUtilityManagerController>().StartCoroutine(StartGame(null));
     }
 
     /// <summary>A tap on a friend's picture fans out the pictures stacked on that level.</summary>

@@ -235,7 +235,7 @@ public class RYGameSyncManager : MonoBehaviour
         if (isFbOrGameCenterLoggedIn)
         {
             // A Failure status from CheckBestGame means the server has no save; on Success the
-            // local progress is uploaded only when it is ahead of the cloud's level.
+            // local progress is uploaded only when it is not behind the cloud's level.
             RYServerInterface.SharedInstance().CheckBestGame((resp)=>{
                 if(resp.m_status == Almevia.eResponseStatus.Success)
                 {
@@ -252,7 +252,7 @@ public class RYGameSyncManager : MonoBehaviour
                             {
                                 int currentLevel = Convert.ToInt32(json_data["level"]);
                                 int levelProgressCount = RYUserConfigManager.SharedInstance().LevelProgress.Count;
-                                if(levelProgressCount > currentLevel)
+                                if(levelProgressCount >= currentLevel)
                                     PostUserProgressToServer();
                             }
                         }

@@ -873,6 +873,8 @@ public class RYUIScreenLevelCompleted : RYUserInterface {
                     }
                 }
             }
+            // The cloud gets the level's progress again, now with its rewards.
+            RYGameSyncManager.SharedInstance().SaveLevelDataToServer();
         }
         RYAnalyticsEventManager.SharedInstance().LevelOverEvents(RYGamePlayer.SharedInstance().CURRENT_LEVEL, true, "Level_Completed", false);
 

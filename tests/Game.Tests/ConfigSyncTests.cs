@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using Almevia;
+using Almevia.UserInterface;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.LevelPlayTests;
@@ -104,12 +105,15 @@ namespace Game.Tests
 			{
 				Logged(() =>
 				{
-					// The map's first sync check finds no cloud save and posts level 0; the level won is posted as it is won.
+					// The map's first sync check finds no cloud save and posts level 0; each level won is posted with its stars.
 					Start();
 					Assert.True(Until(() => (cloud = CloudQuickData()) != null, 300, 5), "no first save posted");
 					Assert.Equal(0L, Convert.ToInt64(cloud["level"]));
 					WinALevel();
-					Assert.True(Until(() => Convert.ToInt32((cloud = CloudQuickData())["level"]) == 1, 20, 5), "the cloud did not get level 1");
+					WinALevel();
+					Assert.True(Until(() => Convert.ToInt32((cloud = CloudQuickData())["level"]) == 2, 20, 5), "the cloud did not get level 2");
+					Assert.Equal(User.GetUserBalance(CurrencyType.eStars), Convert.ToInt64(cloud["star"]));
+					Assert.Equal(User.GetUserBalance(CurrencyType.eGoldBars), Convert.ToInt64(cloud["gold"]));
 					level1 = (Dictionary<string, object>)User.LevelProgress["level_1"];
 				});
 
@@ -126,10 +130,23 @@ namespace Game.Tests
 					UnityEngine.Object.FindObjectOfType<GameSyncButtonClickEvents>().OnClickLoadGame();
 					Assert.True(Until(() => User.GetUserBalance(CurrencyType.eStars) == Convert.ToInt64(cloud["star"]), 600, 5), "stars not loaded");
 					var loaded = (Dictionary<string, object>)User.LevelProgress["level_1"];
-					Assert.Equal(1, User.LevelProgress.Count);
+					Assert.Equal(2, User.LevelProgress.Count);
 					Assert.Equal(Convert.ToInt64(level1["score"]), Convert.ToInt64(loaded["score"]));
 					Assert.Equal(Convert.ToInt64(level1["badgeCount"]), Convert.ToInt64(loaded["badgeCount"]));
 					Assert.Equal(Convert.ToInt64(cloud["gold"]), User.GetUserBalance(CurrencyType.eGoldBars));
+					// The loaded levels are open on the map at once: after the map's pop-ups its next level opens by
+					// itself; back on the map, that level's cell is tapped and opens it again.
+					UserInterfaceStates Shown() => LevelPlayTests.Screen;
+					for (int f = 0; f < 1500 && !(Shown() == UserInterfaceStates.TeamSelectionWithGoal && !Ui.UI_ANIMATION_STATUS); f++)
+					{
+						if (Shown() != UserInterfaceStates.LevelMap && Shown() != UserInterfaceStates.TeamSelectionWithGoal && !Ui.UI_ANIMATION_STATUS && f % 20 == 0)
+							Ui.CURRENT_UI.OnBackButtonClick();
+						HeadlessEngine.Step();
+					}
+					Ui.CURRENT_UI.OnBackButtonClick();
+					Assert.True(Until(() => Shown() == UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && RYChunkManager.SharedInstance().getLevelClickAlow(), 600), "no level map");
+					TapLevel(3);
+					Assert.True(Until(() => Shown() == UserInterfaceStates.TeamSelectionWithGoal, 300), "level 3 does not open, screen " + Shown());
 				});
 			}
 			finally
