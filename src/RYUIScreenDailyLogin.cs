@@ -1019,8 +1019,8 @@ public class RYUIScreenDailyLogin : RYUserInterface
                     int bonusForCurDay = RYDailyLoginConfig.SharedInstance().GetBonusRewardCountForDay(mCurDayIndex, DailyLoginRewardType.eGold);
                     int cycle = RYUserConfigManager.SharedInstance().GetDailyLoginCycle();
                     DailyLoginDayCompleteType dayCompleteType = RYUserConfigManager.SharedInstance().GetDayCompleteType();
-                    // This block mirrors the save logic in OnFirstRewardArrived; the two must stay
-                    // in step, because either one can be the path that saves a giant-day claim.
+                    // This block saves the giant-day claim at the tap; OnFirstRewardArrived repeats
+                    // the save when the first image lands, and must not undo a new cycle begun here.
                     for (int i = mSavedDayIndex + 1; i < mCurDayIndex; i++)
                     {
                         int bonusCount = RYDailyLoginConfig.SharedInstance().GetBonusRewardCountForDay(i, DailyLoginRewardType.eGold);
@@ -1071,7 +1071,9 @@ public class RYUIScreenDailyLogin : RYUserInterface
         {
             if (rewardBoxtype == DailyLoginRewardCategory.eGiant)
             {
-                inCell.OnClickClaim(mGiantCell, REWARD_SPRITES_INDIVIDUAL);
+                // With more than one image, OnFirstRewardArrived has claimed the reward already.
+                if (mImageToAnimate.Count == 1)
+                    inCell.OnClickClaim(mGiantCell, REWARD_SPRITES_INDIVIDUAL);
                 // The cauldron stage animation names are built as "0" plus a single digit, for
                 // example 3 claims gives "04_day"; a count of 10 or more would give a
                 // three-character prefix.
@@ -1184,7 +1186,7 @@ public class RYUIScreenDailyLogin : RYUserInterface
                             RYUserConfigManager.SharedInstance().SetLoginRewardClaimStatusForDay(day, RewardClaimStatus.eCannotClaimYet);
                         RYUserConfigManager.SharedInstance().SetDailyLoginSavedDate(mNewCurrentDate.ToString());
                     }
-                    else
+                    else if (RYUserConfigManager.SharedInstance().GetCurrentDailyLoginIndex() != -1)
                     {
                         RYUserConfigManager.SharedInstance().SetPrevDailyLoginIndex(mCurDayIndex);
                         RYUserConfigManager.SharedInstance().SetCurrentDailyLoginIndex(mCurDayIndex);
@@ -1214,7 +1216,7 @@ public class RYUIScreenDailyLogin : RYUserInterface
                     Action onArrived;
                     // The last flying image runs the shared finish callback and the first one
                     // commits the claim; when the list holds a single image, only the finish
-                    // callback runs and the claim is not saved from here.
+                    // callback runs and credits the reward (the tap saved the claim).
                     if (i == mImageToAnimate.Count - 1)
                         onArrived = callback;
                     else if (i == 0)

@@ -194,7 +194,7 @@ namespace Game.Tests
 
 		// Needs the stand-in game server (GAME_SERVER) for the server's day.
 		[Fact]
-		public void DailyLoginShowsOnTheMapAndClaimsDayOneThenDayTwoOnTheNextServerDay()
+		public void DailyLoginClaimsEachDayOfTheWeekOnceOnTheNextServerDayAndTheEighthStartsANewWeek()
 		{
 			Logged(() =>
 			{
@@ -205,15 +205,25 @@ namespace Game.Tests
 				Assert.Equal(RewardClaimStatus.eClaimed, user.GetLoginRewardClaimStatusForDay(0));
 				Assert.Equal(gold + 50, user.GetUserBalance(CurrencyType.eGoldBars));
 
-				// The next day by the server's clock: the day claimed moved back one day.
-				user.SetDailyLoginSavedDate(DateTime.Parse(user.GetDailyLoginSavedDate()).AddDays(-1).ToString());
-				HeadlessEngine.Quit();
-				Restart(UserInterfaceStates.DailyLoginScreen);
-				user = RYUserConfigManager.SharedInstance();
-				long stars = user.GetUserBalance(CurrencyType.eStars);
-				TapUntilClosed(UnityEngine.Object.FindObjectOfType<RYUIScreenDailyLogin>(), TapDailyLogin);
+				// Each next day by the server's clock (the day claimed moved back one day) is claimed once.
+				long Claim(CurrencyType currency)
+				{
+					user.SetDailyLoginSavedDate(DateTime.Parse(user.GetDailyLoginSavedDate()).AddDays(-1).ToString());
+					HeadlessEngine.Quit();
+					Restart(UserInterfaceStates.DailyLoginScreen);
+					user = RYUserConfigManager.SharedInstance();
+					long before = user.GetUserBalance(currency);
+					TapUntilClosed(UnityEngine.Object.FindObjectOfType<RYUIScreenDailyLogin>(), TapDailyLogin);
+					return user.GetUserBalance(currency) - before;
+				}
+				Assert.Equal(5, Claim(CurrencyType.eStars));
 				Assert.Equal(RewardClaimStatus.eClaimed, user.GetLoginRewardClaimStatusForDay(1));
-				Assert.Equal(stars + 5, user.GetUserBalance(CurrencyType.eStars));
+				for (int day = 3; day <= 6; day++) Assert.Equal(day == 4 ? 100 : 0, Claim(CurrencyType.eGoldBars));
+				// Day 7, the giant cauldron's 200 gold; day 8 is day 1 of a new week.
+				Assert.Equal(200, Claim(CurrencyType.eGoldBars));
+				Assert.Equal(50, Claim(CurrencyType.eGoldBars));
+				Assert.Equal(RewardClaimStatus.eClaimed, user.GetLoginRewardClaimStatusForDay(0));
+				Assert.Equal(RewardClaimStatus.eCannotClaimYet, user.GetLoginRewardClaimStatusForDay(1));
 				BackOnMap(Map);
 			});
 		}
