@@ -183,9 +183,9 @@ public partial class RYGridManager : MonoBehaviour
     /// </summary>
     public void nullGrid()
     {
-        // Stopping a coroutine by name only affects coroutines that were started with that same
-        // string.
-        base.StopCoroutine("starPushAnimationPlay");
+        // The level's coroutines (its setup, idle animations, napkin waves, star pushes) end with
+        // it, so none of them runs on over the cells cleared below.
+        base.StopAllCoroutines();
         m_MusselsCells.Clear();
         m_stopThrowingRewards = false;
         mBoosterSelectionManager.clearCircles();

@@ -153,24 +153,41 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void QuittingAStartedLevelFromThePauseMenuCostsALife()
+		public void QuittingAStartedLevelFromThePauseMenuCostsALifeAndTheLevelOpenedAgainPlays()
 		{
 			Logged(() =>
 			{
 				Start();
-				OpenNextLevel();
+				WinAndContinue();
+				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.LevelMap, 600), "no level map after level complete");
+				int level = OpenNextLevel();
 				int lives = RYEnergyController.SharedInstance().GetCurrentEnergy();
 				Drag(PlainChain());
 				Settle();
 				Assert.True(Player.USER_MADE_MOVE);
 				RYGamePlayScreen play = UnityEngine.Object.FindObjectOfType<RYGamePlayScreen>();
-				play.OnPauseClicked();
-				HeadlessEngine.RunFrames(30);
-				play.OnClickEndGame();
-				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.EndGamePopUp && !Ui.UI_ANIMATION_STATUS, 300), "no end game");
-				UnityEngine.Object.FindObjectOfType<RYUIScreenEndGame>().OnClickEndGame();
-				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS, 600), "no level map, screen " + LevelPlayTests.Screen);
+				void Quit(int wait)
+				{
+					play.OnPauseClicked();
+					HeadlessEngine.RunFrames(wait);
+					play.OnClickEndGame();
+					Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.EndGamePopUp && !Ui.UI_ANIMATION_STATUS, 300), "no end game");
+					UnityEngine.Object.FindObjectOfType<RYUIScreenEndGame>().OnClickEndGame();
+					Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS, 600), "no level map, screen " + LevelPlayTests.Screen);
+				}
+				Quit(30);
 				Assert.Equal(lives - 1, RYEnergyController.SharedInstance().GetCurrentEnergy());
+
+				// Level 2 (its oil spills and its tutorial) opened again and quit while its grid sets up: no move, no
+				// life lost; opened a third time, it takes a chain.
+				OpenNextLevel(false);
+				Quit(1);
+				Assert.Equal(lives - 1, RYEnergyController.SharedInstance().GetCurrentEnergy());
+				Assert.Equal(level, OpenNextLevel());
+				int moves = Player.REMAINING_MOVES;
+				Drag(PlainChain());
+				Settle();
+				Assert.Equal(moves - 1, Player.REMAINING_MOVES);
 			});
 		}
 

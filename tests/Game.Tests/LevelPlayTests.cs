@@ -68,8 +68,9 @@ namespace Game.Tests
 
 		// From the map to the next level's grid: a new player's map opens level 1 by itself, otherwise the
 		// level's button is tapped once the map is idle. Dialogues the map shows on its way are closed with
-		// their back button; team selection is left with its play button.
-		internal static int OpenNextLevel()
+		// their back button; team selection is left with its play button. With ready false, it returns as
+		// soon as the level's grid starts setting up.
+		internal static int OpenNextLevel(bool ready = true)
 		{
 			int level = Progress + 1;
 			for (int f = 0; f < 3000 && Screen != UserInterfaceStates.GameScene; f++)
@@ -82,6 +83,11 @@ namespace Game.Tests
 				else if (Screen == UserInterfaceStates.LevelMap && idle && f % 300 == 280 && RYChunkManager.SharedInstance().getLevelClickAlow())
 					TapLevel(level);
 				HeadlessEngine.Step();
+			}
+			if (!ready)
+			{
+				Assert.True(Until(() => Player.m_InitialLoadAnimation, 300), "level " + level + " grid not setting up");
+				return level;
 			}
 			Assert.True(Until(() => Screen == UserInterfaceStates.GameScene && Grid.GRID_ACTION_COMPLETED && Grid.m_introCompleted
 				&& !Player.m_InitialLoadAnimation, 1500), "level " + level + " grid not ready; screen " + Screen);
