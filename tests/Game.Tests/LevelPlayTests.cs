@@ -78,8 +78,9 @@ namespace Game.Tests
 
 		// From the map to the next level's grid: a new player's map opens level 1 by itself, otherwise the
 		// level's button is tapped once the map is idle. Dialogues the map shows on its way are closed
-		// (CloseTop); team selection is left with its play button.
-		internal static int OpenNextLevel()
+		// (CloseTop); team selection is left with its play button. With ready false, it returns as soon as
+		// the level's grid starts setting up.
+		internal static int OpenNextLevel(bool ready = true)
 		{
 			int level = Progress + 1;
 			for (int f = 0; f < 3000 && Screen != UserInterfaceStates.GameScene; f++)
@@ -92,6 +93,11 @@ namespace Game.Tests
 				else if (Screen == UserInterfaceStates.LevelMap && idle && f % 300 == 280 && RYChunkManager.SharedInstance().getLevelClickAlow())
 					TapLevel(level);
 				HeadlessEngine.Step();
+			}
+			if (!ready)
+			{
+				Assert.True(Until(() => Player.m_InitialLoadAnimation, 300), "level " + level + " grid not setting up");
+				return level;
 			}
 			// The grid filled too: the last level's flags stay set while the level's recipe comes in.
 			Assert.True(Until(() => Screen == UserInterfaceStates.GameScene && Grid.GRID_ACTION_COMPLETED && Grid.m_introCompleted
