@@ -162,32 +162,34 @@ namespace Game.Tests
 				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.LevelMap, 600), "no level map after level complete");
 				int level = OpenNextLevel();
 				int lives = RYEnergyController.SharedInstance().GetCurrentEnergy();
-				Drag(PlainChain());
-				Settle();
-				Assert.True(Player.USER_MADE_MOVE);
 				RYGamePlayScreen play = UnityEngine.Object.FindObjectOfType<RYGamePlayScreen>();
 				void Quit(int wait)
 				{
 					play.OnPauseClicked();
 					HeadlessEngine.RunFrames(wait);
+					Assert.Equal(wait > 1, play.PAUSED);
 					play.OnClickEndGame();
 					Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.EndGamePopUp && !Ui.UI_ANIMATION_STATUS, 300), "no end game");
 					UnityEngine.Object.FindObjectOfType<RYUIScreenEndGame>().OnClickEndGame();
 					Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS, 600), "no level map, screen " + LevelPlayTests.Screen);
 				}
-				Quit(30);
-				Assert.Equal(lives - 1, RYEnergyController.SharedInstance().GetCurrentEnergy());
-
-				// Level 2 (its oil spills and its tutorial) opened again and quit while its grid sets up: no move, no
-				// life lost; opened a third time, it takes a chain.
-				OpenNextLevel(false);
+				// Level 2 (its oil spills and its tutorial) played as a player does, twice: its tutorial comes up, the one
+				// chain ends it, the pause menu opens and its End Game costs a life; then it is opened again from the map.
+				for (int opening = 1; opening <= 2; opening++)
+				{
+					Assert.True(Until(() => RYTutorialManager.SharedInstance().TUTORIAL_IN_VIEW, 300), "no tutorial");
+					int moves = Player.REMAINING_MOVES;
+					Drag(PlainChain());
+					Settle();
+					Assert.Equal(moves - 1, Player.REMAINING_MOVES);
+					Quit(30);
+					Assert.Equal(lives - opening, RYEnergyController.SharedInstance().GetCurrentEnergy());
+					Assert.Equal(level, OpenNextLevel(opening == 1));
+				}
+				// Quit while its grid sets up (the pause button takes no tap yet; End Game pressed all the same): no
+				// move, no life lost, and none of its setup runs on over the cleared grid.
 				Quit(1);
-				Assert.Equal(lives - 1, RYEnergyController.SharedInstance().GetCurrentEnergy());
-				Assert.Equal(level, OpenNextLevel());
-				int moves = Player.REMAINING_MOVES;
-				Drag(PlainChain());
-				Settle();
-				Assert.Equal(moves - 1, Player.REMAINING_MOVES);
+				Assert.Equal(lives - 2, RYEnergyController.SharedInstance().GetCurrentEnergy());
 			});
 		}
 
