@@ -464,8 +464,9 @@ public partial class RYGridManager : MonoBehaviour
             RYGamePlayer.SharedInstance().m_itemsFalling = false;
 
             // On the tutorial level the first two moves go straight on even with no match, so the
-            // board is not shuffled during the tutorial.
-            if (isMatchAvailable() || (RYGamePlayer.SharedInstance().CURRENT_LEVEL == levelNumber && RYGamePlayer.SharedInstance().TOTAL_MOVES_MADE <= 2))
+            // board is not shuffled during the tutorial; nor once the goals are met, as the level's
+            // end then clears the board (a shuffle would run over the cleared cells).
+            if (isMatchAvailable() || RYGamePlayer.SharedInstance().isGoalCleared() || (RYGamePlayer.SharedInstance().CURRENT_LEVEL == levelNumber && RYGamePlayer.SharedInstance().TOTAL_MOVES_MADE <= 2))
             {
                 postCellFallComplete = true;
                 m_isCellsFalling = false;
