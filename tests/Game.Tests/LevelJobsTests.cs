@@ -14,11 +14,11 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class LevelJobsTests
 	{
-		// A chain of the length from the cell over neighbouring cells of its ingredient, through booster cells or not.
-		static List<RYCell> ChainFrom(RYCell start, bool boosters, int length = 3)
+		// A chain of the length from the cell over neighbouring cells of its ingredient, through booster cells or not, clear of the cells to avoid.
+		static List<RYCell> ChainFrom(RYCell start, bool boosters, int length = 3, List<RYCell> avoid = null)
 		{
 			RYCell[,] cells = Grid.CELL_HOLDER;
-			bool Fits(RYCell c) => c != null && c.CELL_INDEX == start.CELL_INDEX && c.CELL_TYPE == CellTypes.eNormal && (boosters || c.CELL_BOOSTER == 0);
+			bool Fits(RYCell c) => c != null && c.CELL_INDEX == start.CELL_INDEX && c.CELL_TYPE == CellTypes.eNormal && (boosters || c.CELL_BOOSTER == 0) && (avoid == null || !avoid.Contains(c));
 			List<RYCell> Extend(List<RYCell> path)
 			{
 				if (path.Count == length) return path;
@@ -41,9 +41,9 @@ namespace Game.Tests
 			return near.Count >= 2 ? new List<RYCell> { near[0], booster, near[1] } : ChainFrom(booster, true);
 		}
 
-		// The longest chain (three to six) of an ingredient that is no goal, over cells without boosters.
-		static List<RYCell> PlainChain() => Enumerable.Range(3, 4).Reverse().Select(n => Grid.CELL_HOLDER.Cast<RYCell>()
-			.Where(c => c != null && !Goals.Contains(c.CELL_INDEX)).Select(c => ChainFrom(c, false, n)).FirstOrDefault(c => c != null)).FirstOrDefault(c => c != null);
+		// The longest chain (three to six) of an ingredient that is no goal, over cells without boosters, that fits.
+		static List<RYCell> PlainChain(Func<List<RYCell>, bool> fits = null) => Enumerable.Range(3, 4).Reverse().Select(n => Grid.CELL_HOLDER.Cast<RYCell>()
+			.Where(c => c != null && !Goals.Contains(c.CELL_INDEX)).Select(c => ChainFrom(c, false, n)).FirstOrDefault(c => c != null && (fits == null || fits(c)))).FirstOrDefault(c => c != null);
 
 		// Level 1 won, level 2 played with chains of three of other ingredients than its goal's until out of
 		// moves, and given up: the out-of-moves screen (and what it opens on the way) closed until the level
@@ -76,13 +76,19 @@ namespace Game.Tests
 				Start();
 				OpenNextLevel();
 				Assert.NotEmpty(RYGameSceneManager.SharedInstance().mChefController.mChefGenerated);
-				// Chains fill the meters of their ingredients' chefs until one fires its booster onto a cell a chain can pass.
+				// Chains fill the meters of their ingredients' chefs until one fires its booster onto a cell a chain can pass. The booster
+				// lands in the longest chain left of the chef's ingredient (anywhere when none is), so a chain that fills a meter is taken
+				// while it leaves another; else one that fills none; else, to stir the board, three of the goal's short of meeting it.
+				Func<List<RYCell>, bool> fills = c => RYGameSceneManager.SharedInstance().mChefController.mChefGenerated.Select(h => h.mChefModel)
+					.Any(chef => chef.INGRDIENT_TYPE == c[0].CELL_INDEX && chef.BOOSTER_PROGRESS_COUNT + c.Count >= chef.BOOSTER_TRIGGER_COUNT);
+				Func<List<RYCell>, bool> leaves = c => Grid.CELL_HOLDER.Cast<RYCell>().Any(d => d != null && d.CELL_INDEX == c[0].CELL_INDEX && ChainFrom(d, false, 3, c) != null);
 				List<RYCell> through = null;
 				for (int m = 0; m < 19 && LevelPlayTests.Screen == UserInterfaceStates.GameScene; m++)
 				{
 					through = Grid.CELL_HOLDER.Cast<RYCell>().Where(c => c != null && c.CELL_BOOSTER != 0).Select(ChainThrough).FirstOrDefault(c => c != null);
 					if (through != null) break;
-					Drag(PlainChain() ?? FindChain(3, 3, t => true));
+					Drag(PlainChain(c => fills(c) && leaves(c)) ?? PlainChain(c => !fills(c)) ?? (Player.GOAL_DETAILS.All(g => g.COUNT > 3) ? FindChain(3, 3, t => Goals.Contains(t)) : null)
+						?? PlainChain() ?? FindChain(3, 3, t => true));
 					Settle();
 					HeadlessEngine.RunFrames(30);
 				}
