@@ -41,7 +41,7 @@ namespace Game.Tests
 		}
 
 		// The map's pop-ups closed with their back button until the map is idle, or the one wanted shows.
-		static RYLevelMapScreen ToMap(UserInterfaceStates wanted = UserInterfaceStates.NoState)
+		internal static RYLevelMapScreen ToMap(UserInterfaceStates wanted = UserInterfaceStates.NoState)
 		{
 			int idle = 0;
 			Until(() =>

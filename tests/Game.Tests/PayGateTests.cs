@@ -10,18 +10,6 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class PayGateTests
 	{
-		// The map's pop-ups closed with their back button until the screen wanted is idle.
-		static void Reach(UserInterfaceStates wanted)
-		{
-			int f = 0;
-			Assert.True(Until(() =>
-			{
-				if (Screen != wanted && Screen != UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS && ++f % 20 == 0)
-					Ui.CURRENT_UI.OnBackButtonClick();
-				return Screen == wanted && !Ui.UI_ANIMATION_STATUS;
-			}, 3000, 2), "no " + wanted + ", screen " + Screen);
-		}
-
 		// Its configuration a saved copy in the data folder: its goal unmet (6 chefs; the game has 5), it unlocks
 		// only for its price in stars, and sends the player to the star shop while the stars are too few.
 		[Fact]
@@ -33,7 +21,7 @@ namespace Game.Tests
 					"{\"paygates\":{\"level_5\":{\"price\":20,\"currency_type\":21,\"conditions\":[{\"condition_type\":0,\"count\":6}]}}}");
 				Start();
 				for (int level = 1; level < 5; level++) WinAndContinue();
-				Reach(UserInterfaceStates.PayGate);
+				LevelMapScreensTests.ToMap(UserInterfaceStates.PayGate);
 				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
 				user.SetUserBalance(CurrencyType.eStars, 19);
 				RYUIScreenPayGate gate = UnityEngine.Object.FindObjectOfType<RYUIScreenPayGate>();
@@ -62,11 +50,11 @@ namespace Game.Tests
 			{
 				Start();
 				for (int level = 1; level < 20; level++) WinAndContinue();
-				Reach(UserInterfaceStates.PayGate);
+				LevelMapScreensTests.ToMap(UserInterfaceStates.PayGate);
 				UnityEngine.Object.FindObjectOfType<RYUIScreenPayGate>().OnClickUnlockNowButton();
 				Assert.True(RYPayGateManager.SharedInstance().isPaygateUnlocked(20));
 				WinAndContinue();
-				Reach(UserInterfaceStates.NewWorldUnlocked);
+				LevelMapScreensTests.ToMap(UserInterfaceStates.NewWorldUnlocked);
 				Ui.CURRENT_UI.OnBackButtonClick();
 				Assert.Equal(21, OpenNextLevel());
 			});
