@@ -139,7 +139,7 @@ public partial class RYGridManager : MonoBehaviour
     #endregion
     IEnumerator MagicWandAction(RYCell inCell)
     {
-        pushStarAdjcentCells(inCell);
+        yield return handlePreUpdates(inCell);
         yield return new WaitForSeconds(1f);
     }
 

@@ -178,7 +178,7 @@ namespace Game.Tests
 			HeadlessEngine.RunFrames(10);
 		}
 
-		static IngredientsType[,] Board()
+		internal static IngredientsType[,] Board()
 		{
 			var board = new IngredientsType[Grid.TOTAL_ROWS, Grid.TOTAL_COLUMNS];
 			for (int i = 0; i < Grid.TOTAL_ROWS; i++)

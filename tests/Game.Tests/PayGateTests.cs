@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Almevia;
 using Almevia.UserInterface;
 using Xunit;
@@ -41,8 +43,9 @@ namespace Game.Tests
 			});
 		}
 
-		// The shipped gate (level 20, its goal met) unlocked; level 20, the first city's last, won: the next city
-		// is announced, and its first level follows.
+		// The shipped gate (level 20, its goal met) unlocked; level 20, the first city's last, won after one of the
+		// magic wands credited on the way is used by its booster on a cell (one spent, the board regrouped): the next
+		// city is announced, and its first level follows.
 		[Fact]
 		public void TheShippedGateReachedByPlayUnlocksAndItsLevelWonOpensTheNextCity()
 		{
@@ -53,6 +56,13 @@ namespace Game.Tests
 				LevelMapScreensTests.ToMap(UserInterfaceStates.PayGate);
 				UnityEngine.Object.FindObjectOfType<RYUIScreenPayGate>().OnClickUnlockNowButton();
 				Assert.True(RYPayGateManager.SharedInstance().isPaygateUnlocked(20));
+				OpenNextLevel();
+				IngredientsType[,] board = Board();
+				UnityEngine.Object.FindObjectsOfType<RYInGameUI>().First(u => u.m_currentInGameType == InGameUIDisplay.eMagicWand).OnBooster_PickerClicked();
+				Drag(new List<RYCell> { Grid.CELL_HOLDER[3, 3] });
+				Assert.True(Until(() => Grid.INGAME_BOOSTER_USAGE_DONE && Grid.GRID_PLAY_STATE == GridGamePlayState.ePlay, 600), "the wand did not finish");
+				Assert.Equal(2, RYUserConfigManager.SharedInstance().GetUserInGameBoosterCount(VirtualPurchaseItems.eMagicWand));
+				Assert.NotEqual(board, Board());
 				WinAndContinue();
 				LevelMapScreensTests.ToMap(UserInterfaceStates.NewWorldUnlocked);
 				Ui.CURRENT_UI.OnBackButtonClick();
