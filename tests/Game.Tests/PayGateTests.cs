@@ -55,6 +55,7 @@ namespace Game.Tests
 				Assert.True(RYPayGateManager.SharedInstance().isPaygateUnlocked(20));
 				WinAndContinue();
 				LevelMapScreensTests.ToMap(UserInterfaceStates.NewWorldUnlocked);
+				Assert.Equal("Welcome to Europe!", ((TMPro.TextMeshProUGUI)typeof(RYNewWorldUnlockScreen).GetField("m_newWorldWelcomeText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(UnityEngine.Object.FindObjectOfType<RYNewWorldUnlockScreen>())).text);
 				Ui.CURRENT_UI.OnBackButtonClick();
 				Assert.Equal(21, OpenNextLevel());
 			});
