@@ -240,7 +240,7 @@ namespace GameServer
 							.Select(p => new JObject
 							{ ["id"] = p.Name, ["name"] = p.Value["name"], ["clan_id"] = p.Value["clan_id"], ["score"] = p.Value["score"], ["level"] = p.Value["level"], ["reward_claimed"] = p.Value["reward_claimed"] });
 					return Status(Ok, new JObject { ["leaderboard"] = new JArray(rows.OrderByDescending(r => (long)r["score"])) });
-				case 118: // eUpdateTournamentDetails: a score added, or the player's reward claimed
+				case 118: // eUpdateTournamentDetails: a score added (with the player's name sent), or the player's reward claimed
 					bool individual = (int)tournament["type"] == Individual;
 					if (!individual && me == null) return Status(InvalidMember);
 					JObject player = Entry(tournament, playerId ?? "", (string)m["username"] ?? (string)me?["name"], clan);
@@ -250,6 +250,7 @@ namespace GameServer
 						player["reward_claimed"] = true;
 						return Status(Ok);
 					}
+					if ((string)m["username"] is string sent) player["name"] = sent;
 					JObject crew = individual ? null : Entry(tournament, clanId, (string)clan["name"], clan);
 					long target = (long)tournament["target"];
 					if (target > 0 && (long)(crew ?? player)["score"] >= target) return Status(TargetReached);

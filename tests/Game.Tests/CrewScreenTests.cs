@@ -95,19 +95,17 @@ namespace Game.Tests
 				&& Field<GameObject>(Crew, "mCrewPanel").activeSelf, "not joined");
 		}
 
-		// Two players, each on a device (data folder) of its own: each has an entry of its own, with its own level won.
+		// Two players, each on a device (data folder) of its own: each has an entry of its own, with its own level won,
+		// and the next level won puts the name given on the entry the board shows.
 		[Fact]
 		public void TheIndividualTournamentAsksANameFirstAndOpensOnceItIsSavedOnTheEntryOfEachPlayer()
 		{
 			Logged(() =>
 			{
 				var entries = new System.Collections.Generic.HashSet<string>();
-				foreach (string name in new[] { "Cleo", "Dan" })
+				void OpenIndividual(UserInterfaceStates wanted)
 				{
-					Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "solo-" + name + "-" + Guid.NewGuid().ToString("N")));
-					Start();
-					WinAndContinue();
-					for (int f = 0; f < 3000 && Now != UserInterfaceStates.UICrewEnterNameIndividual; f++)
+					for (int f = 0; f < 3000 && Now != wanted; f++)
 					{
 						if (f % 20 == 0 && Idle)
 						{
@@ -116,6 +114,13 @@ namespace Game.Tests
 						}
 						HeadlessEngine.Step();
 					}
+				}
+				foreach (string name in new[] { "Cleo", "Dan" })
+				{
+					Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "solo-" + name + "-" + Guid.NewGuid().ToString("N")));
+					Start();
+					WinAndContinue();
+					OpenIndividual(UserInterfaceStates.UICrewEnterNameIndividual);
 					Wait(() => Now == UserInterfaceStates.UICrewEnterNameIndividual && Idle, "no name entry");
 					var enter = (RYUIScreenCrewEnterName)Ui.CURRENT_UI;
 					Field<InputField>(enter, "mNameInput").text = name;
@@ -126,6 +131,10 @@ namespace Game.Tests
 					Assert.Equal(name, RYUserConfigManager.SharedInstance().GetUsernameInCrew());
 					Assert.True(entries.Add(RYIndividualTournamentManager.Instance.GetUID()), name + " has another's entry");
 					Assert.Equal(RYUserConfigManager.SharedInstance().getUserBadgeCountForLevel(1), RYIndividualTournamentManager.Instance.GetCurrentScore());
+					WinAndContinue();
+					OpenIndividual(UserInterfaceStates.CrewIndividualTournamentUI);
+					Wait(() => Idle && !RYIndividualTournamentManager.Instance.Processing && RYIndividualTournamentManager.Instance.Ready, "no individual board");
+					Assert.Equal(name, RYIndividualTournamentManager.Instance.CurrentPlayerEntryInLeaderboard(RYIndividualTournamentManager.Instance.CurrentIndividualCrewTournament.TournamentDetail.TournamentID).Name);
 				}
 			});
 		}
