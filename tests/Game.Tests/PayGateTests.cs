@@ -65,6 +65,7 @@ namespace Game.Tests
 				Assert.NotEqual(board, Board());
 				WinAndContinue();
 				LevelMapScreensTests.ToMap(UserInterfaceStates.NewWorldUnlocked);
+				Assert.Equal("Welcome to Europe!", ((TMPro.TextMeshProUGUI)typeof(RYNewWorldUnlockScreen).GetField("m_newWorldWelcomeText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(UnityEngine.Object.FindObjectOfType<RYNewWorldUnlockScreen>())).text);
 				Ui.CURRENT_UI.OnBackButtonClick();
 				Assert.Equal(21, OpenNextLevel());
 			});
