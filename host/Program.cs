@@ -28,12 +28,16 @@ public static class Program
 			// gameplay screen, which it holds ready and the game scene manager points at; hidden until shown.
 			Component ui = Root(typeof(RYUserInterfaceManager), null);
 			Part(ui, "Canvas", null, true);
+			// The pop-up background, whose image is the event blocker image the pop-ups' alpha is set through.
+			Component popUpBg = Part(ui, "PopUpBackground", typeof(UnityEngine.UI.Image), false);
+			Set(ui, "mPopUpBackground", popUpBg.gameObject);
+			Set(ui, "mEventBlockerImage", popUpBg);
 			Component play = Part(ui, "GamePlayScreen", typeof(RYGamePlayScreen), false);
 			HeadlessEngine.SetFields(play, "{\"mUserInterfaceState\": 24, \"mUserInterfaceType\": 1}"); // GameScene, a complete screen
 			Set(ui, "mPreLoadedUIs", play);
 			Set(scene, "mGamePlayScreen", play);
 			Set(ui, "mSimpleDialogue", SimpleDialogue(Part(ui, "SimpleDialogue", typeof(RYSimpleDialogue), false)));
-			Set(ui, "mTutorials", Part(ui, "Tutorials", typeof(RYTutorialInterface), false));
+			Set(ui, "mTutorials", Tutorials(Part(ui, "Tutorials", typeof(RYTutorialInterface), false)));
 			Set(ui, "mProgressEditUI", ProgressEditUI(Part(ui, "ProgressEditUI", typeof(RYProgressUI), false)));
 			GamePlayContent(scene, play, cellDisplay, spine);
 		});
@@ -107,6 +111,21 @@ public static class Program
 		foreach (string panel in new[] { "Slide", "IAPSuccess", "GameSync", "SubLogin" })
 			HeadlessEngine.SetFields(dialogue.transform.Find(panel).gameObject.AddComponent<RYSlidingAnimationWithBob>(), """{"m_panel": "Panel", "m_rySpineUIBOB": "Panel/Bob"}""");
 		return dialogue;
+	}
+
+	// The tutorial's small and big dialogues, each with its title, description, OK button and image as its
+	// children 2 to 5, which the tutorial reads by index.
+	static Component Tutorials(Component tutorials)
+	{
+		HeadlessEngine.SetFields(tutorials, """{"mSmallDialogue": "Small", "mBigDialogue": "Big", "mPositions": 7}""");
+		foreach (string dialogue in new[] { "Small", "Big" })
+		{
+			Component d = tutorials.transform.Find(dialogue).gameObject.AddComponent<UnityEngine.UI.UIFlippable>();
+			foreach (var (name, type) in new[] { ("Background", null), ("Pointer", null), ("Title", typeof(TMPro.TextMeshProUGUI)),
+				("Description", typeof(TMPro.TextMeshProUGUI)), ("OkButton", typeof(UnityEngine.UI.Button)), ("Image", typeof(UnityEngine.UI.Image)) })
+				Part(d, name, type, true);
+		}
+		return tutorials;
 	}
 
 	// The progress edit panel: its level, gold and stars input fields (each showing its text in the text the panel

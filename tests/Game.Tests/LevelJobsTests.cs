@@ -179,14 +179,17 @@ namespace Game.Tests
 					UnityEngine.Object.FindObjectOfType<RYUIScreenEndGame>().OnClickEndGame();
 					Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.LevelMap && !Ui.UI_ANIMATION_STATUS, 600), "no level map, screen " + LevelPlayTests.Screen);
 				}
-				// Level 2 (its oil spills and its tutorial) played as a player does, twice: its tutorial comes up, the one
+				// Level 2 (its oil spills and its tutorial) played as a player does, twice: its tutorial comes up with its
+				// dialogue (Level Complete's continue left the event blocker on; the map's full screen hid it), the one
 				// chain ends it, the pause menu opens and its End Game costs a life; then it is opened again from the map.
 				for (int opening = 1; opening <= 2; opening++)
 				{
 					Assert.True(Until(() => RYTutorialManager.SharedInstance().TUTORIAL_IN_VIEW, 300), "no tutorial");
+					Assert.True(Until(() => !RYTutorialManager.SharedInstance().mTutorialAnimating && Ui.mTutorials.mChefModel.gameObject.activeSelf, 300), "no tutorial dialogue");
 					int moves = Player.REMAINING_MOVES;
 					Drag(PlainChain());
 					Settle();
+					Assert.False(RYTutorialManager.SharedInstance().TUTORIAL_IN_VIEW);
 					Assert.Equal(moves - 1, Player.REMAINING_MOVES);
 					Quit(30);
 					Assert.Equal(lives - opening, RYEnergyController.SharedInstance().GetCurrentEnergy());
@@ -196,6 +199,17 @@ namespace Game.Tests
 				// move, no life lost, and none of its setup runs on over the cleared grid.
 				Quit(1);
 				Assert.Equal(lives - 2, RYEnergyController.SharedInstance().GetCurrentEnergy());
+				// In the same session a chef's upgrade, with stars enough, is charged (30 stars, chef_details).
+				LevelMapScreensTests.ToMap().OnClickChefUpgradeUIButton();
+				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.ChefDescriptionScreen && !Ui.UI_ANIMATION_STATUS, 900), "no chefs");
+				RYChefDescriptionScreen chefs = UnityEngine.Object.FindObjectOfType<RYChefDescriptionScreen>();
+				RYRingController ring = chefs.GetComponentsInChildren<RYRingController>()[1];
+				Assert.True(Until(() => (bool)typeof(RYRingController).GetField("isChefLoaded", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ring), 300), "chef not loaded");
+				ring.OnClickedChefSelectButton();
+				Assert.True(Until(() => chefs.mChefUpgradeUI.gameObject.activeSelf && !chefs.mChefUpgradeUI.IsAnimationRunning(), 300), "no upgrade panel");
+				RYUserConfigManager.SharedInstance().SetUserBalance(CurrencyType.eStars, 500);
+				chefs.mChefUpgradeUI.OnClickUpgradeButtonClick();
+				Assert.Equal(470, RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eStars));
 			});
 		}
 
