@@ -295,6 +295,7 @@ public class RYChunkManager
         gift.transform.localPosition = gift.GetGiftPossition();
         gift.SetMyData(inLevel, inType);
         mGifts[inLevel] = gift;
+        UpdateTimedGiftTime();
     }
 
     public void CreatePaygate(GameObject inLevelCell, int inLevel)
@@ -389,7 +390,15 @@ public class RYChunkManager
             gift.MoveGiftToCenter(cell.gameObject);
         else
             gift.MoveGiftToCornar();
-        gift.UpdateTime(RYUtilities.timeDisplay(RYGiftManager.SharedInstance().GIFT_TIMER));
+        UpdateTimedGiftTime();
+    }
+
+    /// <summary>The running timed gift's box shows the time left: when it is made, each second of the countdown and as the camera moves.</summary>
+    public void UpdateTimedGiftTime()
+    {
+        RYGiftController gift;
+        if (mGifts.TryGetValue(RYGiftManager.SharedInstance().LAST_GIFT_LEVEL, out gift) && gift != null && gift.GetMyType() == GiftType.eTimedGift)
+            gift.UpdateTime(RYUtilities.timeDisplay(RYGiftManager.SharedInstance().GIFT_TIMER));
     }
 
     /// <summary>The timed gift in the corner was tapped: the camera goes to its level.</summary>

@@ -833,6 +833,7 @@ public class RYGiftManager
                     {
                         TimeSpan timeToRemove = new TimeSpan(0 , 0, 1) ;
                         GIFT_TIMER = GIFT_TIMER.Subtract(timeToRemove) ;
+                        RYChunkManager.SharedInstance().UpdateTimedGiftTime();
                     }
                     else if(GIFT_SPAWN_TIMER.TotalSeconds > 0 && HIDE_TIMER_GIFT_BOX)
                     {

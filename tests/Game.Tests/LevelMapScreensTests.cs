@@ -285,7 +285,14 @@ namespace Game.Tests
 			{
 				// gift_config: once a level is won, a timed gift (a swapper) on level 3.
 				RYLevelMapScreen map = Reached(1);
-				Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<RYGiftController>().Any(g => g.GetMyType() == GiftType.eTimedGift && g.GetMyLevel() == 3), 900, 2), "no timed gift on the map");
+				RYGiftController gift = null;
+				Assert.True(Until(() => (gift = UnityEngine.Object.FindObjectsOfType<RYGiftController>().FirstOrDefault(g => g.GetMyType() == GiftType.eTimedGift && g.GetMyLevel() == 3)) != null, 900, 2), "no timed gift on the map");
+				// Its box shows the gift's time left, and counts down with it while the map is not dragged.
+				string Label() => ((TMPro.TextMeshPro)Get(gift, "timerText")).text;
+				string shown = Label();
+				Assert.Equal(RYUtilities.timeDisplay(RYGiftManager.SharedInstance().GIFT_TIMER), shown);
+				Assert.True(Until(() => Label() != shown, 150), "the gift's time stays " + shown);
+				Assert.Equal(RYUtilities.timeDisplay(RYGiftManager.SharedInstance().GIFT_TIMER), Label());
 				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
 				int swappers = user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSwapper);
 				// Level 2 won: the map opens level 3, whose gift comes first.
