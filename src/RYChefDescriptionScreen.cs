@@ -176,8 +176,8 @@ public class RYChefDescriptionScreen : RYUserInterface
 		mScreenMoving = false;
 		IngredientsType ingredient = (IngredientsType)Convert.ToInt32(RYChefDetailManager.SharedInstance().GetChefDataFromParam(mSelectedChefId, ChefParam.eIngredientType));
 		mChefUpgradeUI.InitializeScreen(mSelectedChefId, ingredient, isBypass);
-		mChefUpgradeUI.EnableCenterChef(isBypass);
 		mChefUpgradeUI.CenterImageAnimated(isBypass);
+		mChefUpgradeUI.EnableCenterChef(isBypass);
 		UpdateBackButtonState(true);
 	}
 

@@ -428,7 +428,6 @@ namespace Game.Tests
 				RYLevelMapScreen map = Reached(5);
 				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
 				int chef = RYChefDetailManager.SharedInstance().GetAllChefIds()[0];
-				user.SetUserBalance(CurrencyType.eStars, 20);
 				// As the map's pass shows it for a chef ready to be upgraded.
 				Ui.DisplayUserInterface(UserInterfaceStates.AutoChefUpgrade, new Almevia.UserInterface.RYUserInterface.UserInterfaceCommunicationData(UserInterfaceStates.LevelMap, AlertStatus.eOk, chef));
 				Shows(UserInterfaceStates.AutoChefUpgrade);
@@ -436,20 +435,42 @@ namespace Game.Tests
 				Shows(UserInterfaceStates.ChefDescriptionScreen);
 				RYChefDescriptionScreen chefs = UnityEngine.Object.FindObjectOfType<RYChefDescriptionScreen>();
 				Assert.True(Until(() => chefs.mChefUpgradeUI.gameObject.activeSelf && !chefs.mChefUpgradeUI.IsAnimationRunning(), 300), "no upgrade panel");
-				int evolve = user.GetChefEvolveLevel((ChefType)chef), upgrade = user.GetChefUpgradeLevel((ChefType)chef);
-				// The upgrade costs 30 stars (chef_details): short of them, the star shop opens, and closes back to the chef.
-				chefs.mChefUpgradeUI.OnClickUpgradeButtonClick();
-				Shows(UserInterfaceStates.ShopStarUIScreen);
-				Ui.CURRENT_UI.OnBackButtonClick();
+				Assert.Equal(1, user.GetChefEvolveLevel((ChefType)chef));
+				// game_settings gives no upgrade levels for an evolve level, so each upgrade is the next evolve level, priced
+				// by chef_details: 30, 40, 50 then 60 stars. Short of them, the star shop opens, and closes back to the chef.
+				int[] price = { 0, 0, 30, 40, 50, 60 };
+				for (int evolve = 1; evolve < 5; evolve++)
+				{
+					user.SetUserBalance(CurrencyType.eStars, price[evolve + 1] - 1);
+					chefs.mChefUpgradeUI.OnClickUpgradeButtonClick();
+					Shows(UserInterfaceStates.ShopStarUIScreen);
+					Ui.CURRENT_UI.OnBackButtonClick();
+					Shows(UserInterfaceStates.ChefDescriptionScreen);
+					Assert.Equal(evolve, user.GetChefEvolveLevel((ChefType)chef));
+					user.SetUserBalance(CurrencyType.eStars, 500);
+					chefs.mChefUpgradeUI.OnClickUpgradeButtonClick();
+					Assert.Equal(500 - price[evolve + 1], user.GetUserBalance(CurrencyType.eStars));
+					Assert.True(Until(() => user.GetChefEvolveLevel((ChefType)chef) == evolve + 1, 900), "the chef was not upgraded to " + (evolve + 1));
+					Assert.True(Until(() => !chefs.mChefUpgradeUI.IsAnimationRunning(), 1500), "the upgrade to " + (evolve + 1) + " did not finish");
+				}
+				chefs.OnPressedCloseButton(false);
+				ToMap();
+				// The fully upgraded chef's screen opens from the map's chef button and closes back to the map.
+				map.OnClickChefUpgradeUIButton();
 				Shows(UserInterfaceStates.ChefDescriptionScreen);
-				Assert.Equal(evolve, user.GetChefEvolveLevel((ChefType)chef));
+				RYRingController ring = chefs.GetComponentsInChildren<RYRingController>()[0];
+				Assert.True(Until(() => (bool)Get(ring, "isChefLoaded"), 300), "chef not loaded");
+				ring.OnClickedChefSelectButton();
+				Assert.True(Until(() => chefs.mChefUpgradeUI.gameObject.activeSelf && !chefs.isScreenMoveFinish(), 300), "no upgrade panel");
+				Assert.Equal(chef, (int)Get(chefs, "mSelectedChefId"));
+				Assert.True(Until(() => !chefs.mChefUpgradeUI.IsAnimationRunning(), 300), "the full upgrade panel did not settle");
+				// The fully upgraded chef shows in the full upgrade panel, and its Upgrade button charges nothing.
+				Assert.True(((RYFullUpgradeChef)Get(chefs.mChefUpgradeUI, "mFullUpgradeUI")).mCenterObjects.mCenterChef.gameObject.activeInHierarchy, "the fully upgraded chef is not shown");
 				user.SetUserBalance(CurrencyType.eStars, 500);
 				chefs.mChefUpgradeUI.OnClickUpgradeButtonClick();
-				Assert.Equal(470, user.GetUserBalance(CurrencyType.eStars));
-				Assert.True(Until(() => user.GetChefEvolveLevel((ChefType)chef) != evolve || user.GetChefUpgradeLevel((ChefType)chef) != upgrade, 900), "the chef was not upgraded");
-				Assert.True(Until(() => !chefs.mChefUpgradeUI.IsAnimationRunning(), 1500), "the upgrade did not finish");
-				// game_settings gives no upgrade levels for an evolve level, so the next step is the next evolve level.
-				Assert.Equal(evolve + 1, user.GetChefEvolveLevel((ChefType)chef));
+				Assert.False(chefs.mChefUpgradeUI.IsAnimationRunning());
+				Assert.Equal(500, user.GetUserBalance(CurrencyType.eStars));
+				Assert.Equal(5, user.GetChefEvolveLevel((ChefType)chef));
 				chefs.OnPressedCloseButton(false);
 				ToMap();
 				BackOnMap(map);
