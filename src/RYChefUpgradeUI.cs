@@ -830,9 +830,6 @@ public class RYChefUpgradeUI : MonoBehaviour
         }
         if (IsAnimationRunning() || mInitialScreenEntryAnimation)
             return;
-        // A fully evolved chef has no next upgrade to pay for.
-        if (RYUserConfigManager.SharedInstance().GetChefEvolveLevel((ChefType)mChefId) >= 5)
-            return;
         m_fromIAPScreen = false;
         RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_ui_default_tap_01);
         List<int> list = new List<int>();

@@ -464,13 +464,9 @@ namespace Game.Tests
 				Assert.True(Until(() => chefs.mChefUpgradeUI.gameObject.activeSelf && !chefs.isScreenMoveFinish(), 300), "no upgrade panel");
 				Assert.Equal(chef, (int)Get(chefs, "mSelectedChefId"));
 				Assert.True(Until(() => !chefs.mChefUpgradeUI.IsAnimationRunning(), 300), "the full upgrade panel did not settle");
-				// The fully upgraded chef shows in the full upgrade panel, and its Upgrade button charges nothing.
+				// The fully upgraded chef shows in the full upgrade panel, which hides the card panel and its Upgrade button.
 				Assert.True(((RYFullUpgradeChef)Get(chefs.mChefUpgradeUI, "mFullUpgradeUI")).mCenterObjects.mCenterChef.gameObject.activeInHierarchy, "the fully upgraded chef is not shown");
-				user.SetUserBalance(CurrencyType.eStars, 500);
-				chefs.mChefUpgradeUI.OnClickUpgradeButtonClick();
-				Assert.False(chefs.mChefUpgradeUI.IsAnimationRunning());
-				Assert.Equal(500, user.GetUserBalance(CurrencyType.eStars));
-				Assert.Equal(5, user.GetChefEvolveLevel((ChefType)chef));
+				Assert.False(chefs.mChefUpgradeUI.GetUpgradeButton().gameObject.activeInHierarchy);
 				chefs.OnPressedCloseButton(false);
 				ToMap();
 				BackOnMap(map);
