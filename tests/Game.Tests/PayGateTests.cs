@@ -41,22 +41,60 @@ namespace Game.Tests
 			});
 		}
 
-		// The shipped gate (level 20, its goal met) unlocked; level 20, the first city's last, won: the next city
-		// is announced, and its first level follows.
+		// The shipped gate (level 20; its goal, a chef upgraded to level 2, unmet by play) unlocked for its price, 20
+		// gold; level 20, the first city's last, won: the next city is announced, and its first level follows.
 		[Fact]
-		public void TheShippedGateReachedByPlayUnlocksAndItsLevelWonOpensTheNextCity()
+		public void TheShippedGateReachedByPlayUnlocksForItsPriceAndItsLevelWonOpensTheNextCity()
 		{
 			Logged(() =>
 			{
 				Start();
 				for (int level = 1; level < 20; level++) WinAndContinue();
 				LevelMapScreensTests.ToMap(UserInterfaceStates.PayGate);
+				long gold = RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eGoldBars);
 				UnityEngine.Object.FindObjectOfType<RYUIScreenPayGate>().OnClickUnlockNowButton();
 				Assert.True(RYPayGateManager.SharedInstance().isPaygateUnlocked(20));
+				Assert.Equal(gold - 20, RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eGoldBars));
 				WinAndContinue();
 				LevelMapScreensTests.ToMap(UserInterfaceStates.NewWorldUnlocked);
 				Ui.CURRENT_UI.OnBackButtonClick();
 				Assert.Equal(21, OpenNextLevel());
+			});
+		}
+
+		// The shipped gate's goal met from the gate (tapped on the map after a restart: in the session that played
+		// level 2, its tutorial's flag stays set and the upgrade button takes no tap): its goal's row opens the
+		// chefs, a picked chef is upgraded (30 stars) and closed back to the gate, which then unlocks free.
+		[Fact]
+		public void TheShippedGatesGoalMetThroughItsRowUnlocksItFree()
+		{
+			Logged(() =>
+			{
+				Start();
+				for (int level = 1; level < 20; level++) WinAndContinue();
+				Start();
+				LevelMapScreensTests.ToMap();
+				TapLevel(20);
+				LevelMapScreensTests.Shows(UserInterfaceStates.PayGate);
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				long gold = user.GetUserBalance(CurrencyType.eGoldBars);
+				RYUIScreenPayGate gate = UnityEngine.Object.FindObjectOfType<RYUIScreenPayGate>();
+				gate.OnClickPaygateConditionsButton(0);
+				LevelMapScreensTests.Shows(UserInterfaceStates.ChefDescriptionScreen);
+				RYChefDescriptionScreen chefs = UnityEngine.Object.FindObjectOfType<RYChefDescriptionScreen>();
+				RYRingController ring = chefs.GetComponentsInChildren<RYRingController>()[1];
+				Assert.True(Until(() => (bool)LevelMapScreensTests.Get(ring, "isChefLoaded"), 300), "chef not loaded");
+				ring.OnClickedChefSelectButton();
+				Assert.True(Until(() => chefs.mChefUpgradeUI.gameObject.activeSelf && !chefs.mChefUpgradeUI.IsAnimationRunning(), 300), "no upgrade panel");
+				chefs.mChefUpgradeUI.OnClickUpgradeButtonClick();
+				Assert.True(Until(() => !chefs.mChefUpgradeUI.IsAnimationRunning(), 1500), "the upgrade did not finish");
+				chefs.OnPressedCloseButton(false);
+				LevelMapScreensTests.Shows(UserInterfaceStates.PayGate);
+				Assert.Equal(2, user.GetChefEvolveLevel((ChefType)RYChefDetailManager.SharedInstance().GetAllChefIds()[1]));
+				gate.OnClickUnlockNowButton();
+				Assert.True(RYPayGateManager.SharedInstance().isPaygateUnlocked(20));
+				Assert.Equal(gold, user.GetUserBalance(CurrencyType.eGoldBars));
+				Assert.True(Until(() => Screen != UserInterfaceStates.PayGate, 900), "the gate did not close");
 			});
 		}
 	}
