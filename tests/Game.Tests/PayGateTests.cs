@@ -44,7 +44,7 @@ namespace Game.Tests
 		}
 
 		// The shipped gate (level 20; its goal, a chef upgraded to level 2, unmet by play) unlocked for its price, 20
-		// gold; level 20, the first city's last, won after one of the magic wands credited on the way is used by its
+		// stars; level 20, the first city's last, won after one of the magic wands credited on the way is used by its
 		// booster on a cell (one spent, the board regrouped): the next city is announced, and its first level follows.
 		[Fact]
 		public void TheShippedGateReachedByPlayUnlocksForItsPriceAndItsLevelWonOpensTheNextCity()
@@ -54,10 +54,10 @@ namespace Game.Tests
 				Start();
 				for (int level = 1; level < 20; level++) WinAndContinue();
 				LevelMapScreensTests.ToMap(UserInterfaceStates.PayGate);
-				long gold = RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eGoldBars);
+				long stars = RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eStars);
 				UnityEngine.Object.FindObjectOfType<RYUIScreenPayGate>().OnClickUnlockNowButton();
 				Assert.True(RYPayGateManager.SharedInstance().isPaygateUnlocked(20));
-				Assert.Equal(gold - 20, RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eGoldBars));
+				Assert.Equal(stars - 20, RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eStars));
 				OpenNextLevel();
 				IngredientsType[,] board = Board();
 				UnityEngine.Object.FindObjectsOfType<RYInGameUI>().First(u => u.m_currentInGameType == InGameUIDisplay.eMagicWand).OnBooster_PickerClicked();
@@ -84,7 +84,6 @@ namespace Game.Tests
 				for (int level = 1; level < 20; level++) WinAndContinue();
 				LevelMapScreensTests.ToMap(UserInterfaceStates.PayGate);
 				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
-				long gold = user.GetUserBalance(CurrencyType.eGoldBars);
 				RYUIScreenPayGate gate = UnityEngine.Object.FindObjectOfType<RYUIScreenPayGate>();
 				gate.OnClickPaygateConditionsButton(0);
 				LevelMapScreensTests.Shows(UserInterfaceStates.ChefDescriptionScreen);
@@ -98,9 +97,10 @@ namespace Game.Tests
 				chefs.OnPressedCloseButton(false);
 				LevelMapScreensTests.Shows(UserInterfaceStates.PayGate);
 				Assert.Equal(2, user.GetChefEvolveLevel((ChefType)RYChefDetailManager.SharedInstance().GetAllChefIds()[1]));
+				long stars = user.GetUserBalance(CurrencyType.eStars);
 				gate.OnClickUnlockNowButton();
 				Assert.True(RYPayGateManager.SharedInstance().isPaygateUnlocked(20));
-				Assert.Equal(gold, user.GetUserBalance(CurrencyType.eGoldBars));
+				Assert.Equal(stars, user.GetUserBalance(CurrencyType.eStars));
 				Assert.True(Until(() => Screen != UserInterfaceStates.PayGate, 900), "the gate did not close");
 			});
 		}
