@@ -390,7 +390,7 @@ public class RYChunkManager
             gift.MoveGiftToCenter(cell.gameObject);
         else
             gift.MoveGiftToCornar();
-        UpdateTimedGiftTime();
+        gift.UpdateTime(RYUtilities.timeDisplay(RYGiftManager.SharedInstance().GIFT_TIMER));
     }
 
     /// <summary>The running timed gift's box shows the time left: when it is made, each second of the countdown and as the camera moves.</summary>

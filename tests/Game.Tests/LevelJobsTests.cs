@@ -201,12 +201,8 @@ namespace Game.Tests
 				Assert.Equal(lives - 2, RYEnergyController.SharedInstance().GetCurrentEnergy());
 				// In the same session a chef's upgrade, with stars enough, is charged (30 stars, chef_details).
 				LevelMapScreensTests.ToMap().OnClickChefUpgradeUIButton();
-				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.ChefDescriptionScreen && !Ui.UI_ANIMATION_STATUS, 900), "no chefs");
-				RYChefDescriptionScreen chefs = UnityEngine.Object.FindObjectOfType<RYChefDescriptionScreen>();
-				RYRingController ring = chefs.GetComponentsInChildren<RYRingController>()[1];
-				Assert.True(Until(() => (bool)typeof(RYRingController).GetField("isChefLoaded", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ring), 300), "chef not loaded");
-				ring.OnClickedChefSelectButton();
-				Assert.True(Until(() => chefs.mChefUpgradeUI.gameObject.activeSelf && !chefs.mChefUpgradeUI.IsAnimationRunning(), 300), "no upgrade panel");
+				LevelMapScreensTests.Shows(UserInterfaceStates.ChefDescriptionScreen);
+				RYChefDescriptionScreen chefs = LevelMapScreensTests.PickChef(1);
 				RYUserConfigManager.SharedInstance().SetUserBalance(CurrencyType.eStars, 500);
 				chefs.mChefUpgradeUI.OnClickUpgradeButtonClick();
 				Assert.Equal(470, RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eStars));

@@ -23,6 +23,18 @@ namespace Game.Tests
 			Assert.True(Until(() => Screen == state && !Ui.UI_ANIMATION_STATUS, 900), "no " + state + ", screen " + Screen);
 		}
 
+		// The chef of the chef screen's ring picked once loaded: its upgrade panel shows and settles.
+		internal static RYChefDescriptionScreen PickChef(int ringIndex)
+		{
+			RYChefDescriptionScreen chefs = UnityEngine.Object.FindObjectOfType<RYChefDescriptionScreen>();
+			RYRingController ring = chefs.GetComponentsInChildren<RYRingController>()[ringIndex];
+			Assert.True(Until(() => (bool)Get(ring, "isChefLoaded"), 300), "chef not loaded");
+			ring.OnClickedChefSelectButton();
+			Assert.True(Until(() => chefs.mChefUpgradeUI.gameObject.activeSelf && !chefs.isScreenMoveFinish(), 300), "no upgrade panel");
+			Assert.True(Until(() => !chefs.mChefUpgradeUI.IsAnimationRunning(), 300), "the upgrade panel did not settle");
+			return chefs;
+		}
+
 		// A player who has won the first levels (with 2, 3, 1, 2, 3... stars, saved as the game saves a won level),
 		// started again: the map idle, or the screen wanted shown by the map.
 		static RYLevelMapScreen Reached(int levels, UserInterfaceStates wanted = UserInterfaceStates.NoState)
@@ -135,13 +147,8 @@ namespace Game.Tests
 				RYLevelMapScreen map = Reached(5);
 				map.OnClickChefUpgradeUIButton();
 				Shows(UserInterfaceStates.ChefDescriptionScreen);
-				RYChefDescriptionScreen chefs = UnityEngine.Object.FindObjectOfType<RYChefDescriptionScreen>();
-				RYRingController ring = chefs.GetComponentsInChildren<RYRingController>()[1];
-				Assert.True(Until(() => (bool)Get(ring, "isChefLoaded"), 300), "chef not loaded");
-				ring.OnClickedChefSelectButton();
-				Assert.True(Until(() => chefs.mChefUpgradeUI.gameObject.activeSelf && !chefs.isScreenMoveFinish(), 300), "no upgrade panel");
+				RYChefDescriptionScreen chefs = PickChef(1);
 				Assert.Equal(RYChefDetailManager.SharedInstance().GetAllChefIds()[1], (int)Get(chefs, "mSelectedChefId"));
-				Assert.True(Until(() => !chefs.mChefUpgradeUI.IsAnimationRunning(), 300), "the upgrade panel did not settle");
 				chefs.mChefUpgradeUI.OnInfoButtonClicked();
 				Assert.True(Until(() => chefs.mChefInfoUI.gameObject.activeSelf && !chefs.mChefUpgradeUI.gameObject.activeSelf, 300), "no info panel");
 				HeadlessEngine.RunFrames(60);
@@ -465,12 +472,8 @@ namespace Game.Tests
 				// The fully upgraded chef's screen opens from the map's chef button and closes back to the map.
 				map.OnClickChefUpgradeUIButton();
 				Shows(UserInterfaceStates.ChefDescriptionScreen);
-				RYRingController ring = chefs.GetComponentsInChildren<RYRingController>()[0];
-				Assert.True(Until(() => (bool)Get(ring, "isChefLoaded"), 300), "chef not loaded");
-				ring.OnClickedChefSelectButton();
-				Assert.True(Until(() => chefs.mChefUpgradeUI.gameObject.activeSelf && !chefs.isScreenMoveFinish(), 300), "no upgrade panel");
+				Assert.Equal(chefs, PickChef(0));
 				Assert.Equal(chef, (int)Get(chefs, "mSelectedChefId"));
-				Assert.True(Until(() => !chefs.mChefUpgradeUI.IsAnimationRunning(), 300), "the full upgrade panel did not settle");
 				// The fully upgraded chef shows in the full upgrade panel, which hides the card panel and its Upgrade button.
 				Assert.True(((RYFullUpgradeChef)Get(chefs.mChefUpgradeUI, "mFullUpgradeUI")).mCenterObjects.mCenterChef.gameObject.activeInHierarchy, "the fully upgraded chef is not shown");
 				Assert.False(chefs.mChefUpgradeUI.GetUpgradeButton().gameObject.activeInHierarchy);

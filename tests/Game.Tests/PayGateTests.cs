@@ -67,7 +67,7 @@ namespace Game.Tests
 				Assert.NotEqual(board, Board());
 				WinAndContinue();
 				LevelMapScreensTests.ToMap(UserInterfaceStates.NewWorldUnlocked);
-				Assert.Equal("Welcome to Europe!", ((TMPro.TextMeshProUGUI)typeof(RYNewWorldUnlockScreen).GetField("m_newWorldWelcomeText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(UnityEngine.Object.FindObjectOfType<RYNewWorldUnlockScreen>())).text);
+				Assert.Equal("Welcome to Europe!", ((TMPro.TextMeshProUGUI)LevelMapScreensTests.Get(UnityEngine.Object.FindObjectOfType<RYNewWorldUnlockScreen>(), "m_newWorldWelcomeText")).text);
 				Ui.CURRENT_UI.OnBackButtonClick();
 				Assert.Equal(21, OpenNextLevel());
 			});
@@ -87,11 +87,7 @@ namespace Game.Tests
 				RYUIScreenPayGate gate = UnityEngine.Object.FindObjectOfType<RYUIScreenPayGate>();
 				gate.OnClickPaygateConditionsButton(0);
 				LevelMapScreensTests.Shows(UserInterfaceStates.ChefDescriptionScreen);
-				RYChefDescriptionScreen chefs = UnityEngine.Object.FindObjectOfType<RYChefDescriptionScreen>();
-				RYRingController ring = chefs.GetComponentsInChildren<RYRingController>()[1];
-				Assert.True(Until(() => (bool)LevelMapScreensTests.Get(ring, "isChefLoaded"), 300), "chef not loaded");
-				ring.OnClickedChefSelectButton();
-				Assert.True(Until(() => chefs.mChefUpgradeUI.gameObject.activeSelf && !chefs.mChefUpgradeUI.IsAnimationRunning(), 300), "no upgrade panel");
+				RYChefDescriptionScreen chefs = LevelMapScreensTests.PickChef(1);
 				chefs.mChefUpgradeUI.OnClickUpgradeButtonClick();
 				Assert.True(Until(() => !chefs.mChefUpgradeUI.IsAnimationRunning(), 1500), "the upgrade did not finish");
 				chefs.OnPressedCloseButton(false);
