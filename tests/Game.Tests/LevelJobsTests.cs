@@ -210,6 +210,42 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AChainOfAChefsIngredientScoresMoreOnceTheChefIsUpgradedOnTheChefScreen()
+		{
+			Logged(() =>
+			{
+				Start();
+				WinAndContinue();
+				WinAndContinue();
+				int chef = RYChefDetailManager.SharedInstance().GetAllChefIds()[0];
+				var type = (IngredientsType)Convert.ToInt32(RYChefDetailManager.SharedInstance().GetChefDataFromParam(chef, ChefParam.eIngredientType));
+				// Levels 1 and 2 won; level 3 opened and a chain of three of the chef's ingredient played (chains of others first while there is none): the hit points it scored.
+				double Chain()
+				{
+					OpenNextLevel();
+					List<RYCell> chain;
+					while ((chain = FindChain(3, 3, t => t == type)) == null) { Drag(FindChain(3, 3, t => t != type)); Settle(); }
+					double before = Player.HITPOINTS_ACHIEVED;
+					Drag(chain);
+					Settle();
+					return Player.HITPOINTS_ACHIEVED - before;
+				}
+				double first = Chain();
+				// The game restarted, the chef upgraded with stars on the chef screen from the map, and level 3 played again.
+				Start();
+				LevelMapScreensTests.ToMap().OnClickChefUpgradeUIButton();
+				LevelMapScreensTests.Shows(UserInterfaceStates.ChefDescriptionScreen);
+				RYChefDescriptionScreen chefs = LevelMapScreensTests.PickChef(0);
+				RYUserConfigManager.SharedInstance().SetUserBalance(CurrencyType.eStars, 500);
+				chefs.mChefUpgradeUI.OnClickUpgradeButtonClick();
+				Assert.True(Until(() => RYUserConfigManager.SharedInstance().GetChefEvolveLevel((ChefType)chef) == 2 && !chefs.mChefUpgradeUI.IsAnimationRunning(), 1500), "not upgraded");
+				chefs.OnPressedCloseButton(false);
+				LevelMapScreensTests.ToMap();
+				Assert.True(Chain() > first, "no more points than " + first);
+			});
+		}
+
+		[Fact]
 		public void ABoosterBoughtWithGoldInTheInGameShopIsUsedOnTheGrid()
 		{
 			string log = Logged(() =>

@@ -453,6 +453,9 @@ namespace Game.Tests
 				// game_settings gives no upgrade levels for an evolve level, so each upgrade is the next evolve level, priced
 				// by chef_details: 30, 40, 50 then 60 stars. Short of them, the star shop opens, and closes back to the chef.
 				int[] price = { 0, 0, 30, 40, 50, 60 };
+				// The cooking speed the chef's panel shows rises with each upgrade (chef_details' hit points).
+				TMPro.TextMeshProUGUI speed = (TMPro.TextMeshProUGUI)Get(chefs.mChefUpgradeUI, "mCookingSpeedText");
+				int shown = int.Parse(speed.text);
 				for (int evolve = 1; evolve < 5; evolve++)
 				{
 					user.SetUserBalance(CurrencyType.eStars, price[evolve + 1] - 1);
@@ -466,6 +469,7 @@ namespace Game.Tests
 					Assert.Equal(500 - price[evolve + 1], user.GetUserBalance(CurrencyType.eStars));
 					Assert.True(Until(() => user.GetChefEvolveLevel((ChefType)chef) == evolve + 1, 900), "the chef was not upgraded to " + (evolve + 1));
 					Assert.True(Until(() => !chefs.mChefUpgradeUI.IsAnimationRunning(), 1500), "the upgrade to " + (evolve + 1) + " did not finish");
+					Assert.True(shown < (shown = int.Parse(speed.text)), "cooking speed " + shown + " at " + (evolve + 1));
 				}
 				chefs.OnPressedCloseButton(false);
 				ToMap();
