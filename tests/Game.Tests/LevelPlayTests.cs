@@ -79,10 +79,10 @@ namespace Game.Tests
 		// From the map to the next level's grid: a new player's map opens level 1 by itself, otherwise the
 		// level's button is tapped once the map is idle. Dialogues the map shows on its way are closed
 		// (CloseTop); team selection is left with its play button. With ready false, it returns as soon as
-		// the level's grid starts setting up.
-		internal static int OpenNextLevel(bool ready = true)
+		// the level's grid starts setting up. With at, that won level is replayed.
+		internal static int OpenNextLevel(bool ready = true, int at = 0)
 		{
-			int level = Progress + 1;
+			int level = at > 0 ? at : Progress + 1;
 			for (int f = 0; f < 3000 && Screen != UserInterfaceStates.GameScene; f++)
 			{
 				bool idle = !Ui.UI_ANIMATION_STATUS && f % 20 == 0;
@@ -163,10 +163,10 @@ namespace Game.Tests
 			HeadlessEngine.RunFrames(2);
 		}
 
-		// The next level opened from the map and played to its level complete screen, whose continue is tapped.
-		internal static void WinAndContinue()
+		// The next level (or the won level at) opened from the map and played to its level complete screen, whose continue is tapped.
+		internal static void WinAndContinue(int at = 0)
 		{
-			OpenNextLevel();
+			OpenNextLevel(true, at);
 			PlayToLevelComplete();
 			HeadlessEngine.RunFrames(120);
 			UnityEngine.Object.FindObjectOfType<RYUIScreenLevelCompleted>().OnClickContinue();

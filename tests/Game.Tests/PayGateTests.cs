@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Almevia;
 using Almevia.UserInterface;
@@ -12,40 +11,11 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class PayGateTests
 	{
-		// Its configuration a saved copy in the data folder: its goal unmet (6 chefs; the game has 5), it unlocks
-		// only for its price in stars, and sends the player to the star shop while the stars are too few.
-		[Fact]
-		public void AGateWhoseGoalsAreUnmetOpensTheShopWhenTheStarsAreTooFewAndUnlocksForItsPrice()
-		{
-			Logged(() =>
-			{
-				File.WriteAllText(Path.Combine(UnityEngine.Application.persistentDataPath, "paygate_details.json"),
-					"{\"paygates\":{\"level_5\":{\"price\":20,\"currency_type\":21,\"conditions\":[{\"condition_type\":0,\"count\":6}]}}}");
-				Start();
-				for (int level = 1; level < 5; level++) WinAndContinue();
-				LevelMapScreensTests.ToMap(UserInterfaceStates.PayGate);
-				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
-				user.SetUserBalance(CurrencyType.eStars, 19);
-				RYUIScreenPayGate gate = UnityEngine.Object.FindObjectOfType<RYUIScreenPayGate>();
-
-				gate.OnClickUnlockNowButton();
-				Assert.True(Until(() => Screen == UserInterfaceStates.ShopStarUIScreen && !Ui.UI_ANIMATION_STATUS, 600), "no star shop, screen " + Screen);
-				Assert.False(RYPayGateManager.SharedInstance().isPaygateUnlocked(5));
-				Assert.Equal(19, user.GetUserBalance(CurrencyType.eStars));
-
-				user.SetUserBalance(CurrencyType.eStars, 25);
-				Ui.CURRENT_UI.OnBackButtonClick();
-				Assert.True(Until(() => Screen == UserInterfaceStates.PayGate && !Ui.UI_ANIMATION_STATUS, 600), "not back at the gate, screen " + Screen);
-				gate.OnClickUnlockNowButton();
-				Assert.True(RYPayGateManager.SharedInstance().isPaygateUnlocked(5));
-				Assert.Equal(5, user.GetUserBalance(CurrencyType.eStars));
-				Assert.True(Until(() => Screen != UserInterfaceStates.PayGate, 900), "the gate did not close");
-			});
-		}
-
-		// The shipped gate (level 20; its goal, a chef upgraded to level 2, unmet by play) unlocked for its price, 20
-		// stars; level 20, the first city's last, won after one of the magic wands credited on the way is used by its
-		// booster on a cell (one spent, the board regrouped): the next city is announced, and its first level follows.
+		// The shipped gate (level 20; its goal, a chef upgraded to level 2, unmet by play) priced at 240 stars, more than
+		// play gives by level 19 (2 a level and at most 10 from the board's clear): a player arriving by play is sent
+		// to the star shop and back, replays won levels (each gives the board's clear again) and pays; level 20, the
+		// first city's last, won after one of the magic wands credited on the way is used by its booster on a cell
+		// (one spent, the board regrouped): the next city is announced, and its first level follows.
 		[Fact]
 		public void TheShippedGateReachedByPlayUnlocksForItsPriceAndItsLevelWonOpensTheNextCity()
 		{
@@ -54,10 +24,20 @@ namespace Game.Tests
 				Start();
 				for (int level = 1; level < 20; level++) WinAndContinue();
 				LevelMapScreensTests.ToMap(UserInterfaceStates.PayGate);
-				long stars = RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eStars);
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				UnityEngine.Object.FindObjectOfType<RYUIScreenPayGate>().OnClickUnlockNowButton();
+				LevelMapScreensTests.Shows(UserInterfaceStates.ShopStarUIScreen);
+				Ui.CURRENT_UI.OnBackButtonClick();
+				LevelMapScreensTests.Shows(UserInterfaceStates.PayGate);
+				Assert.False(RYPayGateManager.SharedInstance().isPaygateUnlocked(20));
+				for (int level = 1; user.GetUserBalance(CurrencyType.eStars) < 240; level++) WinAndContinue(level);
+				LevelMapScreensTests.ToMap();
+				TapLevel(20);
+				LevelMapScreensTests.Shows(UserInterfaceStates.PayGate);
+				long stars = user.GetUserBalance(CurrencyType.eStars);
 				UnityEngine.Object.FindObjectOfType<RYUIScreenPayGate>().OnClickUnlockNowButton();
 				Assert.True(RYPayGateManager.SharedInstance().isPaygateUnlocked(20));
-				Assert.Equal(stars - 20, RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eStars));
+				Assert.Equal(stars - 240, user.GetUserBalance(CurrencyType.eStars));
 				OpenNextLevel();
 				IngredientsType[,] board = Board();
 				UnityEngine.Object.FindObjectsOfType<RYInGameUI>().First(u => u.m_currentInGameType == InGameUIDisplay.eMagicWand).OnBooster_PickerClicked();
