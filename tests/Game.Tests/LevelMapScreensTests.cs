@@ -484,6 +484,43 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void OnADayAfterTheRoundRobinsFirstPopUpTheMapOffersAReadyChefsUpgradeWhichChargesTheTiersStars()
+		{
+			Logged(() =>
+			{
+				// Three levels won: tier 2's threshold (chef_details: 3 levels after the chef's unlock) is reached, with the stars they gave.
+				Start();
+				for (int l = 0; l < 3; l++) WinAndContinue();
+				// Short of 11 gold bars, the round robin's first turn shows Refer a Friend and saves its day.
+				RYUserConfigManager.SharedInstance().SetUserBalance(CurrencyType.eGoldBars, 10);
+				HeadlessEngine.Quit();
+				Restart(UserInterfaceStates.ReferAFriend);
+				Ui.CURRENT_UI.OnBackButtonClick();
+				ToMap();
+				// A day later (the day saved moved back one), the turn is the chef upgrade's.
+				UnityEngine.PlayerPrefs.SetString("RoundRobinDateString", DateTime.Now.Date.AddDays(-1).ToString());
+				HeadlessEngine.Quit();
+				Restart(UserInterfaceStates.AutoChefUpgrade);
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				RYAutoChefUpgrade offer = UnityEngine.Object.FindObjectOfType<RYAutoChefUpgrade>();
+				ChefType chef = (ChefType)(int)Get(offer, "mChefId");
+				long stars = user.GetUserBalance(CurrencyType.eStars);
+				offer.OnUpgradeNowClicked();
+				Shows(UserInterfaceStates.ChefDescriptionScreen);
+				RYChefDescriptionScreen chefs = UnityEngine.Object.FindObjectOfType<RYChefDescriptionScreen>();
+				Assert.True(Until(() => chefs.mChefUpgradeUI.gameObject.activeSelf && !chefs.mChefUpgradeUI.IsAnimationRunning(), 300), "no upgrade panel");
+				chefs.mChefUpgradeUI.OnClickUpgradeButtonClick();
+				Assert.Equal(stars - 30, user.GetUserBalance(CurrencyType.eStars));
+				Assert.True(Until(() => user.GetChefEvolveLevel(chef) == 2 && !chefs.mChefUpgradeUI.IsAnimationRunning(), 1500), "the chef was not upgraded");
+				// Tier 3 waits for 6 levels won, so the offer closes itself once the chef screen closes.
+				chefs.OnPressedCloseButton(false);
+				Assert.True(Until(() => !offer.gameObject.activeInHierarchy, 300), "the offer did not close");
+				ToMap();
+				Assert.Equal(4, OpenNextLevel());
+			});
+		}
+
+		[Fact]
 		public void TheAutoLaunchedChefBoughtForGoldOpensTheNewChefScreenWhichClosesToTheMap()
 		{
 			Logged(() =>
