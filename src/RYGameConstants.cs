@@ -4,12 +4,13 @@
 public static class RYGameConstants
 {
 	/// <summary>
-	/// The levels of the chef card tutorials: Bob's on the first team selection with a tutorial,
-	/// Leo's on the next.
+	/// The levels of the chef card tutorials. No card tutorial ships, so neither has a level (0):
+	/// ChefTutorialCheck counts each done once the won levels (LevelProgress.Count) pass it, from
+	/// the first won level, and no longer resets an upgrade bought with its stars.
 	/// </summary>
 	public enum TUTORIAL_LEVEL
 	{
-		BOB_CHEF_CARD_TUT = 2,
-		LEO_CHEF_CARD_TUT = 3
+		BOB_CHEF_CARD_TUT = 0,
+		LEO_CHEF_CARD_TUT = 0
 	}
 }

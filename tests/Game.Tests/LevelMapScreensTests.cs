@@ -483,6 +483,31 @@ namespace Game.Tests
 			});
 		}
 
+		// Leo upgraded on its chef screen with the stars of the first three won levels (no card tutorial ships): the game quit and
+		// started again keeps the upgrade and the stars left.
+		[Fact]
+		public void AChefUpgradedAfterTheFirstWonLevelsStaysUpgradedAfterARestart()
+		{
+			Logged(() =>
+			{
+				Start();
+				for (int level = 1; level <= 3; level++) WinAndContinue();
+				ToMap().OnClickChefUpgradeUIButton();
+				Shows(UserInterfaceStates.ChefDescriptionScreen);
+				RYChefDescriptionScreen chefs = PickChef(0);
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				long stars = user.GetUserBalance(CurrencyType.eStars);
+				chefs.mChefUpgradeUI.OnClickUpgradeButtonClick();
+				Assert.True(Until(() => user.GetChefEvolveLevel(ChefType.eLeo) == 2 && !chefs.mChefUpgradeUI.IsAnimationRunning(), 1500), "Leo not upgraded");
+				long left = user.GetUserBalance(CurrencyType.eStars);
+				Assert.True(left < stars, "no stars paid");
+				HeadlessEngine.Quit();
+				Restart();
+				Assert.Equal(2, RYUserConfigManager.SharedInstance().GetChefEvolveLevel(ChefType.eLeo));
+				Assert.Equal(left, RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eStars));
+			});
+		}
+
 		[Fact]
 		public void TheAutoLaunchedChefBoughtForGoldOpensTheNewChefScreenWhichClosesToTheMap()
 		{
