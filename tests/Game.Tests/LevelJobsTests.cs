@@ -200,9 +200,7 @@ namespace Game.Tests
 				Quit(1);
 				Assert.Equal(lives - 2, RYEnergyController.SharedInstance().GetCurrentEnergy());
 				// In the same session a chef's upgrade, with stars enough, is charged (30 stars, chef_details).
-				LevelMapScreensTests.ToMap().OnClickChefUpgradeUIButton();
-				LevelMapScreensTests.Shows(UserInterfaceStates.ChefDescriptionScreen);
-				RYChefDescriptionScreen chefs = LevelMapScreensTests.PickChef(1);
+				RYChefDescriptionScreen chefs = LevelMapScreensTests.ChefFromMap(1);
 				RYUserConfigManager.SharedInstance().SetUserBalance(CurrencyType.eStars, 500);
 				chefs.mChefUpgradeUI.OnClickUpgradeButtonClick();
 				Assert.Equal(470, RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eStars));
@@ -233,9 +231,7 @@ namespace Game.Tests
 				double first = Chain();
 				// The game restarted, the chef upgraded with stars on the chef screen from the map, and level 3 played again.
 				Start();
-				LevelMapScreensTests.ToMap().OnClickChefUpgradeUIButton();
-				LevelMapScreensTests.Shows(UserInterfaceStates.ChefDescriptionScreen);
-				RYChefDescriptionScreen chefs = LevelMapScreensTests.PickChef(0);
+				RYChefDescriptionScreen chefs = LevelMapScreensTests.ChefFromMap(0);
 				RYUserConfigManager.SharedInstance().SetUserBalance(CurrencyType.eStars, 500);
 				chefs.mChefUpgradeUI.OnClickUpgradeButtonClick();
 				Assert.True(Until(() => RYUserConfigManager.SharedInstance().GetChefEvolveLevel((ChefType)chef) == 2 && !chefs.mChefUpgradeUI.IsAnimationRunning(), 1500), "not upgraded");

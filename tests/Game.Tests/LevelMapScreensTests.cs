@@ -35,6 +35,14 @@ namespace Game.Tests
 			return chefs;
 		}
 
+		// The idle map's chef button tapped: the chef screen opens and the chef of its ring's index is picked.
+		internal static RYChefDescriptionScreen ChefFromMap(int ringIndex)
+		{
+			ToMap().OnClickChefUpgradeUIButton();
+			Shows(UserInterfaceStates.ChefDescriptionScreen);
+			return PickChef(ringIndex);
+		}
+
 		// A player who has won the first levels (with 2, 3, 1, 2, 3... stars, saved as the game saves a won level),
 		// started again: the map idle, or the screen wanted shown by the map.
 		static RYLevelMapScreen Reached(int levels, UserInterfaceStates wanted = UserInterfaceStates.NoState)
@@ -145,9 +153,7 @@ namespace Game.Tests
 			Logged(() =>
 			{
 				RYLevelMapScreen map = Reached(5);
-				map.OnClickChefUpgradeUIButton();
-				Shows(UserInterfaceStates.ChefDescriptionScreen);
-				RYChefDescriptionScreen chefs = PickChef(1);
+				RYChefDescriptionScreen chefs = ChefFromMap(1);
 				Assert.Equal(RYChefDetailManager.SharedInstance().GetAllChefIds()[1], (int)Get(chefs, "mSelectedChefId"));
 				chefs.mChefUpgradeUI.OnInfoButtonClicked();
 				Assert.True(Until(() => chefs.mChefInfoUI.gameObject.activeSelf && !chefs.mChefUpgradeUI.gameObject.activeSelf, 300), "no info panel");
@@ -469,14 +475,13 @@ namespace Game.Tests
 					Assert.Equal(500 - price[evolve + 1], user.GetUserBalance(CurrencyType.eStars));
 					Assert.True(Until(() => user.GetChefEvolveLevel((ChefType)chef) == evolve + 1, 900), "the chef was not upgraded to " + (evolve + 1));
 					Assert.True(Until(() => !chefs.mChefUpgradeUI.IsAnimationRunning(), 1500), "the upgrade to " + (evolve + 1) + " did not finish");
-					Assert.True(shown < (shown = int.Parse(speed.text)), "cooking speed " + shown + " at " + (evolve + 1));
+					int now = int.Parse(speed.text);
+					Assert.True(now > shown, "cooking speed " + now + " at " + (evolve + 1));
+					shown = now;
 				}
 				chefs.OnPressedCloseButton(false);
-				ToMap();
 				// The fully upgraded chef's screen opens from the map's chef button and closes back to the map.
-				map.OnClickChefUpgradeUIButton();
-				Shows(UserInterfaceStates.ChefDescriptionScreen);
-				Assert.Equal(chefs, PickChef(0));
+				Assert.Equal(chefs, ChefFromMap(0));
 				Assert.Equal(chef, (int)Get(chefs, "mSelectedChefId"));
 				// The fully upgraded chef shows in the full upgrade panel, which hides the card panel and its Upgrade button.
 				Assert.True(((RYFullUpgradeChef)Get(chefs.mChefUpgradeUI, "mFullUpgradeUI")).mCenterObjects.mCenterChef.gameObject.activeInHierarchy, "the fully upgraded chef is not shown");
@@ -496,9 +501,7 @@ namespace Game.Tests
 			{
 				Start();
 				for (int level = 1; level <= 3; level++) WinAndContinue();
-				ToMap().OnClickChefUpgradeUIButton();
-				Shows(UserInterfaceStates.ChefDescriptionScreen);
-				RYChefDescriptionScreen chefs = PickChef(0);
+				RYChefDescriptionScreen chefs = ChefFromMap(0);
 				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
 				long stars = user.GetUserBalance(CurrencyType.eStars);
 				chefs.mChefUpgradeUI.OnClickUpgradeButtonClick();

@@ -11,6 +11,15 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class PayGateTests
 	{
+		// From the start, levels 1 to 19 won by play: the map opens level 20's gate by itself.
+		static RYUIScreenPayGate GateReachedByPlay()
+		{
+			Start();
+			for (int level = 1; level < 20; level++) WinAndContinue();
+			LevelMapScreensTests.ToMap(UserInterfaceStates.PayGate);
+			return UnityEngine.Object.FindObjectOfType<RYUIScreenPayGate>();
+		}
+
 		// The shipped gate (level 20; its goal, a chef upgraded to level 2, unmet by play) priced at 240 stars, more than
 		// play gives by level 19 (2 a level and at most 10 from the board's clear): a player arriving by play is sent
 		// to the star shop and back, replays won levels (each gives the board's clear again) and pays; level 20, the
@@ -21,11 +30,8 @@ namespace Game.Tests
 		{
 			Logged(() =>
 			{
-				Start();
-				for (int level = 1; level < 20; level++) WinAndContinue();
-				LevelMapScreensTests.ToMap(UserInterfaceStates.PayGate);
+				GateReachedByPlay().OnClickUnlockNowButton();
 				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
-				UnityEngine.Object.FindObjectOfType<RYUIScreenPayGate>().OnClickUnlockNowButton();
 				LevelMapScreensTests.Shows(UserInterfaceStates.ShopStarUIScreen);
 				Ui.CURRENT_UI.OnBackButtonClick();
 				LevelMapScreensTests.Shows(UserInterfaceStates.PayGate);
@@ -60,11 +66,8 @@ namespace Game.Tests
 		{
 			Logged(() =>
 			{
-				Start();
-				for (int level = 1; level < 20; level++) WinAndContinue();
-				LevelMapScreensTests.ToMap(UserInterfaceStates.PayGate);
+				RYUIScreenPayGate gate = GateReachedByPlay();
 				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
-				RYUIScreenPayGate gate = UnityEngine.Object.FindObjectOfType<RYUIScreenPayGate>();
 				gate.OnClickPaygateConditionsButton(0);
 				LevelMapScreensTests.Shows(UserInterfaceStates.ChefDescriptionScreen);
 				RYChefDescriptionScreen chefs = LevelMapScreensTests.PickChef(1);
