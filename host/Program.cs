@@ -92,6 +92,7 @@ public static class Program
 		Set(play, "pBoosterpanel", sprite);
 		HeadlessEngine.SetFields(grid, """{"m_TotalBorderRenderer": 2}""");
 		Set(grid, "m_cellUnit", Resources.Load<GameObject>("SceneAssets/Cell"));
+		Set(grid, "p_SwapperPrefab", Resources.Load<GameObject>("SceneAssets/SwapperRing"));
 		Set(grid, "pTutorialWhitePanel", Resources.Load<GameObject>("SceneAssets/TutorialWhitePanel"));
 		Set(grid, "levelBalanceData", Resources.Load("SceneAssets/LevelBalancingData"));
 		Set(Part(scene, "GridBaseManager", typeof(RYGridBaseManager), true), "pBaseBorder", Resources.Load<GameObject>("SceneAssets/BaseBorder"));

@@ -294,7 +294,7 @@ public partial class RYGridManager : MonoBehaviour {
 					break;
 				case Almevia.GridGamePlayState.eSwapperSelected:
 					if(inCell != null){
-						StartCoroutine(swapperMode(inCell));
+						StartCoroutine(swapperBooster(inCell));
 					}
 					break;
 				case Almevia.GridGamePlayState.eMagicWandSelected:

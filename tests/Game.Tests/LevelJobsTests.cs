@@ -278,5 +278,47 @@ namespace Game.Tests
 			// The dim panel behind a picked booster fades in and out.
 			Assert.DoesNotContain("DOTween:", log);
 		}
+
+		[Fact]
+		public void ASwapperBoughtInTheInGameShopSwapsTheTwoCellsTapped()
+		{
+			Logged(() =>
+			{
+				Start();
+				OpenNextLevel();
+				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
+				RYInGameUI swapper = UnityEngine.Object.FindObjectsOfType<RYInGameUI>().First(u => u.m_currentInGameType == InGameUIDisplay.eSwapper);
+				// None owned: the tap opens the shop, where the first pack is bought.
+				swapper.OnBooster_PickerClicked();
+				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.InGameBoosterShop && !Ui.UI_ANIMATION_STATUS, 300), "no booster shop");
+				UnityEngine.Object.FindObjectOfType<RYUIIScreenBoosterPurchase>().OnClickBoosterBuy(0);
+				HeadlessEngine.RunFrames(60);
+				Assert.Equal(30, user.GetUserBalance(CurrencyType.eGoldBars));
+				Ui.CURRENT_UI.OnBackButtonClick();
+				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.GameScene && !Ui.UI_ANIMATION_STATUS && Grid.GRID_ACTION_COMPLETED, 300), "not back in play");
+				// Picked, then two cells of different ingredients tapped: the fork takes the first, the knife the second, and they swap.
+				swapper.OnBooster_PickerClicked();
+				Assert.Equal(GridGamePlayState.eSwapperSelected, Grid.GRID_PLAY_STATE);
+				RYCell first = Grid.CELL_HOLDER.Cast<RYCell>().First(c => c != null && c.CELL_TYPE == CellTypes.eNormal);
+				RYCell second = Grid.CELL_HOLDER.Cast<RYCell>().First(c => c != null && c.CELL_TYPE == CellTypes.eNormal && c.CELL_INDEX != first.CELL_INDEX);
+				IngredientsType firstIngredient = first.CELL_INDEX, secondIngredient = second.CELL_INDEX;
+				int moves = Player.REMAINING_MOVES;
+				Drag(new List<RYCell> { first });
+				Drag(new List<RYCell> { second });
+				Assert.True(Until(() => Grid.GRID_PLAY_STATE == GridGamePlayState.ePlay, 300), "no swap");
+				Settle();
+				Assert.Equal(secondIngredient, first.CELL_INDEX);
+				Assert.Equal(firstIngredient, second.CELL_INDEX);
+				// Used up: the tray's button counts 0 and shows its plus (buy more).
+				Assert.Equal(0, user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSwapper));
+				Assert.Equal("0", ((TMPro.TextMeshProUGUI)typeof(RYInGameUI).GetField("m_CountText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(swapper)).text);
+				Assert.True(((GameObject)typeof(RYInGameUI).GetField("m_PlusIcon", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(swapper)).activeSelf);
+				// Play goes on: the next chain is taken and costs a move.
+				Assert.Equal(moves, Player.REMAINING_MOVES);
+				Drag(FindChain(3, 3, t => true));
+				Settle();
+				Assert.Equal(moves - 1, Player.REMAINING_MOVES);
+			});
+		}
 	}
 }
