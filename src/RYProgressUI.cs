@@ -193,6 +193,9 @@ public class RYProgressUI : MonoBehaviour
 
     public void onClickAutoUpgradeButton()
     {
+        isAutoUpgradeActive = !isAutoUpgradeActive;
+        PlayerPrefs.SetInt("autoupgrade", isAutoUpgradeActive ? 1 : 0);
+        mAutoUpgrage.GetComponent<Image>().color = isAutoUpgradeActive ? new Color(0f, 1f, 0f) : new Color(1f, 0f, 0f);
     }
 
     public void OnClickServerChange()

@@ -147,5 +147,33 @@ namespace Game.Tests
 				Assert.Equal(3, OpenNextLevel());
 			});
 		}
+
+		// The auto-upgrade button turned on (green), then level 12 set: levels 1 to 11 count as won, so each chef (unlocked at level 1)
+		// reaches the tiers of chef_details' thresholds 0, 3, 6 and 10, not 15: tier 4, whose cooking speed (25) its chef screen shows.
+		[Fact]
+		public void TheProgressPanelsAutoUpgradeButtonLetsUpdateProgressSetEachChefsTierByItsThresholds()
+		{
+			Logged(() =>
+			{
+				Start();
+				Map.OnProgressButtonClick();
+				RYProgressUI panel = Ui.mProgressEditUI;
+				panel.onClickAutoUpgradeButton();
+				Assert.Equal(new UnityEngine.Color(0f, 1f, 0f), panel.mAutoUpgrage.GetComponent<UnityEngine.UI.Image>().color);
+				panel.mLevelProgress.GetComponent<UnityEngine.UI.InputField>().text = "12";
+				panel.OnUpdateProgressClicked();
+				panel.OnCloseClicked();
+				var chefIds = RYChefDetailManager.SharedInstance().GetAllChefIds();
+				for (int i = 0; i < chefIds.Count; i++)
+				{
+					RYChefDescriptionScreen chefs = LevelMapScreensTests.ChefFromMap(i);
+					Assert.Equal(chefIds[i], (int)LevelMapScreensTests.Get(chefs, "mSelectedChefId"));
+					Assert.Equal(4, RYUserConfigManager.SharedInstance().GetChefEvolveLevel((ChefType)chefIds[i]));
+					Assert.Equal("25", ((TMPro.TextMeshProUGUI)LevelMapScreensTests.Get(chefs.mChefUpgradeUI, "mCookingSpeedText")).text);
+					chefs.OnPressedCloseButton(false);
+				}
+				LevelMapScreensTests.BackOnMap(Map);
+			});
+		}
 	}
 }

@@ -79,7 +79,7 @@ namespace Game.Tests
 		}
 
 		// Back to the map, which takes the next tap (the settings button opens settings again).
-		static void BackOnMap(RYLevelMapScreen map)
+		internal static void BackOnMap(RYLevelMapScreen map)
 		{
 			Assert.True(Until(() => MapIdle, 900), "not back on the map, screen " + Screen);
 			map.OnClickSettingButton();
