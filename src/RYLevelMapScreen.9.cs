@@ -191,19 +191,17 @@ public partial class RYLevelMapScreen : RYUserInterface
 
     #region ROUND_ROBIN
     /// <summary>
-    /// One auto pop-up of the round robin a day: a pop-up shown today blocks the others; a day after one
-    /// was shown the turn passes to the next screen.
+    /// One auto pop-up of the round robin a day: a pop-up shown today blocks the others; each new day
+    /// the turn passes to the next screen, whether or not the last turn showed its pop-up.
     /// </summary>
     private void SetRoundRobinStatus()
     {
         string today = DateTime.Now.Date.ToString();
         string lastShown = PlayerPrefs.GetString("RoundRobinDateString", string.Empty);
         m_roundRobinShown = lastShown == today;
-        if (!m_roundRobinShown && !string.IsNullOrEmpty(lastShown) && PlayerPrefs.GetString("RoundRobinTurnDate", string.Empty) != lastShown)
-        {
+        if (PlayerPrefs.GetString("RoundRobinTurnDate", today) != today)
             PlayerPrefs.SetInt("RoundRobinTurn", PlayerPrefs.GetInt("RoundRobinTurn", 1) % kRoundRobinScreens + 1);
-            PlayerPrefs.SetString("RoundRobinTurnDate", lastShown);
-        }
+        PlayerPrefs.SetString("RoundRobinTurnDate", today);
     }
 
     private bool CheckScreenTurn(int inTurn)

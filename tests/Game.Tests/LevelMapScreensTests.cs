@@ -529,8 +529,9 @@ namespace Game.Tests
 				Restart(UserInterfaceStates.ReferAFriend);
 				Ui.CURRENT_UI.OnBackButtonClick();
 				ToMap();
-				// A day later (the day saved moved back one), the turn is the chef upgrade's.
+				// A day later (the days saved moved back one), the turn is the chef upgrade's.
 				UnityEngine.PlayerPrefs.SetString("RoundRobinDateString", DateTime.Now.Date.AddDays(-1).ToString());
+				UnityEngine.PlayerPrefs.SetString("RoundRobinTurnDate", DateTime.Now.Date.AddDays(-1).ToString());
 				HeadlessEngine.Quit();
 				Restart(UserInterfaceStates.AutoChefUpgrade);
 				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
@@ -549,6 +550,33 @@ namespace Game.Tests
 				Assert.True(Until(() => !offer.gameObject.activeInHierarchy, 300), "the offer did not close");
 				ToMap();
 				Assert.Equal(4, OpenNextLevel());
+			});
+		}
+
+		[Fact]
+		public void APlayerKeepingTheShippedGoldGetsTheChefUpgradeOfferTheNextDayOnceThatDay()
+		{
+			Logged(() =>
+			{
+				// Three levels won by a player keeping 50 gold bars (the shipped start), 11 or more: the round robin's first turn, Refer a Friend, shows nothing.
+				Start();
+				for (int l = 0; l < 3; l++) WinAndContinue();
+				RYUserConfigManager.SharedInstance().SetUserBalance(CurrencyType.eGoldBars, 50);
+				// A screen shown since the start stays in the interface manager's pool.
+				Func<UserInterfaceStates, bool> shown = state => ((System.Collections.Generic.List<RYUserInterface>)Get(Ui, "mPooledUIObjects")).Any(u => u.UI_STATE == state);
+				HeadlessEngine.Quit();
+				Restart();
+				Assert.False(shown(UserInterfaceStates.ReferAFriend) || shown(UserInterfaceStates.AutoChefUpgrade));
+				// A day later (the turn's saved day moved back one), the turn passes to the chef upgrade, offered by itself once that day.
+				UnityEngine.PlayerPrefs.SetString("RoundRobinTurnDate", DateTime.Now.Date.AddDays(-1).ToString());
+				HeadlessEngine.Quit();
+				Restart(UserInterfaceStates.AutoChefUpgrade);
+				Ui.CURRENT_UI.OnBackButtonClick();
+				ToMap();
+				// Started again the same day: the chef, still ready, is not offered again.
+				HeadlessEngine.Quit();
+				Restart();
+				Assert.False(shown(UserInterfaceStates.AutoChefUpgrade));
 			});
 		}
 
