@@ -165,7 +165,7 @@ namespace Game.Tests
 				OpenCrewScreen(bob, "Bob");
 				Field<InputField>(Crew, "mSearchInput").text = "No such crew " + Guid.NewGuid().ToString("N");
 				Crew.OnClickSearch();
-				Wait(() => Field<TextMeshProUGUI>(Crew, "mFlyerText").text == "crew_search_no_result", "no empty search");
+				Wait(() => Field<TextMeshProUGUI>(Crew, "mFlyerText").text == "No crews found", "no empty search");
 				Assert.Empty(Rows("mSearchResultParent"));
 				SearchAndJoin(crewName, crewId);
 				Wait(() => Rows("mMemberParent").Length == 2, "members not shown");

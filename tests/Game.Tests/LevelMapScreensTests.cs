@@ -515,6 +515,21 @@ namespace Game.Tests
 			});
 		}
 
+		// After three levels won by play, Leo's chef screen shows the stars owned and the 30 its upgrade needs, and its label as a text.
+		[Fact]
+		public void TheChefScreenShowsTheStarsOwnedAndNeededForTheUpgrade()
+		{
+			Logged(() =>
+			{
+				Start();
+				for (int level = 1; level <= 3; level++) WinAndContinue();
+				RYChefDescriptionScreen chefs = ChefFromMap(0);
+				long stars = RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eStars);
+				Assert.Equal("<color=green>" + stars.ToString("000") + "</color>/030", ((StarBase)Get(chefs.mChefUpgradeUI, "mStarBase")).mRightSkillCount.text);
+				Assert.Equal("You have enough stars to upgrade!", ((TextObjects)Get(chefs.mChefUpgradeUI, "mTextObjects")).mStarRequired.text);
+			});
+		}
+
 		[Fact]
 		public void OnADayAfterTheRoundRobinsFirstPopUpTheMapOffersAReadyChefsUpgradeWhichChargesTheTiersStars()
 		{
