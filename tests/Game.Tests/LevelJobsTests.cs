@@ -311,8 +311,8 @@ namespace Game.Tests
 				Assert.Equal(firstIngredient, second.CELL_INDEX);
 				// Used up: the tray's button counts 0 and shows its plus (buy more).
 				Assert.Equal(0, user.GetUserInGameBoosterCount(VirtualPurchaseItems.eSwapper));
-				Assert.Equal("0", ((TMPro.TextMeshProUGUI)typeof(RYInGameUI).GetField("m_CountText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(swapper)).text);
-				Assert.True(((GameObject)typeof(RYInGameUI).GetField("m_PlusIcon", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(swapper)).activeSelf);
+				Assert.Equal("0", ((TMPro.TextMeshProUGUI)LevelMapScreensTests.Get(swapper, "m_CountText")).text);
+				Assert.True(((GameObject)LevelMapScreensTests.Get(swapper, "m_PlusIcon")).activeSelf);
 				// Play goes on: the next chain is taken and costs a move.
 				Assert.Equal(moves, Player.REMAINING_MOVES);
 				Drag(FindChain(3, 3, t => true));
