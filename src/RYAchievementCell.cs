@@ -36,13 +36,13 @@ public class RYAchievementCell : MonoBehaviour
 		m_badgeImage.sprite = RYAchievementManager.SharedInstance().GetAchievementGoalSprite(inAchievementId);
 		m_titleText.text = localization.getLocalizedString(Convert.ToString(details.GetServerData(id, AchivementParam.eAchivementMainTitle)));
 
-		// The stage shown is the first one not reached yet, or the last one once all are reached.
+		// The stage shown is the one a claim pays (the first not claimed yet), or the last one once all are claimed.
 		int target = 0;
 		List<object> stages = details.GetServerData(id, AchivementParam.eAchivementTotalStages) as List<object>;
 		if (stages != null && stages.Count > 0)
 		{
-			int achieved = RYAchievementManager.SharedInstance().GetAchievedAndClaimedCount(inAchievementId).AchievedCountPerAchievement;
-			Dictionary<string, object> stage = stages[Mathf.Min(achieved, stages.Count - 1)] as Dictionary<string, object>;
+			int claimed = RYAchievementManager.SharedInstance().GetAchievedAndClaimedCount(inAchievementId).ClaimedCountPerAchievement;
+			Dictionary<string, object> stage = stages[Mathf.Min(claimed, stages.Count - 1)] as Dictionary<string, object>;
 			target = Convert.ToInt32(details.GetServerStageData(stage, AchivementStageParam.eAchivementTargetCount));
 		}
 		m_descText.text = string.Format(localization.getLocalizedString(Convert.ToString(details.GetServerData(id, AchivementParam.eAchivementMainDesc))), target);

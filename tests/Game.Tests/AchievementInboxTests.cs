@@ -14,6 +14,12 @@ namespace Game.Tests
 		static RYLevelMapScreen Map => Object.FindObjectOfType<RYLevelMapScreen>();
 		static long Gold => RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eGoldBars);
 
+		// An achievement cell's description, progress and whether its Claim button shows.
+		static (string, string, bool) Shown(RYAchievementCell cell) => (
+			((TMPro.TextMeshProUGUI)LevelMapScreensTests.Get(cell, "m_descText")).text,
+			((TMPro.TextMeshProUGUI)LevelMapScreensTests.Get(cell, "m_progressText")).text,
+			((UnityEngine.GameObject)LevelMapScreensTests.Get(cell, "m_claimButton")).activeSelf);
+
 		// A new player's map opens level 1 by itself; once it is won, the map stays.
 		static void WinLevelOne()
 		{
@@ -46,12 +52,16 @@ namespace Game.Tests
 				Open(() => Map.OnClickAchivementButton(), UserInterfaceStates.AchievementUIScreen);
 				RYAchievementCell cell = Object.FindObjectsOfType<RYAchievementCell>().Single(c => c.ACHIEVEMENT_ID == AchievementId.eFinish_level_x);
 				Assert.True(cell.IsReadyForClaim());
+				// The cell shows the stage its claim pays: finish 2 levels, reached, with Claim.
+				Assert.Equal(("Finish 2 levels.", "2/2", true), Shown(cell));
 				long gold = Gold;
 				cell.OnClickClaim();
 				cell.OnClickClaim();
 				// achievement_details: the first stage of finishing levels gives 5 gold bars.
 				Assert.Equal(gold + 5, Gold);
 				Assert.False(cell.IsReadyForClaim());
+				// Then the next stage, 11 levels, not reached yet.
+				Assert.Equal(("Finish 11 levels.", "2/11", false), Shown(cell));
 				Assert.Equal(0, RYAchievementManager.SharedInstance().GetUnClaimedCount());
 				UnityEngine.HeadlessEngine.RunFrames(60);
 				Ui.CURRENT_UI.OnBackButtonClick();
