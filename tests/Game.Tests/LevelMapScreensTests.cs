@@ -515,7 +515,8 @@ namespace Game.Tests
 			});
 		}
 
-		// After three levels won by play, Leo's chef screen shows the stars owned and the 30 its upgrade needs, and its label as a text.
+		// After three levels won by play, Leo's chef screen shows the stars owned and the 30 its upgrade needs, its label as a text,
+		// and its booster's power at its range 3 (chef_booster_details).
 		[Fact]
 		public void TheChefScreenShowsTheStarsOwnedAndNeededForTheUpgrade()
 		{
@@ -527,6 +528,7 @@ namespace Game.Tests
 				long stars = RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eStars);
 				Assert.Equal("<color=green>" + stars.ToString("000") + "</color>/030", ((StarBase)Get(chefs.mChefUpgradeUI, "mStarBase")).mRightSkillCount.text);
 				Assert.Equal("You have enough stars to upgrade!", ((TextObjects)Get(chefs.mChefUpgradeUI, "mTextObjects")).mStarRequired.text);
+				Assert.Equal("High", ((TMPro.TextMeshProUGUI)Get(chefs.mChefUpgradeUI, "mPowerText")).text);
 			});
 		}
 
@@ -552,6 +554,7 @@ namespace Game.Tests
 				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
 				RYAutoChefUpgrade offer = UnityEngine.Object.FindObjectOfType<RYAutoChefUpgrade>();
 				ChefType chef = (ChefType)(int)Get(offer, "mChefId");
+				Assert.Equal("High", ((TMPro.TextMeshProUGUI)Get(offer, "mCookingPower")).text);
 				long stars = user.GetUserBalance(CurrencyType.eStars);
 				offer.OnUpgradeNowClicked();
 				Shows(UserInterfaceStates.ChefDescriptionScreen);
