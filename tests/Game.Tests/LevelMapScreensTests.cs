@@ -222,7 +222,10 @@ namespace Game.Tests
 				Reached(2, UserInterfaceStates.DailyLoginScreen);
 				RYUserConfigManager user = RYUserConfigManager.SharedInstance();
 				long gold = user.GetUserBalance(CurrencyType.eGoldBars);
-				TapUntilClosed(UnityEngine.Object.FindObjectOfType<RYUIScreenDailyLogin>(), TapDailyLogin);
+				// The first day's intro (opened with confetti) left with back, and back on each next panel: day 1 is paid once.
+				RYUIScreenDailyLogin login = UnityEngine.Object.FindObjectOfType<RYUIScreenDailyLogin>();
+				Assert.True(Until(() => ((UnityEngine.ParticleSystem)Get(login, "mConfettiCommon")).isPlaying && ((UnityEngine.GameObject)Get(login, "mOnClikIntroContinuePanel")).activeSelf, 600), "no intro");
+				TapUntilClosed(login);
 				Assert.Equal(RewardClaimStatus.eClaimed, user.GetLoginRewardClaimStatusForDay(0));
 				Assert.Equal(gold + 50, user.GetUserBalance(CurrencyType.eGoldBars));
 
