@@ -65,6 +65,8 @@ public class RYSubscriptionChefBonus : RYUserInterface
         mCookingSpeedValue.text = speed.ToString();
         IngredientsType ingredientType = (IngredientsType)System.Convert.ToInt32(RYChefDetailManager.SharedInstance().GetChefDataFromParam(mChefId, ChefParam.eIngredientType));
 
+        mChefSpine.gameObject.SetActive(true);
+        mChefSpine.AssignChefProperties(mChefId);
         mBoosterSpine.gameObject.SetActive(true);
         mBoosterSpine.AssignIngredientProperties(ingredientType, (ChefType)mChefId);
         string animationName = RYCellDisplayManager.SharedInstance().getIngredientBoosterAnimationNames(mChefId, ingredientType, mChefSpine.CHEF_BOOSTER, -1);
@@ -78,8 +80,6 @@ public class RYSubscriptionChefBonus : RYUserInterface
 
         mPowerValue.text = RYChefDetailManager.SharedInstance().GetBoosterDetails(mChefSpine.CHEF_BOOSTER, BoosterParam.eStrengthDisplay, boosterRangeIndex);
 
-        mChefSpine.gameObject.SetActive(true);
-        mChefSpine.AssignChefProperties(mChefId);
         mChefSpine.PlayChefAnimation(ChefAnimationStatus.eIdleAnim, true, 1f);
 
         base.OnDialogueEntryAnimationStarted();

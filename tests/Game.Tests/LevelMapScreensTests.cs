@@ -535,6 +535,24 @@ namespace Game.Tests
 			});
 		}
 
+		// A paid subscription whose pack gives a chef opens the chef bonus (RYUIScreenSubscriptionAll.DisplayChef): it shows that
+		// chef's booster power at the chef's range 3, and its button opens the new chef screen.
+		[Fact]
+		public void TheSubscriptionChefBonusShowsTheChefsBoosterPower()
+		{
+			Logged(() =>
+			{
+				RYLevelMapScreen map = Reached(1);
+				Ui.DisplayUserInterface(UserInterfaceStates.Subscription_Chef_Bonus_UI, (int)ChefType.eLeo);
+				Shows(UserInterfaceStates.Subscription_Chef_Bonus_UI);
+				Assert.Equal("High", ((TMPro.TextMeshProUGUI)Get(Ui.CURRENT_UI, "mPowerValue")).text);
+				((RYSubscriptionChefBonus)Ui.CURRENT_UI).OnClickAwesomeButton();
+				Shows(UserInterfaceStates.NewChefOpenScreen);
+				ToMap();
+				BackOnMap(map);
+			});
+		}
+
 		[Fact]
 		public void OnADayAfterTheRoundRobinsFirstPopUpTheMapOffersAReadyChefsUpgradeWhichChargesTheTiersStars()
 		{
