@@ -65,6 +65,7 @@ namespace Almevia
 		private RYNativeAdsLoadandCache m_nativeAdsLoadandCache;
 
 		private List<RYUIScreenInBoxFriendsDetailCell> m_friendsDetailCellList = new List<RYUIScreenInBoxFriendsDetailCell>();
+		private List<RYFacebookNativeAdScript> m_nativeAdList = new List<RYFacebookNativeAdScript>();
 
 		/////////////ScreenLogic////////////
 		private void InitializeScreen()
@@ -472,6 +473,7 @@ namespace Almevia
 								// gift. It is not added to m_friendsDetailCellList, so selection
 								// and accept never see it.
 								RYFacebookNativeAdScript ad = UnityEngine.Object.Instantiate(AdsPrefab) as RYFacebookNativeAdScript;
+								m_nativeAdList.Add(ad);
 								ad.InitilizeCell(cachedNativeAds);
 								//set as child of bg
 								ad.transform.SetParent(m_friendCellParentPanel);
@@ -528,6 +530,14 @@ namespace Almevia
 				}
 				m_friendsDetailCellList.Clear();
 			}
+			for (int i = 0; i < m_nativeAdList.Count; i++)
+			{
+				if (m_nativeAdList[i] != null)
+				{
+					GameObject.Destroy(m_nativeAdList[i].gameObject);
+				}
+			}
+			m_nativeAdList.Clear();
 		}
 
 		//This function will check the cells to select the select all button
