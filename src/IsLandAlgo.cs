@@ -480,6 +480,10 @@ public class IsLandAlgo
             {
                 if (grid[i] && !EXPLORED_IDS.Contains(i) && minvalue == mValueGird[i] && mValueGird[i] > 0)
                 {
+                    if (!Valid_ids.Contains(i))
+                    {
+                        Valid_ids.Add(i);
+                    }
                     mIndex = i;
                 }
             }
