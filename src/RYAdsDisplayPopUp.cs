@@ -94,14 +94,17 @@ public class RYAdsDisplayPopUp : RYUserInterface
 		callToActionButton.gameObject.SetActive(value: false);
 		if (m_nativeAdsLoadandCache.isLoadedNativeAd())
 		{
-			// nativeAd is set only when the cache reports a loaded ad; the fill below reads it
-			// regardless.
+			// nativeAd is set only when the cache reports a loaded ad; the fill below runs only
+			// then.
 			nativeAd = m_nativeAdsLoadandCache.getNativeAdRef();
 			AdImageLoaded();
         }
         sponsered.text = RYLocalizationManager.SharedInstance().getLocalizedString("sponsered");
         // Fills the fields and shows the button straight away on entry.
-        OnclickShowAd();
+        if (m_nativeAdsLoadandCache.isLoadedNativeAd())
+        {
+            OnclickShowAd();
+        }
 		// Called after the fill so it receives the button in its shown state.
 		m_nativeAdsLoadandCache.ChangeImpressionData(callToActionButton);
 		base.OnDialogueEntryAnimationStarted();
