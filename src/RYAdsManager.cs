@@ -142,8 +142,8 @@ public class RYAdsManager : MonoBehaviour
     public void ShowAdsForType(Almevia.AdsType adstype, Action<bool, bool> onCompletionHandler, Almevia.AdsDisplayArea adsDisplayArea, string placementName)
     {
         UnityEngine.Debug.Log("devlog--显示广告--ShowAdsForType==" + adstype);        
-        // Pauses the game before the ad starts; only the IsAdsShowDone callback clears this flag,
-        // so an ad type other than rewarded or interstitial leaves the game paused.
+        // Pauses the game before the ad starts; the IsAdsShowDone callback clears this flag,
+        // and an ad type other than rewarded or interstitial clears it at once.
         RYRemyExtraDataHolderManager.SharedInstance().IS_INGAME_PLUGIN_PAUSE = true;
         int musicIdx = PlayerPrefs.GetInt("music_enabled", 1);
 
@@ -156,6 +156,11 @@ public class RYAdsManager : MonoBehaviour
         else if (adstype == Almevia.AdsType.eInterstitial)
         {
             RYAdsIronSourceMediationManager.SharedInstance().ShowInterestitialVideoAd(onCompletionHandler, adsDisplayArea, IsAdsShowDone, placementName);
+        }
+        else
+        {
+            IsAdsShowDone(false);
+            onCompletionHandler?.Invoke(false, false);
         }
     }
     
