@@ -1692,9 +1692,14 @@ public class RYAssetBundleManager: MonoBehaviour
                 var assetType = item.Value as Dictionary<string, object>;
                 if (assetType != null)
                 {
+                    float size = 0f;
+                    object sizeValue;
+                    if (assetType.TryGetValue("size", out sizeValue))
+                    {
+                        size = (float)Convert.ToDouble(sizeValue);
+                    }
                     foreach (var assetValue in assetType)
                     {
-                        float size = 0f;
                         if (assetValue.Key.Equals("size"))
                         {
                             size = (float)Convert.ToDouble(assetValue.Value);
