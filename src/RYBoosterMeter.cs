@@ -135,6 +135,8 @@ public class RYBoosterMeter : MonoBehaviour {
 
     public void UpdateBoosterMeter(float inValue)
     {
+        StopAllCoroutines();
+        mBoosterPanel.DOKill();
         EnableBoosterMeter();
         float val = inValue;
         // Negative values are clamped to 0. Values above 1 pass through, and anything at 1 or more
@@ -145,6 +147,8 @@ public class RYBoosterMeter : MonoBehaviour {
 
     public void UpdateProgressiveMeter(float inValue)
     {
+        StopAllCoroutines();
+        mBoosterPanel.DOKill();
         EnableBoosterMeter();
         float val = inValue;
         val = val >= 0 ? val : 0;
