@@ -310,7 +310,7 @@ public class RYBorderDisplayManager : MonoBehaviour
                 border.flipMainSprite(false, true);
             }
             if (rightNeighbour != null && rightNeighbour.isBorderVisible(BorderSides.eTopRightOutsideBorder)
-                && topNeighbor.isBorderVisible(BorderSides.eBottomLeftOutsideBorder))
+                && topNeighbor != null && topNeighbor.isBorderVisible(BorderSides.eBottomLeftOutsideBorder))
             {
                 border.flipMainSprite(true, true);
             }
