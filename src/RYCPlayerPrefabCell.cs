@@ -50,6 +50,8 @@ public class RYCPlayerPrefabCell : MonoBehaviour
 	private string mPlayerID;
 	private string mPlayerName;
 	private RYUIScreenChefCrew mParentUI;
+	private bool mNameBasePosSet;
+	private Vector3 mNameBasePos;
 
 	/// <summary>
 	/// inRanking is 1-based: ranks 1 to 3 use the crown image and a bare number, higher ranks use
@@ -66,6 +68,12 @@ public class RYCPlayerPrefabCell : MonoBehaviour
 		// The color is reset before the branches because only the local player above rank 3 gets
 		// black text, and a reused cell would otherwise keep it.
 		m_playerNameText.color = Color.white;
+		if (!mNameBasePosSet)
+		{
+			mNameBasePos = m_playerNameText.transform.localPosition;
+			mNameBasePosSet = true;
+		}
+		m_playerNameText.transform.localPosition = mNameBasePos;
 
 		if (mPlayerID != ClanManager.Instance.PlayerID)
 		{		
@@ -83,9 +91,9 @@ public class RYCPlayerPrefabCell : MonoBehaviour
 		if (inRole == Role.eAdmin)
 		{			
 			m_playerRoleText.gameObject.SetActive(true);
-			// This shifts the name up by 30 from wherever it is now, so calling it again on the
-			// same cell for an admin moves the name again.
-			Vector3 pos = m_playerNameText.transform.localPosition;
+			// This shifts the name up by 30 from its original position, so calling it again on the
+			// same cell for an admin keeps the name in the same place.
+			Vector3 pos = mNameBasePos;
 			m_playerNameText.transform.localPosition = new Vector3(pos.x, pos.y + 30f, pos.z);
 
 			m_playerRoleText.text = RYLocalizationManager.SharedInstance().getLocalizedString("crew_leader");			
