@@ -62,6 +62,7 @@ public class RYCandyCollection : MonoBehaviour
 	{
 		m_StarpartSystem.transform.localScale = m_starLocalScale;
 		m_StarpartSystem.Play ();
+		m_isInUse = true;
 		
 		RYSoundManager.SharedInstance ().PlaySFX (AudioClips.sx_chocolate_collection_01);
 
