@@ -156,7 +156,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
                     }
                     // The final flag tells the piece whether it is heading into a bag or a jam jar
                     // stack. It stays false for a jam jar queue.
-                    if (!RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(RYGameSceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
+                    if (basketCollectionComponent == null && jamJarCollectionComponent == null && jamJarNextCollectibleComponent == null && !RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(RYGameSceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
                         ingreidentCutPiece.startAnimation(srcPos, this, chefPos, (basketCollectionComponent != null || jamJarCollectionComponent!=null));
                     // Small matches chop more slowly. Three or fewer matched cells wait 0.1 s,
                     // larger matches wait 0.05 s. If reading the count throws, the wait stays at
