@@ -558,13 +558,22 @@ public partial class RYCell : MonoBehaviour, IRYCell
 
             }
 
+            // m_matchIndex must be set before any branch calls nextCellToChop. eachCellBlast
+            // below runs immediately and reads it.
+            m_matchIndex = index;
             if ((lBoosterCheck & BoosterType.eEatAll) != 0)
             {
 
                 blastMove();
-                // For eEatAll, eachCellBlast runs as well as the code below. Glaze and basket
-                // tiles can then be processed twice in one chop.
+                // For eEatAll, eachCellBlast resolves glaze and basket tiles fully, so the code
+                // below is skipped for them.
+                bool lIsResolvedByBlast = CELL_TYPE == CellTypes.eGlaze || CELL_TYPE == CellTypes.eBasket;
                 StartCoroutine(eachCellBlast(m_booster != null ? m_booster.m_boosterIndex : 0));
+                if (lIsResolvedByBlast)
+                {
+                    isAnimationCompleted = true;
+                    return;
+                }
 
             }
             else
@@ -573,9 +582,6 @@ public partial class RYCell : MonoBehaviour, IRYCell
                     playCellAnimation(CellAnimations.ePulse, true, 1f, null, true);
                 animateScoreValueOnIngredient();
             }
-            // m_matchIndex must be set before any branch calls nextCellToChop. When eachCellBlast
-            // runs immediately above, it reads the previous value.
-            m_matchIndex = index;
             isAnimationCompleted = false;
 
             userUsedBooster(lBoosterCheck);
