@@ -238,10 +238,10 @@ public partial class RYCell : MonoBehaviour, IRYCell
     int eggPlantRatio = m_plantData.m_ingredientProportion;
     int pumkinRatio = m_plantData.m_blockerIngredientProportion;
     int randomProportion = UnityEngine.Random.Range(0, totalRatio);
-    // Range(0, totalRatio) gives 0 to totalRatio-1. Values up to and including eggPlantRatio grow
-    // the ingredient. For example, with a total of 10 and eggPlantRatio 4, the values 0 to 4 (5 of
-    // 10) pick the ingredient and 5 to 9 pick the blocker ingredient.
-    if (randomProportion <= eggPlantRatio)
+    // Range(0, totalRatio) gives 0 to totalRatio-1. Values below eggPlantRatio grow
+    // the ingredient. For example, with a total of 10 and eggPlantRatio 4, the values 0 to 3 (4 of
+    // 10) pick the ingredient and 4 to 9 pick the blocker ingredient.
+    if (randomProportion < eggPlantRatio)
     {
       m_cellIndex = m_plantData.m_ingredientType;
       m_cellBlockerType = m_plantData.m_ingredientTypeAfterTurns;
