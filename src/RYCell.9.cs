@@ -22,14 +22,14 @@ public partial class RYCell : MonoBehaviour, IRYCell
 			{
 				RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_seed_bag_open, false, 0f, 1f, 1f);
 				// GetComponentsInChildren also returns seedsContainer's own transform at index 0,
-				// so cells[0] is sent that transform rather than a seed image.
+				// so the seed images start at index 1.
 				Transform[] seeds = seedsTransform.GetComponentsInChildren<Transform>(true);
 
 				// There is one seed per target cell, matched by index. When the seeds run out, the
 				// remaining cells get no seed.
 				for (int i = 0; i < cells.Count; ++i)
 				{
-					Transform img = i < seeds.Length ? seeds[i] : null;
+					Transform img = i + 1 < seeds.Length ? seeds[i + 1] : null;
 
 					if (img != null)
 					{
