@@ -46,7 +46,7 @@ public class RYChecksumGenerator : MonoBehaviour
 
     public string ComputeChecksumBytes(byte[] bytes)
     {
-        // This returns the array type name, not the checksum bytes.
-        return BitConverter.GetBytes(ComputeChecksum(bytes)).ToString();
+        // This returns the checksum bytes as hyphen-separated hex text.
+        return BitConverter.ToString(BitConverter.GetBytes(ComputeChecksum(bytes)));
     }
 }
