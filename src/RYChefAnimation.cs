@@ -279,8 +279,8 @@ public class RYChefAnimation : RYSpineAnimationModel
             if (inAnimState == ChefAnimationStatus.eCookingAnim)
             {
                 // Cooking steps down through lower levels, e.g. _03, _02, _01, then the bare name.
-                // If the bare name is missing too, the loop never ends.
-                while (!mAnimations.Contains(mAnimationWithLevel))
+                // If the bare name is missing too, the loop stops and no clip is played.
+                while (!mAnimations.Contains(mAnimationWithLevel) && mLevel >= 0)
                 {
                     mLevel--;
                     if (mLevel >= 1)
@@ -503,7 +503,8 @@ public class RYChefAnimation : RYSpineAnimationModel
         {
             // The platform is scaled 0.2 larger than the chef and set instantly, while the chef
             // tweens over 0.2s.
-            mPlatform.transform.localScale = new Vector3(inScale + 0.2f, inScale + 0.2f, inScale + 0.2f);
+            if (mPlatform != null)
+                mPlatform.transform.localScale = new Vector3(inScale + 0.2f, inScale + 0.2f, inScale + 0.2f);
             transform.DOScale(new Vector3(inScale, inScale, inScale), 0.2f);
         }
     }
