@@ -798,7 +798,7 @@ public class RYChefPlayerController : MonoBehaviour {
             }
         }
 
-        isValid = didCategoryChanged;
+        isValid = isValid || didCategoryChanged;
         return isValid;
     }
 
@@ -958,7 +958,7 @@ public class RYChefPlayerController : MonoBehaviour {
 
         if (mCurrentChar != null && !RYTutorialManager.SharedInstance().TUTORIAL_IN_VIEW && this.gameObject.activeSelf && !RYGamePlayer.SharedInstance().isGoalCleared())
         {
-            if (currentRecipe != null)
+            if (currentRecipe != null && !shouldScaleLocalScale)
             {
                 if (currentRecipe.mRecipeType != Almevia.RecipeType.eBasket)
                 {
