@@ -274,9 +274,9 @@ public class RYChefUI : RYSpineAnimationUIModel {
             int mLevel = mChefEvolveLevel;
             if (inAnimState == ChefAnimationStatus.eCookingAnim)
             {
-                // Same step-down search as in-game; it never ends if the bare cooking clip is
-                // missing.
-                while (!mAnimations.Contains(mAnimationWithLevel))
+                // Same step-down search as in-game; it stops at the bare cooking clip name even
+                // if that is missing.
+                while (!mAnimations.Contains(mAnimationWithLevel) && mLevel >= 0)
                 {
                     mLevel--;
                     if (mLevel >= 1)
