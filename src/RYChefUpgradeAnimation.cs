@@ -571,7 +571,7 @@ public class RYChefUpgradeAnimation : MonoBehaviour
         mAnimationPanel.mCookingSpeedPanel.color = RYColorDataManager.SharedInstance().GetInfoBasePanelColor(
             mSubUpgradeClass.GetCurrentIngredientsType());
         mAnimationPanel.mCookingSpeedPanel.transform.DOKill();
-        mAnimationPanel.mCookingSpeedPanel.transform.DOScale(Vector3.one, .4f).SetDelay(delay).From()
+        mAnimationPanel.mCookingSpeedPanel.transform.DOScale(Vector3.one, .4f).SetDelay(delay)
             .SetEase(Ease.OutBack).OnComplete(() =>
             {
                 // The speed label is only made visible after its panel has finished scaling in.
