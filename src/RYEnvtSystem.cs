@@ -264,11 +264,13 @@ public class RYEnvtSystem : MonoBehaviour
     {
         LoadValidKitchenList();
 
-        // Bundle loads finish asynchronously, and i is captured by the lambdas, so by callback
-        // time it may already equal the loop end. If the bundle is already present, nothing is
-        // loaded in this loop.
+        // Bundle loads finish asynchronously, so each callback keeps its own index and the
+        // prefabs are kept in PatternNameList order; inLoaded runs once all of them are loaded.
+        GameObject[] loadedPatterns = new GameObject[PatternNameList.Count];
+        int loadedCount = 0;
         for (int i = 0; i < PatternNameList.Count; i++)
         {
+            int index = i;
             String PatternPath = String.Format("KitchenSetPrefabs/{0}",
                 PatternNameList[i]);
 
@@ -276,6 +278,35 @@ public class RYEnvtSystem : MonoBehaviour
             string currentUrl =
                 RYAssetBundleManager.SharedInstance().GetPathForAssetBundle(RemyAssetBundleType
                     .ekitchensetprefabs);
+
+            Action loadPattern = () =>
+            {
+                RYAssetBundleManager.SharedInstance()
+                    .loadCachedAssetBundleFromStream(currentUrl,
+                        RemyAssetBundleType.ekitchensetprefabs, (obj) =>
+                        {
+                            prefebs =
+                                        RYAssetBundleManager.SharedInstance().getAssetFromAssetBundle(RemyAssetBundleType
+                                                .ekitchensetprefabs, PatternNameList[index]) as
+                                            GameObject;
+
+                            LoadFromDownloadedAsset(PatternNameList[index], prefebs,
+                                (data) =>
+                                {
+                                    loadedPatterns[index] = PatternListResource[PatternListResource.Count - 1];
+                                    PatternListResource.RemoveAt(PatternListResource.Count - 1);
+                                    loadedCount++;
+                                    if (loadedCount == loadedPatterns.Length)
+                                    {
+                                        PatternListResource.AddRange(loadedPatterns);
+                                        if (inLoaded != null)
+                                        {
+                                            inLoaded(true);
+                                        }
+                                    }
+                                });
+                        }, null);
+            };
 
             if (!RYAssetBundleManager.SharedInstance()
                     .checkIfAssetAvailable(currentUrl,
@@ -288,26 +319,13 @@ public class RYEnvtSystem : MonoBehaviour
                     {
                         if (resp)
                         {
-                            RYAssetBundleManager.SharedInstance()
-                                .loadCachedAssetBundleFromStream(currentUrl,
-                                    RemyAssetBundleType.ekitchensetprefabs, (obj) =>
-                                    {
-                                        prefebs =
-                                                    RYAssetBundleManager.SharedInstance().getAssetFromAssetBundle(RemyAssetBundleType
-                                                            .ekitchensetprefabs, PatternNameList[i]) as
-                                                        GameObject;
-
-                                        LoadFromDownloadedAsset(PatternNameList[i], prefebs,
-                                            (data) =>
-                                            {
-                                                if (inLoaded != null && (i == PatternNameList.Count - 1))
-                                                {
-                                                    inLoaded(true);
-                                                }
-                                            });
-                                    }, null);
+                            loadPattern();
                         }
                     }, true, false, RemyAssetBundle.eNone);
+            }
+            else
+            {
+                loadPattern();
             }
 
 
@@ -464,8 +482,8 @@ public class RYEnvtSystem : MonoBehaviour
 
         void LoadCompleted()
         {
-            // Resources are added in load order, which may differ from PatternNameList order,
-            // while SetUpKitchenSet pairs them by index with PatternLocation.
+            // Resources are added in load order; LoadFromResorce puts them back in PatternNameList
+            // order before SetUpKitchenSet pairs them by index with PatternLocation.
             PatternListResource.Add(finalPrefab);
 
             if (inLoaded != null)
