@@ -64,9 +64,13 @@ public class RYFacebookLogin : Almevia.UserInterface.RYUserInterface
     private void OnLoginSuccessful(bool status, FacebookUserDetails inData)
     {
         mLoadingGO.gameObject.SetActive(false);
+        if (!status)
+        {
+            return;
+        }
         mLoginButton.gameObject.SetActive(false);
-        // The greeting reads the name from CurrentUser, not from inData, and the status flag is
-        // not checked.
+        // The greeting reads the name from CurrentUser, not from inData, and is shown only when
+        // the status flag is set.
         mStatusText.text = string.Format("Congratulations {0}. Your Progress will be saved from now.", RYFacebookManager.SharedInstance().CurrentUser.mFirstName);
 
     }
