@@ -76,9 +76,10 @@ public class RYFacebookNativeAdScript : MonoBehaviour
             nativeAd = m_nativeAdsLoadandCache.getNativeAdRef();
             AdImageLoaded();
         }
-        // Runs unconditionally and reads nativeAd.Title, so it needs an ad to have been loaded by
-        // now or on an earlier call.
-        OnclickShowAd();
+        // Runs only once an ad has been loaded by now or on an earlier call, since it reads
+        // nativeAd.Title.
+        if (nativeAd != null)
+            OnclickShowAd();
     }
 
     /// <summary>
@@ -107,6 +108,7 @@ public class RYFacebookNativeAdScript : MonoBehaviour
     {
         m_showAd = true;
         callToActionButton.gameObject.SetActive(true);
+        nativeAd = m_nativeAdsLoadandCache.getNativeAdRef();
         title.text = nativeAd.Title;
         m_sponsered.text = RYLocalizationManager.SharedInstance().getLocalizedString("sponsered");
         iconImage.sprite = m_nativeAdsLoadandCache.GetIconImage();
