@@ -41,6 +41,7 @@ public class RYGameFlowUI : MonoBehaviour {
     public bool mAnimating;
     //Variables
     private bool userTapped;
+    private Coroutine mFlowCoroutine;
 
     //animate arrow between points
     private void animateArrow(int id)
@@ -192,7 +193,7 @@ public class RYGameFlowUI : MonoBehaviour {
         mArrow3.fillAmount = 0;
         mArrow4.fillAmount = 0;
 
-        StartCoroutine(startAnimation());
+        mFlowCoroutine = StartCoroutine(startAnimation());
     }
 
     //Bouncing Images Animation
@@ -281,7 +282,11 @@ public class RYGameFlowUI : MonoBehaviour {
     public void stopAndCompleteAllAnimation()
     {
         userTapped = true;
-        StopCoroutine(startAnimation());
+        if (mFlowCoroutine != null)
+        {
+            StopCoroutine(mFlowCoroutine);
+            mFlowCoroutine = null;
+        }
         iTween.Stop(this.gameObject);
 
         mAnimating = false;
