@@ -124,7 +124,7 @@ public partial class RYGamePlayScreen : RYUserInterface
         // real, at deltaTime 0.016 and speed 1, gives Lerp of about 40.96, which rounds to 41.
         if (mCurrentDisplayedPercentage <= mCurrentAssetBundleProgress)
         {
-            mCurrentDisplayedPercentage = Mathf.RoundToInt(Mathf.Lerp(mCurrentDisplayedPercentage, mCurrentAssetBundleProgress, Time.deltaTime * mDisplayProgressSpeed));
+            mCurrentDisplayedPercentage = Mathf.CeilToInt(Mathf.Lerp(mCurrentDisplayedPercentage, mCurrentAssetBundleProgress, Time.deltaTime * mDisplayProgressSpeed));
             if (mCurrentDisplayedPercentage > 100)
                 mCurrentDisplayedPercentage = 100;
         }
