@@ -448,8 +448,8 @@ RectTransform mNewSplashHintTextObject;
     public void animateBoosterUsagePrompt(VirtualPurchaseItems item)
     {
         InGameUIDisplay currentType = InGameUIDisplay.ePicker;
-        // goLoop is the scroll index for the booster, which matches the order in
-        // m_totalInGameBoosters only when every booster is unlocked.
+        // goLoop ends up as the booster's position among the unlocked boosters, which is its
+        // scroll index in the tray.
         int goLoop = 2;
         switch (item)
         {
@@ -470,11 +470,12 @@ RectTransform mNewSplashHintTextObject;
                 goLoop = 3;
                 break;
         }
+        goLoop = m_unlockedInGameBoosterIds.IndexOf((int)item);
         // The shared flag lets only the first prompt scroll the tray. Later prompts keep the
         // current selection until something else clears the flag.
         if (!RYRemyExtraDataHolderManager.SharedInstance().BOOSTER_GLOW_ANIMATING)
         {
-                m_scrollView.UpdateSelection(goLoop);
+                if (goLoop >= 0) m_scrollView.UpdateSelection(goLoop);
                 RYRemyExtraDataHolderManager.SharedInstance().BOOSTER_GLOW_ANIMATING = true;            
         }
         for (int i = 0; i < currentInGameBoosterUI.Count; i++)
