@@ -1377,7 +1377,7 @@ public class RYGamePlayer : IDisposable
                                 {
                                     if (detail.ID == reqType)
                                     {
-                                        for (int m = 0; m < retVal.Count; m++)
+                                        for (int m = 0; m < Math.Max(1, retVal.Count); m++)
                                         {
                                             List<IngredientsType> vals = new List<IngredientsType>();
                                             EssenceBottle[] bottles = detail.ESSENCE_BOTTLES;
@@ -1839,7 +1839,10 @@ public class RYGamePlayer : IDisposable
                             retF = 100;
 
                         }
-                        percentages.Add(retF);
+                        if (reqType != IngredientsType.eStar)
+                        {
+                            percentages.Add(retF);
+                        }
                 }
             }
 
@@ -4481,7 +4484,7 @@ public class RYGamePlayer : IDisposable
                     if (ty == itr)
                     {
                         tempInt = retVal[k];
-                        retVal.ForEach(delegate (int s) { IngredientsType ty123 = (IngredientsType)System.Convert.ToInt32(RYChefDetailManager.SharedInstance().GetChefDataFromParam(s, ChefParam.eIngredientType)); if (ty123 == ty) { retVal.Remove(s); } });// This is very horrible.here we are trynin to remove all the items with same type so that 1 orgin of the tpe is establish iedentfy badge.
+                        retVal.ToList().ForEach(delegate (int s) { IngredientsType ty123 = (IngredientsType)System.Convert.ToInt32(RYChefDetailManager.SharedInstance().GetChefDataFromParam(s, ChefParam.eIngredientType)); if (ty123 == ty) { retVal.Remove(s); } });// This is very horrible.here we are trynin to remove all the items with same type so that 1 orgin of the tpe is establish iedentfy badge.
                     }
                     if (tempInt != -1)
                     {
