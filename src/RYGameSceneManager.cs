@@ -1295,8 +1295,7 @@ public class RYGameSceneManager : MonoBehaviour {
 
     /// <summary>
     /// Both conditions have to hold: a current chef exists, the recipe is not a basket, and the
-    /// chef controller is active. The second condition dereferences currentRecipe, so it throws
-    /// when the recipe is null.
+    /// chef controller is active. Both conditions treat a null recipe as not being a basket.
     /// </summary>
     public bool ShouldGotoChef()
     {
@@ -1305,7 +1304,7 @@ public class RYGameSceneManager : MonoBehaviour {
         RYChefPlayerController chefController = SharedInstance().mChefController;
         bool boosterRecipeNotActive = (currentRecipe == null || currentRecipe.mRecipeType != Almevia.RecipeType.eBasket)
                                     && (chefController == null || chefController.gameObject.activeSelf) && (currentChef != null);
-        bool boosterRecipeActive = (currentChef != null && currentRecipe.mRecipeType != Almevia.RecipeType.eBasket)
+        bool boosterRecipeActive = (currentChef != null && (currentRecipe == null || currentRecipe.mRecipeType != Almevia.RecipeType.eBasket))
                                     && (chefController != null && chefController.gameObject.activeSelf);
         return boosterRecipeNotActive && boosterRecipeActive;
         
