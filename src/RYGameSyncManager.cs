@@ -86,6 +86,10 @@ public class RYGameSyncManager : MonoBehaviour
                             }
                         });
                     }
+                    else if (inCompletion != null)
+                    {
+                        inCompletion(false);
+                    }
                 });
         }
     }
