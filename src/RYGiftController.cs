@@ -241,7 +241,7 @@ public class RYGiftController : MonoBehaviour
 
             // The target is read again on every update, because the camera can move while the
             // tween runs.
-            DOTween.To(PicPosChange, 0f, 1f, 0.6f).SetEase(Ease.Linear).OnComplete(PicPosMoved);
+            DOTween.To(PicPosChange, 0f, 1f, 0.6f).SetTarget(transform).SetEase(Ease.Linear).OnComplete(PicPosMoved);
             transform.DOScale(new Vector3(0.6f, 0.6f, 0.6f), 0.6f);
 
             if (RYUtilities.IsHighDisplayAndroidDevice())
