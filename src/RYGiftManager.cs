@@ -235,8 +235,8 @@ public class RYGiftManager
             int value = Convert.ToInt32(kvp.Value);
 
             // An id with no case in the switch maps to an empty name. Two such ids in one claim
-            // would add the same key twice.
-            levelMapReward.Add(GetAnalyticsStringForBooster(key), value);
+            // share that key, and the later value is kept.
+            levelMapReward[GetAnalyticsStringForBooster(key)] = value;
 
             // Only color bomb, smasher and swapper are reported in the typed map. Other rewards
             // appear only in the named map.
@@ -418,7 +418,7 @@ public class RYGiftManager
     public TimeSpan GIFT_TIMER {
         get {
             string valueToConvert = PlayerPrefs.GetString("gift_timer" , "0");
-            TimeSpan retValue = new TimeSpan(0 , 0 , Convert.ToInt32(valueToConvert));
+            TimeSpan retValue = new TimeSpan(0 , 0 , (int)Convert.ToDouble(valueToConvert));
             return retValue ;
         }
         set {
@@ -433,7 +433,7 @@ public class RYGiftManager
 
         get {
             string valueToConvert = PlayerPrefs.GetString("gift_spawn_timer" , "0");
-            TimeSpan retValue = new TimeSpan(0, 0, Convert.ToInt32(valueToConvert));
+            TimeSpan retValue = new TimeSpan(0, 0, (int)Convert.ToDouble(valueToConvert));
             return retValue ;
         }
         set {
@@ -500,12 +500,16 @@ public class RYGiftManager
                     do
                     {
                         FirstGiftLevel++;
+                        if(RYConfigManager.SharedInstance().TotalLevelsInConfig() < FirstGiftLevel)
+                        {
+                            break;
+                        }
                         //eNormalGift
                         giftTypes = getGiftBoxesForLevel(FirstGiftLevel);
                         // A level is skipped when its list starts with a normal gift (GiftType
                         // value 0), when it has a tutorial, or when it is at or past the
-                        // configured level count. That last rule keeps the loop moving past the
-                        // end until the list comes back empty.
+                        // configured level count. That last rule keeps the loop moving until the
+                        // level count in the config is exceeded.
                         findBetterLevel = (giftTypes != null && giftTypes.Count > 0 && giftTypes[0] == 0) || IsLevelhasTutorial(FirstGiftLevel);
                         findBetterLevel = findBetterLevel || RYConfigManager.SharedInstance().TotalLevelsInConfig() <= FirstGiftLevel;
 
