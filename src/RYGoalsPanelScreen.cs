@@ -115,9 +115,6 @@ public class RYGoalsPanelScreen : MonoBehaviour
 		// not shrunk.
 		if (!RYSpecialEventManager.SharedInstance().IS_SPECIAL_EVENT_SCREEN)
 		{
-			// Clears the flag in case a skip came in earlier, so the move callback can still
-			// trigger the slide-out.
-			m_isMoveoutCalled = false;
 			yield return new WaitForSeconds(1.6f);
 			scaleDownGoalText();
 		}
@@ -358,6 +355,9 @@ public class RYGoalsPanelScreen : MonoBehaviour
     IEnumerator slideInGoalPanel()
     {
 		m_SkipButton.gameObject.SetActive(true);
+		((Image)m_SkipButton.gameObject.GetComponent(typeof(Image))).enabled = true;
+		// Clears the flag so the move callback or a skip can trigger the slide-out once.
+		m_isMoveoutCalled = false;
 		// Skipping is allowed from the start of the slide-in; SkipButtonTap clears this so
 		// repeated taps do nothing.
 		m_can_take_skipButton_tap = true;
