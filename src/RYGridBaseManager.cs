@@ -732,7 +732,7 @@ public class RYGridBaseManager : MonoBehaviour {
 	public void changeOverLaysAlpha (float alpha) {
 		for (int i = 0; i < m_GridRowCount; i++) {
 			for (int j = 0; j < m_GridColumnCount; j++) {
-				m_borders [i, j].changeOverLayAlpha (0);
+				m_borders [i, j].changeOverLayAlpha (alpha);
 			}
 		}
 	}
