@@ -86,6 +86,9 @@ public class RYGridConfigManger : IDisposable
 			// m_currentLevel is set before the row and column counts are read. Those helpers call
 			// updateDetails again when it does not match, which would recurse.
 			m_currentLevel = inLevel;
+			// Max attempts is cached before the counts, the cell layout and the initial distribution
+			// are loaded, since CanLoadFinalLayout reads the cached value.
+			mMaxAttemptsForLevelFromConfig = GetMaxAttemptsForLevelFromConfig(true);
 			mCurrentLevelColumnCount = gridMaxColumnCountFromConfig(m_currentLevel);
 			mCurrentLevelRowCount = gridMaxRowCountFromConfig(m_currentLevel);
 	        // The balancing method must be read before the cell layout and distributions, because
@@ -93,9 +96,6 @@ public class RYGridConfigManger : IDisposable
 	        mCurrentBalancingMethod = getCurrentBalancingMethod();
 
 			getIntialCellLayoutForLevelFromConfig(inLevel);
-			// Max attempts is cached before the initial distribution is loaded, since
-			// CanLoadFinalLayout reads the cached value.
-			mMaxAttemptsForLevelFromConfig = GetMaxAttemptsForLevelFromConfig(true);
 			// The initial distribution is computed once here and cached.
 			// GetIntialDistributionFromConfigForLevel() only returns this cached array.
 			mIntialDistributionFromConfigForLevel = GetIntialDistributionFromConfigForLevel(true);
@@ -3035,7 +3035,7 @@ public class RYGridConfigManger : IDisposable
                 
                 // Numeric entries come through as Int64. Zero becomes null and any other number
                 // becomes a -1 spacer marker.
-                if(obj.GetType() == typeof(System.Int64))
+                if(obj != null && obj.GetType() == typeof(System.Int64))
                 {
                     int value = Convert.ToInt32(obj);
                     
@@ -3134,7 +3134,7 @@ public class RYGridConfigManger : IDisposable
 				row = i/7;
 				col = i%7;
 				
-				if(obj.GetType() == typeof(System.Int64))
+				if(obj != null && obj.GetType() == typeof(System.Int64))
 				{
 					int value = Convert.ToInt32(obj);
 					
@@ -3523,7 +3523,7 @@ public class RYGridConfigManger : IDisposable
 			while(maxCol < MAX_COL_COUNT + 1 && col < colCount)
 			{
 				bool hasColStick = false;
-				for(int j = 0 ; j < colCount ; j++)
+				for(int j = 0 ; j < MAX_ROW_COUNT + 1 ; j++)
 				{
 					if(layOut[j, maxCol] != -1)
 					{
@@ -3614,7 +3614,7 @@ public class RYGridConfigManger : IDisposable
 			while(maxCol < MAX_COL_COUNT && col < colCount)
 			{
 				bool hasColStick = false;
-				for(int j = 0 ; j < colCount ; j++)
+				for(int j = 0 ; j < MAX_ROW_COUNT ; j++)
 				{
 					if(layOut[j, maxCol] != -1)
 					{
@@ -3701,7 +3701,7 @@ public class RYGridConfigManger : IDisposable
 		while(sourceCol < MAX_COL_COUNT && targetCol < colCount)
 		{
 			bool hasColCell = false;
-			for(int p = 0 ; p < colCount ; p++)
+			for(int p = 0 ; p < MAX_ROW_COUNT ; p++)
 			{
 				if(isLayoutCellFilled(layoutList[p, sourceCol]))
 				{
@@ -3881,10 +3881,10 @@ public class RYGridConfigManger : IDisposable
 			while(maxCol < MAX_COL_COUNT && col1 < colCount)
 			{
 				bool empty1 = false;
-				for(int j=0 ; j < colCount ; j++)
+				for(int j=0 ; j < MAX_ROW_COUNT ; j++)
 				{
-					// Columns are probed only over the first colCount rows of the uncompacted
-					// layout, mirroring the row pass above.
+					// Columns are probed over every row of the uncompacted layout, mirroring the
+					// row pass above.
 					empty1 = (layoutList[j,maxCol] == null || layoutList[j,maxCol].GetType() != typeof(int)) ? true : false;
 					if(empty1)
 					{
@@ -4109,10 +4109,9 @@ public class RYGridConfigManger : IDisposable
 		while(maxCol < MAX_COL_COUNT && col1 < colCount)
 		{
 			bool empty1 = false;
-			for(int j=0 ; j < colCount ; j++)
+			for(int j=0 ; j < MAX_ROW_COUNT ; j++)
 			{
-				// The column probe reads rows 0..colCount-1 of the uncompacted layout, so it
-				// assumes colCount does not exceed MAX_ROW_COUNT.
+				// The column probe reads every row of the uncompacted layout.
 				empty1 = (layOut[j,maxCol] != -1) ? true : false;
 				if(empty1)
 				{
@@ -4462,7 +4461,7 @@ public class RYGridConfigManger : IDisposable
 		while(maxCol < MAX_COL_COUNT && col1 < colCount)
 		{
 			bool empty1 = false;
-			for(int j=0 ; j < colCount ; j++)
+			for(int j=0 ; j < MAX_ROW_COUNT ; j++)
 			{
 				empty1 = (layOut[j,maxCol] != -1) ? true : false;
 				if(empty1)
@@ -4710,7 +4709,7 @@ public class RYGridConfigManger : IDisposable
                 {
                     int repeateRate = Convert.ToInt32(mLevelDetails["ch_repete_rate"]);
                     // If Cycle Completed. To assign a lower limit with help of cycle
-                    while (levelFailedAttempts > failedAttemptForCallout) {
+                    while (repeateRate > 0 && levelFailedAttempts > failedAttemptForCallout) {
                         failedAttemptForCallout += repeateRate;
                     }
 
