@@ -538,10 +538,10 @@ public partial class RYGridManager : MonoBehaviour
             if (temporyCell != null) 
 			{
 				// Row buffers are reused from the pool when one is available and only allocated
-				// when the pool is empty. They are sized by m_GridRowCount.
+				// when the pool is empty. New buffers are sized by m_GridColumnCount.
 				RYCell[] cs = null;
 				if (nThreads.Threads.Count <= 0) {
-					cs = new RYCell[m_GridRowCount];
+					cs = new RYCell[m_GridColumnCount];
 				}else{
 					GC.SuppressFinalize (cs = nThreads.Threads.Dequeue ());
 				}
@@ -551,7 +551,10 @@ public partial class RYGridManager : MonoBehaviour
 					cs [cellIndex] = cellArray [cellIndex];
 				}
 
-				Thread t = new Thread (() => moveCells (cs, rowIndex, freeCells, freeRows));
+				int threadRowIndex = rowIndex;
+				List<int> threadFreeCells = new List<int> (freeCells);
+				List<int> threadFreeRows = new List<int> (freeRows);
+				Thread t = new Thread (() => moveCells (cs, threadRowIndex, threadFreeCells, threadFreeRows));
 				t.Start ();
 
                 temporyCell = null;
