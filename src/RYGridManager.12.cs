@@ -71,7 +71,7 @@ public partial class RYGridManager : MonoBehaviour
                 if (RYGamePlayer.SharedInstance ().IsValidIngredient(tempIngredients [i]) == false) {
                     // Invalid ingredients are pinned to a fixed slot in the final order rather
                     // than matched to a cell by colour.
-                    DistributionOrder d = new DistributionOrder(countIdComparer, tempIngredients[i]);
+                    DistributionOrder d = new DistributionOrder(i, tempIngredients[i]);
                     idOfcellsWhereUniquefallRequired.Add(d);
                     tempIngredients.RemoveAt(i);
                 }
@@ -256,7 +256,7 @@ public partial class RYGridManager : MonoBehaviour
             for (int k = totalNumberOfIngredientToSpawnOnTop - 1; k >=0 ; k--)
             {
                 if (RYGamePlayer.SharedInstance().IsValidIngredient(tempIngredients[k]) == false) {
-                    DistributionOrder d = new DistributionOrder(countIdComparer, tempIngredients[k]);
+                    DistributionOrder d = new DistributionOrder(k, tempIngredients[k]);
                     idOfcellsWhereUniquefallRequired.Add(d);
                     tempIngredients.RemoveAt(k);
                 }
@@ -537,7 +537,7 @@ public partial class RYGridManager : MonoBehaviour
                                 {
                                     IngredientsType ingrType = IngredientsType.eNone;
                                     // Once the planned list is used up, a random entry of that
-                                    // list is reused. Only a valid ingredient is accepted, and
+                                    // list is reused. A valid ingredient is preferred, and
                                     // invalid entries are dropped from the candidate indexes one
                                     // at a time.
                                     if (ingredientsToSpawn.Count > cntr)
@@ -553,7 +553,7 @@ public partial class RYGridManager : MonoBehaviour
                                         }
                                         int randomIndex = UnityEngine.Random.Range(0, l.Count);
                                         ingrType = ingredientsToSpawn[l[randomIndex]];
-                                        while (RYGamePlayer.SharedInstance().IsValidIngredient(ingrType) == false && l.Count > 0)
+                                        while (RYGamePlayer.SharedInstance().IsValidIngredient(ingrType) == false && l.Count > 1)
                                         {
                                             l.RemoveAt(randomIndex);
                                             randomIndex = UnityEngine.Random.Range(0, l.Count);
@@ -621,7 +621,7 @@ public partial class RYGridManager : MonoBehaviour
                                         }
                                         int randomIndex = UnityEngine.Random.Range(0, l.Count);
                                         ingrType = ingredientsToSpawn[l[randomIndex]];
-                                        while (RYGamePlayer.SharedInstance().IsValidIngredient(ingrType) == false && l.Count > 0)
+                                        while (RYGamePlayer.SharedInstance().IsValidIngredient(ingrType) == false && l.Count > 1)
                                         {
                                             l.RemoveAt(randomIndex);
                                             randomIndex = UnityEngine.Random.Range(0, l.Count);
@@ -642,7 +642,7 @@ public partial class RYGridManager : MonoBehaviour
                                     if (magicalItemCount > 0 && !isGlazedType)
                                     {
                                         m_cells[i, j].changeCellTypeTo(ingrType, IngredientBlockers.eNone, 0, 
-                                            null
+                                            new BoosterData(IngredientBoosters.eIngredientRotator, 1)
                                             );
                                         magicalItemCount --;
                                     }
@@ -679,7 +679,7 @@ public partial class RYGridManager : MonoBehaviour
                                     }
                                     int randomIndex = UnityEngine.Random.Range(0, l.Count);
                                     ingrType = ingredientsToSpawn[l[randomIndex]];
-                                    while (RYGamePlayer.SharedInstance().IsValidIngredient(ingrType) == false && l.Count > 0)
+                                    while (RYGamePlayer.SharedInstance().IsValidIngredient(ingrType) == false && l.Count > 1)
                                     {
                                         l.RemoveAt(randomIndex);
                                         randomIndex = UnityEngine.Random.Range(0, l.Count);
@@ -744,7 +744,7 @@ public partial class RYGridManager : MonoBehaviour
                                 }
                                 int randomIndex = UnityEngine.Random.Range(0, l.Count);
                                 ingrType = ingredientsToSpawn[l[randomIndex]];
-                                while (RYGamePlayer.SharedInstance().IsValidIngredient(ingrType) == false && l.Count > 0)
+                                while (RYGamePlayer.SharedInstance().IsValidIngredient(ingrType) == false && l.Count > 1)
                                 {
                                     l.RemoveAt(randomIndex);
                                     randomIndex = UnityEngine.Random.Range(0, l.Count);
