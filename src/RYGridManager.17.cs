@@ -606,7 +606,7 @@ public partial class RYGridManager : MonoBehaviour
 
                                 for (int jCell = 0; jCell < adjacentCells.Count; jCell++)
                                 {
-                                    if (adjacentCells[jCell].CELL_TYPE == CellTypes.eNormal && avoidIngredients.Contains(adjacentCells[jCell].CELL_INDEX) == false && avoidTheseCells.Contains(adjacentCells[jCell]) == false && adjacentCells[jCell].IS_AVAILABLE_TO_THROW_SEED)
+                                    if (adjacentCells[jCell].CELL_TYPE == CellTypes.eNormal && avoidIngredients.Contains(adjacentCells[jCell].CELL_INDEX) == false && adjacentCells[jCell].CELL_INDEX != IngredientsType.eBroomStick && adjacentCells[jCell].CELL_INDEX != IngredientsType.eStar && adjacentCells[jCell].CELL_BOOSTER == (int)IngredientBoosters.eNone && avoidTheseCells.Contains(adjacentCells[jCell]) == false && adjacentCells[jCell].IS_AVAILABLE_TO_THROW_SEED)
                                     {
                                         pickedCell = adjacentCells[jCell];
                                         pickCell = true;
@@ -670,7 +670,7 @@ public partial class RYGridManager : MonoBehaviour
 
             if (allList != null)
             {
-                iMatchCount += allList.Count;
+                iMatchCount = allList.Count;
             }
 
             if (iMatchCount > maxMatchCount)
@@ -699,7 +699,7 @@ public partial class RYGridManager : MonoBehaviour
 
             if (allList != null)
             {
-                iMatchCount += allList.Count;
+                iMatchCount = allList.Count;
             }
 
             if (iMatchCount > maxMatchCount)
@@ -728,7 +728,7 @@ public partial class RYGridManager : MonoBehaviour
 
             if (allList != null)
             {
-                iMatchCount += allList.Count;
+                iMatchCount = allList.Count;
             }
 
             if (iMatchCount > maxMatchCount)
@@ -757,7 +757,7 @@ public partial class RYGridManager : MonoBehaviour
 
             if (allList != null)
             {
-                iMatchCount += allList.Count;
+                iMatchCount = allList.Count;
             }
 
             if (iMatchCount > maxMatchCount)
@@ -786,7 +786,7 @@ public partial class RYGridManager : MonoBehaviour
 
             if (allList != null)
             {
-                iMatchCount += allList.Count;
+                iMatchCount = allList.Count;
             }
 
             if (iMatchCount > maxMatchCount)
