@@ -121,7 +121,7 @@ public partial class RYGridManager : UnityEngine.MonoBehaviour
 							{
 								try
 								{
-									m_boosterSelectedCells[counterFall].clearAffectedCells();
+									m_boosterSelectedCells[index].clearAffectedCells();
 								}
 								catch
 								{
@@ -275,6 +275,7 @@ public partial class RYGridManager : UnityEngine.MonoBehaviour
 		if (m_rewardSelectedCells.Count == 0)
 		{
 			rewardLastFallAnimCompleted(-1);
+			yield break;
 		}
 
 		yield return null;
