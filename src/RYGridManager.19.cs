@@ -204,7 +204,7 @@ public partial class RYGridManager : MonoBehaviour {
 
 			mBoosterSelectionManager.StopAllBoosterSelections();
 
-			RYGameSceneManager.SharedInstance().PostMatch(inCell.CELL_INDEX,1);
+			RYGameSceneManager.SharedInstance().PostMatch(aPickedType,1);
 
 				yield return new WaitForSeconds(0.1f);
 			// Waiting for every cell and then the picked cell keeps clearAffectedCells from
