@@ -369,7 +369,7 @@ public partial class RYGridManager : MonoBehaviour {
                     lastCell.changeCellTypeTo(temp);
                 }
 
-                StartCoroutine(candyMoveCompleted(isCandyCollected));
+                StartCoroutine(candyMoveCompleted(false));
             });
         }
         else {
