@@ -135,14 +135,13 @@ public partial class RYGridManager:MonoBehaviour
                 var earlierOccurredBalancingIndex = 0;
                 // Walks backwards so that RemoveAt(i) only shifts entries already visited. Every
                 // entry that is not one of the five basic types is pulled out of the pool and
-                // recorded under list index 0, not its own position; earlierOccurredBalancingIndex
-                // stays 0 throughout.
+                // recorded under its own position, so that spawn id keeps it.
                 for (int i = partialEmptyBlockerCount - 1; i >= 0; i--)
                 {
                     if (!earlierOccurredBalancingList.Contains(ingredientDistributionLIst[i]))
                     {
                         var distributionOrder =
-                            new DistributionOrder(earlierOccurredBalancingIndex, ingredientDistributionLIst[i]);
+                            new DistributionOrder(i, ingredientDistributionLIst[i]);
                         balancerIndexDistribution.Add(distributionOrder);
                         ingredientDistributionLIst.RemoveAt(i);
                     }
@@ -158,8 +157,8 @@ public partial class RYGridManager:MonoBehaviour
                         {
                             // A placeholder whose SPAWN_ID already has a DistributionOrder entry
                             // keeps that assignment and is not rebalanced. Because of the step
-                            // above, this includes spawn id 0 whenever the pool held any non-basic
-                            // type.
+                            // above, this includes every spawn id whose pooled piece was not a
+                            // basic type.
                             bool isExist = false;
                             for (int k = 0; k < balancerIndexDistribution.Count; k++)
                             {
@@ -385,7 +384,7 @@ public partial class RYGridManager:MonoBehaviour
                     if (!earlierOccurredBalancingList.Contains(ingredientDistributionLIst[i]))
                     {
                         var distributionOrder =
-                            new DistributionOrder(earlierOccurredBalancingIndex, ingredientDistributionLIst[i]);
+                            new DistributionOrder(i, ingredientDistributionLIst[i]);
                         balancerIndexDistribution.Add(distributionOrder);
                         ingredientDistributionLIst.RemoveAt(i);
                     }
@@ -771,7 +770,7 @@ public partial class RYGridManager:MonoBehaviour
                     if (!earlierOccurredBalancingList.Contains(generateBalancingArrangementData[i]))
                     {
                         var distributionOrder =
-                            new DistributionOrder(earlierOccurredBalancingIndex, generateBalancingArrangementData[i]);
+                            new DistributionOrder(i, generateBalancingArrangementData[i]);
                         balancerIndexDistribution.Add(distributionOrder);
                         generateBalancingArrangementData.RemoveAt(i);
                     }
@@ -978,7 +977,7 @@ public partial class RYGridManager:MonoBehaviour
                     if (!earlierOccurredBalancingList.Contains(generateBalancingArrangementData[i]))
                     {
                         var distributionOrder =
-                            new DistributionOrder(earlierOccurredBalancingIndex, generateBalancingArrangementData[i]);
+                            new DistributionOrder(i, generateBalancingArrangementData[i]);
                         balancerIndexDistribution.Add(distributionOrder);
                         generateBalancingArrangementData.RemoveAt(i);
                     }
