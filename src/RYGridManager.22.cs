@@ -170,7 +170,7 @@ public partial class RYGridManager : MonoBehaviour
 							// Runs the calculations again. The eater flag is now false, so this
 							// pass moves on to the bunnies.
 							postCellFallComplete = true;
-							preTileFallCalculations ();
+							StartCoroutine (preTileFallCalculations ());
 						} else {
 							StartCoroutine (Movebunny ());
 						}
