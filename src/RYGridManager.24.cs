@@ -222,8 +222,9 @@ public partial class RYGridManager : MonoBehaviour {
 						bool invalidChoice = true;
 						
 						// Rejection sampling keeps picking until it finds a plain, movable cell
-						// that is not itself and not reserved for the match; the loop never ends
-						// if no such cell exists.
+						// that is not itself and not reserved for the match; once every cell has
+						// been tried without success, this cell is left where it is.
+						HashSet<int> triedCells = new HashSet<int>();
 						do {
 							randomRow = Random.Range(0, m_GridRowCount);
 							randomCol = Random.Range(0, m_GridColumnCount);
@@ -248,7 +249,15 @@ public partial class RYGridManager : MonoBehaviour {
 							invalidChoice = invalidChoice || matchCells.Contains(m_cells[randomRow, randomCol]);
 							invalidChoice = invalidChoice || m_cells[randomRow, randomCol].CELL_TYPE == CellTypes.eJumpingBunny;
 							invalidChoice = invalidChoice || positions.Contains(m_cells[randomRow, randomCol]);
+							triedCells.Add(randomRow * m_GridColumnCount + randomCol);
+							if(invalidChoice && triedCells.Count >= m_GridRowCount * m_GridColumnCount){
+								break;
+							}
 						}while(invalidChoice);				
+						
+						if(invalidChoice){
+							continue;
+						}
 						
 						var tempType = new { cell_index = m_cells[randomRow, randomCol].CELL_INDEX, blocker_type = m_cells[randomRow, randomCol].CELL_BLOCKER, blocker_Strength = m_cells[randomRow, randomCol].BLOCKER_STRENGTH, booster_data = m_cells[randomRow, randomCol].CELL_BOOSTER_DATA };
 						
@@ -569,12 +578,13 @@ public partial class RYGridManager : MonoBehaviour {
 			if (!isMatchAvailable()) {
 				Almevia.IngredientsType matchType = isMatchPossibleByShufflingBoard();
 				if(matchType != Almevia.IngredientsType.eNone){
-					StartCoroutine(shuffleTheGrid(matchType));
+					yield return StartCoroutine(shuffleTheGrid(matchType));
 					
 					yield return new WaitUntil(() => (m_boardShuffling == false));
 				}else{
 					// With no match possible even after a shuffle, the coroutine restarts itself,
 					// which repeats indefinitely while the board stays stuck.
+					yield return null;
 					StartCoroutine (newSetOfCellSpawnAnimation());
 					m_isCellsFalling = false;
 				}
