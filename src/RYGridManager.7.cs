@@ -141,10 +141,8 @@ public partial class RYGridManager : MonoBehaviour
                     }
                 }
 
-                // A free cell goes into lFreeToFill when a neighbour is not found in the match
-                // lists checked before l reaches adjList.Count - 1. That bound comes from the
-                // neighbour count, not from count2. The same cell can be added once for each
-                // neighbour.
+                // A free cell goes into lFreeToFill when a neighbour is not found in any of the
+                // match lists. Each cell is added at most once.
                 for (int k = 0; k < adjList.Count; k++)
                 {
                     for (int l = 0; l < count2; l++)
@@ -154,7 +152,7 @@ public partial class RYGridManager : MonoBehaviour
                         {
                             break;
                         }
-                        if (l == adjList.Count - 1 && !lFreeToFill.Contains(adjList[k]))
+                        if (l == count2 - 1 && !lFreeToFill.Contains(currentCell))
                         {
                             lFreeToFill.Add(currentCell);
                         }
@@ -168,8 +166,8 @@ public partial class RYGridManager : MonoBehaviour
             if (lFreeToFill.Count > fillcount)
             {
                 int j = 0;
-                // Each chosen entry is removed, so later picks cannot hit it again. Because of
-                // duplicate entries the Contains check can still reject a pick. This loop repeats
+                // Each chosen entry is removed, so later picks cannot hit it again. Entries are
+                // distinct, so the Contains check does not reject a pick. This loop repeats
                 // until fillcount distinct cells are found, so it needs at least that many
                 // distinct cells.
                 while (j < fillcount)
@@ -655,7 +653,7 @@ public partial class RYGridManager : MonoBehaviour
 
                         if (hjC.BLOCKER_STRENGTH == 0)
                         {
-                            hjC.SetBlockerStrengthForhoneyJar(cell.INITIAL_HONEY_DATA);
+                            hjC.SetBlockerStrengthForhoneyJar(hjC.INITIAL_HONEY_DATA);
                             blockerSrength.Add(hjC.InitialHoneyData);
                             lHoneyMoveCells.Add(m_cells[hjC.X + 1, hjC.Y]);
 
