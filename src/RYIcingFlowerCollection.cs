@@ -19,7 +19,7 @@ public class RYIcingFlowerCollection : MonoBehaviour
     public cellSpinAnimationModel[] m_cellSpinModel;
 
     bool mIsFirstTime = false;
-    IngredientBlockers m_blockerId;
+    IngredientBlockers m_blockerId = IngredientBlockers.eIcingFlowers;
 
     bool m_isInUse;
 
