@@ -174,6 +174,7 @@ public class RYItemCollection : MonoBehaviour
         if (m_IsAllocatedPosition)
         {            
             RYGamePlayer.SharedInstance().addToAvailablePosition(m_midPos);
+            m_IsAllocatedPosition = false;
         }
         ShortcutExtensions43.DOFade(yellowBackground, 0, 0.1f).OnComplete(animateAlphaComplete);;
         ShortcutExtensions43.DOFade(redBackground, 0, 0.1f).OnComplete(animateAlphaComplete);
@@ -192,6 +193,11 @@ public class RYItemCollection : MonoBehaviour
     {
         gameObject.SetActive(false);
         gameObject.transform.localScale = Vector3.zero;
+        if (m_IsAllocatedPosition)
+        {
+            RYGamePlayer.SharedInstance().addToAvailablePosition(m_midPos);
+            m_IsAllocatedPosition = false;
+        }
         m_isInUse = false;
         RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_collectible_generic_01);
         RYGamePlayer.SharedInstance().updateItemsGoalsPanel();
