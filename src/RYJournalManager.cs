@@ -343,13 +343,22 @@ public class RYJournalManager : MonoBehaviour
         {
             int index = 0, score = 0;
 
-            // The switch runs once for each target task, so a task type that appears twice in the
-            // day's targets charges its score twice for the same level. Score is reset per target
-            // task because each case accumulates into it.
+            // The switch runs once for each distinct task type in the day's targets, so a repeated
+            // type charges its score only once per level; recipe tasks run per task because each
+            // has its own recipe list. Score is reset per target task because each case
+            // accumulates into it.
             for (index = 0; index < m_TargetTasks.Count; ++index)
             {
                 score = 0;
                 JournalTaskType Type = m_TargetTasks[index].TASK_TYPE;
+                bool seenType = false;
+                for (int j = 0; j < index; ++j)
+                {
+                    if (m_TargetTasks[j].TASK_TYPE == Type)
+                        seenType = true;
+                }
+                if (seenType && Type != JournalTaskType.eCookNewRecipe)
+                    continue;
                 switch (Type)
                 {
                     case JournalTaskType.eStartFantasticKitchen:
@@ -711,9 +720,8 @@ public class RYJournalManager : MonoBehaviour
                                 }
                             }
 
-                            // This reads inGoals.Count without the null check used above it, so
-                            // this case needs a non-null goals list.
-                            if (score == inGoals.Count)
+                            // A missing or empty goals list never advances this task.
+                            if (inGoals != null && inGoals.Count > 0 && score == inGoals.Count)
                                 UpdateTask(JournalTaskType.eCleanUpKitchen, 1);
                         }
                         break;
