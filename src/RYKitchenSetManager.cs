@@ -84,7 +84,7 @@ public class RYKitchenSetManager : MonoBehaviour
 		appliances_top.gameObject.transform.localPosition = new Vector3(0f, -1.26f, -0.59f);
 		appliance_center.gameObject.SetActive(true);
 		appliances_base.gameObject.transform.localPosition = new Vector3(0f, -2.3f, 0.05f);
-        TintWall.gameObject.SetActive(false);
+        TintWall.gameObject.SetActive(true);
     }
     public SpriteRenderer getBgWallSpriteRenderer()
     {
