@@ -2131,9 +2131,9 @@ public class RYLargeBlocker : MonoBehaviour
               }
             }
 
-            // makeCallback is set only when the slot just filled is the last index, meaning the
+            // makeCallback is set only when the slot just filled leaves no empty slot, meaning the
             // ring is full. Only then is the goal collection played and the break reported.
-            if (l == mRainbowCakesOrder.Length - 1)
+            if (l < mRainbowCakesOrder.Length && Array.IndexOf(mRainbowCakesOrder, IngredientsType.eNone) < 0)
             {
               makeCallback = true;
             }
