@@ -1262,7 +1262,7 @@ public class RYLevelConfig : System.IDisposable
 			{
 				
 				bool hasEntries = false;
-				for(int m = 0; m < colCount; m++)
+				for(int m = 0; m < rowCount; m++)
 				{
 					if(temp[m,sourceCol] != -1)
 					{
