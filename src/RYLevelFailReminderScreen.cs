@@ -64,6 +64,7 @@ public class RYLevelFailReminderScreen : RYUserInterface
 
     bool isAnimating = false;
     bool isEventTriggerd = false;
+    bool m_topBarsShifted = false;
 
     #region Inheritance Methods
 
@@ -121,8 +122,8 @@ public class RYLevelFailReminderScreen : RYUserInterface
                         }
                         else if (dataConverted.ContainsKey("chef_upgrade"))
                         {
-                            // The chef upgrade path leaves currentScreen unchanged, relying on it
-                            // already being eChefUpgrade.
+                            // The chef upgrade path sets currentScreen to eChefUpgrade.
+                            currentScreen = RemiderScreen.eChefUpgrade;
                             StartCoroutine(RYGameSceneManager.SharedInstance().mChefController.PlayChefEnableAnimation());
                         }
                     }
@@ -160,9 +161,10 @@ public class RYLevelFailReminderScreen : RYUserInterface
     void InitializeText()
     {
         // Moves both top bars down 150 local units so they clear the taller top inset on that
-        // device. Each call moves them again, so repeated entries keep shifting them.
-        if(RYUtilities.IsDeviceIPhoneX())
+        // device. They are moved only once, so repeated entries keep them in place.
+        if(RYUtilities.IsDeviceIPhoneX() && !m_topBarsShifted)
         {
+            m_topBarsShifted = true;
             Vector3 newPos = m_goldTopParent.transform.localPosition;
             newPos.y -= 150;
             m_goldTopParent.transform.localPosition = newPos;
