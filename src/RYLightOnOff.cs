@@ -14,12 +14,14 @@ public class RYLightOnOff : MonoBehaviour {
 	public GameObject[] sits;
 	public GameObject lookAtPoint;
 	private float bigRideRotateLimit = 24;
+	private float lastBigRideAngle;
 	// Use this for initialization
 	void Start () {
 		// Each animation restarts itself from its completion callback, so these run for the
 		// object's whole life.
 		AnimateLight ();
 		RotateHourseRide ();
+		lastBigRideAngle = BigRide.transform.eulerAngles.z;
 		PlayBigRide ();
 	}
 	
@@ -62,10 +64,13 @@ public class RYLightOnOff : MonoBehaviour {
 
 	void ResetSit()
 	{
+		float bigRideAngle = BigRide.transform.eulerAngles.z;
+		float bigRideStep = Mathf.DeltaAngle (lastBigRideAngle, bigRideAngle);
+		lastBigRideAngle = bigRideAngle;
 		for (int i = 0; i < sits.Length; i++) {
-			// Turns each seat 1 degree about the wheel centre on every update and then aims it at
+			// Turns each seat about the wheel centre by the wheel's turn since the last update and then aims it at
 			// lookAtPoint, so the seats stay level instead of spinning with the wheel.
-			sits [i].transform.RotateAround (BigRide.transform.position, new Vector3 (0, 0, -1), 1);
+			sits [i].transform.RotateAround (BigRide.transform.position, new Vector3 (0, 0, -1), -bigRideStep);
 			sits [i].transform.LookAt (lookAtPoint.transform.position);
 		}
 	}

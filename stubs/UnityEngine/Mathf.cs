@@ -38,6 +38,11 @@ namespace UnityEngine
 			t = -2f * t * t * t + 3f * t * t;
 			return to * t + from * (1f - t);
 		}
+		public static float DeltaAngle(float current, float target)
+		{
+			float d = (float)((target - current) % 360.0 + 360.0) % 360f;
+			return d > 180f ? d - 360f : d;
+		}
 		public static float PingPong(float t, float length)
 		{
 			float period = length * 2f;
