@@ -420,11 +420,11 @@ public class RYLocalNotificationManager : MonoBehaviour
 				// Seconds remaining until the next local midnight. For example, at 21:00 this is
 				// 10800.
 				TimeSpan lTimeFromSessionEndTime = System.TimeSpan.FromDays (1) - lSessionEndTime.TimeOfDay;
-				// The configured hour count is added to the time until midnight. With x = 2 at
-				// 21:00, the result is 10800 + 7200 = 18000 seconds.
-				TimeSpan lTimeFromSessionEndTime_x_BeforeMidNite = lTimeFromSessionEndTime.Add (new TimeSpan (lBefor_x_Hour, 0, 0));
-				TimeSpan lTimeFromSessionEndTime_y_BeforeMidNite = lTimeFromSessionEndTime.Add (new TimeSpan (lBefor_y_Hour, 0, 0));
-				TimeSpan lTimeFromSessionEndTime_z_BeforeMidNite = lTimeFromSessionEndTime.Add (new TimeSpan (lBefor_z_Hour, 0, 0));
+				// The configured hour count is subtracted from the time until midnight. With x = 2
+				// at 21:00, the result is 10800 - 7200 = 3600 seconds.
+				TimeSpan lTimeFromSessionEndTime_x_BeforeMidNite = lTimeFromSessionEndTime.Subtract (new TimeSpan (lBefor_x_Hour, 0, 0));
+				TimeSpan lTimeFromSessionEndTime_y_BeforeMidNite = lTimeFromSessionEndTime.Subtract (new TimeSpan (lBefor_y_Hour, 0, 0));
+				TimeSpan lTimeFromSessionEndTime_z_BeforeMidNite = lTimeFromSessionEndTime.Subtract (new TimeSpan (lBefor_z_Hour, 0, 0));
 				// A configured hour value of zero or less becomes -1, so the "> 0" checks below
 				// skip that notification entirely.
 				double lSeconds_x_Hour = lBefor_x_Hour <= 0 ? -1.0 : lTimeFromSessionEndTime_x_BeforeMidNite.TotalSeconds;
