@@ -141,9 +141,9 @@ public class RYNativeAdsLoadandCache : MonoBehaviour {
         WWW www = new WWW(url);
         yield return www;
 
-        // There is no error check here, so a failed download still marks the ad as loaded.
+        // If the download fails, nothing is set and the ad is not marked as loaded.
         www.LoadImageIntoTexture(tempTex);
-        if (tempTex)
+        if (string.IsNullOrEmpty(www.error) && tempTex)
         {
             m_coverImages = Sprite.Create(tempTex, new Rect(0, 0, tempTex.width, tempTex.height), new Vector2(0.5f, 0.5f));
             // An ad counts as loaded only once both images exist, and only then is
