@@ -83,13 +83,22 @@ public class RYNativeAdsManager : MonoBehaviour
 		}
 	}
 
+	private void DestroyLoaders(List<RYNativeAdsLoadandCache> loaders)
+	{
+		foreach (RYNativeAdsLoadandCache loader in loaders)
+		{
+			Destroy(loader.gameObject);
+		}
+		loaders.Clear();
+	}
+
 	private void RefreshNativeAds()
 	{
-		// Clearing the lists only drops the references; the loader GameObjects from the previous
-		// refresh stay parented under this object.
-		m_nativeAdLoader_Achievements.Clear();
-		m_nativeAdLoader_FBInbox.Clear();
-		m_nativeAdLoader_LevelMap.Clear();
+		// The loader GameObjects from the previous refresh are destroyed before the lists are
+		// cleared.
+		DestroyLoaders(m_nativeAdLoader_Achievements);
+		DestroyLoaders(m_nativeAdLoader_FBInbox);
+		DestroyLoaders(m_nativeAdLoader_LevelMap);
 		// LevelProgress.Count + 1 is the level the player is on now, so with 4 completed levels
 		// and a required level of 5 the ads are enabled.
 		bool currentLevelIsGreaterOrEqualToAdLevel = RYUserConfigManager.SharedInstance().LevelProgress.Count + 1 >= RYConfigManager.SharedInstance().GetAdsRequiredLevel(AdsType.eNativeAds);
