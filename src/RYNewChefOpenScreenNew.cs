@@ -159,6 +159,7 @@ public class RYNewChefOpenScreenNew : RYUserInterface
 	private bool m_canClickComicStripContinue;
 	private bool m_isComicBtnAnimating;
 	private bool m_comicStripDisplayAnimationSkip;
+	private Coroutine m_comicStripCoroutine;
 	private bool mCanAllowContinueOnScreenTap;
 	RemyAssetBundleType bundleType;
 	#endregion
@@ -285,6 +286,10 @@ public class RYNewChefOpenScreenNew : RYUserInterface
                             LoadComicStrip();
                         });
                     }
+                    else
+                    {
+                        LoadComicStrip();
+                    }
                 }, true);
             }
             else
@@ -308,6 +313,10 @@ public class RYNewChefOpenScreenNew : RYUserInterface
                         {
                             LoadComicStrip();
                         });
+                    }
+                    else
+                    {
+                        LoadComicStrip();
                     }
                 }, false);
             }
@@ -414,7 +423,7 @@ public class RYNewChefOpenScreenNew : RYUserInterface
                         m_comicStripBanerRectRectTrans[inc].rotation = Quaternion.Euler(m_comicStripObj.m_bannerStringsRotaion[inc]);
                     }
                 }
-                StartCoroutine(StartComicStripAnimations());
+                m_comicStripCoroutine = StartCoroutine(StartComicStripAnimations());
             }
         }
         catch
@@ -590,7 +599,8 @@ public class RYNewChefOpenScreenNew : RYUserInterface
 	{
 		if (!m_comicStripDisplayAnimationSkip)
 		{
-			StopCoroutine(StartComicStripAnimations());
+			if (m_comicStripCoroutine != null)
+				StopCoroutine(m_comicStripCoroutine);
 			m_comicStripDisplayAnimationSkip = true;
 			StartComicStripAnimationsWithoutDelay();
 		}
