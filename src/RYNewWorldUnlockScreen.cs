@@ -275,8 +275,8 @@ public class RYNewWorldUnlockScreen : RYUserInterface
     }
 
     /// <summary>
-    /// Loads the preview from the kitchen-set bundle when checkIfAssetAvailable reports false; if
-    /// it reports true, nothing here loads a preview.
+    /// Loads the preview from the kitchen-set bundle, downloading it first when
+    /// checkIfAssetAvailable reports false and reading the cached copy when it reports true.
     /// </summary>
     private void InitializeEnvtPrefab()
     {
@@ -303,6 +303,21 @@ public class RYNewWorldUnlockScreen : RYUserInterface
                     }, null);
                 }
             }, true, false, RemyAssetBundle.eNone);
+        }
+        else
+        {
+            RYAssetBundleManager.SharedInstance().loadCachedAssetBundleFromStream(url, RemyAssetBundleType.ekitchensetprefabs, (obj) =>
+            {
+                var data = RYAssetBundleManager.SharedInstance().getAssetFromAssetBundle(RemyAssetBundleType.ekitchensetprefabs, envtPrefabName) as GameObject;
+                if (data != null)
+                {
+                    SetUpKitchen(data);
+                }
+                else
+                {
+                    InitializeEnvtPrefabFromDownloadedAsset();
+                }
+            }, null);
         }
     }
 
@@ -481,10 +496,10 @@ public class RYNewWorldUnlockScreen : RYUserInterface
         {
             isCloseButtonActive = false;
 
-            // The particle objects are destroyed, not hidden, so these references are gone after
-            // the first close.
-            Destroy(m_ParticalObjLeft);
-            Destroy(m_ParticalObjRight);
+            // The particle objects are hidden, not destroyed, so they can be shown again on the
+            // next entry.
+            m_ParticalObjLeft.SetActive(false);
+            m_ParticalObjRight.SetActive(false);
             Destroy(envtPrefabObj);
             envtPrefabObj = null;
 
