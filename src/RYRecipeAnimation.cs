@@ -51,8 +51,9 @@ public class RYRecipeAnimation : RYSpineAnimationModel
         // loading the new skeleton.
         mOverlay.color = new Color(0, 0, 0, 0);
         mFinishEffect.SetActive(false);
-        // Relative -360 with endless loops gives a continuous spin. Each call adds another looping
+        // Relative -360 with endless loops gives a continuous spin. Each call replaces the looping
         // tween on the same transform.
+        mFinishEffect.transform.DOKill();
         var tween =  mFinishEffect.transform.DORotate(new Vector3(0, 0, -360), 3f,RotateMode.Fast);
         tween.SetRelative().SetLoops(-1);
         
@@ -68,8 +69,10 @@ public class RYRecipeAnimation : RYSpineAnimationModel
         string[] lSkinsInfo = new string[GetSkinNames().Length];
         lAssetInfo = GetAnimationNames();
         lSkinsInfo = GetSkinNames();
-        // These lists are appended without clearing, so calling this again for another vessel
-        // keeps the earlier names in the lists as well.
+        // These lists are cleared first, so calling this again for another vessel keeps only the
+        // current skeleton's names.
+        mAnimations.Clear();
+        mSkins.Clear();
         for (int lIndExt = 0; lIndExt < lAssetInfo.Length; lIndExt++)
         {
             mAnimations.Add(lAssetInfo[lIndExt]);
