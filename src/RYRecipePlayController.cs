@@ -268,7 +268,7 @@ public class RYRecipePlayController : MonoBehaviour
 			mBasketHasCome = false;
 			GetRecipe(lCurrentRecipeTemp.SubType, lCurrentRecipeTemp.HEALTH);
 		}
-		else if (lCurrentRecipeTemp == null && !RYGamePlayer.SharedInstance().isGoalCleared())
+		else if (mCenteredRecipe != null && lCurrentRecipeTemp == null && !RYGamePlayer.SharedInstance().isGoalCleared())
 		{
 			mBasketHasCome = true;
 
