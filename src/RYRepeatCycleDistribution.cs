@@ -190,7 +190,7 @@ public class RYRepeatCycleDistribution
             else
             {
                 int currentAttemptTriangleAttempt = index - mMaxAttemptsForLevelFromConfig;
-                if (currentAttemptTriangleAttempt % (GetNextTriangleSteps() + 1) == 0)
+                if (currentAttemptTriangleAttempt > 0 && currentAttemptTriangleAttempt % (GetNextTriangleSteps() + 1) == 0)
                 {
                     attemptToGet = index;
                     break;
