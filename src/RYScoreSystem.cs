@@ -338,6 +338,13 @@ public class RYScoreSystem  {
             if (max < count)
             {
                 count = max;
+                for (int i = 0; i < mBlockerScores.Count; i++)
+                {
+                    if (mBlockerScores[i].LEVEL == count)
+                    {
+                        mtchscr = mBlockerScores[i];
+                    }
+                }
             }
             else
             {
@@ -397,6 +404,13 @@ public class RYScoreSystem  {
             if (max < matchLength)
             {
                 matchLength = max;
+                for (int i = 0; i < mMatchScores.Count; i++)
+                {
+                    if (mMatchScores[i].LEVEL == matchLength)
+                    {
+                        mtchscr = mMatchScores[i];
+                    }
+                }
             }
             else
             {
@@ -492,6 +506,13 @@ public class RYScoreSystem  {
             if (max < goalCount)
             {
                 goalCount = max;
+                for (int i = 0; i < mGoalsScores.Count; i++)
+                {
+                    if (mGoalsScores[i].LEVEL == goalCount)
+                    {
+                        mtchscr = mGoalsScores[i];
+                    }
+                }
             }
             else
             {
@@ -552,6 +573,13 @@ public class RYScoreSystem  {
             if (max < evolvLevel)
             {
                 evolvLevel = max;
+                for (int i = 0; i < mChefBoosters.Count; i++)
+                {
+                    if (mChefBoosters[i].LEVEL == evolvLevel)
+                    {
+                        mtchscr = mChefBoosters[i];
+                    }
+                }
             }
             else
             {
