@@ -1480,6 +1480,7 @@ public class RYSimpleDialogue : MonoBehaviour
                     break;
             }
 
+            if (mCurrentRewardRef1 != null)
             switch (mRewardTypeCombo2)
             {
                 case RewardTypes.eStars:
