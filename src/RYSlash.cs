@@ -105,7 +105,7 @@ public class RYSlash : MonoBehaviour
 		                      Ray ray = Camera.main.ScreenPointToRay(positions[i]);
 		                      // Uses the field distance (410), not the pixel distance local of the
 		                      // same name in the outer block.
-		                      Vector3 a = ray.origin + ray.direction * distance;
+		                      Vector3 a = ray.origin + ray.direction * this.distance;
 		                      tmpList.Add(a);
 		                    }
 
