@@ -198,6 +198,10 @@ public class RYSocialItemManager : MonoBehaviour
                                                 {
                                                     inCompletionCallback(true, retVal);
                                                 }
+                                                else if (inCompletionCallback != null)
+                                                {
+                                                    inCompletionCallback(false, null);
+                                                }
                                             }
                                             else
                                             {
