@@ -305,7 +305,7 @@ public class RySpecialEventLevelMap : MonoBehaviour
     {
         bool isUnlocked = false;
 
-        m_stagelevelCount = RYSpecialEventDetailManager.SharedInstance().GetLevelDataStage(RYSpecialEventManager.SharedInstance().SELECTED_STAGE_INDEX).Count;
+        m_stagelevelCount = Mathf.Min(RYSpecialEventDetailManager.SharedInstance().GetLevelDataStage(RYSpecialEventManager.SharedInstance().SELECTED_STAGE_INDEX).Count, 7);
         if (m_stagelevelCount < 7)
         {
             isUnlocked = (applianceIndex + 1 <= m_levelProgressCount) ? true : false;
