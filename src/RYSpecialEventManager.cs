@@ -502,14 +502,14 @@ public class RYSpecialEventManager : MonoBehaviour
 					{
 						string key = "level_{0}";
 						int totalLevelCount = RYSpecialEventDetailManager.SharedInstance().GetTotalLevelCountTillCurrentStage() - RYSpecialEventDetailManager.SharedInstance().GetTotalLevelCountInStage(PlayerPrefs.GetInt("specialEventSelectedStage"));
-						int res = RYUserConfigManager.SharedInstance().LevelProgress.Count - totalLevelCount;
+						int res = RYUserConfigManager.SharedInstance().SpecialEventLevelProgress.Count - totalLevelCount;
 						for(int i = 0; i < res; i++)
 						{
 							string levelKey = String.Format(key, (totalLevelCount+i+1+10000));
 							
-							if(RYUserConfigManager.SharedInstance().LevelProgress.ContainsKey(levelKey))
+							if(RYUserConfigManager.SharedInstance().SpecialEventLevelProgress.ContainsKey(levelKey))
 							{
-								RYUserConfigManager.SharedInstance().LevelProgress.Remove(levelKey);
+								RYUserConfigManager.SharedInstance().SpecialEventLevelProgress.Remove(levelKey);
 							}
 						}
 					}
@@ -915,6 +915,7 @@ public class RYSpecialEventManager : MonoBehaviour
 		{
 			int lCurrentLevel = RYUserConfigManager.SharedInstance().LevelProgress.Count;
 			if(RYConfigManager.SharedInstance().IsHalloweenEventComingSoonEnabled() == true && lCurrentLevel >= RYConfigManager.SharedInstance().HalloweenEventComingSoonStartLevel()
+			   && RYSpecialEventDetailManager.SharedInstance().GetDataFromParam(SpecialEventParam.eEventID) != null
 			   && RYUserConfigManager.SharedInstance().IsSpecialEventOverForID(RYSpecialEventDetailManager.SharedInstance().GetDataFromParam(SpecialEventParam.eEventID).ToString()) == false)
 				lFlag = true;
 		}
