@@ -405,7 +405,8 @@ public class RYSpecialOfferManagerBundle : IDisposable
             {
                 foreach (KeyValuePair<string, object> SpecialOfferDetailsBundleItem in RYConfigManager.SharedInstance().SpecialOfferDetailsBundle)
                 {
-                    key++;
+                    key = GetListIndexForBundleKey(SpecialOfferDetailsBundleItem.Key);
+                    if (key < 0) continue;
                     Dictionary<string, object> offerDetailDictn = SpecialOfferDetailsBundleItem.Value as Dictionary<string, object>;
 
                     if (!offerDetailDictn.ContainsKey("end_time"))
@@ -440,7 +441,7 @@ public class RYSpecialOfferManagerBundle : IDisposable
                 }
             }
 
-            // key is the bundle position of the offer that just got its end time; when every offer
+            // key is the list index of the offer that just got its end time; when every offer
             // already has one, -1 is returned even though the list is not empty.
             index = ((!isAnyOfferToShow) ? -1 : key);
 
@@ -693,7 +694,8 @@ public class RYSpecialOfferManagerBundle : IDisposable
             {
                 Dictionary<string, object> offerDetailDictn = SpecialOfferDetailsBundleItem.Value as Dictionary<string, object>;
 
-                key++;
+                key = GetListIndexForBundleKey(SpecialOfferDetailsBundleItem.Key);
+                if (key < 0) continue;
                 if (!offerDetailDictn.ContainsKey("end_time"))
                 {
 					//append endtime to the dataBundle  and also update this offer detail for further calling
@@ -745,6 +747,18 @@ public class RYSpecialOfferManagerBundle : IDisposable
     {
         OFFER_DETAILS indexedOfferStruct = m_offerDetailsStructBundleList[offerIndex];
         return indexedOfferStruct;
+    }
+
+    // Returns the list index of the offer loaded from the given bundle key, or -1 if none.
+    private int GetListIndexForBundleKey(string bundleKey)
+    {
+        int campaignID;
+        if (!int.TryParse(bundleKey, out campaignID)) return -1;
+        for (int i = 0; i < m_offerDetailsStructBundleList.Count; i++)
+        {
+            if (m_offerDetailsStructBundleList[i].mCompaignID == campaignID) return i;
+        }
+        return -1;
     }
 
     public void UpdateDataBundleFromRobinHood(KeyValuePair<string , object> newdata )
