@@ -99,6 +99,7 @@ public class RYSplashesNew : MonoBehaviour
         else if (ingBooster == IngredientBoosters.eMagicalHatBooster)
         {
             isInUse = true;
+            m_splashSpriteRedner.gameObject.SetActive(true);
             this.gameObject.transform.position = pos;
 
             // Reading .material gives a per-renderer copy, so the new texture does not affect
@@ -128,6 +129,7 @@ public class RYSplashesNew : MonoBehaviour
         else
         {
             isInUse = true;
+            m_splashSpriteRedner.gameObject.SetActive(true);
 
             this.gameObject.transform.position = pos;
 
