@@ -1091,26 +1091,31 @@ public class RYTeamSelectionUserInterface : RYUserInterface
             // Stays -1 when no locked chef exists for this ingredient type, so lockedCharacterIds
             // always holds exactly five entries.
             int chefIdToAssign = -1;
+            int lowestLockLevel = int.MaxValue;
             if (sameIngredientTypeChefs.Count > 0)
             {
-                // Each outer pass starts a candidate and lowers it to any earlier chef with a
-                // smaller unlock level. When the loops finish, chefIdToAssign holds the result of
-                // the pass with k = 0, which is the first chef in the list. For example, three
-                // locked meat chefs with unlock levels 20, 10 and 30 give chef index 0 (level 20)
-                // as the final assignment.
+                // Each pass compares chefs against the lowest unlock level found so far and keeps
+                // that chef as the candidate; of chefs with the same level the first in the list
+                // is kept. For example, three locked meat chefs with unlock levels 20, 10 and 30
+                // give chef index 1 (level 10) as the final assignment.
                 for (int k = sameIngredientTypeChefs.Count - 1; k >= 0; k--)
                 {
                     IngredientsType inType = ((IngredientsType)Convert.ToInt16(RYChefDetailManager.SharedInstance().GetChefDataFromParam(sameIngredientTypeChefs[k], ChefParam.eIngredientType)));
                     int lockLevel = Convert.ToInt32(RYChefDetailManager.SharedInstance().GetChefDataFromParam(sameIngredientTypeChefs[k], ChefParam.eChefUnlockLevel));
-                    chefIdToAssign = sameIngredientTypeChefs[k];
+                    if (lockLevel <= lowestLockLevel)
+                    {
+                        lowestLockLevel = lockLevel;
+                        chefIdToAssign = sameIngredientTypeChefs[k];
+                    }
                     for (int i = k - 1; i >= 0; i--)
                     {
                         IngredientsType inType1 = ((IngredientsType)Convert.ToInt16(RYChefDetailManager.SharedInstance().GetChefDataFromParam(sameIngredientTypeChefs[i], ChefParam.eIngredientType)));
                         int lockLevel1 = Convert.ToInt32(RYChefDetailManager.SharedInstance().GetChefDataFromParam(sameIngredientTypeChefs[i], ChefParam.eChefUnlockLevel));
                         if (inType == inType1)
                         {
-                            if (lockLevel1 < lockLevel)
+                            if (lockLevel1 <= lowestLockLevel)
                             {
+                                lowestLockLevel = lockLevel1;
                                 chefIdToAssign = sameIngredientTypeChefs[i];
                             }
                         }
@@ -1674,6 +1679,7 @@ public class RYTeamSelectionUserInterface : RYUserInterface
             }
             else
             {
+                takeToGamePlay = true;
                 RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_ui_default_tap_01, false, 0f, 1f, 1f);
                 forcedTutorialClosed(0);
                 scaleDownButton();
@@ -1924,14 +1930,14 @@ public class RYTeamSelectionUserInterface : RYUserInterface
     }
 
     /// <summary>
-    /// The kill targets the Image while the rotation is created on its transform.
+    /// The kill targets the transform the rotation is created on.
     /// </summary>
     void EnableHighScoreLoading(bool isEnable)
     {
         if (m_highScoreloading != null)
         {
             m_highScoreloading.gameObject.SetActive(isEnable);
-            DOTween.Kill(m_highScoreloading, false);
+            DOTween.Kill(m_highScoreloading.transform, false);
             if (isEnable)
             {
                 m_highScoreloading.transform.DORotate(new Vector3(0f, 0f, -360), 1, RotateMode.Fast).SetRelative().SetLoops(-1);
