@@ -1045,6 +1045,10 @@ public class RYTutorialInterface : MonoBehaviour
                     mChefModel.transform.localScale = Vector3.zero;
                     PlayChefEntryAnimation(0.5f);
                 }
+                else
+                {
+                    PlayChefEntryAnimation(0.5f);
+                }
             }
             else
             {
