@@ -213,8 +213,11 @@ public class RYTutorialManager: IDisposable {
 				
 				mCurrentTutorialData = RYTutorialDetailsManager.SharedInstance().GetTutorialDetails(mCurrentTutorialUIState, tutorialId);
 				
-				// GetTutorialDetails is not null-checked here, unlike in InitiateTutorialForLevel.
-				mNextTutorialId = mCurrentTutorialData.NEXT_ID;
+				// GetTutorialDetails can return null, so NEXT_ID is read only when a detail exists.
+				if ( mCurrentTutorialData != null)
+				{
+					mNextTutorialId = mCurrentTutorialData.NEXT_ID;
+				}
 			}
 			else
 			{
@@ -258,7 +261,10 @@ public class RYTutorialManager: IDisposable {
 				
 				mCurrentTutorialData = RYTutorialDetailsManager.SharedInstance().GetTutorialDetails(mCurrentTutorialUIState, tutorialId);
 				
-				mNextTutorialId = mCurrentTutorialData.NEXT_ID;
+				if ( mCurrentTutorialData != null)
+				{
+					mNextTutorialId = mCurrentTutorialData.NEXT_ID;
+				}
 			}
 			else
 			{
@@ -469,10 +475,10 @@ public class RYTutorialManager: IDisposable {
 			// Chef entry is replayed for the next tutorial when it needs no chef, is an
 			// exceptional id, or follows a booster-fall tutorial. Otherwise the chef stays on
 			// screen.
-			if (nextTutorialDetail.CHEF_REQUIRED == false || exceptionalIds.Contains(mNextTutorialId)
+			if (nextTutorialDetail == null || nextTutorialDetail.CHEF_REQUIRED == false || exceptionalIds.Contains(mNextTutorialId)
                      || this.mCurrentTutorialData.TUTORIAL_TYPE == TutorialType.eBoosterFall)
             {
-                if (nextTutorialDetail.TUTORIAL_TYPE != TutorialType.eIngredientColorType || mNextTutorialId == 91)
+                if (nextTutorialDetail == null || nextTutorialDetail.TUTORIAL_TYPE != TutorialType.eIngredientColorType || mNextTutorialId == 91)
                 {
                     TutorialUIRelatedData hideChefData = new TutorialUIRelatedData(TutorialScreenCommand.eHideElements, new List<TutorialElements>()
                     { TutorialElements.eTutorialChef });
@@ -524,6 +530,7 @@ public class RYTutorialManager: IDisposable {
 				
 				if(oldTutorial != null &&
 			       oldTutorial.TUTORIAL_TYPE != TutorialType.eIngredientTutorial &&
+			       mCurrentTutorialData != null &&
 			       mCurrentTutorialData.TUTORIAL_TYPE == TutorialType.eIngredientTutorial)
 				{
 					DisplayTheCurrentTutorial();
