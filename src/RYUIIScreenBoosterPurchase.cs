@@ -84,7 +84,7 @@ public class RYUIIScreenBoosterPurchase : RYUserInterface
         m_titleText.text = RYLocalizationManager.SharedInstance().getLocalizedString(RYVirtualItemDetailManager.SharedInstance().getVirtualCurrencyParam(m_itemId, VirtualItemsParam.eName).ToString());
         m_titleText1.text = RYLocalizationManager.SharedInstance().getLocalizedString(RYVirtualItemDetailManager.SharedInstance().getVirtualCurrencyParam(m_itemId, VirtualItemsParam.eName).ToString());
         m_offText = RYLocalizationManager.SharedInstance().getLocalizedString("off");
-        m_boosterCountTextTop.text = "0";
+        m_boosterCountTextTop.text = RYUserConfigManager.SharedInstance().GetUserInGameBoosterCount(m_itemId).ToString();
 
         m_currencyIconParent.SetActive(true);
         m_boosterdescription.text = RYLocalizationManager.SharedInstance().getLocalizedString(RYVirtualItemDetailManager.SharedInstance().getVirtualCurrencyParam(m_itemId, VirtualItemsParam.eDescription).ToString());
