@@ -929,7 +929,7 @@ public class RYUIJournal : RYUserInterface
 
     void Update()
     {
-        if (Input.GetKeyUp(KeyCode.S))
+        if (Input.GetKeyUp(KeyCode.S) && m_NavigateState == NavigateState.eCollect)
         {
             OnCollectButtonClick();
         }
