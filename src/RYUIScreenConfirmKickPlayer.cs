@@ -66,8 +66,8 @@ public class RYUIScreenConfirmKickPlayer : RYUserInterface
 	{
 		InitializeConfirmLeaveCrew ();
 
-		// This calls the completed hook rather than the started one.
-		base.OnDialogueEntryAnimationCompleted();
+		// This calls the started hook of the base screen.
+		base.OnDialogueEntryAnimationStarted();
 	}
 	#endregion
 
