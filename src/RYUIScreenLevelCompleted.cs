@@ -696,6 +696,8 @@ public class RYUIScreenLevelCompleted : RYUserInterface {
             }
         }
 
+        CheckRankOneAchievement();
+
         // Only when the user moved up from USER_PREV_INDEX and is not last: the entry right after
         // the user and its index are stored as the friend passed.
         if ((newScoreIndex < prevscoreindex) && (newScoreIndex != (leaderbordFriendInfo.Count - 1)))
@@ -710,6 +712,32 @@ public class RYUIScreenLevelCompleted : RYUserInterface {
         // the final cell set.
         CancelInvoke("SetInviteButtonPosition");
         Invoke("SetInviteButtonPosition", 0.2f);
+    }
+
+    /// <summary>
+    /// Once the board cells exist, credits the rank-one achievement when the user heads the board
+    /// and this level is not yet stored in the rank-one list.
+    /// </summary>
+    private void CheckRankOneAchievement()
+    {
+        if (RYSpecialEventManager.SharedInstance().IS_SPECIAL_EVENT_SCREEN || !RYFacebookManager.SharedInstance().IS_FB_LOGGEDIN || RYFacebookManager.SharedInstance().CurrentUser == null)
+        {
+            return;
+        }
+        int level = RYGamePlayer.SharedInstance().CURRENT_LEVEL;
+        LevelWithRankOne = RYUserConfigManager.SharedInstance().GetUsersLevelCountInRankOne();
+        if (LevelWithRankOne == null || LevelWithRankOne.Contains(level))
+        {
+            return;
+        }
+        if (m_highScoreCellList.FindIndex(delegate (RYUIScreenHighScoreCell a) { return a.FB_ID == RYFacebookManager.SharedInstance().CurrentUser.mFbID; }) == 0)
+        {
+            int highestScoreInLevel = RYAchievementManager.SharedInstance().GetAchievementCurrentProgress(AchievementId.eHighest_Score_In_Level_x);
+            highestScoreInLevel++;
+            RYAchievementManager.SharedInstance().AchievementCheckForHighestScoreInLevels(highestScoreInLevel);
+            LevelWithRankOne.Add(level);
+            RYUserConfigManager.SharedInstance().SetUsersLevelCountInRankOne(LevelWithRankOne);
+        }
     }
 
     /// <summary>
