@@ -135,7 +135,7 @@ public class RYUIScreenNewInboxCellDetails : MonoBehaviour {
         flyerClone.gameObject.SetActive (true);
         flyerClone.transform.DOLocalMoveY (100, 1f).SetRelative ();
         flyerClone.DOFade (0, 1f).SetEase (Ease.InSine).OnComplete (() => {
-            Destroy (flyerClone);
+            Destroy (flyerClone.gameObject);
         });
     }
 
@@ -170,6 +170,7 @@ public class RYUIScreenNewInboxCellDetails : MonoBehaviour {
                 m_itemCount = 0;
             } else {
                 int leftLifesToCredit = m_itemCount - remainingLifeToBeFull;
+                RYEnergyController.SharedInstance ().CreditEnergyFromInbox (remainingLifeToBeFull);
                 RYUserConfigManager.SharedInstance ().RemoveInboxItemFromList (remainingLifeToBeFull, m_currentItemSource, m_currentItemType);
                 m_itemCount = leftLifesToCredit;
             }
