@@ -428,8 +428,9 @@ public class RYUIScreenSettings : RYUserInterface
         if (RYReferralLinkManager.SharedInstance().GET_INSTALL_REWARD > 0 || RYReferralLinkManager.SharedInstance().GET_REFERRAL_REWARD > 0)
         {
             mExclamationMarkOnReferFriendButton.gameObject.SetActive(true);
-            // A pending install or referral reward shows the exclamation mark and ends
-            // initialisation here.
+            // A pending install or referral reward shows the exclamation mark, hides the same
+            // panels and ends initialisation here.
+            OnChinesization();
             return;
         }
         else
