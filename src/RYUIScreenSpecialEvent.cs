@@ -438,6 +438,7 @@ public class RYUIScreenSpecialEvent : RYUserInterface
 
         RYSpecialEventManager.SharedInstance().OnSpecialEventUIOpen();
         m_isLevelMapWait = false;
+        m_otherUIOpen = false;
         m_progressEditButton.SetActive(false);
         m_progressEditButton2.SetActive(false);
         m_progressEditButton.SetActive(false);
