@@ -457,6 +457,7 @@ public class RYUIScreenSpecialOfferBundle : Almevia.UserInterface.RYUserInterfac
     int num1 = 1;
     System.Collections.Generic.Dictionary<string, object> dictionary1 = this.m_currentOfferDetail.mRewards;
     System.Collections.Generic.Dictionary<string, object> dictionary2 = new System.Collections.Generic.Dictionary<string, object>();
+    if (dictionary1 != null)
     foreach (System.Collections.Generic.KeyValuePair<string, object> keyValuePair in dictionary1)
     {
       // Rewards with a count of zero or less are ignored, so they neither select a variant nor
@@ -477,9 +478,10 @@ public class RYUIScreenSpecialOfferBundle : Almevia.UserInterface.RYUserInterfac
         foreach (System.Collections.Generic.KeyValuePair<string, object> keyValuePair in dictionary2)
         {
           // Reward keys are numeric strings starting at 1; keys 1 to 4 index flagArray directly,
-          // so a key of 5 or more with fewer than four positive rewards would go out of range.
+          // and a key of 5 or more does not affect the variant.
           int num2 = (int) System.Convert.ToInt16(keyValuePair.Key);
-          flagArray[num2 - 1] = true;
+          if (num2 <= 4)
+            flagArray[num2 - 1] = true;
         }
         // Chooses the animation variant from which pair of reward types is present. The checks run
         // in order, so the first matching pair wins; a single reward type keeps the default
