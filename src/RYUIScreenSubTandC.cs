@@ -52,6 +52,8 @@ public class RYUIScreenSubTandC : RYUserInterface
 
     bool m_tweenPlaying;
 
+    List<Text> m_clonedTexts = new List<Text>();
+
     public override void UpdateDetails(object data)
     {
 
@@ -108,11 +110,18 @@ public class RYUIScreenSubTandC : RYUserInterface
         var resultLen = result == null ? 0 : result.Count;
         var texts = new List<Text>();
         texts.Add(m_tandcText);
+        foreach (var old in m_clonedTexts)
+        {
+            Destroy(old.gameObject);
+        }
+        m_clonedTexts.Clear();
         // The serialized text is reused as the first entry, so the loop clones only the remaining
         // entries; with zero entries it stays as it is.
         for (var i = 1; i < resultLen; i++)
         {
-            texts.Add(GameObject.Instantiate(m_tandcText, m_textsParent));
+            var clone = GameObject.Instantiate(m_tandcText, m_textsParent);
+            m_clonedTexts.Add(clone);
+            texts.Add(clone);
         }
         for (var i = 0; i < resultLen; i++)
         {
