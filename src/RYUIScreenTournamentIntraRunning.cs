@@ -211,6 +211,15 @@ public class RYUIScreenTournamentIntraRunning : RYUserInterface
 
         IntraTournamentInfo tourInfo = RYTournamentManagerIntra.SharedInstance().CURRENT_INTRA_TOURNAMENT_INFO;
 
+        foreach (Transform child in m_scrollParent)
+        {
+            RYUIScreenTournamentPlayerPreafb oldRow = child.GetComponent<RYUIScreenTournamentPlayerPreafb>();
+            if (oldRow != null && oldRow != m_playerPrefab)
+            {
+                Destroy(child.gameObject);
+            }
+        }
+
         // tourInfo is dereferenced here without a null check, unlike the checks further down.
         List<GeneralLeaderboard> leaderboardToDisplay = GetIntraCrewLeaderboard(tourInfo.PLAYER_INFO);
 

@@ -15,6 +15,7 @@ namespace UnityEngine
 		internal Transform root => m_Parent is null ? this : m_Parent.root;
 		public int childCount => m_Children.Count;
 		public Transform GetChild(int index) { return m_Children[index]; }
+		public System.Collections.IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
 		public void SetParent(Transform parent) { SetParent(parent, true); }
 

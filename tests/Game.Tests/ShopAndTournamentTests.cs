@@ -246,6 +246,12 @@ namespace Game.Tests
 					if (screen == UserInterfaceStates.CrewInterTournamentUI) Assert.Equal(badges, RYTournmentManager.Instance.GetCurrentScore());
 					if (screen == UserInterfaceStates.CrewIndividualTournamentUI) Assert.Equal(individual + badges, RYIndividualTournamentManager.Instance.GetCurrentScore());
 				});
+				// Opened again, the running intra screen lists the crew's one member once.
+				Open(Map.OnClickTournamentIntra, UserInterfaceStates.Tournament_Intra_Running);
+				var running = UnityEngine.Object.FindObjectOfType<RYUIScreenTournamentIntraRunning>();
+				Func<string, object> field = f => typeof(RYUIScreenTournamentIntraRunning).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(running);
+				Assert.Single(((UnityEngine.Transform)field("m_scrollParent")).GetComponentsInChildren<RYUIScreenTournamentPlayerPreafb>(), r => (object)r != field("m_playerPrefab"));
+				BackToMap();
 			});
 		}
 
