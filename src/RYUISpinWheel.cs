@@ -1565,7 +1565,7 @@ public class RYUISpinWheel : RYUserInterface
                         } else{
                             itemValue = 0;
                         }
-						percentage[i] = itemValue / total;
+						percentage[i] = (float)itemValue * 100f / total;
 					}
 				}
 
