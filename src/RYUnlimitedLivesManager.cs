@@ -109,6 +109,7 @@ public class RYUnlimitedLivesManager : IDisposable
 
 
             DateTime newDate = endDate.Add(remainingDays);
+            endDate = newDate;
 
 
             PlayerPrefs.SetString("UnlimitedLives_EndTime", newDate.ToBinary().ToString());
@@ -121,6 +122,7 @@ public class RYUnlimitedLivesManager : IDisposable
                 RYRemyExtraDataHolderManager.SharedInstance().SET_FULL_ENERGY = true;
 
             DateTime newDate = DateTime.Now.Add(remainingDays);
+            endDate = newDate;
             PlayerPrefs.SetString("UnlimitedLives_EndTime", newDate.ToBinary().ToString());
             PlayerPrefs.SetString("UnlimitedLives_StartTime", DateTime.Now.ToBinary().ToString());
             PlayerPrefs.SetInt("UnlimitedLives_IsEnabled", 1);
