@@ -3338,9 +3338,8 @@ public class RYUserConfigManager
 	{
 		int iType = (int)inType;
 		string key = iType.ToString();
-		// Indexes directly. This relies on the constructor and the sync paths keeping this key
-		// present.
-		Dictionary<string, object> eachItemAmount = mCrucialUserProgress [kUserVirtualItemBalanceKey] as Dictionary<string, object>; 
+		// A missing balance key is treated as an empty set of items.
+		Dictionary<string, object> eachItemAmount = !mCrucialUserProgress.ContainsKey(kUserVirtualItemBalanceKey) ? eachItemAmount = null : mCrucialUserProgress[kUserVirtualItemBalanceKey] as Dictionary<string, object>; 
 		eachItemAmount = eachItemAmount != null ? eachItemAmount : new Dictionary<string, object>();
 		long sourceValue = 0;
 		if(eachItemAmount.ContainsKey(key))
