@@ -399,7 +399,7 @@ public class RYUserInterfaceManager : MonoBehaviour {
 
 	private IEnumerator DisplaySafeUI (UserInterfaceStates inState) {
 		yield return new WaitForSeconds (0.5f);
-		RYUserInterfaceManager.SharedInstance ().DisplayUserInterface (UserInterfaceStates.LevelFail);
+		RYUserInterfaceManager.SharedInstance ().DisplayUserInterface (inState);
 	}
 
 	public GameObject PlayParticle (ParticleSystem inParticle, Transform inParent, Vector3 offset, float time = 1f) {
