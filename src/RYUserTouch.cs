@@ -60,6 +60,12 @@ public class RYUserTouch : MonoBehaviour
 	/// </summary>
 	void Update()
 	{
+		if (held && Input.GetMouseButtonUp (0)) {
+			held = false;
+			pointerUp(Input.mousePosition);
+			return;
+		}
+
 		// Input is ignored while the simple dialogue is showing, so taps on it do not reach the
 		// board.
 		if(RYUserInterfaceManager.SharedInstance().mSimpleDialogue.gameObject.activeSelf){ 
