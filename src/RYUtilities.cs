@@ -228,11 +228,11 @@ public class RYUtilities
 			try
 			{
 				fileData = File.ReadAllBytes(tempPath);
+				shouldLoadInPlayerPreferenceToo = true;
 			}
 			catch (Exception)
 			{
 			}
-			shouldLoadInPlayerPreferenceToo = true;
 		}
 		else
 		{
