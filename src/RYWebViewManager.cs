@@ -58,6 +58,10 @@ public class RYWebViewManager : MonoBehaviour
     /// </summary>
     void CreateWebView()
     {
+        if (mUniWebView != null)
+        {
+            DestroyWebView(mUniWebView);
+        }
         GameObject lPrefab = Resources.Load("UniWebView/UniWebView") as GameObject;
         GameObject lObj = Instantiate(lPrefab) as GameObject;
 
