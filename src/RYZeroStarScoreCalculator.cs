@@ -85,7 +85,7 @@ public class RYZeroStarScoreCalculator : MonoBehaviour
         // Average hit points per move. For example, 250 over 20 moves gives 12.5, which rounds up
         // to 13.
         float HitPointAvg = (float)totalHitPoints / noMoves;
-        int minimumMatchLength = getMinimumMatchLength(Mathf.CeilToInt(HitPointAvg),noMoves);
+        int minimumMatchLength = getMinimumMatchLength(Mathf.CeilToInt((float)totalHitPoints),noMoves);
 
         float zeroStarScore = 0.0f;
 
@@ -106,7 +106,7 @@ public class RYZeroStarScoreCalculator : MonoBehaviour
             else
             {
                 int noConditionMatch = (minimumMatchLength * noMoves) - leastIngCount;
-                if (noConditionMatch > 0)
+                if (noConditionMatch < 0)
                 {
                     // Lengthen the match until the moves can carry every ingredient. For example,
                     // 25 ingredients over 5 moves moves the length from 3 to 5.
