@@ -77,14 +77,13 @@ namespace RensaVo{
 			// as "data=<raw JSON>".
 			if (inSendCompressed) {
 				byte[] uncompressedBytes = System.Text.Encoding.ASCII.GetBytes (inData);
-				System.IO.MemoryStream memoryOutput = new System.IO.MemoryStream (uncompressedBytes);
+				System.IO.MemoryStream memoryOutput = new System.IO.MemoryStream ();
 				Unity.IO.Compression.GZipStream gzipOutput = new Unity.IO.Compression.GZipStream(memoryOutput,Unity.IO.Compression.CompressionMode.Compress);
-				System.IO.StreamReader reader = new System.IO.StreamReader (gzipOutput);
-				string compressedString = reader.ReadToEnd ();
+				gzipOutput.Write (uncompressedBytes, 0, uncompressedBytes.Length);
+				gzipOutput.Close ();
 
-				byte[] newCompressed = Convert.FromBase64String (compressedString);
+				byte[] newCompressed = memoryOutput.ToArray ();
 				string base64String = Convert.ToBase64String (newCompressed);
-				reader.Close ();
 
 				string prefix = "encoded=1&";
 				formData = prefix + formData +"="+ WWW.EscapeURL (base64String);
@@ -265,9 +264,10 @@ namespace RensaVo{
 						}
 					}
 
-					// Invoked without a null check, so callers must pass a handler even though
-					// PostReqest defaults it to null.
-					completionHandler.Invoke (serverResponse);
+					// Invoked only when a handler was passed; PostReqest defaults it to null.
+					if (completionHandler != null) {
+						completionHandler.Invoke (serverResponse);
+					}
 					if (www != null) {
 						www.Dispose ();
 						www = null;
