@@ -302,14 +302,17 @@ namespace RensaVo{
 			byte[] inputBytes = System.Convert.FromBase64String (compressedText);
 			using (MemoryStream inputStream = new MemoryStream())
 			{
-				// The buffer size comes from the 4-byte prefix; a single Read may fill less than
-				// that, leaving trailing zero bytes.
+				// The buffer size comes from the 4-byte prefix; Read is repeated until the buffer
+				// is full or the stream ends.
 				int uncompressedSize = System.BitConverter.ToInt32(inputBytes, 0);
 				inputStream.Write (inputBytes, 4, inputBytes.Length -4);
 				byte[] uncompressedBytes =new byte[uncompressedSize];
 				inputStream.Position = 0L;
 				using (var gzip = new GZipStream(inputStream, CompressionMode.Decompress)) {
-					gzip.Read (uncompressedBytes, 0, uncompressedBytes.Length);
+					int total = 0, n;
+					while (total < uncompressedBytes.Length && (n = gzip.Read (uncompressedBytes, total, uncompressedBytes.Length - total)) > 0) {
+						total += n;
+					}
 				}
 				return System.Text.Encoding.UTF8.GetString(uncompressedBytes);
 			}
