@@ -138,8 +138,8 @@ namespace ZaldaLia.AndroidLocalNotification
                 // Get the intent sent by the notification
                 AndroidJavaObject mIntentObject = mCurrentActivity.Call<AndroidJavaObject>("getIntent");
 
-                // getIntent returns the intent that started the activity, so the same notification
-                // id can be reported again on later resumes.
+                // getIntent returns the intent that started the activity; its notification id is
+                // removed once read so later resumes do not report it again.
                 if (mIntentObject != null)
                 {
                     // Chech whether we received notification ID from the intent
@@ -149,6 +149,9 @@ namespace ZaldaLia.AndroidLocalNotification
                     // launch raises no event.
                     if (!string.IsNullOrEmpty(id))
                     {
+                        // Remove the id from the intent so it is handled only once
+                        mIntentObject.Call("removeExtra", "notification_id");
+
                         // Get the notification id
                         int mNotificationID = Convert.ToInt16(id);
 
