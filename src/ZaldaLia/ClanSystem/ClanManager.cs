@@ -271,6 +271,12 @@ namespace ZaldaLia.ClanSystem
             return memberInfo;
         }
 
+        private string GetCurrentPlayerName()
+        {
+            var info = GetMemberInfoById(PlayerID);
+            return info != null ? info.Name : null;
+        }
+
         public void SaveData()
         {
             if (mClanDataHandler == null)
@@ -534,7 +540,7 @@ namespace ZaldaLia.ClanSystem
                     mCachedMessages = null;
                     if (inStatus == RequestStatus.eSuccess && !IsMemberOfClan && inData != null && inData.Status == ServerStatusCode.eOk)
                     {
-                        var statusList = inData.AcknowledgementStatus.ToList();
+                        var statusList = inData.AcknowledgementStatus != null ? inData.AcknowledgementStatus.ToList() : null;
                         if (statusList == null)
                         {
                             mClanSavedData = new ClanSaveData(null, null, null, null);
@@ -722,7 +728,7 @@ namespace ZaldaLia.ClanSystem
                         {
                             reqList.Add(inReqClanId);
                         }
-                        mClanSavedData.ChangeDetails(mCurrentClanInfo.Id, mClanStatus.PlayerID, inRequestId,reqList.ToArray());
+                        mClanSavedData.ChangeDetails(mCurrentClanInfo != null ? mCurrentClanInfo.Id : null, mClanStatus != null ? mClanStatus.PlayerID : null, inRequestId,reqList.ToArray());
                         if (isSaveRequired)
                         {
                             SaveData();
@@ -1135,7 +1141,7 @@ namespace ZaldaLia.ClanSystem
             {
                 NNDebug.Log("-----------------ClaimReceivedResource------------------");
                 var endpoint = ServerMessageType.eModifyOrDeleteMessage;
-                var data = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, 1, GetMemberInfoById(PlayerID).Name);
+                var data = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, 1, GetCurrentPlayerName());
                 var request = new ClientRequest<ServerBasicData>(endpoint, GetCompressionFormat(), data, mJsonWrapper, inCallback);
                 AddRequestToQueue(request);
             }
@@ -1150,7 +1156,7 @@ namespace ZaldaLia.ClanSystem
             {
                 NNDebug.Log("-----------------SendHelp------------------");
                 var endpoint = ServerMessageType.eModifyOrDeleteMessage;
-                var data = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, 2, GetMemberInfoById(PlayerID).Name);
+                var data = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, 2, GetCurrentPlayerName());
                 var request = new ClientRequest<ServerBasicData>(endpoint, GetCompressionFormat(), data, mJsonWrapper, inCallback);
                 AddRequestToQueue(request);
             }
@@ -1165,7 +1171,7 @@ namespace ZaldaLia.ClanSystem
             {
                 NNDebug.Log("-----------------AcceptJoinRequest------------------");
                 var endpount = ServerMessageType.eModifyOrDeleteMessage;
-                var data = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, 3, GetMemberInfoById(PlayerID).Name);
+                var data = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, 3, GetCurrentPlayerName());
                 var request = new ClientRequest<ServerBasicData>(endpount, GetCompressionFormat(), data, mJsonWrapper, inCallback);
                 AddRequestToQueue(request);
             }
@@ -1180,7 +1186,7 @@ namespace ZaldaLia.ClanSystem
             {
                 NNDebug.Log("-----------------RejectJoinRequest------------------");
                 var endpoint = ServerMessageType.eModifyOrDeleteMessage;
-                var data = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, 4, GetMemberInfoById(PlayerID).Name);
+                var data = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, 4, GetCurrentPlayerName());
                 var request = new ClientRequest<ServerBasicData>(endpoint, GetCompressionFormat(), data, mJsonWrapper, inCallback);
                 AddRequestToQueue(request);
             }
@@ -1195,7 +1201,7 @@ namespace ZaldaLia.ClanSystem
             {
                 NNDebug.Log("-----------------ReportMessage------------------");
                 var endpoint = ServerMessageType.eModifyOrDeleteMessage;
-                var data = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, 5, GetMemberInfoById(PlayerID).Name);
+                var data = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, 5, GetCurrentPlayerName());
                 var request = new ClientRequest<ServerBasicData>(endpoint, GetCompressionFormat(), data, mJsonWrapper, inCallback);
                 AddRequestToQueue(request);
             }
@@ -1211,7 +1217,7 @@ namespace ZaldaLia.ClanSystem
             {
                 NNDebug.Log("-----------------LikeMessage------------------");
                 var endpoint = ServerMessageType.eModifyOrDeleteMessage;
-                var data = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, 6, GetMemberInfoById(PlayerID).Name);
+                var data = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, 6, GetCurrentPlayerName());
                 var request = new ClientRequest<ServerBasicData>(endpoint, GetCompressionFormat(), data, mJsonWrapper, inCallback);
                 AddRequestToQueue(request);
             }
@@ -1397,8 +1403,22 @@ namespace ZaldaLia.ClanSystem
                             inRequest.Deserialize(data);
                             if (inRequest.StatusCode == ServerStatusCode.eInvalidToken || inRequest.StatusCode == ServerStatusCode.eSessionExpired)
                             {
-                                NNDebug.Log("Refreshing token");
-                                RefreshToken(null);
+                                if (inRequest.Endpoint == ServerMessageType.eRefreshToken)
+                                {
+                                    inRequest.Status = RequestStatus.eFailed;
+                                    foreach (var pending in mClientRequests)
+                                    {
+                                        if (pending.Status == RequestStatus.ePaused)
+                                        {
+                                            pending.Status = RequestStatus.eFailed;
+                                        }
+                                    }
+                                }
+                                else
+                                {
+                                    NNDebug.Log("Refreshing token");
+                                    RefreshToken(null);
+                                }
                             }
                             else
                             {
