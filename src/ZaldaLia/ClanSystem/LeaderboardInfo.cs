@@ -19,6 +19,7 @@ namespace ZaldaLia.ClanSystem
         [JsonProperty("score")]
         private long mScore;
 
+        [JsonConstructor]
         private LeaderboardInfo(string inClanID, string inClanName, int inIcon, long inScore)
         {
             mClanID = inClanID;
