@@ -351,6 +351,14 @@ public class RYUIScreenTournamentIntraFinished : RYUserInterface
         int i = SortedList.Count;
         RYUIScreenTournamentPlayerPreafb l_player;
         Sprite l_badgeSprite = null;
+        foreach (Transform child in m_scrollParent)
+        {
+            RYUIScreenTournamentPlayerPreafb oldRow = child.GetComponent<RYUIScreenTournamentPlayerPreafb>();
+            if (oldRow != null && oldRow != m_playerPrefab)
+            {
+                Destroy(child.gameObject);
+            }
+        }
         for (int index = 0; index < i; index++)
         {
             // Ranks 1 to 3 get their own badges. All lower ranks share the last sprite, so the
