@@ -28,6 +28,8 @@ public class RYInGameUI : MonoBehaviour
     [SerializeField]
     bool m_IsSelected;
 
+    Coroutine m_boosterUsageHintCoroutine;
+
     [SerializeField]
     public InGameUIDisplay m_currentInGameType;
 
@@ -157,7 +159,7 @@ public class RYInGameUI : MonoBehaviour
             // name.
             transform.GetChild(0).transform.DOPunchScale(Vector3.one * 0.1f, 2f, 5, 1).SetId("ingamePunch").OnComplete(() =>
             {
-                StartCoroutine(delayBoosterUsageHint());
+                m_boosterUsageHintCoroutine = StartCoroutine(delayBoosterUsageHint());
             });
         }
     }
@@ -190,9 +192,12 @@ public class RYInGameUI : MonoBehaviour
 
     public void resetAnimation(bool customCall = false)
     {
-        // This starts a fresh iterator, so StopCoroutine is given a new instance rather than the
-        // running one.
-        StopCoroutine(delayBoosterUsageHint());
+        // Stops the running hint delay, if any.
+        if (m_boosterUsageHintCoroutine != null)
+        {
+            StopCoroutine(m_boosterUsageHintCoroutine);
+            m_boosterUsageHintCoroutine = null;
+        }
         DOTween.Kill("ingamePunch", false);
         if (!customCall)
         {
