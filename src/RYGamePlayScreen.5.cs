@@ -241,8 +241,8 @@ public partial class RYGamePlayScreen : RYUserInterface
 			    case UserInterfaceStates.LevelFailReminderScreen:
 			        if (dictData.ContainsKey("boosterMoveIndex"))
 			        {
-			            int index = Convert.ToInt32(dictData["boosterMoveIndex"]);
-			            m_scrollView.UpdateSelection(index);
+			            int index = UnlockedBoosters.IndexOf((int)m_totalInGameBoosters[Convert.ToInt32(dictData["boosterMoveIndex"])]);
+			            if (index >= 0) m_scrollView.UpdateSelection(index);
 			        }
 			        break;
 			    case UserInterfaceStates.OutOfMovesPopUp:
