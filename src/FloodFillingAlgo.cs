@@ -561,14 +561,17 @@ public class FloodFillingAlgo {
 			doubleTestList.Add(selfId);
 			for (int i=0; i<valueGrid.Count; i++) {
 				if(grid[i] && !IsExploredIdContains(i) && val==valueGrid[i] && valueGrid[i]>0){
+				if(!doubleTestList.Contains(i)){
+					doubleTestList.Add(i);
+				}
 				selfId=i;
 				}
 			}
 		}
 		
 		
-		// doubleTestList only ever holds the first minimum found, so this may reset selfId back to
-		// it.
+		// doubleTestList holds every tile with the minimum value, so one next to an explored tile
+		// is preferred.
 		for (int j=0; j<doubleTestList.Count; j++) {
 			// FIND NEIGHBOUR ID's
 			List<int> adjIds=getAdjcentIds(doubleTestList[j]);
