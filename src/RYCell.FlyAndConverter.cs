@@ -17,7 +17,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 {
     #region Blast Methods
 
-#if REPEAT_OF_RYCELL_4
+#if REPEAT_OF_RYCELL_AFFECTED_CELLS_LIST
     /// <summary>
     /// Animates the affected cells list.
     /// </summary>

@@ -237,7 +237,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 
     }
 
-#if REPEAT_OF_RYCELL_5
+#if REPEAT_OF_RYCELL_BLAST_AND_COLLECTION
     public IEnumerator candyCollectionAnimation()
     {
         yield return null;
