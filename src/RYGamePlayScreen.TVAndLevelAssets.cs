@@ -89,7 +89,7 @@ public partial class RYGamePlayScreen : RYUserInterface {
 		}
 	}
 
-#if REPEAT_OF_RYGAMEPLAYSCREEN_6
+#if REPEAT_OF_RYGAMEPLAYSCREEN_CHEF_UPGRADE_AND_TV
 	private IEnumerator animateBoosters(){
 		yield return new WaitForSeconds (0.2f);
 		m_scrollController.ScrollTo (2, 0.6f);

@@ -85,7 +85,7 @@ public partial class RYGamePlayScreen : RYUserInterface
         }
     }
 
-#if REPEAT_OF_RYGAMEPLAYSCREEN_6
+#if REPEAT_OF_RYGAMEPLAYSCREEN_CHEF_UPGRADE_AND_TV
     public IEnumerator animateBoosters()
     {
         Vector3 startPos = boosterObj1.transform.localPosition;
