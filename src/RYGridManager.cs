@@ -681,7 +681,7 @@ public partial class RYGridManager : MonoBehaviour {
 		hideOverlay();
 	}
 
-#if REPEAT_OF_RYGRIDMANAGER_18
+#if REPEAT_OF_RYGRIDMANAGER_TABLE_CLOTH_AND_REWARDS
     IEnumerator StartTableClothAnimation() {
         bool isCompleted = false;
 		mTableClothAnimationPos = new Almevia.Positions[m_GridRowCount, m_GridColumnCount];
@@ -999,7 +999,7 @@ public partial class RYGridManager : MonoBehaviour {
     bool m_forceMatch;
 
     List<RYCell> m_forceMatchCells = new List<RYCell>();
-#if REPEAT_OF_RYGRIDMANAGER_13
+#if REPEAT_OF_RYGRIDMANAGER_POINTER_UP
     List<RYCell> adjcentCellCaculation = new List<RYCell>();
 #endif
     #endregion

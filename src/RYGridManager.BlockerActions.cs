@@ -228,7 +228,7 @@ public partial class RYGridManager : MonoBehaviour
     }
 
 
-#if REPEAT_OF_RYGRIDMANAGER_22
+#if REPEAT_OF_RYGRIDMANAGER_MATCHING_AND_CHOP
     private IEnumerator Movebunny()
     {
         yield return 0;

@@ -946,7 +946,7 @@ public partial class RYGridManager : MonoBehaviour
 
 
 
-#if REPEAT_OF_RYGRIDMANAGER_24
+#if REPEAT_OF_RYGRIDMANAGER_SHUFFLE_AND_SPAWN
     /// <summary>
     /// Waits TIME_DELAY_BEFORE_SHUFFLE_START, rebuilds every cell as an empty-typed detail holding
     /// its ingredient, blocker, booster and hit count, then places one blocker and reports the

@@ -247,7 +247,7 @@ public partial class RYGridManager : MonoBehaviour
 
     #region Power and Extra Number Animation Coroutine
 
-#if REPEAT_OF_RYGRIDMANAGER_19
+#if REPEAT_OF_RYGRIDMANAGER_BOOSTER_USE
     /// <summary>
     /// Runs only when exactly four napkins remain. It uses the fixed cell [4,4] and scans rows and
     /// columns 0-4, so the grid must be at least 5x5.

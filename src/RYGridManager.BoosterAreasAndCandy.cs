@@ -509,7 +509,7 @@ public partial class RYGridManager : MonoBehaviour {
         mLargeBlockerObjectManager.setBlockerDestructionForAllBlockers(val);
     }
 
-#if REPEAT_OF_RYGRIDMANAGER_23
+#if REPEAT_OF_RYGRIDMANAGER_CELL_FALL
     /// <summary>
     /// Snaps every cell back to its grid anchor, discarding any offset left by movement or
     /// animation.

@@ -406,7 +406,7 @@ public partial class RYGridManager : MonoBehaviour
 		}
 	}
 
-#if REPEAT_OF_RYGRIDMANAGER_23
+#if REPEAT_OF_RYGRIDMANAGER_CELL_FALL
 	/// <summary>
 	/// Refills the board one row per frame, starting from the bottom row, then settles goals, the
 	/// timer and the game state once all rows have been handled.

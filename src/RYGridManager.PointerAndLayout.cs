@@ -507,7 +507,7 @@ public partial class RYGridManager : MonoBehaviour {
 		mInGameBoosterUsageDone = true;
 		m_consecutiveMovesMadeAwayFromMussels = 0;
 		m_consecutiveMovesMadeWithoutFungusRemoval = 0;
-#if REPEAT_OF_RYGRIDMANAGER_14
+#if REPEAT_OF_RYGRIDMANAGER_UPDATE_AND_HINTS
 		StartCoroutine (playIntervalSounds ());
 #endif
 		RYGamePlayer.SharedInstance().isInGridGamePlay = true;
@@ -729,7 +729,7 @@ public partial class RYGridManager : MonoBehaviour {
 			mRatChatteringTimeRemaining = RYConfigManager.SharedInstance().getIntervalTimeForRatChattering ();
 		}
 	}
-#if REPEAT_OF_RYGRIDMANAGER_14
+#if REPEAT_OF_RYGRIDMANAGER_UPDATE_AND_HINTS
     IEnumerator playIntervalNapkinWaveAnimation()
     {
         yield return new WaitForSeconds(RYTutorialManager.SharedInstance().getTutorialTime());

@@ -171,7 +171,7 @@ public partial class RYGridManager : MonoBehaviour
 		return ret;
 	}
 
-#if REPEAT_OF_RYGRIDMANAGER_24
+#if REPEAT_OF_RYGRIDMANAGER_SHUFFLE_AND_SPAWN
 	/// <summary>
 	/// This older spawn path applies the partial layout with honey traversal first, yields one
 	/// frame, then spawns cells in batches like cellSpawnAnimation. It stops when
@@ -352,7 +352,7 @@ public partial class RYGridManager : MonoBehaviour
 	}
     
 	
-#if REPEAT_OF_RYGRIDMANAGER_21
+#if REPEAT_OF_RYGRIDMANAGER_SETUP_GRID
 	IEnumerator cellSpawnAnimation()
 	{
 

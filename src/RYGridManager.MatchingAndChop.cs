@@ -85,7 +85,7 @@ public partial class RYGridManager : MonoBehaviour
 		preTileFallCalculations ();
 	}
 
-#if REPEAT_OF_RYGRIDMANAGER_12
+#if REPEAT_OF_RYGRIDMANAGER_TILE_FALL
 	IEnumerator preTileFallCalculations ()
 	{
 		for (int cRow = 0; cRow < m_GridRowCount; cRow++)
