@@ -54,9 +54,9 @@ public partial class RYLevelMapScreen : RYUserInterface
     {
         switch (inStep)
         {
-            case NextDialogueEnums.eRateUs: return PrePointerChecks5();
+            case NextDialogueEnums.eRateUs: return PrePointerChecksRateUs();
             case NextDialogueEnums.eDailyLogin: return CheckForDailyLogin();
-            case NextDialogueEnums.eVersionUpgrade: return PrePointerChecks7();
+            case NextDialogueEnums.eVersionUpgrade: return PrePointerChecksVersionUpgrade();
             case NextDialogueEnums.eReferralRewards: return PrePointerChecksReferral();
             case NextDialogueEnums.eFreeCreditNotification: return PrePointerChecksLocalNotification();
             case NextDialogueEnums.eFreeCreditRewards: return PrePointerChecksSupportCredit();
@@ -65,11 +65,11 @@ public partial class RYLevelMapScreen : RYUserInterface
             case NextDialogueEnums.ePushNotification: return PrePointerChecksPush();
             case NextDialogueEnums.eSpecialoffers: return WaitAndOpenSpecialOffersButton();
             case NextDialogueEnums.eAutoChefUpgrade: return CheckForChefChanges();
-            case NextDialogueEnums.eFriendBeaten: return PrePointerChecks2();
-            case NextDialogueEnums.eEnterName: return PrePointerChecks6();
-            case NextDialogueEnums.eCrewLetsTeamUp: return PrePointerChecks3();
-            case NextDialogueEnums.eJoinAChefCrew: return PrePointerChecks4();
-            case NextDialogueEnums.eSpinwheelAutoOpen: return PrePointerChecks1();
+            case NextDialogueEnums.eFriendBeaten: return PrePointerChecksFriendsBeaten();
+            case NextDialogueEnums.eEnterName: return PrePointerChecksEnterName();
+            case NextDialogueEnums.eCrewLetsTeamUp: return PrePointerChecksLetsTeamUp();
+            case NextDialogueEnums.eJoinAChefCrew: return PrePointerChecksJoinCrew();
+            case NextDialogueEnums.eSpinwheelAutoOpen: return PrePointerChecksSpinWheel();
             case NextDialogueEnums.eNewGameAlert: return PrePointerChecksNewGameAlert();
             case NextDialogueEnums.eSpecialChefUnlock: return AutoLaunchChefOfferIfNeeded();
             case NextDialogueEnums.eSpecialSingleChefUnlock: return CheckForSpecialSingleChefUnlock();

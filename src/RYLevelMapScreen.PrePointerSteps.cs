@@ -136,7 +136,7 @@ public partial class RYLevelMapScreen : RYUserInterface
 		yield break;
 	}
 
-	private IEnumerator PrePointerChecks1()
+	private IEnumerator PrePointerChecksSpinWheel()
 	{
 		// The wheel opens by itself only after enough levels are cleared, at most once per
 		// calendar day, while free trials remain and the churn manager names a spinner type other
@@ -188,7 +188,7 @@ public partial class RYLevelMapScreen : RYUserInterface
 		}
 	}
 
-	private IEnumerator PrePointerChecks2()
+	private IEnumerator PrePointerChecksFriendsBeaten()
 	{	
 		// check friends beaten dialog prerequisities
 		bool canShowLeaderBoard = RYConfigManager.SharedInstance().canShowLeaderBoard(RYUserConfigManager.SharedInstance().LevelProgress.Count);
@@ -207,7 +207,7 @@ public partial class RYLevelMapScreen : RYUserInterface
 		}
 	}
 
-	private IEnumerator PrePointerChecks3()
+	private IEnumerator PrePointerChecksLetsTeamUp()
 	{
 		//CREW : Let's team up
 		if (RYUserConfigManager.SharedInstance().LevelProgress.Count + 1 >= RYConfigManager.SharedInstance().ChefCrewConfig.MinLevelToCreateCrew &&
@@ -230,7 +230,7 @@ public partial class RYLevelMapScreen : RYUserInterface
 	/// Crew join check: it never shows a popup itself and always passes on to PrePointerChecks
 	/// after reading the crew config values.
 	/// </summary>
-	private IEnumerator PrePointerChecks4() {
+	private IEnumerator PrePointerChecksJoinCrew() {
 	
 		bool showed = RYUserConfigManager.SharedInstance().LevelProgress.Count + 1 >= RYConfigManager.SharedInstance().GetCrewRequiredLevel();
 		int required_int = RYConfigManager.SharedInstance().GetCrewRequiredIntervel();
@@ -270,7 +270,7 @@ public partial class RYLevelMapScreen : RYUserInterface
 		}
 	}
 
-    private IEnumerator PrePointerChecks5()
+    private IEnumerator PrePointerChecksRateUs()
 	{
 		var start = RYConfigManager.SharedInstance().getRateUsStartLevel();
 		var interval = RYConfigManager.SharedInstance().getRateUsInterval();
@@ -297,7 +297,7 @@ public partial class RYLevelMapScreen : RYUserInterface
 	/// <summary>
 	/// Name entry: the dialog flag is set with no display, and the pass moves on.
 	/// </summary>
-	private IEnumerator PrePointerChecks6()
+	private IEnumerator PrePointerChecksEnterName()
 	{
 		var currentUI = RYUserInterfaceManager.SharedInstance().CURRENT_UI;
 		if (currentUI != null)
@@ -310,7 +310,7 @@ public partial class RYLevelMapScreen : RYUserInterface
 		yield break;
 	}
 
-	private IEnumerator PrePointerChecks7()
+	private IEnumerator PrePointerChecksVersionUpgrade()
 	{
 		// Both branches show the same upgrade details; either flag shows the notice and ends the
 		// pass.

@@ -84,7 +84,7 @@ namespace Game.Tests
 				Assert.True(Until(() => Idle(UserInterfaceStates.PayGate), 600), "no pay gate, screen " + Screen);
 				RYUIScreenPayGate gate = Object.FindObjectOfType<RYUIScreenPayGate>();
 				gate.OnClickUnlockNowButton();
-				// The map's pop-up pass opens the crew prompt over the gate (as PrePointerChecks3 does) while its lock still breaks.
+				// The map's pop-up pass opens the crew prompt over the gate (as PrePointerChecksLetsTeamUp does) while its lock still breaks.
 				UnityEngine.HeadlessEngine.RunFrames(30);
 				UnityEngine.PlayerPrefs.SetInt("ShowLetsTeamUp", 1);
 				Ui.DisplayUserInterface(UserInterfaceStates.CrewLetsTeamUp, 1);
