@@ -68,8 +68,8 @@ public partial class RYCell : MonoBehaviour, IRYCell
 			// A wobbly jelly at blocker strength 1 spawns no pieces. The other excluded blockers
 			// never spawn them here.
 			if (m_cellBlockerType != IngredientBlockers.eWobblyJelly || BLOCKER_STRENGTH != 1) {
-				RYBlockerPieces adt = RYGameSceneManager.SharedInstance ().mGridManager.m_piecesMechanism.getAvailableBlockerPiece ();
-				adt.animateBlockerPieces (this.gameObject.transform.position, m_cellBlockerType, m_cellIndex);
+				RYBlockerPieces blockerPiece = RYGameSceneManager.SharedInstance ().mGridManager.m_piecesMechanism.getAvailableBlockerPiece ();
+				blockerPiece.animateBlockerPieces (this.gameObject.transform.position, m_cellBlockerType, m_cellIndex);
 			}
 		}
 	}
@@ -80,9 +80,9 @@ public partial class RYCell : MonoBehaviour, IRYCell
 
 	public void MusselCollectionAnimation ()
 	{
-		RYGenericGoalCollection wjc = RYGameSceneManager.SharedInstance ().mGridManager.m_piecesMechanism.getAvailableGenericCollection ();
-		wjc.transform.position = this.gameObject.transform.position;
-		wjc.startAnimation (this.gameObject.transform.position, IngredientBlockers.eMussels, m_cellIndex);
+		RYGenericGoalCollection musselCollection = RYGameSceneManager.SharedInstance ().mGridManager.m_piecesMechanism.getAvailableGenericCollection ();
+		musselCollection.transform.position = this.gameObject.transform.position;
+		musselCollection.startAnimation (this.gameObject.transform.position, IngredientBlockers.eMussels, m_cellIndex);
 		// This breaks the blocker under its current type before the cell is cleared to eNone, so
 		// the goal counts the mussel.
 		RYGamePlayer.SharedInstance ().brokeBlockers (m_cellBlockerType);
@@ -546,8 +546,8 @@ public partial class RYCell : MonoBehaviour, IRYCell
 		// broken after this one.
 		mJellyAdjacentCellsType = null;
 		RYGridManager gridm = RYGameSceneManager.SharedInstance ().mGridManager;
-		RYSpiralEffect wjc = gridm.m_piecesMechanism.getAvailableSpiralEffect ();
-		wjc.StartEffect (this.gameObject.transform.position, inType, () => {
+		RYSpiralEffect spiralEffect = gridm.m_piecesMechanism.getAvailableSpiralEffect ();
+		spiralEffect.StartEffect (this.gameObject.transform.position, inType, () => {
 			updateCellDisplay (true);           
 		});
 	}
