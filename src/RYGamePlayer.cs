@@ -4484,7 +4484,7 @@ public class RYGamePlayer : IDisposable
                     if (ty == itr)
                     {
                         tempInt = retVal[k];
-                        retVal.ToList().ForEach(delegate (int s) { IngredientsType ty123 = (IngredientsType)System.Convert.ToInt32(RYChefDetailManager.SharedInstance().GetChefDataFromParam(s, ChefParam.eIngredientType)); if (ty123 == ty) { retVal.Remove(s); } });// This is very horrible.here we are trynin to remove all the items with same type so that 1 orgin of the tpe is establish iedentfy badge.
+                        retVal.ToList().ForEach(delegate (int s) { IngredientsType otherType = (IngredientsType)System.Convert.ToInt32(RYChefDetailManager.SharedInstance().GetChefDataFromParam(s, ChefParam.eIngredientType)); if (otherType == ty) { retVal.Remove(s); } });// This is very horrible.here we are trynin to remove all the items with same type so that 1 orgin of the tpe is establish iedentfy badge.
                     }
                     if (tempInt != -1)
                     {
@@ -4926,17 +4926,17 @@ public class RYGamePlayer : IDisposable
         }
         else
         {
-            Boolean nonc = false;
+            Boolean foundUnavailable = false;
             for (int i = 0; i < req.Count; i++)
             {
                 if (availableItem.Contains(req[i]) == false)
                 {
-                    nonc = true;
+                    foundUnavailable = true;
                     retVal = req[i];
                     break;
                 }
             }
-            if (nonc == false && req.Count > 0)
+            if (foundUnavailable == false && req.Count > 0)
             {
                 retVal = req[0];
             }
