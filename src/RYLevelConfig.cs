@@ -524,7 +524,7 @@ public class RYLevelConfig : System.IDisposable
 		
 		int result = 0;
 
-		result = (int)Mathf.CeilToInt(retVal);
+		result = Mathf.CeilToInt(retVal);
 		
 		return result;
 	}

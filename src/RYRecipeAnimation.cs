@@ -165,9 +165,9 @@ public class RYRecipeAnimation : RYSpineAnimationModel
                 percentageCompleted = RYGamePlayer.SharedInstance().percentageOfGoalCompletedForItemType(false, mRecipeType); 
                 // Frame index grows with progress across idleAnimationCount - 1 steps. With 5 idle
                 // frames, 60% gives floor(0.6 * 4) = 2.
-                numberOfAnimationsVisibleForRecipeLocal = (int)Mathf.FloorToInt(((percentageCompleted / 100.0f) * (idleAnimationCount - 1)));
+                numberOfAnimationsVisibleForRecipeLocal = Mathf.FloorToInt(((percentageCompleted / 100.0f) * (idleAnimationCount - 1)));
                 float percentageCompletedInSession = RYGamePlayer.SharedInstance().percentageOfGoalCompletedForItemType(true, mRecipeType);
-                int numberOfAnimationsVisibleForRecipeInSessionLocal = (int)Mathf.FloorToInt(((percentageCompletedInSession / 100.0f) * (idleAnimationCount - 1)));
+                int numberOfAnimationsVisibleForRecipeInSessionLocal = Mathf.FloorToInt(((percentageCompletedInSession / 100.0f) * (idleAnimationCount - 1)));
 
                 // If progress made this session has not yet crossed a frame step, the drop becomes
                 // idle so no drop animation plays without a visible change.
@@ -222,7 +222,7 @@ public class RYRecipeAnimation : RYSpineAnimationModel
                 if(isPercentageBasedGoal)
                 {
                     percentageCompleted = RYGamePlayer.SharedInstance().percentageOfGoalCompletedForItemType(false, mRecipeType);
-                    numberOfAnimationsVisibleForRecipeLocal = (int)Mathf.FloorToInt(((percentageCompleted / 100.0f) * (idleAnimationCount - 1)));
+                    numberOfAnimationsVisibleForRecipeLocal = Mathf.FloorToInt(((percentageCompleted / 100.0f) * (idleAnimationCount - 1)));
                     numberOfAnimationsVisibleForRecipeLocal = numberOfAnimationsVisibleForRecipeLocal + 1;
                     animationNameFormat = string.Format(animationNameFormat.ToString(), numberOfAnimationsVisibleForRecipeLocal);
                 }
@@ -238,7 +238,7 @@ public class RYRecipeAnimation : RYSpineAnimationModel
                 if (isPercentageBasedGoal)
                 {
                     percentageCompleted = RYGamePlayer.SharedInstance().percentageOfGoalCompletedForItemType(false, mRecipeType);
-                    numberOfAnimationsVisibleForRecipeLocal = (int)Mathf.FloorToInt(((percentageCompleted / 100.0f) * (idleAnimationCount - 1)));
+                    numberOfAnimationsVisibleForRecipeLocal = Mathf.FloorToInt(((percentageCompleted / 100.0f) * (idleAnimationCount - 1)));
                     animationNameFormat = string.Format(animationNameFormat.ToString(), numberOfAnimationsVisibleForRecipeLocal);
                 }
                 else
