@@ -153,7 +153,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
     {
         m_blockerSpinModel.gameObject.transform.localPosition = new Vector3(0, 0, 0);
         m_blockerSpinModel.gameObject.transform.localScale = new Vector3(1, 1, 1);
-        changeSortingOrder(12);
+        changeSortingOrder((int)CellSortingOrder.BASE_SORTING_ORDER);
         string spawnAnim = RYCellDisplayManager.SharedInstance().getBlockerAnimationNames(this, Almevia.BlockerAnimations.eSpawn);
         string idleAnim = RYCellDisplayManager.SharedInstance().getBlockerAnimationNames(this, Almevia.BlockerAnimations.eIdle);
         // The caller is told about the landing before the spawn animation plays, so it doesn't

@@ -151,7 +151,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 		// With no tutorial running, or while tutorial 388 runs, the sort order is kept as it is
 		// rather than reset to 12.
 		if (tutorial != null && tutorial.TUTORIAL_ID != 388)
-			changeSortingOrder(12);
+			changeSortingOrder((int)CellSortingOrder.BASE_SORTING_ORDER);
 
 		string animationName = RYCellDisplayManager.SharedInstance().getIngridientAnimationNames(this, Almevia.CellAnimations.eIdle);
 		string currentRunner = currentRunningAnimation();
@@ -205,7 +205,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 	/// </summary>
 	public void stopAnimations()
 	{
-		changeSortingOrder(12);
+		changeSortingOrder((int)CellSortingOrder.BASE_SORTING_ORDER);
 		transform.DOKill(false);
 		float duration = 1.0f;
 
@@ -572,7 +572,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 		}
 
 		isAnimationCompleted = true;
-		changeSortingOrder(12);
+		changeSortingOrder((int)CellSortingOrder.BASE_SORTING_ORDER);
 		yield return new WaitForSeconds(0.2f);
 
 		updateCellDisplay(true);
@@ -604,7 +604,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 			isAnimationCompleted = true;
 
 			//Reset Render ORder
-			changeSortingOrder(12);
+			changeSortingOrder((int)CellSortingOrder.BASE_SORTING_ORDER);
 			yield return new WaitForSeconds(0.2f);
 
 			updateCellDisplay(true);
@@ -615,7 +615,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 
 			bool broomCond = Almevia.IngredientsType.eBroomStick == m_cellIndex;
 
-			changeSortingOrder(12);
+			changeSortingOrder((int)CellSortingOrder.BASE_SORTING_ORDER);
 
 			// Boosters get extra time to play out, unless the level-complete screen is already
 			// showing.
