@@ -338,13 +338,6 @@ public class RYScoreSystem  {
             if (max < count)
             {
                 count = max;
-                for (int i = 0; i < mBlockerScores.Count; i++)
-                {
-                    if (mBlockerScores[i].LEVEL == count)
-                    {
-                        mtchscr = mBlockerScores[i];
-                    }
-                }
             }
             else
             {
@@ -372,12 +365,12 @@ public class RYScoreSystem  {
                     }
                     count = mincount;
                 }
-                for (int i = 0; i < mBlockerScores.Count; i++)
+            }
+            for (int i = 0; i < mBlockerScores.Count; i++)
+            {
+                if (mBlockerScores[i].LEVEL == count)
                 {
-                    if (mBlockerScores[i].LEVEL == count)
-                    {
-                        mtchscr = mBlockerScores[i];
-                    }
+                    mtchscr = mBlockerScores[i];
                 }
             }
         }
@@ -404,13 +397,6 @@ public class RYScoreSystem  {
             if (max < matchLength)
             {
                 matchLength = max;
-                for (int i = 0; i < mMatchScores.Count; i++)
-                {
-                    if (mMatchScores[i].LEVEL == matchLength)
-                    {
-                        mtchscr = mMatchScores[i];
-                    }
-                }
             }
             else
             {
@@ -438,12 +424,12 @@ public class RYScoreSystem  {
                     }
                     matchLength = mincount;
                 }
-                for (int i = 0; i < mMatchScores.Count; i++)
+            }
+            for (int i = 0; i < mMatchScores.Count; i++)
+            {
+                if (mMatchScores[i].LEVEL == matchLength)
                 {
-                    if (mMatchScores[i].LEVEL == matchLength)
-                    {
-                        mtchscr = mMatchScores[i];
-                    }
+                    mtchscr = mMatchScores[i];
                 }
             }
         }
@@ -506,13 +492,6 @@ public class RYScoreSystem  {
             if (max < goalCount)
             {
                 goalCount = max;
-                for (int i = 0; i < mGoalsScores.Count; i++)
-                {
-                    if (mGoalsScores[i].LEVEL == goalCount)
-                    {
-                        mtchscr = mGoalsScores[i];
-                    }
-                }
             }
             else
             {
@@ -540,12 +519,12 @@ public class RYScoreSystem  {
                     }
                     goalCount = mincount;
                 }
-                for (int i = 0; i < mGoalsScores.Count; i++)
+            }
+            for (int i = 0; i < mGoalsScores.Count; i++)
+            {
+                if (mGoalsScores[i].LEVEL == goalCount)
                 {
-                    if (mGoalsScores[i].LEVEL == goalCount)
-                    {
-                        mtchscr = mGoalsScores[i];
-                    }
+                    mtchscr = mGoalsScores[i];
                 }
             }
         }
@@ -573,13 +552,6 @@ public class RYScoreSystem  {
             if (max < evolvLevel)
             {
                 evolvLevel = max;
-                for (int i = 0; i < mChefBoosters.Count; i++)
-                {
-                    if (mChefBoosters[i].LEVEL == evolvLevel)
-                    {
-                        mtchscr = mChefBoosters[i];
-                    }
-                }
             }
             else
             {
@@ -607,12 +579,12 @@ public class RYScoreSystem  {
                     }
                     evolvLevel = mincount;
                 }
-                for (int i = 0; i < mChefBoosters.Count; i++)
+            }
+            for (int i = 0; i < mChefBoosters.Count; i++)
+            {
+                if (mChefBoosters[i].LEVEL == evolvLevel)
                 {
-                    if (mChefBoosters[i].LEVEL == evolvLevel)
-                    {
-                        mtchscr = mChefBoosters[i];
-                    }
+                    mtchscr = mChefBoosters[i];
                 }
             }
         }
