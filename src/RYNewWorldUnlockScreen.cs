@@ -281,34 +281,13 @@ public class RYNewWorldUnlockScreen : RYUserInterface
     private void InitializeEnvtPrefab()
     {
         var url = RYAssetBundleManager.SharedInstance().GetPathForAssetBundle(RemyAssetBundleType.ekitchensetprefabs);
-        if (!RYAssetBundleManager.SharedInstance().checkIfAssetAvailable(url, 25))
-        {
-            RYAssetBundleManager.SharedInstance().downloadAssetBundles(RemyAssetBundleType.ekitchensetprefabs, 25, url, null, (resp) =>
-            {
-                if (resp)
-                {
-                    RYAssetBundleManager.SharedInstance().loadCachedAssetBundleFromStream(url, RemyAssetBundleType.ekitchensetprefabs, (obj) =>
-                    {
-                        var data = RYAssetBundleManager.SharedInstance().getAssetFromAssetBundle(RemyAssetBundleType.ekitchensetprefabs, envtPrefabName) as GameObject;
-                        // If the prefab is not in this bundle, the level-map bundles are searched
-                        // instead.
-                        if (data != null)
-                        {
-                            SetUpKitchen(data);
-                        }
-                        else
-                        {
-                            InitializeEnvtPrefabFromDownloadedAsset();
-                        }
-                    }, null);
-                }
-            }, true, false, RemyAssetBundle.eNone);
-        }
-        else
+        System.Action loadPreview = () =>
         {
             RYAssetBundleManager.SharedInstance().loadCachedAssetBundleFromStream(url, RemyAssetBundleType.ekitchensetprefabs, (obj) =>
             {
                 var data = RYAssetBundleManager.SharedInstance().getAssetFromAssetBundle(RemyAssetBundleType.ekitchensetprefabs, envtPrefabName) as GameObject;
+                // If the prefab is not in this bundle, the level-map bundles are searched
+                // instead.
                 if (data != null)
                 {
                     SetUpKitchen(data);
@@ -318,6 +297,20 @@ public class RYNewWorldUnlockScreen : RYUserInterface
                     InitializeEnvtPrefabFromDownloadedAsset();
                 }
             }, null);
+        };
+        if (!RYAssetBundleManager.SharedInstance().checkIfAssetAvailable(url, 25))
+        {
+            RYAssetBundleManager.SharedInstance().downloadAssetBundles(RemyAssetBundleType.ekitchensetprefabs, 25, url, null, (resp) =>
+            {
+                if (resp)
+                {
+                    loadPreview();
+                }
+            }, true, false, RemyAssetBundle.eNone);
+        }
+        else
+        {
+            loadPreview();
         }
     }
 
