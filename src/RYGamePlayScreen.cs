@@ -448,29 +448,24 @@ RectTransform mNewSplashHintTextObject;
     public void animateBoosterUsagePrompt(VirtualPurchaseItems item)
     {
         InGameUIDisplay currentType = InGameUIDisplay.ePicker;
-        // goLoop ends up as the booster's position among the unlocked boosters, which is its
-        // scroll index in the tray.
-        int goLoop = 2;
         switch (item)
         {
             case VirtualPurchaseItems.eSmasher:
                 currentType = InGameUIDisplay.ePicker;
-                goLoop = 0;
                 break;
             case VirtualPurchaseItems.eColorBomb:
                 currentType = InGameUIDisplay.eColorBomb;
-                goLoop = 1;
                 break;
             case VirtualPurchaseItems.eSwapper:
                 currentType = InGameUIDisplay.eSwapper;
-                goLoop = 2;
                 break;
             case VirtualPurchaseItems.eMagicWand:
                 currentType = InGameUIDisplay.eMagicWand;
-                goLoop = 3;
                 break;
         }
-        goLoop = m_unlockedInGameBoosterIds.IndexOf((int)item);
+        // goLoop is the booster's position among the unlocked boosters, which is its scroll
+        // index in the tray.
+        int goLoop = m_unlockedInGameBoosterIds.IndexOf((int)item);
         // The shared flag lets only the first prompt scroll the tray. Later prompts keep the
         // current selection until something else clears the flag.
         if (!RYRemyExtraDataHolderManager.SharedInstance().BOOSTER_GLOW_ANIMATING)
