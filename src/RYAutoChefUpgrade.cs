@@ -57,10 +57,9 @@ public class RYAutoChefUpgrade : RYUserInterface
 
 	public override void UpdateDetails(object data)
 	{
-        // Cast happens before the null check, so the source state must be present for
-        // localization.
+        // Without data there is no source state, so the description keeps its previous text.
         mUserData = (RYUserInterface.UserInterfaceCommunicationData)data;
-        UpdateLocalizationString(mUserData.mSourceState);
+        UpdateLocalizationString(mUserData != null ? mUserData.mSourceState : UserInterfaceStates.NoState);
 		if (data != null)
 		{
 			// mOtherData is expected to hold the chef id as a number convertible to int.
