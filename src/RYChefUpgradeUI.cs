@@ -253,8 +253,8 @@ public class RYChefUpgradeUI : MonoBehaviour
                                 mCenterObjects.mBGGlow1.transform.DOKill();
                                 mCenterObjects.mBGGlow.gameObject.SetActive(true);
                                 mCenterObjects.mBGGlow1.gameObject.SetActive(true);
-                                mCenterObjects.mBGGlow1.transform.DORotate(new Vector3(0f, 0f, -360f), 0f).SetRelative().SetDelay(0f).SetLoops(-1, LoopType.Incremental);
-                                mCenterObjects.mBGGlow.transform.DORotate(new Vector3(0f, 0f, -360f), 0f).SetRelative().SetLoops(-1, LoopType.Incremental);
+                                mCenterObjects.mBGGlow1.transform.DORotate(new Vector3(0f, 0f, -360f), 8f).SetRelative().SetDelay(0f).SetLoops(-1, LoopType.Incremental);
+                                mCenterObjects.mBGGlow.transform.DORotate(new Vector3(0f, 0f, -360f), 8f).SetRelative().SetLoops(-1, LoopType.Incremental);
                                 mCenterObjects.mVine.gameObject.SetActive(true);
                                 mCenterObjects.mVine.transform.localScale = mVineScale;
                                 PlayVine();

@@ -158,8 +158,8 @@ public class RYFullUpgradeChef : MonoBehaviour
             mCenterObjects.mBGGlow1.gameObject.SetActive(true);
             // SetRelative with Incremental loops adds -360 degrees each cycle, so the glow keeps
             // turning clockwise without snapping back.
-            mCenterObjects.mBGGlow1.transform.DORotate(new Vector3(0f, 0f, -360f), 0f).SetRelative().SetDelay(0f).SetLoops(-1, LoopType.Incremental);
-            mCenterObjects.mBGGlow.transform.DORotate(new Vector3(0f, 0f, -360f), 0f).SetRelative().SetLoops(-1, LoopType.Incremental);
+            mCenterObjects.mBGGlow1.transform.DORotate(new Vector3(0f, 0f, -360f), 8f).SetRelative().SetDelay(0f).SetLoops(-1, LoopType.Incremental);
+            mCenterObjects.mBGGlow.transform.DORotate(new Vector3(0f, 0f, -360f), 8f).SetRelative().SetLoops(-1, LoopType.Incremental);
             mCenterObjects.mVine.gameObject.SetActive(true);
             mCenterObjects.mVine.transform.localScale = mVineScale;
             PlayVine();

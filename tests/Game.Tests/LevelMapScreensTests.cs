@@ -459,6 +459,7 @@ namespace Game.Tests
 				RYChefDescriptionScreen chefs = UnityEngine.Object.FindObjectOfType<RYChefDescriptionScreen>();
 				Assert.True(Until(() => chefs.mChefUpgradeUI.gameObject.activeSelf && !chefs.mChefUpgradeUI.IsAnimationRunning(), 300), "no upgrade panel");
 				Assert.Equal(1, user.GetChefEvolveLevel((ChefType)chef));
+				Assert.True(Until(() => Math.Abs(UnityEngine.Mathf.DeltaAngle(0f, ((CenterObjects)Get(chefs.mChefUpgradeUI, "mCenterObjects")).mBGGlow.transform.localEulerAngles.z)) > 5f, 120), "the card's glow does not spin");
 				// game_settings gives no upgrade levels for an evolve level, so each upgrade is the next evolve level, priced
 				// by chef_details: 30, 40, 50 then 60 stars. Short of them, the star shop opens, and closes back to the chef.
 				int[] price = { 0, 0, 30, 40, 50, 60 };
@@ -487,7 +488,10 @@ namespace Game.Tests
 				Assert.Equal(chefs, ChefFromMap(0));
 				Assert.Equal(chef, (int)Get(chefs, "mSelectedChefId"));
 				// The fully upgraded chef shows in the full upgrade panel, which hides the card panel and its Upgrade button.
-				Assert.True(((RYFullUpgradeChef)Get(chefs.mChefUpgradeUI, "mFullUpgradeUI")).mCenterObjects.mCenterChef.gameObject.activeInHierarchy, "the fully upgraded chef is not shown");
+				RYFullUpgradeChef full = (RYFullUpgradeChef)Get(chefs.mChefUpgradeUI, "mFullUpgradeUI");
+				Assert.True(full.mCenterObjects.mCenterChef.gameObject.activeInHierarchy, "the fully upgraded chef is not shown");
+				// Behind the chef, its glow spins.
+				Assert.True(Until(() => Math.Abs(UnityEngine.Mathf.DeltaAngle(0f, full.mCenterObjects.mBGGlow.transform.localEulerAngles.z)) > 5f, 120), "the glow does not spin");
 				Assert.False(chefs.mChefUpgradeUI.GetUpgradeButton().gameObject.activeInHierarchy);
 				chefs.OnPressedCloseButton(false);
 				ToMap();
