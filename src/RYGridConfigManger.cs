@@ -664,9 +664,10 @@ public class RYGridConfigManger : IDisposable
 		int failedAttemptCount = RYUserConfigManager.SharedInstance().getFailedAttemptCountForLevel(RYGamePlayer.SharedInstance().CURRENT_LEVEL); 
 		int maxAttempts = Int32.MaxValue;
 		maxAttempts = GetMaxAttemptsForLevelFromConfig();
-		// A max of -1 disables the bonus. The floor in GetMaxAttemptsForLevelFromConfig(true)
-		// keeps the cached value at 0 or more.
-		if(maxAttempts != -1 && failedAttemptCount >= maxAttempts)
+		// A max of -1 in the level's config disables the bonus. The floor in
+		// GetMaxAttemptsForLevelFromConfig(true) keeps the cached value at 0 or more, so the
+		// configured value is checked.
+		if(RYConfigManager.SharedInstance().getMaxAttemptsForLevel(RYGamePlayer.SharedInstance().CURRENT_LEVEL, false) != -1 && failedAttemptCount >= maxAttempts)
 		{
 			addtionalMoves = 1;
 		}

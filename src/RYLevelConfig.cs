@@ -405,9 +405,9 @@ public class RYLevelConfig : System.IDisposable
 		int maxAttempts = int.MaxValue;
 		
 		maxAttempts = getMaxAttemptsForLevelFromConfig();
-		// -1 disables the extra-move rule. This method never returns -1, because negative values
-		// are clamped to 0.
-		if(maxAttempts != -1 && currentFailedAttepmts >= maxAttempts)
+		// -1 in the level's config disables the extra-move rule. The method above never returns
+		// -1, because negative values are clamped to 0, so the configured value is checked.
+		if(RYConfigManager.SharedInstance().getMaxAttemptsForLevel(RYGamePlayer.SharedInstance().CURRENT_LEVEL, false) != -1 && currentFailedAttepmts >= maxAttempts)
 		{
 			retVal = 1;
 		}

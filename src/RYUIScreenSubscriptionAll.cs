@@ -311,9 +311,10 @@ public class RYUIScreenSubscriptionAll : RYUserInterface {
 				// m_subscriptionCount stay hidden.
 				m_subscriptionButtons[i].SetActive(i < m_subscriptionCount);
 			}
-			// Every rebuild returns the selection to the first pack.
+			// Every rebuild returns the selection to the first pack; with no packs none is drawn.
 			m_currentSubscriptnIndex = 0;
-			SetUpUIForCurrentIndex();
+			if(m_currentSubscriptionInfo.Count > 0)
+				SetUpUIForCurrentIndex();
 		    SetUpSideButtons();
 	    }
     }
@@ -578,7 +579,7 @@ public class RYUIScreenSubscriptionAll : RYUserInterface {
 			UserInterfaceCommunicationData communicationData = new UserInterfaceCommunicationData (UI_STATE, AlertStatus.eNuetral,tempDict);
 			RYUserInterfaceManager.SharedInstance ().DisplayUserInterface (UserInterfaceStates.SubscriptionTermsCondition, communicationData);   
 		}
-		else if(m_autoCloseRunning == false)
+		else if(m_autoCloseRunning == false && m_currentSubscriptionInfo.Count > m_currentSubscriptnIndex)
 		{
 			// Acceptance is reset so that every purchase asks for the terms again.
 			RYSubscriptionManager.SharedInstance().IS_TERMSCONDITIONS_ACEPTED = false;

@@ -130,6 +130,8 @@ namespace Game.Tests
 				Start();
 				int level = LoseLevelTwo();
 				int lives = RYEnergyController.SharedInstance().GetCurrentEnergy();
+				// The level's config turns the extra move after its failed attempts off: the lost try gives none.
+				((Dictionary<string, object>)RYConfigManager.SharedInstance().GetLevelDetailFileForLevel(level)["level_" + level])["max_attempts"] = -1;
 				UnityEngine.Object.FindObjectOfType<RYGameOverScreen>().OnClickTryAgain();
 				// The level loads again: its grid is built anew (the initial load animation runs), then play starts.
 				Assert.True(Until(() => LevelPlayTests.Screen == UserInterfaceStates.GameScene && Player.m_InitialLoadAnimation, 1500), "no level again");

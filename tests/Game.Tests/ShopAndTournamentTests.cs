@@ -109,6 +109,18 @@ namespace Game.Tests
 			});
 		}
 
+		// The subscription screen's purchase: the terms it opens are read to the end and agreed to.
+		static void PurchaseAgreeingToTheTerms(RYUIScreenSubscriptionAll subscriptions)
+		{
+			subscriptions.OnClickPurchaseSubscription();
+			Assert.True(Until(() => Screen == UserInterfaceStates.SubscriptionTermsCondition && !Ui.UI_ANIMATION_STATUS, 600), "no terms, screen " + Screen);
+			var terms = UnityEngine.Object.FindObjectOfType<RYUIScreenSubTandC>();
+			UnityEngine.HeadlessEngine.RunFrames(30);
+			terms.OnScrollingStarted();
+			terms.OnScrollValueChanges();
+			terms.OnClickContinue();
+		}
+
 		[Fact]
 		public void TheSubscriptionAgreedToAndBoughtUnpaidThenPaidButRefusedStaysInactive()
 		{
@@ -123,13 +135,7 @@ namespace Game.Tests
 				{
 					UnityEngine.HeadlessEngine.RunFrames(30);
 					if (paid) StandardPurchasingModule.PayForTest("com.example.subscription_weekly");
-					subscriptions.OnClickPurchaseSubscription();
-					Assert.True(Until(() => Screen == UserInterfaceStates.SubscriptionTermsCondition && !Ui.UI_ANIMATION_STATUS, 600), "no terms, screen " + Screen);
-					var terms = UnityEngine.Object.FindObjectOfType<RYUIScreenSubTandC>();
-					UnityEngine.HeadlessEngine.RunFrames(30);
-					terms.OnScrollingStarted();
-					terms.OnScrollValueChanges();
-					terms.OnClickContinue();
+					PurchaseAgreeingToTheTerms(subscriptions);
 					Assert.True(Until(() => RYInAppManager.SharedInstance().isIAPManagerBusy(), 300), "no purchase");
 					Assert.True(Until(() => !RYInAppManager.SharedInstance().isIAPManagerBusy(), 1500, 5), "purchase never answered");
 					Said();
@@ -137,6 +143,13 @@ namespace Game.Tests
 					Assert.False(RYSubscriptionManager.SharedInstance().IS_SUBCRIPTION_ACTIVE);
 				}
 				UnityEngine.HeadlessEngine.RunFrames(60);
+				BackToMap();
+				// A subscription config without packs: the screen shows none, and its purchase, terms agreed to, buys nothing.
+				RYConfigManager.SharedInstance().GetSubscriptionDetailListAll().Clear();
+				Open(() => Ui.DisplayUserInterface(UserInterfaceStates.SubscriptionAllScreen), UserInterfaceStates.SubscriptionAllScreen);
+				PurchaseAgreeingToTheTerms(UnityEngine.Object.FindObjectOfType<RYUIScreenSubscriptionAll>());
+				Assert.True(Until(() => Screen == UserInterfaceStates.SubscriptionAllScreen && !Ui.UI_ANIMATION_STATUS, 600), "screen " + Screen);
+				Assert.False(RYInAppManager.SharedInstance().isIAPManagerBusy());
 				BackToMap();
 			});
 		}
